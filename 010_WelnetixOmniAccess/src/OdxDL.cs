@@ -448,9 +448,11 @@ public static class OdxDL
     public static int Translate(ref string buf)
     {
         int retValue = 0;
-        IntPtr status = NewStatus();
+        IntPtr status = IntPtr.Zero;
         try
         {
+            // The status is made inside the try, so a missing library is caught below too.
+            status = NewStatus();
             StringBuilder buffer = new StringBuilder(2048);
             buffer.Append(buf);
 
@@ -474,7 +476,8 @@ public static class OdxDL
         }
         finally
         {
-            DeleteStatus(status);
+            if (status != IntPtr.Zero)
+                DeleteStatus(status);
         }
 
         return retValue;

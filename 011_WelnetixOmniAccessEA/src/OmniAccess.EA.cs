@@ -339,6 +339,11 @@ namespace Welnetix.OmniAccess.EA {
             int.TryParse(this.length, out length);
             return length;
         }
+        /// <summary>The older schema's name for statistics/cardinality, which 013 reads.</summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public string cardinality {
+            get { return this.statistics == null ? null : this.statistics.cardinality; }
+        }
         public int GetCardinality() {
             int cardinality = 0;
             if (this._stat != null && this._stat.cardinality != null) {
@@ -885,6 +890,13 @@ namespace Welnetix.OmniAccess.EA {
             set {
                 this.numberField = value;
             }
+        }
+
+        /// <summary>The older schema's component kind, which 013 reads; 0 is a field. Every
+        /// component of this schema names a column, so it is always a field.</summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public int type {
+            get { return 0; }
         }
     }
     

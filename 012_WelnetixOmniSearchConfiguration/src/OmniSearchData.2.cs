@@ -140,10 +140,10 @@ namespace Welnetix.OmniSearch.Configuration
                 else
                 {
                     // Options set before a display existed are handed to the display on first
-                    // read. If none were set, this returns null.
+                    // read. If none were set, the display gets the default options.
                     if (_display.SearchOptions == null)
                     {
-                        _display.SearchOptions = _searchOptions;
+                        _display.SearchOptions = _searchOptions ?? new searchTypeOptionsValues();
                         _searchOptions = null;
                     }
                     return _display.SearchOptions;
@@ -282,7 +282,7 @@ namespace Welnetix.OmniSearch.Configuration
                 _currentConnectionID = _configuration.connections.defaultConnection;
 
                 // Connects at once only when the default connection is set to connect at startup.
-                if (_currentConnectionID != null && _configuration.connections.defaultConnectionTypeSpecified && _configuration.connections.defaultConnectionType == connectionsTypeDefaultConnectionType.Startup)
+                if (_currentConnectionID != null && _configuration.connections.defaultConnectionTypeSpecified && _configuration.connections.defaultConnectionType == defaultConnectionTypeType.CONNECTONLOAD)
                 {
                     View.UpdateStatus(ConnectEnvMsg);
                     GetConnection(odbc: odbc).PerformConnect();
@@ -312,7 +312,7 @@ namespace Welnetix.OmniSearch.Configuration
 
             if (firstTime)
             {
-                if (Configuration.connections.defaultConnection != null && Configuration.connections.defaultConnectionTypeSpecified && Configuration.connections.defaultConnectionType == connectionsTypeDefaultConnectionType.Startup)
+                if (Configuration.connections.defaultConnection != null && Configuration.connections.defaultConnectionTypeSpecified && Configuration.connections.defaultConnectionType == defaultConnectionTypeType.CONNECTONLOAD)
                 {
                     View.UpdateStatus(ConnectEnvMsg);
                     GetConnection().PerformConnect();
@@ -501,10 +501,9 @@ namespace Welnetix.OmniSearch.Configuration
 
         public OmniSearchOdbcStatement[] ExecuteMultipleQueries(string sql, string connectionID, Action<int, string, bool> progress)
         {
-            // The batch is split on every ';', including any inside quoted text, and blank pieces
-            // are dropped. The kept statements are packed to the front of the array and n counts
-            // them.
-            string[] sqls = sql.Replace('\n', ' ').TrimStart(new char[] { }).Split(new char[] { ';' });
+            // The batch is split on each ';' outside quoted text, and blank pieces are dropped.
+            // The kept statements are packed to the front of the array and n counts them.
+            string[] sqls = SplitStatements(sql.Replace('\n', ' ').TrimStart(new char[] { }));
             int n = 0;
             for (int i = 0; i < sqls.Length; i++)
             {
@@ -576,6 +575,32 @@ namespace Welnetix.OmniSearch.Configuration
                 stmts.Add(odbc.GetStatement(0));
             }
             return stmts.ToArray();
+        }
+
+        private static string[] SplitStatements(string sql)
+        {
+            List<string> sqls = new List<string>();
+            char quote = '\0';
+            int start = 0;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                char c = sql[i];
+                if (quote != '\0')
+                {
+                    if (c == quote) quote = '\0';
+                }
+                else if (c == '\'' || c == '"')
+                {
+                    quote = c;
+                }
+                else if (c == ';')
+                {
+                    sqls.Add(sql.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            sqls.Add(sql.Substring(start));
+            return sqls.ToArray();
         }
 
         public void CloseAllConnections()
@@ -838,11 +863,11 @@ namespace Welnetix.OmniSearch.Configuration
                     }
                     else if (s.StartsWith(TOKEN_OMNISEARCH_TIME))
                     {
-                        text = text.Replace(TOKEN_OMNISEARCH_TIME, Clock.GetElapsedTime(OmniSearchClockType.OMNISEARCH, false));
+                        text = text.Replace(TOKEN_OMNISEARCH_TIME, Clock.GetElapsedTime(OmniSearchClockType.Overhead, false));
                     }
                     else if (s.StartsWith(TOKEN_TOTAL_TIME))
                     {
-                        text = text.Replace(TOKEN_TOTAL_TIME, Clock.GetElapsedTime(OmniSearchClockType.TOTAL, false));
+                        text = text.Replace(TOKEN_TOTAL_TIME, Clock.GetElapsedTime(OmniSearchClockType.Total, false));
                     }
                     else if (s.StartsWith(TOKEN_CUMULATIVE_ODBC_TIME))
                     {
@@ -850,11 +875,11 @@ namespace Welnetix.OmniSearch.Configuration
                     }
                     else if (s.StartsWith(TOKEN_CUMULATIVE_OMNISEARCH_TIME))
                     {
-                        text = text.Replace(TOKEN_CUMULATIVE_OMNISEARCH_TIME, Clock.GetElapsedTime(OmniSearchClockType.OMNISEARCH, true));
+                        text = text.Replace(TOKEN_CUMULATIVE_OMNISEARCH_TIME, Clock.GetElapsedTime(OmniSearchClockType.Overhead, true));
                     }
                     else if (s.StartsWith(TOKEN_CUMULATIVE_TOTAL_TIME))
                     {
-                        text = text.Replace(TOKEN_CUMULATIVE_TOTAL_TIME, Clock.GetElapsedTime(OmniSearchClockType.TOTAL, true));
+                        text = text.Replace(TOKEN_CUMULATIVE_TOTAL_TIME, Clock.GetElapsedTime(OmniSearchClockType.Total, true));
                     }
                     else if (s.StartsWith(TOKEN_COUNT_STRING))
                     {
@@ -951,7 +976,7 @@ namespace Welnetix.OmniSearch.Configuration
                 b.Append(filename);
                 // On failure the original name is returned. Exceptions are caught so a failed
                 // translation still returns a usable name.
-                if (Translate(b, b.Capacity, DL_TRANSLATE_REMOTE_ERROR, dl) == 0)
+                if (Translate(b, b.Capacity, dl) == 0)
                 {
                     filename = b.ToString();
                 }
@@ -1070,7 +1095,7 @@ namespace Welnetix.OmniSearch.Configuration
         private static extern int GetSelectItem(string sql, string options, IntPtr status, int itemNumber, int bufferSize, StringBuilder buffer);
 
         [DllImport("odxdl.dll", EntryPoint = "dl_translate", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        private static extern int Translate(StringBuilder buffer, int size, int remote, IntPtr status);
+        private static extern int Translate(StringBuilder buffer, int size, IntPtr status);
 
         /// <summary>
         /// OAStatus is here to provide an interop representation of OmniAccess' native status
