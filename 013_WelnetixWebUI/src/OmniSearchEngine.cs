@@ -16,7 +16,7 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design; 
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using Welnetix.Web.UI.Settings;
+using System.Web;
 
 namespace Welnetix.Web.UI
 {
@@ -162,7 +162,7 @@ namespace Welnetix.Web.UI
         /// <summary>
         /// Display format of searched results
         /// </summary>
-        private OmniSearchTemplates.templateChoicesEnum _displayFormat = OmniSearchTemplates.templateChoicesEnum.input_area;
+        private OmniSearchTemplates.templateChoicesEnum _displayFormat = OmniSearchTemplates.templateChoicesEnum.QUICKSEARCH;
 
         [Description("Enter the display format")]
         public OmniSearchTemplates.templateChoicesEnum DisplayFormat { get { return _displayFormat; } set { _displayFormat = value; _isModified = true; } }

@@ -439,7 +439,7 @@ namespace Welnetix.Web.UI
 			int columns;
 			int rows;
 			viewType.CalcSize(_topEntries.Length, out columns, out rows);
-			if (control.ViewType == geoCheckBoxViewType.STANDARD_VIEW)
+			if (control.ViewType == geoCheckBoxViewType.BASIC_VIEW)
 			{
 				insideCountLabel = viewType.InsideCountLabel;
 				if (insideCountLabel != null)

@@ -464,7 +464,7 @@ namespace Welnetix.Web.UI
                     // current owner counts. It raises subOwnerNum and ends the scan without
                     // qualifying the index. The caller resets subOwnerNum whenever the owner table
                     // changes.
-                    if (pIdx.dataclass == dataclassType.MFSUB)
+                    if (pIdx.dataclass == dataclassType.subtable)
                     {
                         if ((i != 0)||(subOwnerNum != 0))
                         {
@@ -691,7 +691,7 @@ namespace Welnetix.Web.UI
 
                 if (indexTypeComponent.type == 0)    // field
                 {
-                    if (pIdx.dataclass == dataclassType.MFSUB)
+                    if (pIdx.dataclass == dataclassType.subtable)
                     {
                         if ((i != 0)||(subOwnerNum != 0))
                         {

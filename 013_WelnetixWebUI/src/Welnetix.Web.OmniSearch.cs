@@ -695,7 +695,7 @@ namespace Welnetix.Web.UI
                 if (!_composite.Page.IsPostBack)
                 {
                     if (Configuration.connections.defaultConnection != null && 
-                       (Configuration.connections.defaultConnectionTypeSpecified && Configuration.connections.defaultConnectionType==connectionsTypeDefaultConnectionType.ODBC))
+                       (Configuration.connections.defaultConnectionTypeSpecified && Configuration.connections.defaultConnectionType==defaultConnectionTypeType.CONNECTONLOAD))
                         GetOdbcCommand(null, null);
                     PreRenderCompositeControls();
                 }

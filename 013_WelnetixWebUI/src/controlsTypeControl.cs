@@ -147,7 +147,7 @@ namespace Welnetix.Web.UI
 
             //Align control if necessary
             Control return_control = _containerDiv;
-            if (alignmentSpecified && alignment != alignmentType.NONE)
+            if (alignmentSpecified && alignment != alignmentType.LEFT)
             {
                 HtmlTable table = new HtmlTable();
                 table.Width = "100%";

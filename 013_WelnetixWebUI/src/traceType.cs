@@ -30,8 +30,8 @@ namespace Welnetix.Web.UI
             HtmlTableRow tr;
             HtmlTableCell td;
 
-            // TRACE shows both parts; SQL and CLOCK show one part each.
-            if (traceType1 == traceTypeType.TRACE || traceType1 == traceTypeType.SQL)
+            // ALL shows both parts; SQL and CLOCK show one part each.
+            if (traceType1 == traceTypeType.ALL || traceType1 == traceTypeType.SQL)
             {
                 HtmlTable sqlTable = new HtmlTable();
                 sqlTable.Style["border"] = "1px solid";
@@ -58,7 +58,7 @@ namespace Welnetix.Web.UI
                 td.Style["padding"] = "20px 20px 0px 0px";
             }
 
-            if (traceType1 == traceTypeType.TRACE || traceType1 == traceTypeType.CLOCK)
+            if (traceType1 == traceTypeType.ALL || traceType1 == traceTypeType.CLOCK)
             {
                 _clockContent = new HtmlTable();
 
@@ -79,10 +79,10 @@ namespace Welnetix.Web.UI
         public override void PerformPostEventCompleted(OmniSearchEventArgs e, panelsTypePanel panel, controlsTypeControl control)
         {
             // Both checks must match those in Create, or the list or table filled here is null.
-            if (traceType1 == traceTypeType.TRACE || traceType1 == traceTypeType.SQL)
+            if (traceType1 == traceTypeType.ALL || traceType1 == traceTypeType.SQL)
                 e.CompositeData.Trace.GetSql(_sqlContent, cumulative);
 
-            if (traceType1 == traceTypeType.TRACE || traceType1 == traceTypeType.CLOCK)
+            if (traceType1 == traceTypeType.ALL || traceType1 == traceTypeType.CLOCK)
                 e.CompositeData.Clock.GetElapsedTime(_clockContent, cumulative);
         }
 

@@ -61,7 +61,7 @@ namespace OmniSearchWizard
          bool inputBad = true;
 
          // Set up the default.  QuickSearch
-         OmniSearchTemplates.templateChoicesEnum l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.QuickSearch;
+         OmniSearchTemplates.templateChoicesEnum l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.QUICKSEARCH;
 
          // Print the banner
          Call_oalbanner("OmniSearchWizard");
@@ -114,15 +114,15 @@ namespace OmniSearchWizard
 
             if (l_Output.Equals("Q", StringComparison.InvariantCultureIgnoreCase))
             {
-               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.QuickSearch;
+               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.QUICKSEARCH;
             }
             else if(l_Output.Equals("A", StringComparison.InvariantCultureIgnoreCase))
             {
-               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.ActiveCounts;
+               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.ACTIVECOUNTS;
             }
             else if(l_Output.Equals("T", StringComparison.InvariantCultureIgnoreCase))
             {
-               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.TreeSearch;
+               l_TemplateChoice = OmniSearchTemplates.templateChoicesEnum.TREESEARCH;
             }
             else
             {
@@ -231,9 +231,8 @@ namespace OmniSearchWizard
              for (int TMPiCount = 0; TMPiCount < pNodesArraySize; TMPiCount++)
              {
                  // Each entry is found by stepping nodeStructSize bytes from the array start, so
-                 // entry n begins at n * oaVersion_SizeOf(); ToInt32 keeps only the low 32 bits of
-                 // the address.
-                 tempIntPtr = new IntPtr(pNodesArray.ToInt32() + TMPiStart); // create new pointer for the start for next sized array position.
+                 // entry n begins at n * oaVersion_SizeOf().
+                 tempIntPtr = new IntPtr(pNodesArray.ToInt64() + TMPiStart); // create new pointer for the start for next sized array position.
                  nodeStuff = (OACommandClass.oaversion_classStruct)Marshal.PtrToStructure(tempIntPtr, typeof(OACommandClass.oaversion_classStruct)); // marshall in to the structure from raw data .
 
                  TMPiStart = TMPiStart + nodeStructSize; // move to next struct position in array.
