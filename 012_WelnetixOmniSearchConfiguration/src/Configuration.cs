@@ -1271,18 +1271,18 @@ namespace Welnetix.OmniSearch.Configuration {
                 compositeData.View.ExecuteTask(new Action(() =>
                 {
                     // Remove white space and update the select statement to reflect criteria
-                    this.sql = this.sql.TrimStart().Replace(OmniSearchData.TOKEN_CRITERIA, criteria);
+                    String newSql = this.sql.TrimStart().Replace(OmniSearchData.TOKEN_CRITERIA, criteria);
 
                     // Add in the paging statement if this is not an export
                     if (String.IsNullOrWhiteSpace(this.ExportFile))
                     {
-                        int index = this.sql.IndexOf(" ");
-                        this.sql = String.Format("{0} top {1} skip {2} {3}",
-                            this.sql.Substring(0, index), this.GridPaging.numPerPage, GridPaging.Row, this.sql.Substring(index));
+                        int index = newSql.IndexOf(" ");
+                        newSql = String.Format("{0} top {1} skip {2} {3}",
+                            newSql.Substring(0, index), this.GridPaging.numPerPage, GridPaging.Row, newSql.Substring(index));
                     }
 
                     // Get the data
-                    OmniSearchOdbcStatement odbc = compositeData.ExecuteQuery(this.sql, this.ConnectionID);
+                    OmniSearchOdbcStatement odbc = compositeData.ExecuteQuery(newSql, this.ConnectionID);
                     if (odbc.HasRows)
                     {
                         this.GridResults = new GridResult[1];

@@ -11,7 +11,7 @@ namespace Welnetix.OmniSearch.Configuration
     public class OmniSearchClock
     {
         /// <summary>
-        /// Indexed by OmniSearchClockType: Total, Overhead and Database.
+        /// Indexed by OmniSearchClockType: Total, Overhead and ODBC.
         /// </summary>
         private Stopwatch[] _current;
         /// <summary>
@@ -141,7 +141,7 @@ namespace Welnetix.OmniSearch.Configuration
 
                 // Start database timer
                 //
-                this._current[(int)OmniSearchClockType.Database].Start();
+                this._current[(int)OmniSearchClockType.ODBC].Start();
 
                 // Record date of very first ODBC request
                 //
@@ -172,7 +172,7 @@ namespace Welnetix.OmniSearch.Configuration
             {
                 // Stop database counter
                 //
-                this._current[(int)OmniSearchClockType.Database].Stop();
+                this._current[(int)OmniSearchClockType.ODBC].Stop();
 
                 // Continue with overhead timer
                 //

@@ -320,7 +320,7 @@ namespace Welnetix.OmniSearch.Configuration
             panelsTypePanel dynamicPanel = XmlClone(compositeData.Configuration.FindPanel(dynamicPanelID));
 
             dynamicPanel.DynamicTitle = sourceInfo.Text;
-            dynamicPanel.panelType = panelTypeType.DYNAMIC;
+            dynamicPanel.panelType = panelTypeType.collapsible;
             dynamicPanel.SourceInfo = sourceInfo;
             dynamicPanel.Parent = this;
             AddPanel(dynamicPanel);
@@ -355,7 +355,7 @@ namespace Welnetix.OmniSearch.Configuration
                     if (tabs == null) {
                         if (_panels != null) {
                             foreach (panelsTypePanel panel in _panels) {
-                                if (panel.panelType == panelTypeType.TARGET) {
+                                if (panel.panelType == panelTypeType.target) {
                                     return panel.Panels == null && panel.controls == null;
                                 }
                             }
@@ -409,7 +409,7 @@ namespace Welnetix.OmniSearch.Configuration
             while (hasDynamic && _panels != null) {
                 hasDynamic = false;
                 for (int i = 0; i < _panels.Length; i++) {
-                    if (_panels[i].Visible && _panels[i].panelType == panelTypeType.DYNAMIC && !_panels[i].HasUserInput(compositeData)) {
+                    if (_panels[i].Visible && _panels[i].panelType == panelTypeType.collapsible && !_panels[i].HasUserInput(compositeData)) {
                         DeletePanel(null, _panels[i]);
                         deleted = true;
                         hasDynamic = true;
@@ -668,7 +668,7 @@ namespace Welnetix.OmniSearch.Configuration
                 // Delete dynamic panels
                 int j = 0;
                 for (int i = 0; i < _panels.Length; i++) {
-                    if (_panels[i].panelType == panelTypeType.DYNAMIC) {
+                    if (_panels[i].panelType == panelTypeType.collapsible) {
                         _panels[i] = null;
                         j++;
                     }
@@ -811,7 +811,7 @@ namespace Welnetix.OmniSearch.Configuration
             panelsTypePanel[] panels = new panelsTypePanel[length + 1];
 
             displayOrderType displayOrder = this.displayOrder;
-            if (displayOrder == displayOrderType.BOTTOM || displayOrder == displayOrderType.RIGHT) {
+            if (displayOrder == displayOrderType.last_sibling || displayOrder == displayOrderType.prev_sibling) {
                 for (int i = 0; i < length; i++) {
                     panels[i] = _panels[i];
                 }

@@ -736,12 +736,12 @@ namespace Welnetix.OmniSearch.Configuration {
             }
             if (((this.criteria != null) 
                         && !string.IsNullOrEmpty(this.criteria))) {
-                return this.criteria.Replace(OmniSearchData.TOKEN_CRITERIA, this.CriteriaValue.Replace("'", "''"));
+                return this.criteria.Replace(OmniSearchData.TOKEN_CRITERIA, this.CriteriaValue);
             }
             if (string.IsNullOrEmpty(this.colName)) {
                 return base.GetCriteria(compositeData, caller);
             }
-            return string.Format("{0} = '{1}'", this.colName, this.CriteriaValue.Replace("'", "''"));
+            return string.Format("{0} = '{1}'", this.colName, this.CriteriaValue);
         }
 
         /// <remarks/>

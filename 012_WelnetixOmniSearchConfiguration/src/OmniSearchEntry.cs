@@ -6,8 +6,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Welnetix.OmniSearch.Configuration.UI;
-using System.Reflection.Emit;
 
 namespace Welnetix.OmniSearch.Configuration
 {

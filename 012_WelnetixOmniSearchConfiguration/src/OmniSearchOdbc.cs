@@ -214,12 +214,6 @@ namespace Welnetix.OmniSearch.Configuration {
                 }
                 Connection = null;
             }
-            // After this, status updates, clock and trace calls do nothing until Initialize is
-            // called again.
-            CompositeData = null;
-            Trace = null;
-            Clock = null;
-            PostConnect = null;
         }
         public void Cancel(int index) {
             // An index beyond the list is ignored, not created.

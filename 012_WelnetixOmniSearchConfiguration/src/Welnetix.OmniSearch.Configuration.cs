@@ -664,7 +664,7 @@ namespace Welnetix.OmniSearch.Configuration {
         
         public void DisplayHelpOnPanel(OmniSearchData compositeData, string text) {
             panelsTypePanel panel = compositeData.FindPanel(helpPanelID, true);
-            panel.panelType = panelTypeType.HELP;
+            panel.panelType = panelTypeType.helpcontent;
             panel.DisplayHelp(text);
         }
 

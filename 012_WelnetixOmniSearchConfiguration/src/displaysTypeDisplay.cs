@@ -81,13 +81,13 @@ namespace Welnetix.OmniSearch.Configuration {
                 if (_panels == null || _panels.Count == 0) return string.Empty;
                 switch (_panels[0].panelType)
                 {
-                    case panelTypeType.GENERIC:
+                    case panelTypeType.generic:
                         return "SQL";
 
-                    case panelTypeType.CRITERIATREE:
+                    case panelTypeType.treenode:
                         return "ActiveCount";
 
-                    case panelTypeType.QUICKSEARCH:
+                    case panelTypeType.powersearch:
                         return "PowerSearch";
 
                     default:

@@ -117,9 +117,8 @@ namespace Welnetix.OmniSearch.Configuration
             if (i == 0 || i == _entries.Length)
                 return null;
 
+            // The entry holds its criteria value with quotes already doubled.
             string value = _entries[i].CriteriaValue;
-            if (!NumericCriteria && value != null)
-                value = value.Replace("'", "''");
 
             return string.Format(NumericCriteria ? "{0} = {1}" : "{0} = '{1}'",
                                  colName != null ? colName : CriteriaColumn, value);

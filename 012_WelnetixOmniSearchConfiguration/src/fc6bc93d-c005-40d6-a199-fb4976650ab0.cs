@@ -215,7 +215,7 @@ namespace Welnetix.OmniSearch.Configuration {
                     if (this._entries[i].Selected) {
                         System.Text.StringBuilder targetCriteria = new System.Text.StringBuilder();
                         targetPanel.GetTargetCriteria(targetCriteria, this._entries[i].CriteriaValue, caller);
-                        string sectionCriteria = (this.NumericCriteria ? this._entries[i].CriteriaValue : string.Format("'{0}'", QuoteValue(this._entries[i].CriteriaValue)));
+                        string sectionCriteria = (this.NumericCriteria ? this._entries[i].CriteriaValue : string.Format("'{0}'", this._entries[i].CriteriaValue));
                         if ((targetCriteria.Length == 0)) {
                             if ((criteriaList.Length > 0)) {
                                 criteriaList.Append(",");
@@ -246,7 +246,7 @@ namespace Welnetix.OmniSearch.Configuration {
                 }
             }
             if ((useBoolean != null)) {
-                string currentItem = string.Format((this.NumericCriteria ? "{0} = {1}" : "{0} = '{1}'"), this.CriteriaColumn, QuoteValue(this._entries[this._selectedIndex].CriteriaValue));
+                string currentItem = string.Format((this.NumericCriteria ? "{0} = {1}" : "{0} = '{1}'"), this.CriteriaColumn, this._entries[this._selectedIndex].CriteriaValue);
                 if ((criteria.Length > 0)) {
                     criteria.Insert(0, string.Format("{0} {1} (", currentItem, useBoolean));
                     criteria.Append(")");
@@ -313,7 +313,7 @@ namespace Welnetix.OmniSearch.Configuration {
         }
         
         public override void OnSelectInvertClicked(object sender, OmniSearchEventArgs e) {
-            this.Select(checkboxListType.SelectType.Toggle, e);
+            this.Select(checkboxListType.SelectType.Invert, e);
         }
         
         public void OnSelectedIndexChanged(object sender, OmniSearchEventArgs e) {
@@ -367,7 +367,7 @@ namespace Welnetix.OmniSearch.Configuration {
                     if ((criteriaCount > 0)) {
                         criteriaList.Append(",");
                     }
-                    criteriaList.Append(string.Format(criteriaFormat, QuoteValue(entries[i].CriteriaValue)));
+                    criteriaList.Append(string.Format(criteriaFormat, entries[i].CriteriaValue));
                     criteriaCount = (criteriaCount + 1);
                 }
             }
@@ -378,13 +378,6 @@ namespace Welnetix.OmniSearch.Configuration {
                 return string.Format("{0} in ({1})", this.CriteriaColumn, criteriaList.ToString());
             }
             return null;
-        }
-
-        private static string QuoteValue(string value) {
-            if ((value == null)) {
-                return null;
-            }
-            return value.Replace("'", "''");
         }
 
         private long CalculateRowCount(CheckBoxEntry[] entries) {
@@ -466,7 +459,7 @@ namespace Welnetix.OmniSearch.Configuration {
         public enum SelectType {
             All = 0,
             None = 1,
-            Toggle = 2,
+            Invert = 2,
         }
     }
     

@@ -245,7 +245,7 @@ namespace Welnetix.OmniSearch.Configuration
         public pagingType()
         {
             this.numPerPage = 10;
-            this.pageControlLocation = locationType.TOP;
+            this.pageControlLocation = locationType.top;
             this.pageControlLocationSpecified = true;
         }
 
