@@ -176,6 +176,7 @@ namespace Welnetix.OmniAccess.EA {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="Welnetix")]
     public enum databaseTypeType {
         FLATFILE,
+        ODBC,
         NONE,
         ORACLE,
         SQLSERVER,

@@ -415,7 +415,7 @@ namespace Welnetix.Metadata
 		SMALLINT = 7,
 		STRING = 3,
 		TINYINT = 6,
-		UNKNOWN = 0,
+		NONE = 0,
 		UNSIGNED_BIGINT = 12,
 		UNSIGNED_INTEGER = 9,
 		UNSIGNED_SMALLINT = 11,
@@ -545,6 +545,7 @@ namespace Welnetix.Metadata
 		FOREIGN = 1,
 		PRIMARY = 0,
 		UNIQUE = 2,
+		UniqueIndex = 4,
 	}
 }
 
@@ -640,6 +641,11 @@ namespace Welnetix.Metadata
 		ORACLE = 1,
 		SQLSERVER = 2,
 		UNKNOWN = -1,
+		Heap = 5,
+		Sequential = 6,
+		Partition = 7,
+		CustomFile = 8,
+		LargeMemory = 9,
 	}
 }
 
@@ -764,14 +770,15 @@ namespace Welnetix
 namespace Welnetix.Metadata
 {
 	/// <summary>
-	/// DEFAULT is 2, while 0 is CASE_SENSITIVE, so an unset value already picks a concrete case
+	/// DEFAULT is 2, while 0 is Sensitive, so an unset value already picks a concrete case
 	/// rule.
 	/// </summary>
 	public enum OdxIndexCaseType
 	{
-		CASE_INSENSITIVE = 1,
-		CASE_SENSITIVE = 0,
+		Insensitive = 1,
+		Sensitive = 0,
 		DEFAULT = 2,
+		Both = 3,
 	}
 }
 
@@ -847,14 +854,15 @@ namespace Welnetix.Metadata
 	public enum OdxIndexOptionType
 	{
 		AGGREGATIONS = 8,
-		BITMAP = 2,
-		EXCLUDED_WORDS = 6,
-		KEYWORDING = 0,
-		PHONETIC = 7,
-		PROXIMITY = 1,
-		RECORD_COMPLEX = 5,
+		Bitmap = 2,
+		Excluded = 6,
+		Keywording = 0,
+		Phonetic = 7,
+		Proximity = 1,
+		RecordComplex = 5,
 		RECORD_SPECIFIC = 4,
-		STANDALONE = 3,
+		Standalone = 3,
+		PrejoinedTable = 9,
 	}
 }
 
@@ -920,6 +928,19 @@ namespace Welnetix.Metadata
 		NATIVE = 4,
 		WELNETIX = 0,
 		QUICKTEXT = 1,
+		Table = 5,
+		Word = 6,
+		Name = 7,
+		File = 8,
+		Key = 9,
+		Column = 10,
+		Index = 11,
+		Inverted = 12,
+		Subindex = 13,
+		INDICATOR = 14,
+		RANGE = 15,
+		SEGMENTED = 16,
+		FULLTEXTSEARCH = 17,
 	}
 }
 
@@ -1194,6 +1215,7 @@ namespace Welnetix.Metadata
 		PARTITIONED_TABLE = 1,
 		ROLLUP_TABLE = 2,
 		TABLE = 0,
+		Enterprise = 3,
 	}
 }
 
@@ -1236,14 +1258,14 @@ namespace dl
 namespace Welnetix.Metadata
 {
 	/// <summary>
-	/// UNKNOWN is 0, so sample data with no layout set reads as UNKNOWN.
+	/// Unknown is 0, so sample data with no layout set reads as Unknown.
 	/// </summary>
 	public enum SampleDataType
 	{
-		COMMA_SEPARATED = 3,
-		FIXED_LENGTH = 1,
-		OTHER_DELIMITED = 4,
-		TAB_DELIMITED = 2,
-		UNKNOWN = 0,
+		Comma = 3,
+		Fixed = 1,
+		Other = 4,
+		Tab = 2,
+		Unknown = 0,
 	}
 }

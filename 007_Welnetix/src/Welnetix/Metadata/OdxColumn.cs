@@ -73,12 +73,12 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// Creates an OdxColumn object from a pointer to 
-		/// an E_V$COLUMN structure.
+		/// Creates an OdxColumn object from its
+		/// column element of the environment XML.
 		/// </summary>
 		/// <param name="tbl">A reference to the parent table</param>
-		/// <param name="col">A pointer to the E_V$COLUMN structure</param>
-		internal unsafe OdxColumn(OdxTable tbl, column * col)
+		/// <param name="col">The column element</param>
+		internal OdxColumn(OdxTable tbl, System.Xml.XmlElement col)
 		{
 			Table = tbl;
 			UpdateData(false, col);
@@ -103,7 +103,7 @@ namespace Welnetix.Metadata
 			Physical = string.Empty;
 			Datatype = new OdxColumnDatatype(
 				this,
-				OdxColumnDatatypeType.UNKNOWN,
+				OdxColumnDatatypeType.NONE,
 				0);
 			Usage = string.Empty;
 			m_formatPresent = false;

@@ -114,7 +114,7 @@ namespace Welnetix.Metadata
 			return odxColumnDatatype;
 		}
 
-		private unsafe void FormatOutput()
+		private void FormatOutput()
 		{
 			// An OA type of 0 means no datatype, so the display string is empty and length is left
 			// alone.
@@ -127,9 +127,9 @@ namespace Welnetix.Metadata
 			// effect of formatting.
 			if (m_length == 0)
 			{
-				m_length = Module1.dl_datatype_default_length(m_oaType);
+				m_length = DefaultLength(m_oaType);
 			}
-			string text = new string(Module1.dl_data_syntax_string(m_oaType, m_length));
+			string text = SyntaxString(m_oaType, m_length);
 			// Underscores in the syntax string become spaces for display.
 			m_strDatatype = text.Replace("_", " ");
 		}

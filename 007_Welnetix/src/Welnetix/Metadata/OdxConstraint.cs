@@ -213,7 +213,7 @@ namespace Welnetix.Metadata
 			}
 		}
 
-		internal unsafe OdxConstraint(OdxTable tbl, constraint * constr)
+		internal OdxConstraint(OdxTable tbl, System.Xml.XmlElement constr)
 		{
 			Table = tbl;
 			ReferenceConstraint = null;

@@ -28,9 +28,9 @@ namespace Welnetix.Metadata
 		}
 		#endregion //object overrides
 
-		internal unsafe OdxConstraintColumn(
+		internal OdxConstraintColumn(
 			OdxConstraint constr,
-			constraintColumn * col)
+			System.Xml.XmlElement col)
 		{
 			Constraint = constr;
 			UpdateData(false, col);
@@ -62,7 +62,7 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// The clone keeps only the column name; Column stays null until UpdateReferences runs
+		/// The clone keeps only the current column name; Column stays null until UpdateReferences runs
 		/// against the new table.
 		/// </summary>
 		internal void Clone(
@@ -72,7 +72,7 @@ namespace Welnetix.Metadata
 			target.Constraint = constr;
 			target.Number = Number;
 			target.Column = null;
-			target.m_name = m_name;
+			target.m_name = Column == null ? m_name : Column.Name;
 		}
 	}
 }

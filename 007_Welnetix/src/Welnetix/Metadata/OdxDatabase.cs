@@ -217,7 +217,7 @@ namespace Welnetix.Metadata {
         /// <summary>
         /// Internal. Create database object with actual database.
         /// </summary>
-        internal unsafe OdxDatabase(OdxEnvironment env, database* db) {
+        internal OdxDatabase(OdxEnvironment env, System.Xml.XmlElement db) {
             Environment = env;
             UpdateData(false, db);
             // References are resolved only after every table and group has been read.
@@ -333,6 +333,9 @@ namespace Welnetix.Metadata {
         /// Internal. Used by OdxDatabase.Add only.
         /// </summary>
         internal void AddIndexGroup(OdxIndexGroup indexGroup) {
+            List<OdxIndexGroup> groups = new List<OdxIndexGroup>(IndexGroups);
+            groups.Add(indexGroup);
+            IndexGroups = groups.ToArray();
         }
 
         /// <summary>
@@ -341,8 +344,8 @@ namespace Welnetix.Metadata {
         /// <param name="indexGroup">Index group to be deleted from database reference.</param>
         internal void DeleteIndexGroup(OdxIndexGroup indexGroup) {
             // Both arrays are updated, since a group may sit in both.
-            IndexGroups = Module1.chb(IndexGroups, indexGroup);
-            MultiTableIndexGroups = Module1.chb(MultiTableIndexGroups, indexGroup);
+            IndexGroups = RemoveIndexGroup(IndexGroups, indexGroup);
+            MultiTableIndexGroups = RemoveIndexGroup(MultiTableIndexGroups, indexGroup);
         }
 
         /// <summary>

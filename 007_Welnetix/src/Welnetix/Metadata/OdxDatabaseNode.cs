@@ -118,7 +118,7 @@ namespace Welnetix.Metadata {
         /// <summary>
         /// Internal. Used by constructors only.
         /// </summary>
-        internal unsafe OdxDatabaseNode(OdxDatabase db, node1* node) {
+        internal OdxDatabaseNode(OdxDatabase db, System.Xml.XmlElement node) {
             Database = db;
             // Database must be set before UpdateData fills the remaining fields.
             UpdateData(false, node);

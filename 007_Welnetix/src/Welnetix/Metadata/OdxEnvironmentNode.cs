@@ -38,7 +38,7 @@ namespace Welnetix.Metadata {
             return Name;
         }
 
-        internal unsafe OdxEnvironmentNode(OdxEnvironment env, node* node) {
+        internal OdxEnvironmentNode(OdxEnvironment env, System.Xml.XmlElement node) {
             Environment = env;
             UpdateData(false, node);
         }

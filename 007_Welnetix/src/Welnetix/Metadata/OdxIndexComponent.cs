@@ -27,7 +27,7 @@ namespace Welnetix.Metadata
 		/// <summary>
 		/// Name-based column lookup is deferred to UpdateReferences.
 		/// </summary>
-		internal unsafe OdxIndexComponent(OdxIndex idx, indexComponent * comp)
+		internal OdxIndexComponent(OdxIndex idx, System.Xml.XmlElement comp)
 		{
 			Index = idx;
 			UpdateData(false, comp);
@@ -86,7 +86,7 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// Column stays null on the copy and is re-resolved from m_columnName.
+		/// Column stays null on the copy and is re-resolved by the current column name.
 		/// </summary>
 		internal void Clone(OdxIndex idx, OdxIndexComponent target)
 		{
@@ -95,7 +95,7 @@ namespace Welnetix.Metadata
 			target.Column = null;
 			target.StartByte = StartByte;
 			target.Length = Length;
-			target.m_columnName = m_columnName;
+			target.m_columnName = Column == null ? m_columnName : Column.Name;
 		}
 	}
 }

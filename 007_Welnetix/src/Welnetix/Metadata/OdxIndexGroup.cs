@@ -140,11 +140,17 @@ namespace Welnetix.Metadata {
         /// </summary>
         /// <param name="odxTable"></param>
         internal OdxIndexGroup(OdxTable odxTable) {
+            Database = odxTable.Database;
+            Name = OdxTable.UniqueName("IG", Database.IndexGroups);
+            OwnerTable = odxTable;
+            m_ownerTableName = odxTable.Name;
+            SingleTable = true;
+            Indexes = new OdxIndexGroupIndex[0];
         }
         /// <summary>
         /// Internal. Used by concstructors only.
         /// </summary>
-        internal unsafe OdxIndexGroup(OdxDatabase db, indexGroup* idxGroup) {
+        internal OdxIndexGroup(OdxDatabase db, System.Xml.XmlElement idxGroup) {
             Database = db;
             // Database must be set before UpdateData, which may rely on it.
             UpdateData(false, idxGroup);

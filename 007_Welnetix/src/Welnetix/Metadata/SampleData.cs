@@ -2,7 +2,7 @@ using System;
 
 namespace Welnetix.Metadata
 {
-    public class SampleData
+    public partial class SampleData
     {
         public byte[] NativeData;
 
@@ -29,7 +29,7 @@ namespace Welnetix.Metadata
 
         public String[] ColumnNames;
 
-        public LanridorColumnDatatype[] ColumnDatatypes;
+        public OdxColumnDatatype[] ColumnDatatypes;
 
         // count of rows
         public Int32 RowCount;
@@ -48,7 +48,7 @@ namespace Welnetix.Metadata
         /// </summary>
         private void Init()
         {
-            this.DataType = SampleDataType.UNKNOWN;
+            this.DataType = SampleDataType.Unknown;
             // The escape and separator strings start empty rather than null.
             this.EscapeString = String.Empty;
             this.RecordSeparator = String.Empty;
