@@ -111,7 +111,7 @@ namespace Welnetix.OmniSearch.Windows
 				if (entries.Length == 0) return;
 				SuspendLayout();
 				int columnCount = 0, rowCount = 0;
-				controlView.CalcSize(entries.Length, ref columnCount, ref rowCount);
+				controlView.CalcSize(entries.Length, out columnCount, out rowCount);
 				_reqColumnCount = columnCount;
 				// Slots are filled down each column, then across. Slots left over after the last
 				// entry stay null, and every loop over _items skips them.

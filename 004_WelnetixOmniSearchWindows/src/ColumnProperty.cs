@@ -162,7 +162,7 @@ namespace Welnetix.OmniSearch.Windows
             this.Text = ColumnProperty.ProperCase(column.Name);
             // Cardinality from 1 to 99 gives a single-choice control; 0, 100 or more gives free
             // entry.
-            this.ControlType = (column.Cardinality > 0 && column.Cardinality < 100) ? ControlType.Single : ControlType.Free;
+            this.ControlType = (column.Cardinality > 0 && column.Cardinality < 100) ? ControlType.DropDownList : ControlType.TextBox;
             if (column.Index != null)
             {
                 // Left null when the column has no index.
@@ -189,11 +189,11 @@ namespace Welnetix.OmniSearch.Windows
             get
             {
                 return new ControlType[] {
-                    ControlType.Single,
-                    ControlType.Multiple,
-                    ControlType.Range,
-                    ControlType.None,
-                    ControlType.Free
+                    ControlType.DropDownList,
+                    ControlType.CheckBoxList,
+                    ControlType.RangeSlider,
+                    ControlType.Slider,
+                    ControlType.TextBox
                 };
             }
         }

@@ -10,7 +10,6 @@ namespace Welnetix.OmniSearch.Windows
 
     using Welnetix.Metadata;
     using Welnetix.OmniSearch.Configuration;
-    using OdxOaCli;
     using System.Drawing;
 
     /// <summary>
@@ -587,7 +586,7 @@ namespace Welnetix.OmniSearch.Windows
 
             // invoke initializer
             OmniSearchSql win = FindSqlWindow();
-            // FindSqlWindow searches _currentPage, so this call must follow SetupSinglePage.
+            // FindSqlWindow searches the current page, so this call must follow SetupSinglePage.
             win.InitializeFromOdxAdmin(initialSql);
         }
 
@@ -1156,18 +1155,19 @@ namespace Welnetix.OmniSearch.Windows
         #region private methods
 
         /// <summary>
-        /// Finds the SQL window in the current page.
+        /// Finds the SQL window in the given page, or else in the current page.
         /// </summary>
+        /// <param name="page">The page to search, or null for the current page.</param>
         /// <returns>The OmniSearchSql window, or null if not found.</returns>
-        internal OmniSearchSql FindSqlWindow()
+        internal OmniSearchSql FindSqlWindow(OmniSearchPage page = null)
         {
             OmniSearchSql win = null;
 
-            // Searches only _currentPage, so in tabbed mode, where it is null, this always returns
-            // null. The path is page, its SplitContainer, the TableLayoutPanel in Panel1, the
-            // control at column 0 row 1, and that split's first Panel1 control; any type mismatch
-            // along it returns null.
-            SplitContainer split = _currentPage != null ? _currentPage.Controls[0] as SplitContainer : null;
+            // The path is page, its SplitContainer, the TableLayoutPanel in Panel1, the control at
+            // column 0 row 1, and that split's first Panel1 control; any type mismatch along it
+            // returns null.
+            page = page ?? CurrentPage;
+            SplitContainer split = page != null ? page.Controls[0] as SplitContainer : null;
             if (split != null)
             {
                 // control in panel for row 0 should be grid split
@@ -1348,10 +1348,8 @@ namespace Welnetix.OmniSearch.Windows
         private void WriteQuery(OmniSearchPage page, string filename = null)
         {
             // check for open sql window
-            OmniSearchSql win = FindSqlWindow();
-            // Pushes the SQL window's input into the page so page.Write includes it. FindSqlWindow
-            // looks at _currentPage rather than the page argument, so this only happens in
-            // single-page mode.
+            OmniSearchSql win = FindSqlWindow(page);
+            // Pushes the SQL window's input into the page so page.Write includes it.
             if (win != null)
             {
                 // save input setting to page prior to save
@@ -1370,7 +1368,7 @@ namespace Welnetix.OmniSearch.Windows
         private void SetupSinglePage(OmniSearchPage page)
         {
             // Switches to single-page mode. _currentPage now overrides the tab selection in
-            // CurrentPage and FindSqlWindow, and _pageList enumerates only this page.
+            // CurrentPage, and _pageList enumerates only this page.
             _currentPage = page;
 
             // The control's Text mirrors the page title, and OnTextChanged keeps it in step.

@@ -82,14 +82,14 @@ namespace Welnetix.OmniSearch.Windows
                 return;
 
             string text = _data.TitleText;
-            if (text != null && _data.title.displayState != Configuration.displayStateType.HelpOnlyInSession)
+            if (text != null && _data.title.displayState != Configuration.displayStateType.none)
             {
                 OmniSearchLiteral ctl = new OmniSearchLiteral( text, compositeData);
                 ctl.Bold = true;
                 tlp.Controls.Add(ctl, 0, AddRow(tlp));
             }
             text = _data.TopText;
-            if (text != null && _data.topText.displayState != Configuration.displayStateType.HelpOnlyInSession)
+            if (text != null && _data.topText.displayState != Configuration.displayStateType.none)
                 tlp.Controls.Add(new OmniSearchLiteral( text, compositeData ), 0, AddRow(tlp));
 
             // Inline help appears only when a close delegate is given; a null delegate skips help
@@ -112,7 +112,7 @@ namespace Welnetix.OmniSearch.Windows
             }
             tlp.Controls.Add(content as Control, 0, AddRow(tlp));
             text = _data.BottomText;
-            if (text != null && _data.bottomText.displayState != Configuration.displayStateType.HelpOnlyInSession)
+            if (text != null && _data.bottomText.displayState != Configuration.displayStateType.none)
                 tlp.Controls.Add( new OmniSearchLiteral( text, compositeData), 0, AddRow(tlp));
         }
 

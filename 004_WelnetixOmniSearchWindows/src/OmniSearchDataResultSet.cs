@@ -6,7 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Welnetix.OmniSearch.Configuration;
-using OmniSearchPanel;
+using static Welnetix.OmniSearch.Windows.OmniSearchPanel;
 
 namespace Welnetix.OmniSearch.Windows
 {

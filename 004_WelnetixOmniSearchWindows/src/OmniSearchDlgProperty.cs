@@ -524,17 +524,17 @@ namespace Welnetix.OmniSearch.Windows
         }
 
         /// <summary>
-        /// When the default control type is CheckedListBox, any selected column of ComboBox type
+        /// When the default control type is CheckBoxList, any selected column of DropDownList type
         /// stops the dialog from closing.
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            if (_defaultControlType == ControlType.CheckedListBox)
+            if (_defaultControlType == ControlType.CheckBoxList)
             {
                 for (int row = 0; row < dgvColumns.Rows.Count; row++)
                 {
                     ColumnProperty col = (ColumnProperty)dgvColumns[ColumnName.Index, row].Value;
-                    if (col.Selected && col.ControlType == ControlType.ComboBox)
+                    if (col.Selected && col.ControlType == ControlType.DropDownList)
                     {
                         OmniSearchDlgMessage.ShowError(null, "CheckBoxList control is not allowed");
                         return;

@@ -153,9 +153,9 @@ namespace Welnetix.OmniSearch.Windows
             StartTime = DateTime.Now;
             OnTimerElapsed();
 
-            // The task has to start before ShowDialog, because ShowDialog blocks until the
-            // completion callback closes PopupForm.
-            PerformTask(task);
+            // ShowDialog blocks until the completion callback closes PopupForm. The task starts
+            // once the popup is shown, so its window handles exist for that callback.
+            PopupForm.Shown += (s, a) => PerformTask(task);
             PopupForm.ShowDialog(owner);
         }
 

@@ -128,7 +128,7 @@ namespace Welnetix.OmniSearch.Windows
 
             // Replaces the starter panel with the query's runtime control.
             Controls.Clear();
-            Controls.Add(_compositeData.CreateRuntimeControl(null, true));
+            Controls.Add((Control)_compositeData.CreateRuntimeControl(null, true));
  
             AddConfiguration();
 
@@ -315,9 +315,10 @@ namespace Welnetix.OmniSearch.Windows
 
         internal void ExportQuery()
         {
-            // The export needs the "ac_result" control holding a result set, and it throws if that
-            // is missing.
-            controlsTypeControl cntl = _compositeData.Configuration.FindControl("ac_result", false);
+            // The export needs the "ac_result" (ActiveCount) or "ps_result" (PowerSearch) control
+            // of the page's display holding a result set, and it throws if that is missing.
+            string resultID = _compositeData.Display.displayID == "power_search" ? "ps_result" : "ac_result";
+            controlsTypeControl cntl = _compositeData.Configuration.FindControl(resultID, false);
             if (cntl == null) throw new Exception("Internal error, unable to find the result control");
             dataResultSetType dataCntl = cntl.Item as dataResultSetType;
             if (dataCntl == null) throw new Exception("Internal error, unable to find the data result set object");
@@ -491,7 +492,7 @@ namespace Welnetix.OmniSearch.Windows
             }
 
             Controls.Clear();
-            Controls.Add(_compositeData.CreateRuntimeControl(type, true));
+            Controls.Add((Control)_compositeData.CreateRuntimeControl(type, true));
             _compositeData.PerformEventCompleted(true);
             // The tab text, such as "Query2.xml", becomes the file name so the title can show the
             // unsaved mark. An empty text leaves UpdateTitle without a name, so it does not change

@@ -259,12 +259,12 @@ namespace Welnetix.OmniSearch.Windows
                     {
                         ColumnProperty columnProp = new ColumnProperty(table.Columns[i]);
                         columnProp.TableProperty = tableProp;
-                        // A criteria tree preselects columns whose type is checkboxDefaultChecked.
-                        // PowerSearch preselects columns of type powersearch.
+                        // A criteria tree preselects columns whose type is CheckBoxList.
+                        // PowerSearch preselects columns of type DropDownList.
                         if(_data.panelType == panelTypeType.treenode)
-                           columnProp.Selected = columnProp.ControlType == ControlType.checkboxDefaultChecked;
+                           columnProp.Selected = columnProp.ControlType == ControlType.CheckBoxList;
                         else
-                            columnProp.Selected = columnProp.ControlType == ControlType.powersearch;
+                            columnProp.Selected = columnProp.ControlType == ControlType.DropDownList;
                         if (columnProp.Selected)
                             selectedCount++;
                         tableProp.Columns[i] = columnProp;
@@ -288,7 +288,7 @@ namespace Welnetix.OmniSearch.Windows
                     else
                     {
                         dlg.Text = "Add PowerSearch Columns";
-                        dlg.DefaultControlType = ControlType.powersearch;
+                        dlg.DefaultControlType = ControlType.DropDownList;
                         dlg.HideNodeText();
                         if (dlg.ShowDialog(this) == DialogResult.OK)
                             AddPowerSearch(dlg.SelectedTable);
@@ -538,7 +538,7 @@ namespace Welnetix.OmniSearch.Windows
                 _psTableProp = CreateTableProperty();
             OmniSearchDlgProperty dlg = new OmniSearchDlgProperty(_compositeData);
             dlg.Text = "Edit PowerSearch Columns";
-            dlg.DefaultControlType = ControlType.powersearch;
+            dlg.DefaultControlType = ControlType.DropDownList;
             dlg.HideNodeText();
             dlg.Initialize(_psTableProp);
             if (dlg.ShowDialog(this) != DialogResult.OK)
@@ -944,8 +944,8 @@ namespace Welnetix.OmniSearch.Windows
             int row = 0, column = 0;
             switch (_data.displayOrder)
             {
-                case displayOrderType.topToBottom:
-                case displayOrderType.bottomToTop:
+                case displayOrderType.first_child:
+                case displayOrderType.last_sibling:
                     // The single column style is created once, by the first child.
                     if (_content.ColumnStyles.Count == 0)
                     {
@@ -955,7 +955,7 @@ namespace Welnetix.OmniSearch.Windows
                     else
                         column = _content.ColumnCount - 1;
                     _content.RowCount++;
-                    if (newPanel && _data.displayOrder == displayOrderType.topToBottom && _content.RowCount > 1)
+                    if (newPanel && _data.displayOrder == displayOrderType.first_child && _content.RowCount > 1)
                     {
                         _content.RowStyles.Insert(0, new RowStyle());
                         row = 0;
@@ -971,8 +971,8 @@ namespace Welnetix.OmniSearch.Windows
                     else
                         row = _content.RowStyles.Add(new RowStyle());
                     break;
-                case displayOrderType.leftToRight:
-                case displayOrderType.rightToLeft:
+                case displayOrderType.prev_sibling:
+                case displayOrderType.next_sibling:
                     if (_content.RowCount == 0)
                     {
                         _content.RowCount++;
@@ -981,7 +981,7 @@ namespace Welnetix.OmniSearch.Windows
                     else
                         row = _content.RowCount - 1;
                     _content.ColumnCount++;
-                    if (newPanel && _data.displayOrder == displayOrderType.rightToLeft && _content.ColumnCount > 1)
+                    if (newPanel && _data.displayOrder == displayOrderType.next_sibling && _content.ColumnCount > 1)
                     {
                         _content.ColumnStyles.Insert(0, new ColumnStyle());
                         column = 0;
@@ -1331,7 +1331,7 @@ namespace Welnetix.OmniSearch.Windows
             public PictureBox AddLink(Bitmap image)
             {
                 PictureBox link = new PictureBox();
-                link.BeginInit();
+                ((System.ComponentModel.ISupportInitialize)link).BeginInit();
                 link.Cursor = Cursors.Hand;
                 link.Image = image;
                 link.SizeMode = PictureBoxSizeMode.AutoSize;
@@ -1341,7 +1341,7 @@ namespace Welnetix.OmniSearch.Windows
                 ColumnCount++;
                 ColumnStyles.Add(new ColumnStyle());
                 Controls.Add(link, ColumnCount - 1, 0);
-                link.EndInit();
+                ((System.ComponentModel.ISupportInitialize)link).EndInit();
                 return link;
             }
 

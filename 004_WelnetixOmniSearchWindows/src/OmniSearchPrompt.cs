@@ -65,27 +65,27 @@ namespace Welnetix.OmniSearch.Windows
             // add the labels
             foreach (labelType label in prompt.label)
             {
-                // A label with no location defaults to Left, and the default is written back onto
+                // A label with no location defaults to left, and the default is written back onto
                 // the label object.
                 if (!label.locationSpecified)
                 {
-                    label.location = locationType.Left;
+                    label.location = locationType.left;
                 }
                 switch (label.location)
                 {
-                    case locationType.Top:
+                    case locationType.top:
                         row = 0;
                         column = 1;
                         break;
-                    case locationType.Bottom:
+                    case locationType.bottom:
                         row = 2;
                         column = 1;
                         break;
-                    case locationType.Right:
+                    case locationType.right:
                         row = 1;
                         column = 2;
                         break;
-                    case locationType.Left:
+                    case locationType.left:
                     default:
                         row = 1;
                         column = 0;
@@ -109,21 +109,21 @@ namespace Welnetix.OmniSearch.Windows
                     literal.AutoSize = true;
                 }
 
-                // Missing alignment defaults to Left and is written back onto the label, as with
+                // Missing alignment defaults to left and is written back onto the label, as with
                 // location.
                 if (!label.alignmentSpecified)
                 {
-                    label.alignment = alignmentType.Left;
+                    label.alignment = alignmentType.left;
                 }
                 switch (label.alignment)
                 {
-                    case alignmentType.Right:
+                    case alignmentType.right:
                         literal.TextAlign = ContentAlignment.MiddleRight;
                         break;
-                    case alignmentType.Center:
+                    case alignmentType.center:
                         literal.TextAlign = ContentAlignment.MiddleCenter;
                         break;
-                    case alignmentType.Left:
+                    case alignmentType.left:
                     default:
                         literal.TextAlign = ContentAlignment.MiddleLeft;
                         break;

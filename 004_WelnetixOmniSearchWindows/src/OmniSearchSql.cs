@@ -413,7 +413,7 @@ namespace Welnetix.OmniSearch.Windows
             }
         }
 
-        internal void InitializeFromLanridorAdmin(string initialSql = null)
+        internal void InitializeFromOdxAdmin(string initialSql = null)
         {
             // Blank initial SQL keeps the current text.
             if (!string.IsNullOrWhiteSpace(initialSql))
@@ -739,7 +739,7 @@ namespace Welnetix.OmniSearch.Windows
             panel.InitializeControls(compositeData.Configuration, false);
 
             // Locate the resultSet control needed for display
-            controlsTypeControl tdc = panel.FindControl(ItemChoiceType2.resultSetControl);
+            controlsTypeControl tdc = panel.FindControl(ItemChoiceType2.dataResultSet);
 
             if (tdc == null)
                 return;
@@ -843,7 +843,7 @@ namespace Welnetix.OmniSearch.Windows
                 catch (Exception ex)
                 {
                     // _cancelled tells a user cancel apart from a driver error.
-                    string error = _cancelled ? "Export cancelled" : OmniSearchOdbc.GetLanridorOdbcMessage(ex);
+                    string error = _cancelled ? "Export cancelled" : OmniSearchOdbc.GetOdxOdbcMessage(ex);
                     DisplayMessage(error, false);
                     return;
                 }
@@ -912,7 +912,7 @@ namespace Welnetix.OmniSearch.Windows
                             // CancelQuery sets _cancelled before cancelling the connection, so a
                             // failure caused by the cancel is reported as a cancel rather than as
                             // a driver error.
-                            string error = _cancelled ? "Query cancelled" : OmniSearchOdbc.GetLanridorOdbcMessage(e);
+                            string error = _cancelled ? "Query cancelled" : OmniSearchOdbc.GetOdxOdbcMessage(e);
                             DisplayMessage(error, false);
                             DisplayTimer(false);
                         }
@@ -950,7 +950,7 @@ namespace Welnetix.OmniSearch.Windows
                 }
                 catch (Exception e)
                 {
-                    DisplayMessage(OmniSearchOdbc.GetLanridorOdbcMessage(e), false);
+                    DisplayMessage(OmniSearchOdbc.GetOdxOdbcMessage(e), false);
                 }
 
                 _message.Invoke(new MethodInvoker(() =>
@@ -1011,7 +1011,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (!string.IsNullOrEmpty(_input.Text))
             {
-                string result = LanridorDL.FormatSql(_input.Text);
+                string result = OdxDL.FormatSql(_input.Text);
                 // Splits the formatted output on ';' and rejoins each non-blank piece with ";\n",
                 // so "a;b;" gives "a;\nb;\n". The empty piece after the last ';' is dropped.
                 string[] statements = result.Split(';');

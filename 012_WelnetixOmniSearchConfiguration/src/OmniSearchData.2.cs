@@ -143,7 +143,7 @@ namespace Welnetix.OmniSearch.Configuration
                     // read. If none were set, the display gets the default options.
                     if (_display.SearchOptions == null)
                     {
-                        _display.SearchOptions = _searchOptions;
+                        _display.SearchOptions = _searchOptions ?? new searchTypeOptionsValues();
                         _searchOptions = null;
                     }
                     return _display.SearchOptions;

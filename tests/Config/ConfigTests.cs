@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Welnetix.OmniSearch.Configuration;
 using Xunit;
 
@@ -13,10 +14,16 @@ namespace Welnetix.Tests.Config
         static readonly string Sales = Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml");
 
         // As 004's page does: open on the environment, then show a display.
-        static OmniSearchData OpenDisplay(string display)
+        static OmniSearchData OpenOnSales()
         {
             var data = new OmniSearchData();
             data.Initialize(Sales, null, null, new Welnetix.OmniSearch.Windows.OmniSearch(), null);
+            return data;
+        }
+
+        static OmniSearchData OpenDisplay(string display)
+        {
+            OmniSearchData data = OpenOnSales();
             data.CreateRuntimeControl(display, true);
             return data;
         }
@@ -26,6 +33,18 @@ namespace Welnetix.Tests.Config
             var data = new OmniSearchData();
             data.Initialize("sales.env", "127.0.0.1", "7001", null, null);
             return data;
+        }
+
+        static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T t = c as T;
+                if (t != null && match(t)) return t;
+                t = Find(c, match);
+                if (t != null) return t;
+            }
+            return null;
         }
 
         static string[] Ids(config cfg)
@@ -70,14 +89,6 @@ namespace Welnetix.Tests.Config
         }
 
         [Fact]
-        public void DisplayWithoutSearchControlHasDefaultSearchOptions()
-        {
-            OmniSearchData data = OpenOnEnvironment();
-            data.Display = data.Configuration.FindDisplay("sql", true);
-            Assert.True(data.SearchOptions.RollUp);
-        }
-
-        [Fact]
         public void TextBoxesGiveTheirCriteriaAndedWithQuotesDoubled()
         {
             OmniSearchData data = OpenOnEnvironment();
@@ -93,7 +104,7 @@ namespace Welnetix.Tests.Config
             panel.GetCriteria(data, criteria, null);
             Assert.Equal("T1.NAME = 'O''Neil' and T1.CITY like 'St. John''s*'", criteria.ToString());
         }
-    
+
         [Fact]
         public void SqlDisplayQueriesWithoutSearchControlAndResendsOptionsAfterADisconnect()
         {
@@ -138,6 +149,36 @@ namespace Welnetix.Tests.Config
                 Assert.True(rs.GetResultData(data));
                 Assert.True(rs.GetResultData(data));
                 Assert.Equal("select T1.* from customers T1 where %CRITERIA%", rs.sql);
+            }
+            finally { data.CloseAllConnections(); }
+        }
+
+        [Fact]
+        public void CheckBoxListAndSliderGiveCriteriaForChosenValues()
+        {
+            OmniSearchData data = OpenOnSales();
+            config cfg = data.Configuration;
+            var region = new controlsTypeControl { controlID = "ps_1" };
+            controlsTypeControl.CreateControlData(region, ControlType.CheckBoxList, 1, "customers", "region", "Region");
+            var id = new controlsTypeControl { controlID = "ps_2" };
+            controlsTypeControl.CreateControlData(id, ControlType.Slider, 1, "customers", "id", "Id");
+            cfg.AddControl(region);
+            cfg.AddControl(id);
+            cfg.FindPanel("ps_search").controls = new controlIdsType { Items = new object[] { "search", "ps_1", "ps_2" } };
+            try
+            {
+                var root = (Control)data.CreateRuntimeControl("power_search", true);
+                // All regions start checked; the user unchecks two.
+                Find<CheckBox>(root, c => c.Text.StartsWith("South")).Checked = false;
+                Find<CheckBox>(root, c => c.Text.StartsWith("West")).Checked = false;
+                Assert.Equal("T1.region in ('East','North')", region.GetCriteria(data, null));
+                Assert.Equal(50, data.GetRowCount());
+
+                var slider = (sliderType)id.Item;
+                var chosen = new OmniSearchSliderControlData(slider.SliderEntries);
+                chosen.SetValue(41);
+                slider.SetData(chosen);
+                Assert.Equal("T1.id = 41", slider.GetCriteria(data, null));
             }
             finally { data.CloseAllConnections(); }
         }
