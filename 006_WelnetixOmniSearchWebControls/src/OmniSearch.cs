@@ -230,7 +230,7 @@ namespace Welnetix.OmniSearch.WebControls
         [Browsable(false)]
         public string OmniSearchTime
         {
-            get { return CompositeData.Clock.GetElapsedTime(OmniSearchClockType.OmniSearch, false); }
+            get { return CompositeData.Clock.GetElapsedTime(OmniSearchClockType.Overhead, false); }
         }
 
         [Browsable(false)]
@@ -690,27 +690,27 @@ namespace Welnetix.OmniSearch.WebControls
         static string[,] _resourceNames = new string[,]
         {   
             {"Welnetix.OmniSearch.WebControls.App_Themes.Default.OmniSearch.css","Default/OmniSearch.css" },
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.down_arrow.gif","Default/Images/down_arrow.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.grid_th_background_1.jpg","Default/Images/grid_th_background_1.jpg"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.grid_th_background_2.jpg","Default/Images/grid_th_background_2.jpg"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.omniSearch-p-ttl-topL.gif","Default/Images/omniSearch-p-ttl-topL.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.omniSearch-p-ttl-topR.gif","Default/Images/omniSearch-p-ttl-topR.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.panel_collapse.gif","Default/Images/panel_collapse.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.panel_expand.gif","Default/Images/panel_expand.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.panel_expand_active.gif","Default/Images/panel_expand_active.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.panel_help.gif","Default/Images/panel_help.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.progress.gif","Default/Images/progress.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.search-topCap.gif","Default/Images/search-topCap.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tab_left.gif","Default/Images/tab_left.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tab_left_on.gif","Default/Images/tab_left_on.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tab_right.gif","Default/Images/tab_right.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tab_right_on.gif","Default/Images/tab_right_on.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.textbox-background.gif","Default/Images/textbox-background.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tree_collapse.gif","Default/Images/tree_collapse.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tree_expand.gif","Default/Images/tree_expand.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tree_item.gif","Default/Images/tree_item.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.tree_visited_item.gif","Default/Images/tree_visited_item.gif"},
-            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.Images.up_arrow.gif","Default/Images/up_arrow.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.down_arrow.gif","Default/images/down_arrow.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.grid_th_background_1.jpg","Default/images/grid_th_background_1.jpg"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.grid_th_background_2.jpg","Default/images/grid_th_background_2.jpg"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.omniSearch-p-ttl-topL.gif","Default/images/omniSearch-p-ttl-topL.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.omniSearch-p-ttl-topR.gif","Default/images/omniSearch-p-ttl-topR.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.panel_collapse.gif","Default/images/panel_collapse.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.panel_expand.gif","Default/images/panel_expand.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.panel_expand_active.gif","Default/images/panel_expand_active.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.panel_help.gif","Default/images/panel_help.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.progress.gif","Default/images/progress.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.search-topCap.gif","Default/images/search-topCap.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tab_left.gif","Default/images/tab_left.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tab_left_on.gif","Default/images/tab_left_on.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tab_right.gif","Default/images/tab_right.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tab_right_on.gif","Default/images/tab_right_on.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.textbox-background.gif","Default/images/textbox-background.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tree_collapse.gif","Default/images/tree_collapse.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tree_expand.gif","Default/images/tree_expand.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tree_item.gif","Default/images/tree_item.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.tree_visited_item.gif","Default/images/tree_visited_item.gif"},
+            {"Welnetix.OmniSearch.WebControls.App_Themes.Default.images.up_arrow.gif","Default/images/up_arrow.gif"},
             {"Welnetix.OmniSearch.WebControls.App_Themes.OmniSearch-common.css","OmniSearch-common.css"}
         };
 

@@ -125,7 +125,7 @@ namespace Welnetix.OmniSearch.WebControls
         /// </summary>
         public void ResetSearch() {
             if (_checkBoxList != null) {
-                _checkBoxList.Select(checkboxListType.SelectType.none);
+                _checkBoxList.Select(checkboxListType.SelectType.None);
             }
         }
 
@@ -316,15 +316,15 @@ namespace Welnetix.OmniSearch.WebControls
 
             public void Select(checkboxListType.SelectType selectType) {
                 switch (selectType) {
-                    case checkboxListType.SelectType.all:
+                    case checkboxListType.SelectType.All:
                         foreach (ListItem item in _items)
                             item.Selected = true;
                         break;
-                    case checkboxListType.SelectType.none:
+                    case checkboxListType.SelectType.None:
                         foreach (ListItem item in _items)
                             item.Selected = false;
                         break;
-                    case checkboxListType.SelectType.invert:
+                    case checkboxListType.SelectType.Invert:
                         foreach (ListItem item in _items)
                             item.Selected = !item.Selected;
                         break;
@@ -338,7 +338,7 @@ namespace Welnetix.OmniSearch.WebControls
                 foreach (CheckBoxEntry entry in entries)
                     _items.Add(new ListItem(entry));
 
-                controlView.CalcSize(_items.Count, ref _columnCount, ref _rowCount);
+                controlView.CalcSize(_items.Count, out _columnCount, out _rowCount);
             }
 
             private void OnCheckedChanged(object sender, EventArgs e) {

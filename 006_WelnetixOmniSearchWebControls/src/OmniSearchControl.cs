@@ -39,7 +39,7 @@ namespace Welnetix.OmniSearch.WebControls
 
             // Hidden panels still get the wrapper boxes but an empty inner control.
             if (panel.Visible)
-                uiControl = ctl.CreateRuntimeControl(compositeData, panel, _data);
+                uiControl = (Control)ctl.CreateRuntimeControl(compositeData, panel, _data);
             else
                 uiControl = new Control();
 

@@ -82,10 +82,10 @@ namespace Welnetix.OmniSearch.WebControls
 
                     if (setInitialView) {
                         switch (_data.trees.initialView) {
-                            case initialViewType.collapseAll:
+                            case initialViewType.allCollapsed:
                                 node.Collapsed = true;
                                 break;
-                            case initialViewType.expandTopLevel:
+                            case initialViewType.firstExpanded:
                                 node.Collapsed = !(level == 1);
                                 break;
                         }

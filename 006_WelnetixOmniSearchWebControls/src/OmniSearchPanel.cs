@@ -84,19 +84,19 @@ namespace Welnetix.OmniSearch.WebControls
 			{
 				switch (_data.panelType)
 				{
-					case panelTypeType.criteria_tree:
+					case panelTypeType.treenode:
 						cssStyle = "omniSearch-pCriteriaTree";
 						break;
 					case panelTypeType.target:
 						cssStyle = "omniSearch-pTarget";
 						break;
-					case panelTypeType.dynamic:
+					case panelTypeType.collapsible:
 						cssStyle = "omniSearch-pDynamic";
 						break;
-					case panelTypeType.data:
+					case panelTypeType.Results:
 						cssStyle = "omniSearch-pDataResultSet";
 						break;
-					case panelTypeType.quick_search:
+					case panelTypeType.powersearch:
 						cssStyle = "omniSearch-pQuickSearch";
 						break;
 					case panelTypeType.info:
@@ -105,7 +105,7 @@ namespace Welnetix.OmniSearch.WebControls
 					case panelTypeType.stats:
 						cssStyle = "omniSearch-pomniSearch-pStats";
 						break;
-					case panelTypeType.help:
+					case panelTypeType.helpcontent:
 						cssStyle = "omniSearch-pHelp";
 						break;
 					case panelTypeType.trace:
@@ -237,7 +237,7 @@ namespace Welnetix.OmniSearch.WebControls
 			{
 				if (_data.tabs == null)
 				{
-					if (_data.panelType == panelTypeType.dynamic)
+					if (_data.panelType == panelTypeType.collapsible)
 					{
 						_collapseLink.Visible = true;
 						_helpLink.Visible = true;
@@ -251,7 +251,7 @@ namespace Welnetix.OmniSearch.WebControls
 					_panelTable.Rows[_topTextIndex].Visible = _data.NeedToDisplay(_data.content.topText);
 					// The content row shows only when there is something to put in it; when it is
 					// hidden, the center text row is shown instead.
-					_panelTable.Rows[_contentIndex].Visible = (_data.panelType == panelTypeType.help || _data.Panels != null || _data.controls != null);
+					_panelTable.Rows[_contentIndex].Visible = (_data.panelType == panelTypeType.helpcontent || _data.Panels != null || _data.controls != null);
 					_panelTable.Rows[_centerTextIndex].Visible = (!_panelTable.Rows[_contentIndex].Visible || _data.NeedToDisplay(_data.content.centerText));
 					_panelTable.Rows[_bottomTextIndex].Visible = _data.NeedToDisplay(_data.content.bottomText);
 				}
@@ -269,7 +269,7 @@ namespace Welnetix.OmniSearch.WebControls
 			}
 			else
 			{
-				if (_data.panelType == panelTypeType.dynamic)
+				if (_data.panelType == panelTypeType.collapsible)
 				{
 					_collapseLink.Visible = false;
 					_helpLink.Visible = false;
@@ -361,7 +361,7 @@ namespace Welnetix.OmniSearch.WebControls
 			}
 			// Help panels create their content cell only when displayOrder is first_child or
 			// last_sibling; otherwise cell is null here.
-			if (_data.panelType == panelTypeType.help)
+			if (_data.panelType == panelTypeType.helpcontent)
 			{
 				_helpDiv = new OmniSearchDiv();
 				_helpDiv.ID = _data.GetHelpID(compositeData);
@@ -450,7 +450,7 @@ namespace Welnetix.OmniSearch.WebControls
 			{
 				string title = _data.content.TitleText;
 				titleCell = null;
-				if (_data.panelType == panelTypeType.dynamic)
+				if (_data.panelType == panelTypeType.collapsible)
 				{
 					if (title == null)
 						title = _data.DynamicTitle;
@@ -487,7 +487,7 @@ namespace Welnetix.OmniSearch.WebControls
 							"Help",
 							_showHelp ? new OmniSearchDelegate(OnCloseHelpClicked) : new OmniSearchDelegate(OnHelpPanelClicked)));
 					}
-					if (_data.panelType == panelTypeType.dynamic)
+					if (_data.panelType == panelTypeType.collapsible)
 					{
 						titleLinksCell.Controls.Add(_collapseLink.Create(compositeData,
 							string.IsNullOrEmpty(_data.collapseImage) ? compositeData.DefaultPanelCollapseImage : _data.collapseImage,

@@ -20,7 +20,7 @@ typedef struct {
 } oastatus;
 
 enum { ERR_ARGUMENT = 1, ERR_TOO_SMALL = 2, ERR_NOT_FOUND = 3, ERR_INVALID = 4,
-       ERR_LICENSE_VALIDATION = 10247, ERR_LICENSE_TRANSFER = 10257 };
+       ERR_LICENSE_REQUEST = 10241, ERR_LICENSE_VALIDATION = 10247, ERR_LICENSE_TRANSFER = 10257 };
 
 static int fail(oastatus *st, int error, const char *fmt, ...)
 {
@@ -191,7 +191,7 @@ static int refuse(oastatus *st, int error)
 }
 
 int dl_license_web_request(const void *in, int n, oastatus *st, void *request, int *requestId)
-{ *requestId = 0; return refuse(st, ERR_LICENSE_VALIDATION); }
+{ *requestId = 0; return refuse(st, ERR_LICENSE_REQUEST); }
 
 int dl_license_web_validate(const void *in, int n, oastatus *st, int max, void *out, int *outSize)
 { *outSize = 0; return refuse(st, ERR_LICENSE_VALIDATION); }
@@ -199,7 +199,7 @@ int dl_license_web_validate(const void *in, int n, oastatus *st, int max, void *
 int dl_license_web_transfer(const void *in, int n, oastatus *st, void *transfer, int *licenseId)
 { *licenseId = 0; return refuse(st, ERR_LICENSE_TRANSFER); }
 
-int dl_license_request_delete(int requestId, oastatus *st) { return refuse(st, ERR_LICENSE_VALIDATION); }
+int dl_license_request_delete(int requestId, oastatus *st) { return refuse(st, ERR_LICENSE_REQUEST); }
 
 int dl_license_transfer_delete(int licenseId, oastatus *st) { return refuse(st, ERR_LICENSE_TRANSFER); }
 

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" %><%@ Import Namespace="System.Configuration" %><%@ Import Namespace="Welnetix.WebServer" %><script runat="server">
+// Licence transfer: License writes the whole response; the page adds nothing.
+void Page_Load(object sender, EventArgs e)
+{
+	new License().Transfer(this, ConfigurationManager.AppSettings["LicenseRecipients"], ConfigurationManager.AppSettings["LicenseRecipientNames"]);
+}
+</script>

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Welnetix.Tests.Web
+{
+    /// <summary>The 006 OmniSearch control on site/Default.aspx over the example environment (customers of examples/sales.sql).</summary>
+    [Collection("Web")]
+    public class OmniSearchPageTests
+    {
+        [Fact]
+        public void PageRendersDisplayWithThemeAndScripts()
+        {
+            var page = new WebPage("Default.aspx");
+            Assert.Equal("100", page.Count);
+            Assert.Contains("Criteria Tree", page.Html);
+            Assert.Contains(">North</label>", page.Html);
+            Assert.Contains("href=\"App_Themes/Default/OmniSearch.css\"", page.Html);
+            // The theme the control installs answers under the paths the pages use.
+            Assert.Equal(200, WebHost.Send(page.Find("src=\"(App_Themes/Default/images/tree_[a-z_]+\\.gif)\"")).Status);
+            string scripts = "";
+            foreach (Match m in Regex.Matches(page.Html, "src=\"/(WebResource\\.axd[^\"]+)\""))
+                scripts += WebHost.Send(m.Groups[1].Value.Replace("&amp;", "&")).Body;
+            foreach (string function in new[] { "acomKeyUp", "onButtonDown", "changeCriteriaTree", "optionsGetArgs", "showHelp" })
+                Assert.Contains("function " + function + "(", scripts);
+        }
+
+        [Fact]
+        public void CriteriaPostBacksNarrowTheCount()
+        {
+            var page = new WebPage("Default.aspx");
+            string east = page.Find("name=\"([^\"]+)\" checked=\"checked\"[^>]*/><label[^>]*>East<");
+            page.PostBack(east, "", east, null);
+            Assert.Equal("75", page.Count);
+            page.PostBack(page.Find("postback=\"__doPostBack\\('([^']+)'"), "1:40");
+            Assert.Equal("30", page.Count);
+            string city = page.Find("<select name=\"([^\"]+)\"");
+            page.PostBack(city, "", city, page.Find("<option value=\"(\\d+)\">Hillview<"));
+            Assert.Equal("6", page.Count);
+
+            var name = new WebPage("Default.aspx");
+            string box = name.Find("name=\"([^\"]+)\" id=\"([^\"]+)\" class=\"txtbox\"");
+            Assert.Contains("kvCustomer 19|1", name.Callback(name.Find("id=\"([^\"]+)\" class=\"txtbox\"") + "~kCustomer 1"));
+            name.PostBack(box, "", box, "Customer 7");
+            Assert.Equal("1", name.Count);
+        }
+
+        [Fact]
+        public void CriteriaTreeNodeAddsItsPanel()
+        {
+            var page = new WebPage("Default.aspx");
+            Assert.DoesNotContain(">Remove<", page.Html);
+            page.PostBack(page.Find("__doPostBack\\(&#39;([^&]+)&#39;,&#39;sel\\|0_0&#39;\\)"), "sel|0_0");
+            Assert.Contains(">Remove<", page.Html);
+            Assert.Contains(">Fairport</label>", page.Html);
+        }
+
+        [Fact]
+        public void SearchBarResetsSavesAndSetsOptions()
+        {
+            var page = new WebPage("Default.aspx");
+            string east = page.Find("name=\"([^\"]+)\" checked=\"checked\"[^>]*/><label[^>]*>East<");
+            page.PostBack(east, "", east, null);
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("100", page.Count);
+
+            string saved = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site", "App_Data", "test-search.xml");
+            File.Delete(saved);
+            page.PostBack(page.Link("Save Search"));
+            page.PostBack("", "", page.Find("Search Name: <input type=\"text\" name=\"([^\"]+)\""), "test-search", page.Find("name=\"([^\"]+)\" value=\"Save\""), "Save");
+            Assert.Contains("<displayID>customers</displayID>", File.ReadAllText(saved));
+
+            string options = page.Find("optionsGetArgs\\(&#39;[^&]+&#39;,&#39;([^&]+)opts&#39;");
+            Assert.Equal("0111", page.Callback(options + "~g"));
+            Assert.Equal("ok", page.Callback(options + "~sp1|a0"));
+            Assert.Equal("1011", page.Callback(options + "~g"));
+        }
+
+        [Fact]
+        public void ResultSetShowsGridPagesAndForm()
+        {
+            var page = new WebPage("Default.aspx");
+            page.PostBack(page.Link("View Rows"));
+            Assert.Contains("<td>Customer 10</td>", page.Html);
+            page.PostBack(page.Link(">"));
+            Assert.Contains("<td>Customer 11</td>", page.Html);
+            Assert.DoesNotContain("<td>Customer 10</td>", page.Html);
+            page.PostBack(page.Link("Form"));
+            Assert.Contains("value=\"Customer 11\"", page.Html);
+        }
+
+        [Fact]
+        public void MissingConfigurationFileIsReported()
+        {
+            string site = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site");
+            File.WriteAllText(Path.Combine(site, "Missing.aspx"),
+                File.ReadAllText(Path.Combine(site, "Default.aspx")).Replace("sales.xml", "none.xml"));
+            var (status, body) = WebHost.Send("Missing.aspx");
+            Assert.Equal(500, status);
+            Assert.Contains("App_Data/none.xml", body);
+        }
+    }
+}
