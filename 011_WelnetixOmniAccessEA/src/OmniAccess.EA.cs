@@ -1026,6 +1026,12 @@ namespace Welnetix.OmniAccess.EA {
             }
         }
         
+        [System.Xml.Serialization.XmlElementAttribute(DataType="nonNegativeInteger")]
+        public string buildElapsed { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="nonNegativeInteger")]
+        public string filesize { get; set; }
+        
         public System.DateTime dateBuilt {
             get {
                 return this.dateBuiltField;

@@ -83,6 +83,8 @@ namespace Welnetix.OmniAccess.EA
             }
         }
         
+        public string options { get; set; }
+        
         public applicationType application {
             get {
                 return this.applicationField;

@@ -400,6 +400,9 @@ namespace Welnetix.OmniAccess.EA
         }
         
         /// <remarks/>
+        public databasesTypeDatabaseController controller { get; set; }
+
+        /// <remarks/>
         public databasesTypeDatabaseStatistics statistics
         {
             get

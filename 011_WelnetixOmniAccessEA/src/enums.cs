@@ -147,6 +147,7 @@ namespace Welnetix.OmniAccess.EA {
         TABLE,
         PARTITIONED,
         ROLLUP,
+        Enterprise,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
@@ -181,6 +182,12 @@ namespace Welnetix.OmniAccess.EA {
         ORACLE,
         SQLSERVER,
         TERADATA,
+        MYSQL,
+        Heap,
+        Sequential,
+        Partition,
+        CustomFile,
+        LargeMemory,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
@@ -209,6 +216,65 @@ namespace Welnetix.OmniAccess.EA {
         UNIQUE,
         regular,
         NATIVE,
+        QUICKTEXT,
+        FULLTEXT,
+        CUSTOM,
+        Table,
+        Word,
+        Name,
+        File,
+        Key,
+        Column,
+        Index,
+        Inverted,
+        Subindex,
+        INDICATOR,
+        RANGE,
+        SEGMENTED,
+        FULLTEXTSEARCH,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="Welnetix")]
+    public enum indexCaseType {
+        Sensitive,
+        Insensitive,
+        Both,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="Welnetix")]
+    public enum indexOptionsEnum {
+        Keywording,
+        Proximity,
+        Bitmap,
+        Standalone,
+        [System.Xml.Serialization.XmlEnumAttribute("RECORD SPECIFIC")]
+        RECORDSPECIFIC,
+        RecordComplex,
+        Excluded,
+        Phonetic,
+        AGGREGATIONS,
+        PrejoinedTable,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="Welnetix")]
+    public enum environmentNodeTypeType {
+        PARTITIONED,
+        UNPARTITIONED,
+        ROLLUP,
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="Welnetix")]
+    public enum tableCachingTypeType {
+        DYNAMIC,
+        NONE,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]

@@ -4,6 +4,7 @@ using System.Linq;
 using Welnetix.Library;
 using Welnetix.Metadata;
 using Xunit;
+using Welnetix.OmniAccess.EA;
 
 namespace Welnetix.Tests.Metadata
 {
@@ -60,6 +61,29 @@ namespace Welnetix.Tests.Metadata
 				Assert.Throws<IOException>(() => env.Write(file, false));
 				env.Write(file, true);
 				AssertModel(Load(File.ReadAllText(file)));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void WrittenEnvironmentReadsBackThroughTheSchemaCheckedModel()
+		{
+			string file = Path.GetTempFileName();
+			try
+			{
+				Load(Xml).Write(file, true);
+				var db = environmentType.Read(file).GetFirstDatabase();
+				var orders = db.GetTable("ORDERS");
+				Assert.Equal(new[] { "ORDERID", "CUSTID" }, orders.GetColumns().Select(c => c.name));
+				Assert.Equal(datatypeType.VARCHAR, db.GetTable("CUSTOMERS").GetColumn("NAME").datatype);
+				Assert.Equal(indexTypeType.Key, orders.GetIndexes().Single().type);
+				Assert.Equal("CUSTID", orders.GetIndexes()[0].indexComponents.indexComponent[0].columnName);
+				Assert.Equal("CUSTOMERS", orders.GetConstraint("FK1").referenceTableName);
+				Assert.Equal(tableConstraintType.PRIMARY, db.GetTable("CUSTOMERS").GetConstraint("PK1").type);
+				Assert.Equal("NAME", db.indexGroups.indexGroup[0].indexGroupIndexes.indexGroupIndex[1].indexName);
 			}
 			finally
 			{

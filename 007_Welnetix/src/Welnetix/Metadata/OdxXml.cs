@@ -13,6 +13,18 @@ namespace Welnetix.Metadata
 	{
 		internal const string Namespace = "Welnetix";
 
+		/// <summary>
+		/// The values the schema (config/Welnetix.xsd) spells otherwise than the enum member.
+		/// </summary>
+		private static readonly Dictionary<object, string> s_schemaNames = new Dictionary<object, string>
+		{
+			{ OdxDatabaseType.FILE, "FLATFILE" },
+			{ OdxDatabaseType.UNKNOWN, "NONE" },
+			{ OdxTableType.PARTITIONED_TABLE, "PARTITIONED" },
+			{ OdxTableType.ROLLUP_TABLE, "ROLLUP" },
+			{ OdxIndexType.WELNETIX, "NORMAL" },
+		};
+
 		internal static XmlElement Child(XmlElement e, string name)
 		{
 			if (e != null)
@@ -60,11 +72,15 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// Matches an enum member by name, ignoring case, spaces and underscores, so the schema's
-		/// "AWAITINGBUILD" reads as AWAITING_BUILD. Empty or unknown text gives def.
+		/// Matches an enum member by its schema name, or by name ignoring case, spaces and
+		/// underscores, so the schema's "AWAITING BUILD" reads as AWAITING_BUILD. Empty or unknown
+		/// text gives def.
 		/// </summary>
 		internal static T Enum<T>(string s, T def)
 		{
+			foreach (KeyValuePair<object, string> p in s_schemaNames)
+				if (p.Key is T && p.Value == s)
+					return (T)p.Key;
 			string key = s.Replace("_", "").Replace(" ", "").ToUpperInvariant();
 			if (key.Length != 0)
 				foreach (T v in System.Enum.GetValues(typeof(T)))
@@ -78,6 +94,8 @@ namespace Welnetix.Metadata
 		/// </summary>
 		internal static string Name(object value)
 		{
+			if (s_schemaNames.TryGetValue(value, out string name))
+				return name;
 			return value.ToString().Replace('_', ' ');
 		}
 
