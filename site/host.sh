@@ -18,9 +18,10 @@ start)
   rm -rf "$site"; mkdir -p "$run" "$site/bin"
   cp -r "$here/." "$site/" && rm "$site/host.sh" "$site/nginx.conf"
   sed -i "s|@ROOT@|$(dirname "$here")|g" "$site"/App_Data/*.xml
-  for a in OmniAccess WebServer OmniSearch.Configuration OmniSearch.WebControls; do cp "$OUT/Welnetix.$a.dll" "$site/bin/"; done
+  for a in OmniAccess WebServer OmniSearch.Configuration OmniSearch.WebControls OmniAccess.DL OmniAccess.EA Web.UI; do cp "$OUT/Welnetix.$a.dll" "$site/bin/"; done
   sed -e "s|@RUN@|$run|g" -e "s|@SITE@|$site|g" -e "s|@PORT@|$port|g" -e "s|@FCGIPORT@|$fport|g" \
     "$here/nginx.conf" > "$run/nginx.conf"
+  cd "$here/.."   # relative datasource files (examples/webui/sales.dsn) are read from the project folder
   fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$fport > "$run/mono.log" 2>&1 &
   echo $! > "$run/mono.pid"
   nginx -p "$run" -c "$run/nginx.conf" || { stop; exit 1; }

@@ -65,7 +65,9 @@ namespace Welnetix.Web.UI {
 
         private void OnExportClicked(object sender, OmniSearchEventArgs e)
         {
+            this._exportAttr.CompositeData = e.CompositeData;   // translates a "~/..." file name
             long rows = this._exportAttr.Export(e.CompositeData);
+            e.CompositeData.PreRenderCompositeControls();   // completes the event first: its PerformPostEventCompleted hides the message
             this._message.Text = String.Format("{0} rows has been exported", rows);
             this._message.Visible = true;
         }

@@ -105,6 +105,7 @@ namespace Welnetix.Web.UI
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            EnsureChildControls();  // registers the panel first where nothing did before Load (Mono restores child state without it), so Create builds it before the postback events
             Create();
         }
 

@@ -654,7 +654,7 @@ namespace Welnetix.Web.UI
                     if (conType.connectionID == connectionID)
                     {
                         if (conType.datasourceType == datasourceTypeType.FILE)
-                            connection = String.Format("FILEDSN={0}", conType.datasourceName);
+                            connection = String.Format("DRIVER={{Welnetix}};FILEDSN={0}", conType.datasourceName);
                         else
                             connection = String.Format("DSN={0}", conType.datasourceName);
                         cmd = new System.Data.Odbc.OdbcCommand(sql, new System.Data.Odbc.OdbcConnection(connection));

@@ -234,6 +234,18 @@ static void fillversions(Dbc *c)
 
 static void slashes(char *s) { for (; *s; s++) if (*s == '\\') *s = '/'; }
 
+/* %VAR% in a file spec expanded from the environment, as the engine's path translate (dl_translate) does. */
+static void expandvars(char *s, int n)
+{
+    char out[1024], name[256]; int o = 0;
+    for (const char *p = s, *e, *v; *p && o < (int)sizeof out - 1; ) {
+        if (*p == '%' && (e = strchr(p + 1, '%')) && snprintf(name, sizeof name, "%.*s", (int)(e - p - 1), p + 1) > 0 && (v = getenv(name))) {
+            o += snprintf(out + o, sizeof out - o, "%s", v); p = e + 1;
+        } else out[o++] = *p++;
+    }
+    out[o < (int)sizeof out ? o : (int)sizeof out - 1] = 0; snprintf(s, n, "%s", out);
+}
+
 /* Value of KEY in a DSN's odbc.ini section, or in a FILEDSN file. */
 static void dsnvalue(const char *dsn, int filedsn, const char *key, char *out, int n)
 {
@@ -969,6 +981,7 @@ static SQLRETURN connect_(Dbc *c, const char *cs)
         if (connvalue(cs, "DSN", dsn, sizeof dsn)) dsnvalue(dsn, 0, "FILESPEC", env, sizeof env);
         else if (connvalue(cs, "FILEDSN", dsn, sizeof dsn)) dsnvalue(dsn, 1, "FILESPEC", env, sizeof env);
     }
+    expandvars(env, sizeof env);
     if (!env[0]) { diag(&c->d, E_CONNECT, "Connection failed: no environment (ENV=, FILESPEC=, DSN= or FILEDSN=)"); return SQL_ERROR; }
     char *file = env;
     c->host[0] = 0; c->port = 0; c->sock = -1;
