@@ -1,32 +1,32 @@
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using Welnetix.Administrator.Panels.Properties;
 
-namespace Welnetix.Administrator.Panels
+namespace Welnetix.Administrator
 {
     /// <summary>
     /// Fields are built once, when the class is first used.
     /// </summary>
-    public static class Resources
+    internal static class WelnetixResources
     {
-        public static Bitmap arrowLeft = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.arrowLeft, Color.White);
-        public static Bitmap arrowRight = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.arrowRight, Color.White);
-        public static Bitmap check = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.check, Color.White);
-        public static Bitmap circle = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.circle, Color.White);
-        public static Bitmap close = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.close, Color.White);
+        public static Bitmap arrowLeft = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.arrowLeft, Color.White);
+        public static Bitmap arrowRight = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.arrowRight, Color.White);
+        public static Bitmap check = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.check, Color.White);
+        public static Bitmap circle = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.circle, Color.White);
+        public static Bitmap close = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.close, Color.White);
         /// <summary>
         /// Black, not White, is made transparent for closecur, delete and the explorer icons, so
         /// their backdrop is black.
         /// </summary>
-        public static Bitmap closecur = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.closecur, Color.Black);
-        public static Bitmap delete = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.delete, Color.Black);
-        public static Bitmap minus = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.minus, Color.White);
-        public static Bitmap plus = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.plus, Color.White);
-        public static Bitmap checkmark = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.checkmark, Color.White);
-        public static Bitmap error = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.error, Color.White);
-        public static Bitmap explorerCollapse = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.explorerCollapse, Color.Black);
-        public static Bitmap explorerExpand = MakeTransparent(global::Welnetix.Administrator.Panels.Properties.Resources.explorerExpand, Color.Black);
+        public static Bitmap closecur = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.closecur, Color.Black);
+        public static Bitmap delete = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.delete, Color.Black);
+        public static Bitmap minus = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.minus, Color.White);
+        public static Bitmap plus = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.plus, Color.White);
+        public static Bitmap checkmark = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.checkmark, Color.White);
+        public static Bitmap error = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.error, Color.White);
+        public static Bitmap explorerCollapse = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.explorerCollapse, Color.Black);
+        public static Bitmap explorerExpand = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.explorerExpand, Color.Black);
+        public static Bitmap environment = MakeTransparent(global::Welnetix.Administrator.Properties.Resources.environment, Color.White);
 
         // Summary:
         //      fills the button's image with a vertical gradient

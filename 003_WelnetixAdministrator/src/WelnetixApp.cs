@@ -30,16 +30,11 @@ namespace Welnetix.Administrator {
 
         p.Start();
 
-        // The hidden form gets its own message loop on a background thread, so Start returns to
-        // the caller and this thread does not keep the process alive.
-        var thread = new Thread(new ThreadStart(() => {
-          Initialize();
-          System.Windows.Forms.Application.Run(this);
-        }));
-        thread.IsBackground = true;
-        thread.Start();
-        // Reading starts only after the UI thread is started, and early lines are buffered until
-        // _form exists.
+        // The hidden form and its tray icon join the caller's message loop: Mono's X11 driver
+        // can't run a second loop beside the main window's (the two take each other's events).
+        Initialize();
+        CreateHandle();
+        // Reading starts only after the tray is set up; early lines are buffered until _form exists.
         p.BeginOutputReadLine();
       }
       catch (Exception e) {

@@ -1,5 +1,6 @@
 using Welnetix.Metadata;
 using Welnetix.OmniSearch.Windows;
+using Welnetix.Administrator.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,13 +12,16 @@ using System.Windows.Forms;
  */
 namespace Welnetix.Administrator
 {
+	using OmniSearch = Welnetix.OmniSearch.Windows.OmniSearch;
+
 	class WelnetixController
 	{
 		private SplitContainer _container;
 		private WelnetixTreeView _explorer = null;
 		private WelnetixTabControl _tabs = null;
 		private WelnetixPanelLink _linkPanel = null;
-		private WelnetixSettings _settings;
+		private const string SETTINGS_FILE = "WelnetixAdministrator.xml";
+		private AdministratorSettings _settings;
 		private List<WelnetixConnection> _odxConnections; //all Welnetix connections
 		private List<WelnetixEnvironmentFile> _odxEnvironmentFiles; //all .ddf connections
 		private int _queryCount; //single quere count
@@ -39,14 +43,14 @@ namespace Welnetix.Administrator
 			set { _tabs = value; }
 		}
 
-		public WelnetixSettings Settings
+		public AdministratorSettings Settings
 		{
 			get { return _settings; }
 		}
 
 		public WelnetixController()
 		{
-			_settings = WelnetixSettings.Read();
+			_settings = AdministratorSettings.Read(SETTINGS_FILE);
 			_odxConnections = new List<WelnetixConnection>();
 			_odxEnvironmentFiles = new List<WelnetixEnvironmentFile>();
 			_queryCount = 1;
@@ -60,7 +64,7 @@ namespace Welnetix.Administrator
 
 			LoadSettings(localHost); //read in settings
 
-			_settings.WindowForm.RestoreState(mainForm);
+			_settings.SetFormPosition(mainForm);
 			_explorer.SelectedNode = _explorer.Nodes[0] as WelnetixTreeNode; //select first item local host
 		}
 
@@ -78,7 +82,7 @@ namespace Welnetix.Administrator
 
 		public void SaveFormChanges(Form mainForm)
 		{
-			_settings.WindowForm.SaveState(mainForm);
+			_settings.SaveFormPosition(mainForm);
 			SaveSettings();
 		}
 
@@ -175,7 +179,7 @@ namespace Welnetix.Administrator
 					// so OnSelected is called by hand in that case.
 					bool still = (_explorer.SelectedNode == _tabs.SelectedTab.TreeNode);
 					_explorer.SelectedNode = _tabs.SelectedTab.TreeNode; //auto select from the tab
-					if (still) { _explorer.SelectedNode.OnSelected(); }
+					if (still) { _explorer.SelectedNode.OnSelected(false); }
 					UpdateMenuUI(_explorer.SelectedNode);
 				}
 				else //query panel
@@ -485,7 +489,7 @@ namespace Welnetix.Administrator
 				{
 					// The counter is passed in so each new query gets its own number; it goes up
 					// only when the query opens.
-					CreateNewQueryFile(dlg.OdxEnvironmentFile, QueryType.Select, null);
+					CreateNewQueryFile(dlg.OdxEnvironmentFile, QueryType.Unknown, null);
 				}
 			}
 		}
@@ -493,7 +497,7 @@ namespace Welnetix.Administrator
 		public void CreateNewQueryFile(WelnetixEnvironmentFile envFile, QueryType queryType, string tableName)
 		{
 			OmniSearch os = new OmniSearch();
-			if (os.OpenQuery(envFile.FullName, envFile.OdxConnection.HostName, envFile.OdxConnection.Port.ToString(), queryType, tableName, _queryCount))
+			if (os.OpenQueryFile(envFile.FullName, envFile.OdxConnection.HostName, envFile.OdxConnection.Port.ToString(), queryType, tableName, _queryCount))
 			{
 				SetupOmniSearch(os); //configure final objects
 				// Incremented only after a successful open, so failed attempts do not skip
@@ -627,7 +631,9 @@ namespace Welnetix.Administrator
 		//close the query control
 		public void CloseFile(OmniSearch os)
 		{
-			if (os.CloseQuery(false)) //prompt if modified
+			CancelEventArgs ce = new CancelEventArgs();
+			os.CloseQuery(ce, false);
+			if (!ce.Cancel) //prompt if modified
 			{
 				os.Dispose();
 			}
@@ -881,7 +887,7 @@ namespace Welnetix.Administrator
 			WelnetixTreeNodeHost odxHostNode = new WelnetixTreeNodeHost(this, localHost);
 			_explorer.AddHostNode(odxHostNode);
 			_odxConnections.Add(localHost);
-			foreach (WelnetixSettings.Host host in _settings.Hosts)
+			foreach (AdministratorSettings.Host host in _settings.Hosts ?? new AdministratorSettings.Host[0])
 			{
 				WelnetixConnection odxConnection;
 				if (localHost != null && localHost.HostName == host.Name)
@@ -901,7 +907,7 @@ namespace Welnetix.Administrator
 					_explorer.AddHostNode(node);
 					_odxConnections.Add(odxConnection);
 				}
-				foreach (WelnetixSettings.File file in host.Environments)
+				foreach (AdministratorSettings.File file in host.WelnetixEnvironments ?? new AdministratorSettings.File[0])
 				{
 					// Entries with no location cannot be opened and are skipped.
 					if (String.IsNullOrWhiteSpace(file.Location)) { continue; }
@@ -918,18 +924,18 @@ namespace Welnetix.Administrator
 		{
 			// Hosts are rebuilt from the tree each time, so the tree order becomes the saved
 			// order.
-			_settings.Hosts.Clear();
+			List<AdministratorSettings.Host> hosts = new List<AdministratorSettings.Host>();
 			foreach (TreeNode node in _explorer.Nodes)
 			{
 				WelnetixTreeNodeHost odxHostNode = node as WelnetixTreeNodeHost;
 				if (odxHostNode != null && odxHostNode.OdxConnection != null)
 				{
-					WelnetixSettings.Host host = new WelnetixSettings.Host();
+					AdministratorSettings.Host host = new AdministratorSettings.Host();
 					host.Name = odxHostNode.Text;
 					host.Port = odxHostNode.OdxConnection.Port;
-					_settings.Hosts.Add(host);
+					hosts.Add(host);
 
-					host.Environments = new List<WelnetixSettings.File>();
+					List<AdministratorSettings.File> environments = new List<AdministratorSettings.File>();
 					foreach (TreeNode subNode in odxHostNode.Nodes)
 					{
 						WelnetixTreeNodeEnvironments odxEnvsNode = subNode as WelnetixTreeNodeEnvironments;
@@ -942,17 +948,19 @@ namespace Welnetix.Administrator
 								// settings.
 								if (odxEnvNode != null && !odxEnvNode.OdxEnvironmentFile.IsNewFile)
 								{
-									WelnetixSettings.File file = new WelnetixSettings.File();
+									AdministratorSettings.File file = new AdministratorSettings.File();
 									file.Name = odxEnvNode.OdxEnvironmentFile.FileID;
 									file.Location = odxEnvNode.OdxEnvironmentFile.FullName;
-									host.Environments.Add(file);
+									environments.Add(file);
 								}
 							}
 						}
 					}
+					host.WelnetixEnvironments = environments.ToArray();
 				}
 			}
-			_settings.Write(); //save settings
+			_settings.Hosts = hosts.ToArray();
+			_settings.Write(SETTINGS_FILE); //save settings
 		}
 
 		WelnetixTreeNodeHost GetHostNode(WelnetixConnection odxConnection)
@@ -990,7 +998,7 @@ namespace Welnetix.Administrator
 		}
 
 		//add / find env file
-		void AddEnvironmentNode(WelnetixEnvironmentFile odxEnvironmentFile, WelnetixTabPage tabPage = null)
+		internal void AddEnvironmentNode(WelnetixEnvironmentFile odxEnvironmentFile, WelnetixTabPage tabPage = null)
 		{
 			WelnetixTreeNodeEnvironment odxEnvNode = null;
 
@@ -1076,7 +1084,9 @@ namespace Welnetix.Administrator
 		//close query control and panel
 		void DisposeOmniSearch(WelnetixTabPage tabPage, OmniSearch os)
 		{
-			if (os.CloseQuery(true)) //prompt if modified
+			CancelEventArgs ce = new CancelEventArgs();
+			os.CloseQuery(ce, true);
+			if (!ce.Cancel) //prompt if modified
 			{
 				try
 				{

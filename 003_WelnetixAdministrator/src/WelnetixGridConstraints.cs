@@ -233,10 +233,10 @@ namespace Welnetix.Administrator
           // The constraint's prejoined table is kept in step with the table's list, keyed by the
           // referenced table's name.
           if ((bool)row.Cells[e.ColumnIndex].Value)
-            constr.PrejoinedTable = _odxTable.AddPrejoinedTable(constr.PrimaryReference.Table.Name);
+            constr.PrejoinedTable = _odxTable.AddPrejoinedTable(constr.ReferenceConstraint.Table.Name);
           else
           {
-            _odxTable.DeletePrejoinedTable(constr.PrimaryReference.Table.Name);
+            _odxTable.DeletePrejoinedTable(constr.ReferenceConstraint.Table.Name);
             constr.PrejoinedTable = null;
           }
           DataChanged(this, EventArgs.Empty);
@@ -283,15 +283,15 @@ namespace Welnetix.Administrator
       row.Cells[COLUMN_TYPE].Value = constr.Type;
       row.Cells[COLUMN_COLUMNS].Value = constr.ColumnNames;
 
-      if (constr.PrimaryReference == null)
+      if (constr.ReferenceConstraint == null)
       {
         row.Cells[COLUMN_REF_TABLE].Value = null;
         row.Cells[COLUMN_REF_CONSTR].Value = null;
       }
       else
       {
-        row.Cells[COLUMN_REF_TABLE].Value = constr.PrimaryReference.Table.Name;
-        row.Cells[COLUMN_REF_CONSTR].Value = constr.PrimaryReference.Name;
+        row.Cells[COLUMN_REF_TABLE].Value = constr.ReferenceConstraint.Table.Name;
+        row.Cells[COLUMN_REF_CONSTR].Value = constr.ReferenceConstraint.Name;
       }
 
       // Only unique indexes can be prejoined; other types get a read-only text cell so no checkbox

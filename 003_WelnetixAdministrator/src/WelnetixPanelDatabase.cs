@@ -265,7 +265,7 @@ namespace Welnetix.Administrator
             dgvTables.AddColumn("DataStorage", "Data Storage", 100, DataGridViewContentAlignment.MiddleRight).Visible
                 = _odxDatabase.Nodes[0].DatabaseType == OdxDatabaseType.LargeMemory;
             dgvTables.AddColumn("IndexStorage", "Index Storage", 100, DataGridViewContentAlignment.MiddleRight);
-            dgvTables.AddDateColumn("DateBuilt", "Last Fully Indexed");
+            dgvTables.AddDateColumn("DateBuilt", "Last Fully Indexed", true);
             dgvTables.AddColumn("Physical", "Physical Name", 0);
 
             dgvTables.AddDeleteColumn();

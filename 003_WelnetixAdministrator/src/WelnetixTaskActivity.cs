@@ -350,7 +350,7 @@ namespace Welnetix.Administrator
                 {
                     // A row with no port that has a tree node, such as a header, is kept while a
                     // port filter is on.
-                    if ((cp == 0) && (_dgvConnections.GetRowTreeNodeType(connRow) != WelnetixDataGridView.TreeNodeTypes.None))
+                    if ((cp == 0) && (_dgvConnections.GetRowTreeNodeType(connRow) != WelnetixDataGridView.RowTreeNodeType.SINGLE))
                     {
                         continue;
                     }

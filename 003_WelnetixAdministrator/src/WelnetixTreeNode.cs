@@ -363,13 +363,13 @@ namespace Welnetix.Administrator
             }, "OpenQuery"));
             ToolStripMenuItem NewMenuItem = new ToolStripMenuItem("New Query");
             NewMenuItem.DropDownItems.Add("ActiveCount", null, (s, a) => {
-                _controller.CreateNewQueryFile(envFile, QueryType.QueryCount, tableName);
+                _controller.CreateNewQueryFile(envFile, QueryType.ActiveCount, tableName);
             });
             NewMenuItem.DropDownItems.Add("PowerSearch", null, (s, a) => {
                 _controller.CreateNewQueryFile(envFile, QueryType.PowerSearch, tableName);
             });
             NewMenuItem.DropDownItems.Add("SQL Window", null, (s, a) => {
-                _controller.CreateNewQueryFile(envFile, QueryType.SQLWindow, tableName);
+                _controller.CreateNewQueryFile(envFile, QueryType.SQL, tableName);
             });
             ContextMenuStrip.Items.Add(NewMenuItem);
             if (separator)

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Threading;
+using Welnetix.OmniAccess;
 using System.Windows.Forms;
 
 namespace Welnetix.Administrator
@@ -166,6 +168,12 @@ namespace Welnetix.Administrator
             // return value reports the final state, even if Connect failed.
             if (!_odxConnection.IsConnected)
             {
+                // The local server is started in the tray when it isn't running, and is waited for.
+                if (_odxConnection.IsLocal && !OdxNS.IsOdxNetRunning(_odxConnection.HostName, _odxConnection.Port)
+                    && new WelnetixApp(_odxConnection.Port).Start())
+                {
+                    for (int i = 0; i < 50 && !OdxNS.IsOdxNetRunning(_odxConnection.HostName, _odxConnection.Port); i++) { Thread.Sleep(100); }
+                }
                 _odxConnection.Connect(false);
                 UpdateNodeIcon();
             }

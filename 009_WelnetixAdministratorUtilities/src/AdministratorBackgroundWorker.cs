@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
-using Welnetix.OmniAccess.OA;
+using Welnetix.OmniAccess;
 using Welnetix.OmniAccess.EA;
 
 namespace Welnetix.Administrator.Utilities

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using AdministratorFileDialog;
-using AdministratorHost.File;
 using Welnetix.Administrator.Utilities.Properties;
 
 namespace Welnetix.Administrator.Utilities
@@ -173,7 +171,7 @@ namespace Welnetix.Administrator.Utilities
             // renames itself Save, and later clicks write them to a file.
             if (this.rtbDetail.Visible)
             {
-                BrowseDialog fd = new BrowseDialog(string.Empty, string.Empty, FileType.Log, false);
+                AdministratorFileDialog.BrowseDialog fd = new AdministratorFileDialog.BrowseDialog(string.Empty, string.Empty, AdministratorHost.File.FileType.Log, false);
                 if (fd.Prompt(this))
                 {
                     // false overwrites any existing file instead of appending to it.

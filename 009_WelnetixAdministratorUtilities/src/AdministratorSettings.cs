@@ -492,6 +492,7 @@ namespace Welnetix.Administrator.Utilities
                 get { return _name; }
                 set { _name = value; }
             }
+            public int Port { get; set; }
             public File[] WelnetixEnvironments
             {
                 get { return _environments; }
