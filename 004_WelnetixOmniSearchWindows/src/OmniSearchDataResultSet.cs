@@ -507,8 +507,9 @@ namespace Welnetix.OmniSearch.Windows
 						this.GridTab.TabPages.RemoveAt(1);
 					}
 				}
-				// The grid is hidden when the statement failed or returned no columns.
-				this.MainGridView.Visible = !this.Data.GridResults[0].Statement.HasError && this.Data.GridResults[0].Statement.ColumnCount != 0;
+				// The grid is hidden when the statement failed or returned no columns. The columns are
+				// read from the fetched data, since a loaded result set has closed its reader.
+				this.MainGridView.Visible = !this.Data.GridResults[0].Statement.HasError && this.Data.GridResults[0].GridData.Columns.Count != 0;
 				this.FillGrid(compositeData, this.MainGridView);
 			}
 			else

@@ -17,7 +17,7 @@ namespace Welnetix.OmniSearch.Windows
         }
 
         public OmniSearchDlgExport(string title, OmniSearchOdbc odbc, string initialDirectory)
-            : base(title, string.Format("File on {0}", odbc.GetHostName()), new SaveFileDialog() { Filter = "CSV (Comma delimited)|*.csv|All Files|*.*", DefaultExt = "csv" }, initialDirectory)
+            : base(title, string.Format("File on {0}", odbc.GetHostName()), new SaveFileDialog() { Filter = "Text Files (*.txt)|*.txt|All Files (*.*)|*.*", DefaultExt = "txt" }, initialDirectory)
         {
             _options = AddText("Options", "tbOptions");
             // Tab-delimited, as the configured exports of OmniSearchData default to.

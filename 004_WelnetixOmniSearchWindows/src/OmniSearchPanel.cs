@@ -70,6 +70,9 @@ namespace Welnetix.OmniSearch.Windows
                 base.OnPaint(e);
                 return;
             }
+            // Under Mono a panel taken out of its parent can still get a paint message.
+            if (Parent == null)
+                return;
             // Draw the parent panel first
             using (Brush br = new SolidBrush(Parent.BackColor))
             using (Brush p = new SolidBrush(BackColor))
@@ -218,11 +221,12 @@ namespace Welnetix.OmniSearch.Windows
                 // It has to be reopened so the link is visible.
                 ShowControls(true, _contentIndex);
             }
-            else if (_data.tabs != null && _data.panelType == panelTypeType.powerexplain)
+            else if (_data.tabs != null && (_data.panelType == panelTypeType.powerexplain || _data.panelType == panelTypeType.Results))
             {
                 // Assumes tab 0 holds a result set and tab 1 holds a plan, which the swap above
                 // guarantees for the result/History/Plan layout. The explain view is pointed at
-                // the result set so both tabs share one result.
+                // the result set so both tabs share one result; the SQL window's Results panel
+                // has the same layout.
                 var plan = _data.tabs[1].controls.List[0].Item as planType;
                 var explain = plan.View as OmniSearchExplainPlan;
                 explain.ResultSetData = _data.tabs[0].controls.List[0].Item as dataResultSetType;
@@ -432,15 +436,17 @@ namespace Welnetix.OmniSearch.Windows
         private void AddPowerSearch(TableProperty selectedTable)
         {
             // Switches the panel to PowerSearch and wraps the content in the same scrolling panel
-            // that CreateRuntimeControl uses for that type.
+            // that CreateRuntimeControl uses for that type. A wrapper that CreateRuntimeControl
+            // already made is replaced, so the content cell holds one panel.
             _data.panelType = panelTypeType.powersearch;
             _content.AutoScroll = true;
             _content.Padding = new Padding(5);
             Panel panel = new Panel();
             panel.Dock = DockStyle.Fill;
             panel.Margin = new Padding(1);
+            Control wrapper = _content.Parent == this ? _content : _content.Parent;
             panel.Controls.Add(_content);
-            Controls.Remove(_content);
+            Controls.Remove(wrapper);
             Controls.Add(panel, 0, _contentIndex);
             ContextMenuStrip = new ContextMenuStrip();
             ContextMenuStrip.Items.Add("Edit PowerSearch Columns", null, OnEditPowerSearch);
@@ -1354,7 +1360,7 @@ namespace Welnetix.OmniSearch.Windows
             protected override void OnPaint(PaintEventArgs e)
             {
                 OmniSearchPanel panel = Parent as OmniSearchPanel;
-                if (panel != null)
+                if (panel != null && panel.Parent != null)
                 {
                     // Corners outside the tab shape take the grandparent's color so the title
                     // blends with what surrounds the panel.

@@ -1285,8 +1285,7 @@ namespace Welnetix.OmniSearch.Configuration {
                     OmniSearchOdbcStatement odbc = compositeData.ExecuteQuery(newSql, this.ConnectionID);
                     if (odbc.HasRows)
                     {
-                        this.GridResults = new GridResult[1];
-                        this.GridResults[0] = new GridResult(odbc, odbc.ResultSet);
+                        this.GridResults = new GridResult[] { new GridResult(odbc, odbc.ResultSet) };
                         if (this.GridResults[0].GridData.Rows.Count < this.GridPaging.numPerPage)
                             this.GridPaging.SetLastPage(false);
                     }

@@ -133,7 +133,9 @@ namespace Welnetix.OmniSearch.Configuration
 			{
 				return;
 			}
-			// Updates the most recent entry; CurrentSql must not be empty.
+			// Updates the most recent entry. A statement read before any was traced, such as the
+			// schema read when a page connects, has none.
+			if (CurrentSql.Count == 0) return;
 			CurrentSql[CurrentSql.Count - 1].Elapsed = clock.GetElapsedTime(OmniSearchClockType.ODBC, false);
 		}
 

@@ -174,6 +174,7 @@ namespace Welnetix.OmniSearch.Configuration {
                 this._view.ResetSearch();
             }
             this._entries = null;
+            this._currentCriteria = null;
         }
         
         public override string GetCriteria(OmniSearchData compositeData, OmniSearchControlItem caller) {

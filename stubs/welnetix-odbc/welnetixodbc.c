@@ -6,7 +6,8 @@
  * node <physical> names its data: DSN=<name> whose Database= (odbc.ini) is a SQLite file, or a SQLite file path
  * (relative to the environment file). Ordinary SQL runs on that data with SQLite; the engine's own statements
  * ($VERSIONS, $environment_xml, SET, RECONNECT, top/skip, EXPORT, system tables ...) are answered from the
- * environment file, the data and this driver's state. It grants no licence: $VERSIONS reports LIC_TYPE "none".
+ * environment file, the data and this driver's state; $ + create statements write an environment file. It grants
+ * no licence: $VERSIONS reports LIC_TYPE "none".
  */
 #define _GNU_SOURCE
 #include <sql.h>
@@ -25,6 +26,7 @@
 #include <errno.h>
 #include <poll.h>
 #include <pthread.h>
+#include <setjmp.h>
 #include <sys/stat.h>
 #include <sys/socket.h>
 #include <sys/time.h>
@@ -121,6 +123,20 @@ static void sadd(Str *s, const char *t, size_t n)
     memcpy(s->p + s->n, t, n); s->n += n; s->p[s->n] = 0;
 }
 static void sputs(Str *s, const char *t) { sadd(s, t, strlen(t)); }
+static void sfmt(Str *s, const char *fmt, ...)
+{
+    va_list ap; char *t;
+    va_start(ap, fmt);
+    if (vasprintf(&t, fmt, ap) >= 0) { sputs(s, t); free(t); }
+    va_end(ap);
+}
+static int readfile(const char *path, Str *o)
+{
+    FILE *f = fopen(path, "r"); char b[4096]; size_t k;
+    while (f && (k = fread(b, 1, sizeof b, f)) > 0) sadd(o, b, k);
+    if (f) fclose(f);
+    return f ? 0 : -1;
+}
 
 /* Runs SQL on the connection's database, ignoring rows. */
 static int run(Dbc *c, const char *sql) { return sqlite3_exec(c->db, sql, NULL, NULL, NULL); }
@@ -283,6 +299,17 @@ static int datapath(const char *val, const char *dir, char *data, int n)
     return data[0] && access(data, R_OK) == 0 ? 0 : -1;
 }
 
+/* The number of an environment file among those this process has opened or created: 1, 2, ... */
+static int envnumber(const char *file)
+{
+    int id = 0;
+    pthread_mutex_lock(&lock);
+    for (int i = 0; i < nenvs; i++) if (strcmp(envs[i], file) == 0) id = i + 1;
+    if (!id && nenvs < 256) { snprintf(envs[nenvs], 1024, "%s", file); id = ++nenvs; }
+    pthread_mutex_unlock(&lock);
+    return id;
+}
+
 /* Opens the environment file: its lines, its id, and the SQLite data its first database node names. */
 static int openenv(Dbc *c, const char *file)
 {
@@ -319,9 +346,8 @@ static int openenv(Dbc *c, const char *file)
         if (rc != SQLITE_DONE) { diag(&c->d, E_FILE, "Cannot open data \"%s\": %s", data, sqlite3_errmsg(c->db)); return -1; }
         snprintf(c->datafile, sizeof c->datafile, "%s", data);
     }
+    c->envid = envnumber(c->envfile);
     pthread_mutex_lock(&lock);
-    for (int i = 0; i < nenvs; i++) if (strcmp(envs[i], c->envfile) == 0) c->envid = i + 1;
-    if (!c->envid && nenvs < 256) { snprintf(envs[nenvs], 1024, "%s", c->envfile); c->envid = ++nenvs; }
     ConnInfo *k = conninfo(c->id); if (k) { k->envid = c->envid; snprintf(k->env, sizeof k->env, "%s", c->envfile); }
     pthread_mutex_unlock(&lock);
     return 0;
@@ -710,9 +736,7 @@ static int helper(Stmt *s, char *sql)
         schema = "scan"; snprintf(name, sizeof name, "%s", db);
     } else {
         if (!c->datafile[0]) { diag(&s->d, E_SQL, "The environment has no data to scan"); return -1; }
-        FILE *f = fopen(c->envfile, "r"); Str x = {0}; char b[4096]; size_t k;
-        while (f && (k = fread(b, 1, sizeof b, f)) > 0) sadd(&x, b, k);
-        if (f) fclose(f);
+        Str x = {0}; readfile(c->envfile, &x);
         firsttext(x.p, "<environment", "<name>", name, sizeof name);
         firsttext(x.p, "<database", "<name>", db, sizeof db);
         firsttext(x.p, "<databases", "<physical>", phys, sizeof phys);
@@ -778,6 +802,351 @@ static int helper(Stmt *s, char *sql)
     lines(s, "$LINE", v, n);
     free(v); free(o.p);
     return 0;
+}
+
+/* ---------------------------------------------------------------- create statements */
+
+/* A $create command: the statements that create an environment (create environment, create database, create table,
+ * create index group), as the environment model's CreateDDL writes them, all in one file. The lexer's current token
+ * is t, of kind k: '"' a quoted text, 'w' a word, or the punctuation itself; 0 at the end of the statement. */
+typedef struct { char name[256]; Str head, groups, tables; int ntables; } DdlDb;
+typedef struct {
+    jmp_buf fail; Diag *diag; char *p, t[2048], k, file[1024]; int pass, ndb, nkeys;
+    Str xsd, env; DdlDb db[32];
+    struct { int db; char table[256], name[256], type[16]; } key[512];   /* the constraints a foreign key may name */
+} Ddl;
+
+static void next(Ddl *d)
+{
+    char *s = d->p;
+    while (isspace((unsigned char)*s)) s++;
+    d->k = *s; d->p = s + (*s != 0); d->t[0] = *s; d->t[1] = 0;
+    if (*s == '"' || *s == '\'') {
+        int n = 0; d->k = '"'; d->p = (char *)skipquoted(s);
+        for (char *q = s + 1; q < d->p - 1 && n < (int)sizeof d->t - 1; q++) { d->t[n++] = *q; q += *q == *s; }
+        d->t[n] = 0;
+    } else if (*s && !strchr("(),.;", *s)) {
+        d->k = 'w'; d->p = s + strcspn(s, " \t\r\n(),.;\"'");
+        snprintf(d->t, sizeof d->t, "%.*s", (int)(d->p - s), s);
+    }
+}
+
+static void fail(Ddl *d, const char *fmt, ...) __attribute__((noreturn, format(printf, 2, 3)));
+static void fail(Ddl *d, const char *fmt, ...)
+{
+    va_list ap; char m[600];
+    va_start(ap, fmt); vsnprintf(m, sizeof m, fmt, ap); va_end(ap);
+    diag(d->diag, E_SQL, "Create statement: %s, at \"%s%.40s\"", m, d->t, d->p);
+    longjmp(d->fail, 1);
+}
+
+static int iskw(Ddl *d, const char *w) { return d->k == 'w' && !strcasecmp(d->t, w); }
+static int take(Ddl *d, const char *w) { if (!iskw(d, w) && (w[1] || d->k != w[0])) return 0; next(d); return 1; }
+static void expect(Ddl *d, const char *w) { if (!take(d, w)) fail(d, "\"%s\" expected", w); }
+static void quotedtok(Ddl *d, char *out) { if (d->k != '"') fail(d, "a quoted text expected"); snprintf(out, 1024, "%s", d->t); next(d); }
+static void nametok(Ddl *d, char *out) { if (d->k != '"' && d->k != 'w') fail(d, "a name expected"); snprintf(out, 256, "%s", d->t); next(d); }
+static int number(Ddl *d) { int n = atoi(d->t); if (d->k != 'w' || strspn(d->t, "0123456789") != strlen(d->t)) fail(d, "a number expected"); next(d); return n; }
+
+/* The schema's spelling of word among the values of its simple type named type (config/Welnetix.xsd), case aside
+ * and '_' read as a space; failing that, of the spelling it stands for: the model's names of a few values and the
+ * SQL names of some datatypes. */
+static int xsdvalue(Ddl *d, const char *type, const char *word, char *out)
+{
+    static const char *alias[][2] = { { "FILE", "FLATFILE" }, { "UNKNOWN", "NONE" }, { "PARTITIONED_TABLE", "PARTITIONED" },
+        { "ROLLUP_TABLE", "ROLLUP" }, { "WELNETIX", "NORMAL" }, { "CHAR", "CHARACTER" }, { "INT", "INTEGER" }, { "REAL", "FLOAT" },
+        { "DATE", "ODBC DATE" }, { "TIME", "ODBC TIME" }, { "TIMESTAMP", "ODBC DATETIME" }, { "DATETIME", "ODBC DATETIME" } };
+    char w[256], key[128]; snprintf(w, sizeof w, "%s", word); snprintf(key, sizeof key, "<xs:simpleType name=\"%s\">", type);
+    for (char *c = w; *c; c++) if (*c == '_') *c = ' ';
+    const char *s = strstr(d->xsd.p, key), *e = s ? strstr(s, "</xs:simpleType>") : NULL;
+    for (int a = -1; a < (int)(sizeof alias / sizeof *alias); a++) {
+        const char *v = a < 0 ? w : strcasecmp(alias[a][0], word) ? NULL : alias[a][1];
+        for (const char *q = s; v && s && (q = strstr(q, "value=\"")) && q < e; q += 7)
+            if (!strncasecmp(q + 7, v, strlen(v)) && q[7 + strlen(v)] == '"') { snprintf(out, 64, "%.*s", (int)strlen(v), q + 7); return 1; }
+    }
+    return 0;
+}
+
+/* A word (or a quoted text) that is a value of the schema's type, as the schema spells it. */
+static void enumtok(Ddl *d, const char *type, char *out)
+{
+    if ((d->k != 'w' && d->k != '"') || !xsdvalue(d, type, d->t, out)) fail(d, "a value of %s expected", type);
+    next(d);
+}
+
+/* Text escaped for the XML; a line break too, as each element keeps a line of its own. */
+static void xesc(Str *o, const char *v)
+{
+    for (; *v; v++) {
+        const char *e = *v == '&' ? "&amp;" : *v == '<' ? "&lt;" : *v == '>' ? "&gt;" : *v == '"' ? "&quot;" : *v == '\n' ? "&#10;" : NULL;
+        if (e) sputs(o, e); else sadd(o, v, 1);
+    }
+}
+static void elem(Str *o, const char *name, const char *v) { if (*v) { sfmt(o, "<%s>", name); xesc(o, v); sfmt(o, "</%s>\n", name); } }
+static void wrap(Str *o, const char *tag, Str *in) { if (in->n) { sfmt(o, "<%s>\n", tag); sputs(o, in->p); sfmt(o, "</%s>\n", tag); } free(in->p); *in = (Str){0}; }
+
+/* A database by name, or the last one created when name is NULL. */
+static DdlDb *finddb(Ddl *d, const char *name)
+{
+    for (int i = d->ndb - 1; i >= 0; i--) if (!name || !strcmp(d->db[i].name, name)) return &d->db[i];
+    if (name) fail(d, "no database \"%s\" was created before", name);
+    fail(d, "no database was created before");
+}
+
+/* Node clauses, up to a word that is none of them: a <node> each, begun by "node" or by a clause the node already
+ * has. cl lists keyword, element ('@': attribute) and the schema type of a word value (NULL: a quoted text), in the
+ * schema's order; dsn and filedsn write the physical as DSN=<name> and FILEDSN=<file>. */
+static void nodes(Ddl *d, const char *cl[][3], Str *o)
+{
+    char v[12][1024], q[1024]; int i, any = 0;
+    for (;;) {
+        for (i = 0; cl[i][0] && !iskw(d, cl[i][0]); i++) ;
+        if (any && (!cl[i][0] || v[i][0] || i == 0)) {
+            sputs(o, "<node");
+            for (int j = 0; cl[j][0]; j++) if (cl[j][1][0] == '@' && v[j][0]) { sfmt(o, " %s=\"", cl[j][1] + 1); xesc(o, v[j]); sputs(o, "\""); }
+            sputs(o, ">\n");
+            for (int j = 0; cl[j][0]; j++) if (cl[j][1][0] != '@') elem(o, cl[j][1], v[j]);
+            sputs(o, "</node>\n"); any = 0;
+        }
+        if (!cl[i][0]) return;
+        if (!any) memset(v, 0, sizeof v);
+        next(d); any = 1;
+        if (cl[i][2]) enumtok(d, cl[i][2], v[i]);
+        else if (quotedtok(d, q), strstr(cl[i][0], "dsn")) snprintf(v[i], 1024, "%s=%s", cl[i][0][0] == 'd' ? "DSN" : "FILEDSN", q);
+        else snprintf(v[i], 1024, "%s", q);
+    }
+}
+static const char *dbnode[][3] = { { "node", "nodeName" }, { "type", "@type", "databaseTypeType" }, { "subtype", "@subtype", "databaseSubtypeType" },
+    { "version", "@version" }, { "index_directory", "indexDirectory" }, { "index_maintenance", "indexMaintenance", "indexMaintenanceType" },
+    { "physical", "physical" }, { "dsn", "physical" }, { "filedsn", "physical" }, { "user", "user" }, { "password", "password" }, { 0 } };
+static const char *tablenode[][3] = { { "node", "nodeName" }, { "physical", "physical" }, { "partition_by", "partitionBy" },
+    { "index_maintenance", "indexMaintenance", "indexMaintenanceType" }, { "options", "options" }, { 0 } };
+
+/* Index options as <option> elements, while the words are options. */
+static void options(Ddl *d, Str *o)
+{
+    char v[64]; Str x = {0};
+    while (d->k == 'w' && xsdvalue(d, "indexOptionsEnum", d->t, v)) { elem(&x, "option", v); next(d); }
+    wrap(o, "options", &x);
+}
+
+/* index group "<name>" (["<table>".]"<index>", ...): an index without a table is owner's. */
+static void group(Ddl *d, DdlDb *db, const char *owner, const char *name)
+{
+    char a[256], b[256]; Str x = {0};
+    expect(d, "(");
+    do {
+        nametok(d, a);
+        if (take(d, ".")) nametok(d, b); else if (*owner) { snprintf(b, sizeof b, "%s", a); snprintf(a, sizeof a, "%s", owner); }
+        else fail(d, "index \"%s\" of group \"%s\" names no table", a, name);
+        sputs(&x, "<indexGroupIndex>\n"); elem(&x, "tableName", a); elem(&x, "indexName", b); sputs(&x, "</indexGroupIndex>\n");
+    } while (take(d, ","));
+    expect(d, ")");
+    sputs(&db->groups, "<indexGroup>\n"); elem(&db->groups, "name", name); elem(&db->groups, "ownerTableName", owner);
+    wrap(&db->groups, "indexGroupIndexes", &x); sputs(&db->groups, "</indexGroup>\n");
+}
+
+/* A datatype of the schema, of one to three words, and its length in parentheses: the file counts a C string's
+ * terminator, which the statement leaves out. */
+static void datatype(Ddl *d, char *dt, char *len)
+{
+    char w[256] = "", *at = NULL;
+    for (int i = 0; i < 3 && d->k == 'w'; i++) {
+        snprintf(w + strlen(w), sizeof w - strlen(w), "%s%s", i ? " " : "", d->t);
+        if (xsdvalue(d, "datatypeType", w, dt)) at = d->p;
+        next(d);
+    }
+    if (!at) fail(d, "\"%s\" is no datatype", w);
+    d->p = at; next(d); *len = 0;
+    if (take(d, "(")) { int n = number(d); expect(d, ")"); snprintf(len, 16, "%d", n + (strstr(dt, "C STRING") != NULL)); }
+}
+
+/* create table ["<db>".]"<table>" (<items>) [type <type>] <node clauses> [as <select>]. The items: columns
+ * "<name>" <datatype> [<index type> <options>] [usage "<u>"] [format <f>] [default "<d>"] [physical "<p>"] [as "<value>"],
+ * constraint <name> <type> ("<column>", ...) [references "<table>" [prejoin]],
+ * index "<name>" <type> ("<column>" | substring("<column>" from <n> for <n>), ...) <options> [case_insensitive |
+ * case_sensitive] [prejoin "<owner table>"], and index group "<name>" (...). */
+static void tablestmt(Ddl *d)
+{
+    char a[256], tn[256], c[256], dt[64], len[16], it[64], u[64] = "", f[64] = "", def[1024] = "", ph[1024] = "", as[1024] = "", tt[64] = "";
+    Str cols = {0}, cons = {0}, idx = {0}, pre = {0}, nd = {0}, x = {0};
+    int ncols = 0;
+    nametok(d, a);
+    int dotted = take(d, ".");
+    DdlDb *db = finddb(d, dotted ? a : NULL);
+    if (dotted) nametok(d, tn); else snprintf(tn, sizeof tn, "%s", a);
+    expect(d, "(");
+    do {
+        if (take(d, "constraint")) {
+            nametok(d, c); enumtok(d, "tableConstraintType", it);
+            sfmt(&cons, "<constraint type=\"%s\">\n", it); elem(&cons, "name", c);
+            expect(d, "(");
+            do { nametok(d, a); sputs(&x, "<constraintColumn>\n"); elem(&x, "name", a); sputs(&x, "</constraintColumn>\n"); } while (take(d, ","));
+            expect(d, ")"); wrap(&cons, "constraintColumns", &x);
+            if (take(d, "references")) {
+                int k = -1;
+                nametok(d, a);
+                for (int i = 0; i < d->nkeys; i++)
+                    if (d->key[i].db == db - d->db && !strcmp(d->key[i].table, a) && (k < 0 || (!strcmp(d->key[i].type, "PRIMARY") && strcmp(d->key[k].type, "PRIMARY")))) k = i;
+                if (k < 0 && d->pass) fail(d, "table \"%s\" has no constraint for %s to reference", a, c);
+                if (k >= 0) { elem(&cons, "referenceConstraintName", d->key[k].name); elem(&cons, "referenceTableName", a); }
+                if (take(d, "prejoin")) { sputs(&pre, "<prejoinedTable userRequested=\"true\">\n"); elem(&pre, "name", a); sputs(&pre, "</prejoinedTable>\n"); }
+            } else if (!strcmp(it, "FOREIGN")) fail(d, "FOREIGN constraint %s references no table", c);
+            else if (!d->pass && d->nkeys < 512) {
+                d->key[d->nkeys].db = db - d->db; snprintf(d->key[d->nkeys].table, 256, "%s", tn);
+                snprintf(d->key[d->nkeys].name, 256, "%s", c); snprintf(d->key[d->nkeys++].type, 16, "%s", it);
+            }
+            sputs(&cons, "</constraint>\n");
+        } else if (take(d, "index")) {
+            if (take(d, "group")) { nametok(d, c); group(d, db, tn, c); continue; }
+            nametok(d, c);
+            enumtok(d, "indexTypeType", it); expect(d, "(");
+            do {
+                int sub = take(d, "substring"), from = 0, n = 0;
+                if (sub) expect(d, "(");
+                nametok(d, a);
+                if (sub) { expect(d, "from"); from = number(d); expect(d, "for"); n = number(d); expect(d, ")"); }
+                sputs(&x, "<indexComponent>\n"); elem(&x, "columnName", a);
+                if (from) sfmt(&x, "<startByte>%d</startByte>\n", from);
+                if (n) sfmt(&x, "<length>%d</length>\n", n);
+                sputs(&x, "</indexComponent>\n");
+            } while (take(d, ","));
+            expect(d, ")");
+            sfmt(&idx, "<index type=\"%s\">\n", it); elem(&idx, "name", c);
+            Str o = {0}; options(d, &o);
+            if (take(d, "case_insensitive")) elem(&idx, "case", "Insensitive"); else if (take(d, "case_sensitive")) elem(&idx, "case", "Sensitive");
+            sputs(&idx, o.p ? o.p : ""); free(o.p);
+            if (take(d, "prejoin")) { nametok(d, a); sputs(&idx, "<welnetixSettings>\n"); elem(&idx, "ownerTableName", a); sputs(&idx, "</welnetixSettings>\n"); }
+            wrap(&idx, "indexComponents", &x); sputs(&idx, "</index>\n");
+        } else {
+            nametok(d, c); datatype(d, dt, len);
+            if (d->k == 'w' && xsdvalue(d, "indexTypeType", d->t, it)) {
+                next(d); sfmt(&idx, "<index type=\"%s\">\n", it); elem(&idx, "name", c); options(d, &idx);
+                sputs(&idx, "<indexComponents>\n<indexComponent>\n"); elem(&idx, "columnName", c); sputs(&idx, "</indexComponent>\n</indexComponents>\n</index>\n");
+            }
+            *u = *f = *def = *ph = *as = 0;
+            if (take(d, "usage")) enumtok(d, "columnUsageType", u);
+            if (take(d, "format")) enumtok(d, "columnFormatType", f);
+            if (take(d, "default")) quotedtok(d, def);
+            if (take(d, "physical")) quotedtok(d, ph);
+            if (take(d, "as")) quotedtok(d, as);
+            sfmt(&cols, "<column number=\"%d\"%s>\n", ++ncols, *as ? " type=\"PSEUDOCOLUMN\"" : ""); elem(&cols, "name", c);
+            elem(&cols, "physical", ph); elem(&cols, "datatype", dt); elem(&cols, "length", len); elem(&cols, "usage", u);
+            elem(&cols, "format", f); elem(&cols, "pseudoColumn", as); elem(&cols, "default", def); sputs(&cols, "</column>\n");
+        }
+    } while (take(d, ","));
+    expect(d, ")");
+    if (take(d, "type")) enumtok(d, "tableTypeType", tt);
+    nodes(d, tablenode, &nd);
+    *as = 0;
+    if (iskw(d, "as")) {                                   /* the select runs to the statement's last "in" */
+        char *in = (char *)findkw(d->p, "in", 1);
+        if (!in) fail(d, "\"in\" expected");
+        snprintf(as, sizeof as, "%.*s", (int)(in - d->p), d->p); d->p = in; next(d);
+    }
+    sfmt(&db->tables, "<table number=\"%d\"%s%s%s>\n", ++db->ntables, *tt ? " type=\"" : "", tt, *tt ? "\"" : "");
+    elem(&db->tables, "name", tn); elem(&db->tables, "as", trim(as));
+    wrap(&db->tables, "prejoinedTables", &pre); wrap(&db->tables, "nodes", &nd); wrap(&db->tables, "indexes", &idx);
+    wrap(&db->tables, "constraints", &cons); wrap(&db->tables, "columns", &cols); sputs(&db->tables, "</table>\n");
+}
+
+/* One statement: create environment "<name>" [node "<name>" <type> [connectionstring "<s>"]]... [max_threads <n>]
+ * [options "<s>"], then create database "<name>" [controller index_directory "<dir>"] <node clauses>, create table
+ * and create index group [("<db>"."<owner table>")]["<db>".]"<name>" (...); each ends with in "<file>", the same. */
+static void ddlstmt(Ddl *d, int first)
+{
+    char v[1024], w[64], a[256], own[256] = "";
+    expect(d, "create");
+    if (first != take(d, "environment")) fail(d, first ? "create environment must come first" : "one environment only");
+    if (first) {
+        Str n = {0};
+        quotedtok(d, v); elem(&d->env, "name", v);
+        while (take(d, "node")) {
+            quotedtok(d, v); enumtok(d, "environmentNodeTypeType", w);
+            sfmt(&n, "<node type=\"%s\">\n", w); elem(&n, "nodeName", v);
+            if (take(d, "connectionstring")) { quotedtok(d, v); elem(&n, "connectionString", v); }
+            sputs(&n, "</node>\n");
+        }
+        if (take(d, "max_threads")) sfmt(&d->env, "<globalSettings>\n<maxThreads>%d</maxThreads>\n</globalSettings>\n", number(d));
+        if (take(d, "options")) { quotedtok(d, v); elem(&d->env, "options", v); }
+        wrap(&d->env, "nodes", &n);
+    } else if (take(d, "database")) {
+        if (d->ndb == 32) fail(d, "too many databases");
+        DdlDb *db = &d->db[d->ndb++]; Str n = {0};
+        nametok(d, db->name);
+        sfmt(&db->head, "<database number=\"%d\">\n", d->ndb); elem(&db->head, "name", db->name);
+        if (take(d, "controller")) {
+            expect(d, "index_directory"); quotedtok(d, v);
+            sputs(&db->head, "<controller>\n"); elem(&db->head, "indexDirectory", v); sputs(&db->head, "</controller>\n");
+        }
+        nodes(d, dbnode, &n); wrap(&db->head, "nodes", &n);
+    } else if (take(d, "table")) tablestmt(d);
+    else if (take(d, "index")) {
+        DdlDb *db = NULL;
+        expect(d, "group");
+        if (take(d, "(")) { nametok(d, a); db = finddb(d, a); expect(d, "."); nametok(d, own); expect(d, ")"); }
+        nametok(d, a);
+        if (take(d, ".")) { db = finddb(d, a); nametok(d, a); }
+        group(d, db ? db : finddb(d, NULL), own, a);
+    } else fail(d, "create database, table or index group expected");
+    expect(d, "in"); quotedtok(d, v);
+    if (first) snprintf(d->file, sizeof d->file, "%s", v);
+    else if (strcmp(v, d->file)) fail(d, "all statements must be in \"%s\"", d->file);
+    if (d->k) fail(d, "end of statement expected");
+}
+
+static void ddlfree(Ddl *d)
+{
+    free(d->env.p); d->env = (Str){0};
+    for (int i = 0; i < d->ndb; i++) { free(d->db[i].head.p); free(d->db[i].groups.p); free(d->db[i].tables.p); }
+    memset(d->db, 0, sizeof d->db); d->ndb = 0;
+}
+
+/* $create ...: writes the environment file the statements are in, in the form of config/Welnetix.xsd, and answers
+ * one row: its environment id, or the file made for the name "$TEMPFILE$". Statements are read twice, the first
+ * time for the constraints that foreign keys name. */
+static int createenv(Stmt *s, char *sql)
+{
+    Ddl *d = calloc(1, sizeof *d); volatile int rc = -1; char path[1024], *v[1];
+    const char *home = getenv("WELNETIX_HOME");
+    d->diag = &s->d;
+    snprintf(path, sizeof path, "%s/config/Welnetix.xsd", home ? home : ".");
+    if (readfile(path, &d->xsd) != 0) diag(&s->d, E_FILE, "Environment schema \"%s\" not found", path);
+    else if (setjmp(d->fail) == 0) {
+        for (d->pass = 0; d->pass < 2; d->pass++) {
+            ddlfree(d); d->file[0] = 0;
+            for (char *st = sql, *e; *st; st = e + (*e != 0)) {
+                for (e = st; *e && *e != ';'; ) e = *e == '"' || *e == '\'' ? (char *)skipquoted(e) : e + 1;
+                char c = *e; *e = 0; d->p = st; next(d);
+                if (d->k) ddlstmt(d, !d->file[0]);
+                *e = c;
+            }
+        }
+        Str x = {0};
+        sputs(&x, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<environment xmlns=\"Welnetix\">\n"); sputs(&x, d->env.p ? d->env.p : "");
+        sputs(&x, "<databases>\n");
+        for (int i = 0; i < d->ndb; i++) {
+            sputs(&x, d->db[i].head.p); wrap(&x, "indexGroups", &d->db[i].groups); wrap(&x, "tables", &d->db[i].tables); sputs(&x, "</database>\n");
+        }
+        sputs(&x, "</databases>\n</environment>\n");
+        int tmp = !strcmp(d->file, "$TEMPFILE$"), fd = -1, depth = 0;
+        snprintf(path, sizeof path, "%s", tmp ? "/tmp/welnetixXXXXXX.xml" : d->file); slashes(path);
+        FILE *f = tmp ? ((fd = mkstemps(path, 4)) < 0 ? NULL : fdopen(fd, "w")) : fopen(path, "w");
+        if (!f) diag(&s->d, E_FILE, "Cannot write \"%s\": %s", path, strerror(errno));
+        else {
+            for (char *l = x.p, *e; *l; l = e + 1) {               /* a line an element, indented by its depth */
+                e = strchr(l, '\n'); depth -= l[1] == '/';
+                fprintf(f, "%*s%.*s\n", depth * 2, "", (int)(e - l), l);
+                depth += l[1] != '/' && l[1] != '?' && !memmem(l, e - l, "</", 2);
+            }
+            fclose(f);
+            char *real = realpath(path, NULL);
+            if (tmp) v[0] = strdup(path); else asprintf(&v[0], "%d", envnumber(real));
+            free(real); lines(s, "$ENVIRONMENTID", v, 1); rc = 0;
+        }
+        free(x.p);
+    }
+    ddlfree(d); free(d->xsd.p); free(d);
+    return rc;
 }
 
 static int execute(Stmt *s, const char *text)
@@ -865,6 +1234,7 @@ static int execute(Stmt *s, const char *text)
     }
     else if (startsi(sql, "EXPORT ")) rc = exportsql(s, sql);
     else if (startsi(sql, "$HELPER")) rc = helper(s, sql);
+    else if (startsi(sql, "$CREATE ")) rc = createenv(s, sql + 1);
     else if (startsi(sql, "UPDATE ") && (strcasestr(sql, "INDEXES") || strcasestr(sql, "STATISTICS") ||
              strcasestr(sql, "ROLLUPS") || strcasestr(sql, "POWERSEARCH") || strcasestr(sql, "DELIMITED")) &&
              !findkw(sql, "set", 0)) rc = updatetask(s, sql);

@@ -1,0 +1,272 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Welnetix.OmniSearch.Configuration;
+using Welnetix.OmniSearch.Windows;
+using Xunit;
+using static Welnetix.Tests.Query.QueryUi;
+
+namespace Welnetix.Tests.Query
+{
+    /// <summary>
+    /// OdxQuery's jobs, from its main window through the real OmniSearch control, on the example
+    /// environment examples/sales.xml served by the ODBC driver stand-in.
+    /// </summary>
+    public class QueryTests
+    {
+        [Fact]
+        public void StartsWithNoFileOrAnEnvironmentFile()
+        {
+            Run(null, ui =>
+            {
+                Assert.Equal("Query1.xml - Welnetix Query", ui.Form.Text);
+                Assert.True(ui.Search.ContainSingleEmptyTab);
+            });
+            Run(Env, ui =>
+            {
+                // Connected on the starter panel: the connection is the current one.
+                ComboBox combo = Find<ComboBox>(ui.Search.CurrentPage, "cbConnection");
+                Assert.EndsWith("sales.xml", combo.Text);
+                Assert.NotNull(ui.Search.CurrentPage.Data);
+            });
+        }
+
+        [Fact]
+        public void MoreThanOneArgumentEndsWithTheUsage()
+        {
+            Process p = Process.Start(new ProcessStartInfo("mono", "OdxQuery.exe a b") { UseShellExecute = false, RedirectStandardError = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+            string err = p.StandardError.ReadToEnd();
+            p.WaitForExit();
+            Assert.NotEqual(0, p.ExitCode);
+            Assert.Contains("Usage: odxquery [query_file | environment_file]", err);
+        }
+
+        [Fact]
+        public void NewQueryConnectsAndChoosesSql()
+        {
+            Run(null, ui =>
+            {
+                ui.Menu("New Query");
+                Assert.Equal("Query2.xml - Welnetix Query", ui.Form.Text);
+                // An empty file name keeps the dialog open.
+                ui.Expect(Fill("tbFile", ""), Message("Enter the environment file."), Fill("tbFile", Env));
+                Click(Find<LinkLabel>(ui.Search.CurrentPage, "llNewConnection"));
+                ui.Wait();
+                Click(Find<Button>(ui.Search.CurrentPage, "btnSql"));
+                Assert.Equal("sql", ui.Search.CurrentPage.Data.Display.displayID);
+            });
+        }
+
+        [Fact]
+        public void ActiveCountCountsATableAndAJoinedTableAndShowsTheRows()
+        {
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "ActiveCount");
+                ui.Expect(AddTable("customers", null, "region", ControlType.CheckBoxList));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                TreeView tree = Find<TreeView>(page);
+                ClickNode(tree.Nodes[0].Nodes[0]);
+                Assert.Equal(100, page.Data.RowCount);
+                Assert.Equal(4, All(page).OfType<Label>().Count(l => l.Text == "25"));
+
+                // The orders of the customers left selected, counted by quantity.
+                ui.Expect(AddTable("orders", new[] { "id", "customer_id" }, "quantity", ControlType.CheckBoxList));
+                ClickNode(tree.Nodes[1]);
+                ui.Wait();
+                ClickNode(tree.Nodes[0].Nodes[0]);
+                Find<CheckBox>(page, c => c.Text == "East").Checked = false;
+                Assert.Equal(300, page.Data.RowCount);
+                ClickNode(tree.Nodes[1].Nodes[0]);
+                Assert.Equal(5, All(page).OfType<Label>().Count(l => l.Text == "60"));
+
+                Click(page, "View Rows");
+                ui.Wait();
+                // The first page of the joined rows, then the form view of its first row.
+                DataGridView grid = All(page).OfType<DataGridView>().First(g => g.RowCount > 0);
+                Assert.Equal(10, grid.RowCount);
+                Assert.Equal(9, grid.ColumnCount);
+                Click(All(page).OfType<LinkLabel>().First(l => l.Text == "Form"));
+                ui.Wait();
+                Assert.Contains(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
+                Click(page, ">");
+                Assert.DoesNotContain(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
+            });
+        }
+
+        [Fact]
+        public void PowerSearchCombinesItsControlsInTheCount()
+        {
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "PowerSearch");
+                ui.Expect(AddTable("customers", null, "region", ControlType.CheckBoxList, "city", ControlType.DropDownList,
+                    "name", ControlType.TextBox, "id", ControlType.RangeSlider));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                // Each control narrows the count of the others: region, city, then the name typed.
+                Find<CheckBox>(page, c => c.Text == "East").Checked = false;
+                Assert.Equal(75, page.Data.RowCount);
+                Select(Find<ComboBox>(page), "Springfield");
+                Assert.Equal(15, page.Data.RowCount);
+                TextBox name = All(page).OfType<TextBox>().Last(t => t.Visible);
+                name.Text = "Customer 15";
+                Invoke(name, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(1, page.Data.RowCount);
+            });
+        }
+
+        [Fact]
+        public void SqlWindowRunsFormatsKeepsHistoryAndTheScratchPad()
+        {
+            string query = Path.Combine(Path.GetTempPath(), "odxquery-sql.xml"), history = Path.ChangeExtension(query, ".sql");
+            File.Delete(query);
+            File.Delete(history);
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "SQL");
+                RichTextBox pad = ScratchPad(page), input = Input(page);
+                input.Text = "select count(*) from customers; select name from products where id < 4;";
+                Tool(page, "Run Query");
+                ui.Wait(() => All(page).OfType<DataGridView>().Count(g => g.RowCount == 3) == 1);
+                Assert.Contains(All(page).OfType<DataGridView>(), g => g.RowCount == 1 && g.ColumnCount == 1);
+
+                Tool(page, "Format Query");
+                Assert.Contains("\n", input.Text);
+
+                // The history lists both statements; the newest is run again from there.
+                TabControl tabs = All(page).OfType<TabControl>().First(t => t.TabPages.Cast<TabPage>().Any(p => p.Text == "History"));
+                tabs.SelectedIndex = tabs.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == "History");
+                DataGridView list = All(page).OfType<DataGridView>().Single(g => g.GetType().Name == "HistoryGridView");
+                Assert.Equal(2, list.RowCount);
+                list.Rows[0].Selected = true;
+                Tool(page, "Run Selected Query");
+                ui.Wait(() => tabs.SelectedIndex == 0);
+                tabs.SelectedIndex = 1;
+                tabs.SelectedIndex = tabs.TabPages.Cast<TabPage>().ToList().FindIndex(p => p.Text == "History");
+                Assert.Equal(3, list.RowCount);
+                Tool(page, "Hide Duplicate Statements");
+                Assert.Equal(2, list.Rows.Cast<DataGridViewRow>().Count(r => r.Visible));
+                ui.Expect(f => { Find<CheckBox>(f, "chkRangeAll").Checked = true; Fill("tbFile", history)(f); }, Press("OK"));
+                Tool(page, "Save History/SQL Statements");
+                Assert.Contains("FROM customers", File.ReadAllText(history));
+
+                // A long statement is cancelled from the tool bar after the prompt.
+                input.Text = "with recursive n(i) as (select 1 union all select i + 1 from n where i < 300000000) select count(*) from n";
+                Tool(page, "Run Query");
+                ui.Expect(Press("OK"));
+                Tool(page, "Cancel Query");
+                ui.Wait(() => All(page).OfType<Label>().Any(l => l.Text.Contains("interrupted")));
+                Assert.Contains(All(page).OfType<Label>(), l => l.Text.Contains("interrupted"));
+
+                pad.Text = "notes kept with the query";
+                ui.Expect(FileName(query));
+                ui.Menu("Save As...");
+                Assert.Equal("odxquery-sql.xml - Welnetix Query", ui.Form.Text);
+            });
+            Run(query, ui =>
+            {
+                Assert.True(OmniSearch.Windows.OmniSearch.IsQueryFile(query));
+                Assert.Contains(All(ui.Search.CurrentPage).OfType<RichTextBox>(), r => r.Text == "notes kept with the query");
+            });
+        }
+
+        [Fact]
+        public void ExportsFromTheSqlWindowOnTheServerAndTheResultSetToCsv()
+        {
+            string tdf = Path.Combine(Path.GetTempPath(), "odxquery-export.txt"), csv = Path.ChangeExtension(tdf, ".csv");
+            File.Delete(tdf);
+            File.Delete(csv);
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "SQL");
+                Input(page).Text = "select name, price from products";
+                // Without a file the dialog stays open and says so.
+                ui.Expect(Fill("tbFile", ""), Message("Enter the export file."), Fill("tbFile", tdf));
+                ui.Menu("Export...");
+                ui.Wait(() => File.Exists(tdf));
+                Assert.Equal(20, File.ReadAllLines(tdf).Length);
+
+                ui.Menu("New Query");
+                page = ui.Search.CurrentPage;
+                Click(page, "PowerSearch");
+                ui.Expect(AddTable("products", null, "category", ControlType.CheckBoxList));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                ui.Expect(FileName(csv), Press("OK"));
+                ui.Menu("Export...");
+                Assert.Equal(21, File.ReadAllLines(csv).Length);
+            });
+        }
+
+        [Fact]
+        public void SavesSavesAllSavesAsAndClosesWithTheSavePrompt()
+        {
+            string[] q = Enumerable.Range(1, 3).Select(n => Path.Combine(Path.GetTempPath(), "odxquery-q" + n + ".xml")).ToArray();
+            foreach (string f in q)
+                File.Delete(f);
+            Run(Env, ui =>
+            {
+                Click(ui.Search.CurrentPage, "SQL");
+                Input(ui.Search.CurrentPage).Text = "select 1";
+                ui.Expect(FileName(q[0]));
+                ui.Menu("Save");
+                Assert.Equal("odxquery-q1.xml - Welnetix Query", ui.Form.Text);
+
+                // A second tab on the same connection, saved by Save All, then saved as a third file.
+                ui.Menu("New Query");
+                Click(ui.Search.CurrentPage, "SQL");
+                Input(ui.Search.CurrentPage).Text = "select 2";
+                ui.Expect(FileName(q[1]));
+                ui.Menu("Save All");
+                Input(ui.Search.CurrentPage).Text = "select 3";
+                ui.Expect(FileName(q[2]));
+                ui.Menu("Save As...");
+
+                Input(ui.Search.CurrentPage).Text = "select 4";
+                ui.Expect(Press("Cancel"));
+                ui.Menu("Close");
+                Assert.Equal("odxquery-q3.xml* - Welnetix Query", ui.Form.Text);
+                ui.Expect(Press("No"));
+                ui.Menu("Close");
+                Assert.Equal("odxquery-q1.xml - Welnetix Query", ui.Form.Text);
+
+                Input(ui.Search.CurrentPage).Text = "select 5";
+                ui.Expect(Press("Yes"));
+                ui.Menu("Close All");
+                Assert.True(ui.Search.ContainSingleEmptyTab);
+            });
+            Assert.Contains("select 5", File.ReadAllText(q[0]));
+            Assert.Contains("select 2", File.ReadAllText(q[1]));
+            Run(q[2], ui => Assert.Equal("select 3", Input(ui.Search.CurrentPage).Text));
+        }
+
+        [Fact]
+        public void TellsQueryFilesFromEnvironmentFilesAndCompletesTheirNames()
+        {
+            string other = Path.GetTempFileName();
+            File.WriteAllText(other, "<?xml version=\"1.0\"?>\n<other />\n");
+            Assert.False(OmniSearch.Windows.OmniSearch.IsQueryFile(Env));
+            Assert.True(OmniSearch.Windows.OmniSearch.IsQueryFile(other));
+            Assert.Equal(Path.Combine(Environment.CurrentDirectory, "q1.xml"), OmniSearch.Windows.OmniSearch.GetFullName("q1"));
+            Assert.Equal(Path.Combine(Environment.CurrentDirectory, "q1.bak"), OmniSearch.Windows.OmniSearch.GetFullName("q1.bak"));
+        }
+
+        private static RichTextBox ScratchPad(Control page)
+        {
+            return All(Find<Control>(page, c => c.Text == "Scratch Pad").Parent.Parent).OfType<RichTextBox>().Single();
+        }
+
+        private static RichTextBox Input(Control page)
+        {
+            return All(page).OfType<RichTextBox>().First(r => r != ScratchPad(page));
+        }
+    }
+}
