@@ -19,7 +19,7 @@ namespace Welnetix.Administrator.Panels
         private DataGridViewColumn _columnNodeType;
         private DataGridViewColumn _columnNodeConnection;
 
-        private WelnetixWorker _worker;
+        private WelnetixController _worker;
         private WelnetixEnvironmentFile _odxEnvironmentFile;
 		private Data _data;
 
@@ -33,11 +33,11 @@ namespace Welnetix.Administrator.Panels
 		private Label lblMaxThreads;
 		private TextBox tbMaxThreads;
 		private ToolStripButton tsbAddNode;
-		private AutoSortDataGridView dgvNodes;
-		private AutoSortDataGridView dgvDatabases;
-		private CollapsiblePrompt labelEnvironment;
-		private CollapsiblePrompt labelDatabases;
-		private CollapsiblePrompt labelNodes;
+		private WelnetixDataGridView dgvNodes;
+		private WelnetixDataGridView dgvDatabases;
+		private WelnetixCollapsiblePanel labelEnvironment;
+		private WelnetixCollapsiblePanel labelDatabases;
+		private WelnetixCollapsiblePanel labelNodes;
 		private ToolStripSeparator toolStripSeparator1;
 		private ToolStripButton tsbAddDatabase;
 		private ToolStripSeparator toolStripSeparator2;
@@ -47,9 +47,9 @@ namespace Welnetix.Administrator.Panels
 		private Label label2;
 		private TableLayoutPanel tableLayoutPanel1;
 		private Label label4;
-		private BasicAdvancedToggle basadToggle;
+		private WelnetixToggleBasicAdvanced basadToggle;
 
-		public WelnetixPageEnvironmentDesign(WelnetixWorker worker)
+		public WelnetixPageEnvironmentDesign(WelnetixController worker)
 		{
 			this.DoubleBuffered = true;
 			InitializeComponent();
@@ -61,7 +61,7 @@ namespace Welnetix.Administrator.Panels
 
 			_worker = worker;
 
-			toolStrip1.Renderer = new CustomProfessionalRenderer();
+			toolStrip1.Renderer = new WelnetixToolStripRenderer();
 
 			labelEnvironment.Content = tlpEnvironment;
 
@@ -404,7 +404,7 @@ namespace Welnetix.Administrator.Panels
 		{
 			try
 			{
-				OdxDatabase db = _worker.AddDatabase(_environmentNode);
+				OdxDatabase db = _worker.AddNewDatabase(_environmentNode);
 				// The flag is set only after AddDatabase returns, so a thrown error leaves the
 				// file unflagged.
 				SetModifiedFlag();
@@ -416,6 +416,16 @@ namespace Welnetix.Administrator.Panels
 			{
                 WelnetixMessageBox.Error(ex);
 			}
+		}
+
+		public void AddNewNode()
+		{
+			tsbAddNode_Click(this, EventArgs.Empty);
+		}
+
+		public void AddNewDatabase()
+		{
+			tsbAddDatabase_Click(this, EventArgs.Empty);
 		}
 
 		private void linkAddNode_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -432,7 +442,7 @@ namespace Welnetix.Administrator.Panels
 		{
 			using(WelnetixDialogSql dlg = new WelnetixDialogSql())
 			{
-				dlg.Initialize(_data.OdxEnvironment.CreateDDL(_odxEnvironmentFile.Filename), _odxEnvironmentFile.Filename);
+				dlg.Initialize(_data.OdxEnvironment.CreateDDL(_odxEnvironmentFile.FullName), _odxEnvironmentFile.FullName);
 				dlg.ShowDialog(this);
 			}
 		}
@@ -455,10 +465,10 @@ namespace Welnetix.Administrator.Panels
 			this.toolStripSeparator2 = new ToolStripSeparator();
 			this.tsbSQL = new ToolStripButton();
 			this.tlpData = new BufferedTableLayoutPanel();
-			this.dgvDatabases = new AutoSortDataGridView();
-			this.dgvNodes = new AutoSortDataGridView();
-			this.labelNodes = new CollapsiblePrompt();
-			this.labelDatabases = new CollapsiblePrompt();
+			this.dgvDatabases = new WelnetixDataGridView();
+			this.dgvNodes = new WelnetixDataGridView();
+			this.labelNodes = new WelnetixCollapsiblePanel();
+			this.labelDatabases = new WelnetixCollapsiblePanel();
 			this.tlpEnvironment = new BufferedTableLayoutPanel();
 			this.tbOptions = new TextBox();
 			this.label5 = new Label();
@@ -466,12 +476,12 @@ namespace Welnetix.Administrator.Panels
 			this.lblMaxThreads = new Label();
 			this.tbName = new TextBox();
 			this.label3 = new Label();
-			this.labelEnvironment = new CollapsiblePrompt();
+			this.labelEnvironment = new WelnetixCollapsiblePanel();
 			this.label1 = new Label();
 			this.label2 = new Label();
 			this.tableLayoutPanel1 = new TableLayoutPanel();
 			this.label4 = new Label();
-			this.basadToggle = new BasicAdvancedToggle();
+			this.basadToggle = new WelnetixToggleBasicAdvanced();
 			this.toolStrip1.SuspendLayout();
 			this.tlpData.SuspendLayout();
 			((ISupportInitialize)(this.dgvDatabases)).BeginInit();
@@ -796,7 +806,7 @@ namespace Welnetix.Administrator.Panels
 		/// An adapter that exposes the environment's Name, MaxThreads and Options by name so the
 		/// text boxes can bind to them.
 		/// </summary>
-		private class Data : UserData
+		private class Data : WelnetixUserData
 		{
 			OdxEnvironment _odxEnvironment;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using OdxOaCli;
 
 namespace Welnetix.Administrator.Panels
 {
@@ -13,7 +12,7 @@ namespace Welnetix.Administrator.Panels
     [ToolboxItem(false)]
     internal class WelnetixPageTablesActivity : UserControl
     {
-        private WelnetixWorker _worker;
+        private WelnetixController _worker;
         private WelnetixEnvironmentFile _odxEnvironmentFile;
         private WelnetixTaskActivity _activity;
         private Boolean _initialized;
@@ -22,20 +21,21 @@ namespace Welnetix.Administrator.Panels
         private BufferedTableLayoutPanel tableLayoutPanel2;
         private Label label2;
         private BufferedTableLayoutPanel tlpData;
-        private AutoSortDataGridView dgvConnections;
+        private WelnetixDataGridView dgvConnections;
         private Label label9;
-        private CollapsiblePrompt labelEnvironment;
+        private WelnetixCollapsiblePanel labelEnvironment;
         private Label labelSeparator;
-        private AutoSortDataGridView dgvStatements;
-        private CollapsiblePrompt labelStatements;
-        private CollapsiblePrompt labelConnections;
+        private WelnetixDataGridView dgvStatements;
+        private WelnetixCollapsiblePanel labelStatements;
+        private WelnetixCollapsiblePanel labelConnections;
         private BufferedTableLayoutPanel tlpEnvironment;
         private Label label10;
         private Label labelFilename;
         private BufferedTableLayoutPanel tableLayoutPanel1;
         private ComboBox cbSpeed;
+        private ComboBox cbPort = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Anchor = AnchorStyles.Right, Width = 80 };
 
-        public WelnetixPageTablesActivity(WelnetixWorker worker)
+        public WelnetixPageTablesActivity(WelnetixController worker)
         {
             DoubleBuffered = true;
 
@@ -65,7 +65,7 @@ namespace Welnetix.Administrator.Panels
             SuspendLayout();
             // Suspending layout keeps the grids and speed chooser from relaying out while the
             // activity task sets them up.
-            _activity.InitializeTask(this.dgvConnections, this.dgvStatements, this.cbSpeed, _odxEnvironmentFile.OdxConnection, _odxEnvironmentFile);
+            _activity.InitializeTask(this.dgvConnections, this.dgvStatements, this.cbSpeed, this.cbPort, _odxEnvironmentFile.OdxConnection, _odxEnvironmentFile);
             ResumeLayout();
         }
 
@@ -78,7 +78,7 @@ namespace Welnetix.Administrator.Panels
             {
                 _initialized = true;
 
-                this.labelFilename.Text = _odxEnvironmentFile.Filename;
+                this.labelFilename.Text = _odxEnvironmentFile.FullName;
 
                 _activity.RefreshData();
             }
@@ -107,15 +107,15 @@ namespace Welnetix.Administrator.Panels
             this.label2 = new Label();
             this.tlpData = new BufferedTableLayoutPanel();
             this.label9 = new Label();
-            this.labelEnvironment = new CollapsiblePrompt();
+            this.labelEnvironment = new WelnetixCollapsiblePanel();
             this.labelSeparator = new Label();
-            this.labelStatements = new CollapsiblePrompt();
-            this.labelConnections = new CollapsiblePrompt();
+            this.labelStatements = new WelnetixCollapsiblePanel();
+            this.labelConnections = new WelnetixCollapsiblePanel();
             this.tlpEnvironment = new BufferedTableLayoutPanel();
             this.label10 = new Label();
             this.labelFilename = new Label();
-            this.dgvConnections = new AutoSortDataGridView();
-            this.dgvStatements = new AutoSortDataGridView();
+            this.dgvConnections = new WelnetixDataGridView();
+            this.dgvStatements = new WelnetixDataGridView();
             this.tableLayoutPanel1 = new BufferedTableLayoutPanel();
             this.cbSpeed = new ComboBox();
             this.tableLayoutPanel2.SuspendLayout();
@@ -313,6 +313,7 @@ namespace Welnetix.Administrator.Panels
             this.tableLayoutPanel1.ColumnCount = 2;
             this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());
+            this.tableLayoutPanel1.Controls.Add(this.cbPort, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.cbSpeed, 1, 0);
             this.tableLayoutPanel1.Dock = DockStyle.Fill;
             this.tableLayoutPanel1.Location = new Point(0, 0);

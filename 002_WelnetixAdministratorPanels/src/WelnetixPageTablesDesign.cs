@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Welnetix.Administrator.Files;
-using Welnetix.Administrator.Panels.Properties;
 using Welnetix.Metadata;
 
 namespace Welnetix.Administrator.Panels
@@ -13,7 +11,7 @@ namespace Welnetix.Administrator.Panels
     {
         WelnetixTreeNodeEnvironment _environmentNode;
         DataGridViewColumn _nameColumn;
-        WelnetixWorker _worker = null;
+        WelnetixController _worker = null;
         WelnetixEnvironmentFile _odxEnvironmentFile;
         OdxDatabase _odxDatabase;
 
@@ -28,12 +26,12 @@ namespace Welnetix.Administrator.Panels
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripButton tsbSql;
         private BufferedTableLayoutPanel tlpData;
-        private CollapsiblePrompt labelTables;
-        private AutoSortDataGridView dgvTables;
+        private WelnetixCollapsiblePanel labelTables;
+        private WelnetixDataGridView dgvTables;
         private Label labelSeparator;
         private Label label3;
-        private CollapsiblePrompt labelEnvironment;
-        private CollapsiblePrompt labelDatabase;
+        private WelnetixCollapsiblePanel labelEnvironment;
+        private WelnetixCollapsiblePanel labelDatabase;
         private BufferedTableLayoutPanel tlpEnvironment;
         private TextBox tbOptions;
         private Label label5;
@@ -43,9 +41,9 @@ namespace Welnetix.Administrator.Panels
         private Label label4;
         private TextBox tbFilename;
         private Button buttonBrowse;
-        private BasicAdvancedToggle basadToggle;
+        private WelnetixToggleBasicAdvanced basadToggle;
 
-        public WelnetixPageTablesDesign(WelnetixWorker worker)
+        public WelnetixPageTablesDesign(WelnetixController worker)
         {
             DoubleBuffered = true;
             InitializeComponent();
@@ -54,12 +52,14 @@ namespace Welnetix.Administrator.Panels
             if (LicenseManager.UsageMode != LicenseUsageMode.Designtime)
             {
                 _worker = worker;
-                toolStrip1.Renderer = new CustomProfessionalRenderer();
+                toolStrip1.Renderer = new WelnetixToolStripRenderer();
 
                 labelEnvironment.Content = tlpEnvironment;
                 labelDatabase.Content = tlpDatabase;
                 labelTables.Content = dgvTables;
                 labelTables.AddLink("Add Table").LinkClicked += linkAddTable_LinkClicked;
+                tsbSave.Click += (s, e) => _worker.SaveFile();
+                tsbClose.Click += (s, e) => _worker.CloseFile();
             }
         }
 
@@ -73,7 +73,7 @@ namespace Welnetix.Administrator.Panels
             _odxDatabase = _odxEnvironmentFile.OdxEnvironment.Databases[0];
             SuspendLayout();
             basadToggle.Initialize(_worker, _odxEnvironmentFile);
-            tbFilename.Text = _odxEnvironmentFile.Filename;
+            tbFilename.Text = _odxEnvironmentFile.FullName;
             tbOptions.Text = _odxEnvironmentFile.OdxEnvironment.Options;
             // The handler is attached only after the initial text is set, so filling the box does
             // not mark the file modified; every later edit writes the options back and sets the
@@ -174,8 +174,8 @@ namespace Welnetix.Administrator.Panels
             int index = dgvTables.Rows.Add(new object[] { 
                 odxTable.Name,
                 odxNode.Rows,
-                Method.FormatBytes(odxNode.Filesize, false),
-                Method.FormatBytes(odxNode.IndexFilesize, true),
+                WelnetixMethod.FormatBytes(odxNode.Filesize, false),
+                WelnetixMethod.FormatBytes(odxNode.IndexFilesize, true),
                 odxNode.DateBuilt,
                 odxNode.Physical });
             DataGridViewRow row = dgvTables.Rows[index];
@@ -212,7 +212,7 @@ namespace Welnetix.Administrator.Panels
                     // database is marked modified because its table list changed.
                     if (_worker.DeleteTable(_environmentNode, odxTable))
                     {
-                        _odxEnvironmentFile.AddModifiedItem(_odxDatabase);
+                        _odxEnvironmentFile.SetModifiedFlag(true);
                         dgvTables.SuspendLayout();
                         dgvTables.Rows.RemoveAt(e.RowIndex);
                         dgvTables.AdjustHeight(0);
@@ -229,7 +229,7 @@ namespace Welnetix.Administrator.Panels
                 // If adding fails, the error is shown and no row is added or marked modified.
                 WelnetixTreeNodeTable odxTreeNodeTable = 
                     _worker.AddTable(_environmentNode, _odxDatabase);
-                _odxEnvironmentFile.AddModifiedItem(odxTreeNodeTable.OdxTable);
+                _odxEnvironmentFile.SetModifiedFlag(true);
 
                 DataGridViewRow row = DisplayTableRow(odxTreeNodeTable.OdxTable);
                 dgvTables.AdjustHeight(0);
@@ -255,8 +255,8 @@ namespace Welnetix.Administrator.Panels
                 // clicked.
                 welnetixDialogSql.Initialize(
                     _odxEnvironmentFile.OdxEnvironment.CreateDDL(
-                        _odxEnvironmentFile.Filename),
-                            _odxEnvironmentFile.Filename);
+                        _odxEnvironmentFile.FullName),
+                            _odxEnvironmentFile.FullName);
                 welnetixDialogSql.ShowDialog(this);
             }
         }
@@ -264,12 +264,12 @@ namespace Welnetix.Administrator.Panels
         private void tsbClose_MouseEnter(object sender, EventArgs e)
         {
             // Swaps the close image while the mouse is over the button; MouseLeave restores it.
-            tsbClose.Image = Resources.closecur;
+            tsbClose.Image = WelnetixResources.closecur;
         }
 
         private void tsbClose_MouseLeave(object sender, EventArgs e)
         {
-            tsbClose.Image = Resources.close;
+            tsbClose.Image = WelnetixResources.close;
         }
 
         protected override void Dispose(bool disposing)
@@ -286,12 +286,12 @@ namespace Welnetix.Administrator.Panels
             this.tableLayoutPanel2 = new BufferedTableLayoutPanel();
             this.label4 = new Label();
             this.tlpData = new BufferedTableLayoutPanel();
-            this.labelTables = new CollapsiblePrompt();
-            this.dgvTables = new AutoSortDataGridView();
+            this.labelTables = new WelnetixCollapsiblePanel();
+            this.dgvTables = new WelnetixDataGridView();
             this.labelSeparator = new Label();
             this.label3 = new Label();
-            this.labelEnvironment = new CollapsiblePrompt();
-            this.labelDatabase = new CollapsiblePrompt();
+            this.labelEnvironment = new WelnetixCollapsiblePanel();
+            this.labelDatabase = new WelnetixCollapsiblePanel();
             this.tlpEnvironment = new BufferedTableLayoutPanel();
             this.tbOptions = new TextBox();
             this.label5 = new Label();
@@ -308,7 +308,7 @@ namespace Welnetix.Administrator.Panels
             this.tsbAddTable = new ToolStripButton();
             this.toolStripSeparator1 = new ToolStripSeparator();
             this.tsbSql = new ToolStripButton();
-            this.basadToggle = new BasicAdvancedToggle();
+            this.basadToggle = new WelnetixToggleBasicAdvanced();
             this.tableLayoutPanel2.SuspendLayout();
             this.tlpData.SuspendLayout();
             ((ISupportInitialize)(this.dgvTables)).BeginInit();
@@ -568,7 +568,7 @@ namespace Welnetix.Administrator.Panels
             // tsbSave
             // 
             this.tsbSave.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.tsbSave.Image = Resources.fileSave;
+            this.tsbSave.Image = Properties.Resources.fileSave;
             this.tsbSave.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbSave.Name = "tsbSave";
             this.tsbSave.Size = new System.Drawing.Size(23, 20);
@@ -582,7 +582,7 @@ namespace Welnetix.Administrator.Panels
             // tsbClose
             // 
             this.tsbClose.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.tsbClose.Image = Resources.close;
+            this.tsbClose.Image = WelnetixResources.close;
             this.tsbClose.ImageTransparentColor = System.Drawing.Color.White;
             this.tsbClose.Name = "tsbClose";
             this.tsbClose.Size = new System.Drawing.Size(23, 20);

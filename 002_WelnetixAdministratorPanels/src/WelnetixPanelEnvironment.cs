@@ -13,15 +13,15 @@ namespace Welnetix.Administrator.Panels
 		private WelnetixPageTablesDesign _tablesDesignPage;
 		private WelnetixPageTablesMaint _maintPage;
 		private WelnetixPageTablesActivity _activityPage;
-		private WelnetixWorker _worker;
+		private WelnetixController _worker;
 		private WelnetixEnvironmentFile _odxEnvironmentFile;
 		private System.ComponentModel.IContainer components;
 		private BufferedTableLayoutPanel tlpContent;
-		private ToggleTabControl toggleTabControl;
+		private WelnetixToggleTabControl toggleTabControl;
 		#endregion
 
 		#region Construction
-		public WelnetixPanelEnvironment(WelnetixWorker worker)
+		public WelnetixPanelEnvironment(WelnetixController worker)
 		{
 			this.DoubleBuffered = true;
 			InitializeComponent();
@@ -174,6 +174,34 @@ namespace Welnetix.Administrator.Panels
 			}
 		}
 
+		public void AddNewDatabase()
+		{
+			_databaseDesignPage.AddNewDatabase();
+		}
+
+		public void AddNewNode()
+		{
+			_databaseDesignPage.AddNewNode();
+		}
+
+		public void ExecuteUpdate(string task)
+		{
+			_maintPage.ExecuteUpdate(task);
+		}
+
+		/// <summary>
+		/// A tool of the Tools menu shows the maintenance view, then runs there.
+		/// </summary>
+		public void PerformToolUpdate(string task)
+		{
+			if (toggleTabControl.SelectedIndex != 1)
+			{
+				toggleTabControl.SelectedIndex = 1;
+				toggleTabControl_ButtonClicked(toggleTabControl, EventArgs.Empty);
+			}
+			ExecuteUpdate(task);
+		}
+
 		#endregion
 
 		#region Events
@@ -214,7 +242,7 @@ namespace Welnetix.Administrator.Panels
 		private void InitializeComponent ()
 		{
 			this.tlpContent = new BufferedTableLayoutPanel();
-			this.toggleTabControl = new ToggleTabControl();
+			this.toggleTabControl = new WelnetixToggleTabControl();
 			this.tlpContent.SuspendLayout();
 			this.SuspendLayout();
 			// 

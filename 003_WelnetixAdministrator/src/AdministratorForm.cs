@@ -155,12 +155,13 @@ namespace Welnetix.Administrator
             return fileType == AdministratorHost.File.FileType.Environment && envFile != null && envFile.IsOpened;
         }
 
-        // An environment file read through the file dialog is shown in the explorer.
+        // An environment file read through the file dialog is opened and shown in the explorer.
         public void OpenFile(AdministratorHost.File file)
         {
             if (file.GetFileType() != AdministratorHost.File.FileType.Environment) { return; }
-            WelnetixConnection connection = FindConnection(file.Connection.HostName) ?? new WelnetixConnection(file.Connection.HostName, file.Connection.Port);
-            _controller.AddEnvironmentNode(new WelnetixEnvironmentFile(connection, file.FullName));
+            WelnetixEnvironmentFile envFile = ((WelnetixDialogOpen.HostFile)file).OdxEnvironmentFile;
+            envFile.OpenContent();
+            _controller.AddEnvironmentNode(envFile);
         }
 
         private WelnetixConnection FindConnection(string hostName)

@@ -399,7 +399,7 @@ namespace Welnetix.Administrator
 				{
 					if (!WelnetixMessageBox.Prompt("Confirm Delete Table", "Warning: All constraints that reference this table ({0}) will be deleted.\nDo you want to continue?", odxTable.Name)) { return false; }
 				}
-				else if (String.IsNullOrWhiteSpace(odxTable.Name)) //empty name
+				else if (String.IsNullOrWhiteSpace(odxTable.Name) || odxTable.Name == OdxTable.NEW_TABLE) //empty name
 				{
 					if (!WelnetixMessageBox.Prompt("Confirm Cancel", "Do you want to remove the new table?")) { return false; }
 				}
@@ -1016,6 +1016,8 @@ namespace Welnetix.Administrator
 			{
 				odxEnvNode.OdxEnvironmentFile.CloseContent();
 				odxEnvNode.OdxEnvironmentFile.CopyContent(odxEnvironmentFile);
+				// The content shows at once, also when the node is already selected.
+				if (odxEnvNode.OdxEnvironmentFile.IsOpened) { odxEnvNode.RefreshNode(); }
 			}
 			if (tabPage != null) //used for wizard
 			{

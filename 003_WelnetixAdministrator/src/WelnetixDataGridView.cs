@@ -380,10 +380,11 @@ namespace Welnetix.Administrator
 
             col.SortMode = DataGridViewColumnSortMode.NotSortable;
 
-            col.TrackVisitedState = false;
-
             SetColumnHeaderColor(col);
             Columns.Add(col);
+
+            // Mono's setter needs the column in a grid.
+            col.TrackVisitedState = false;
 
             return col;
         }
@@ -853,6 +854,15 @@ namespace Welnetix.Administrator
             Rows[insertAt].Tag = values;
         }
 
+        // Mono's Rows.Add(values) fills the cells only after RowsAdded, where the tree column reads
+        // them; a row made with its cells first has them there.
+        private int AddFilledRow(object[] values)
+        {
+            DataGridViewRow row = (DataGridViewRow)RowTemplate.Clone();
+            row.CreateCells(this, values);
+            return Rows.Add(row);
+        }
+
         public int AddRow(object[] values, int count)
         {
             int rowIndex = -1;
@@ -861,7 +871,7 @@ namespace Welnetix.Administrator
         
             if (count == values.Length)
             {
-                rowIndex = Rows.Add(values);
+                rowIndex = AddFilledRow(values);
             }
             else
             {
@@ -871,7 +881,7 @@ namespace Welnetix.Administrator
                     newValues[i] = values[i];
                 }
 
-                rowIndex = Rows.Add(newValues);
+                rowIndex = AddFilledRow(newValues);
             }
 
             Rows[rowIndex].Tag = values;

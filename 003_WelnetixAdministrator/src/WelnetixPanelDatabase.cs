@@ -832,6 +832,7 @@ namespace Welnetix.Administrator
             this.dgvIndexGroups.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.dgvIndexGroups.Size = new System.Drawing.Size(724, 106);
             this.dgvIndexGroups.TabIndex = 28;
+            this.dgvIndexGroups.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvIndexGroups_CellContentClick);
             // 
             // dgvTables
             // 

@@ -288,8 +288,8 @@ namespace Welnetix.Administrator
 			DataGridViewRow row;
 
 			dgvTables.SuspendLayout();
+            dgvTables.Rows.Clear(); // rows first: Mono's grid fails clearing columns under a current cell
 			dgvTables.Columns.Clear();
-            dgvTables.Rows.Clear();
             dgvTables.ResetMergeColumns();
 
 			dgvTables.ReadOnly = true;
@@ -399,8 +399,8 @@ namespace Welnetix.Administrator
 			DataGridViewRow row;
 
 			dgvTables.SuspendLayout();
-			dgvTables.Columns.Clear();
 			dgvTables.Rows.Clear();
+			dgvTables.Columns.Clear();
 			dgvTables.ResetMergeColumns();
 
 			dgvTables.ReadOnly = false;
@@ -489,8 +489,8 @@ namespace Welnetix.Administrator
 			DataGridViewRow row;
 
 			dgvTables.SuspendLayout();
-			dgvTables.Columns.Clear();
 			dgvTables.Rows.Clear();
+			dgvTables.Columns.Clear();
             dgvTables.ResetMergeColumns();
 
 			dgvTables.ReadOnly = true;

@@ -46,6 +46,12 @@ namespace Welnetix.Administrator
             base.OnControlAdded(e);
         }
 
+        protected override void OnEnter(EventArgs e)
+        {
+            // Mono moves the focus out of a removed page before it corrects the selected index.
+            if (SelectedIndex < TabCount) { base.OnEnter(e); }
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);

@@ -1,5 +1,6 @@
 using Welnetix.Library;
 using Welnetix.Metadata;
+using Welnetix.Administrator.Panels;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -324,6 +324,7 @@ static int openenv(Dbc *c, const char *file)
     Str xml = {0}; char line[8192];
     run(c, "begin");
     while (fgets(line, sizeof line - 1, f)) {
+        if (!xml.n && !memcmp(line, "\xEF\xBB\xBF", 3)) memmove(line, line + 3, strlen(line + 3) + 1);   /* a UTF-8 BOM is no text */
         sputs(&xml, line);
         strcpy(line + strcspn(line, "\r\n"), "\n");     /* each line keeps its end, so the lines join into the file */
         const char *v[] = { line }; insertrow(c, "$ENVIRONMENT_XML", 1, v);

@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Welnetix.Administrator;
+using Welnetix.Administrator.Panels;
+using Welnetix.Metadata;
+using Welnetix.OmniAccess;
+using Xunit;
+
+namespace Welnetix.Tests.Admin
+{
+    // The environment jobs from the main window (Xvfb), connected to the local host: a copy of
+    // examples/sales.xml in a fresh folder is opened, edited in its panels, saved and closed.
+    public class EnvironmentTests : IDisposable
+    {
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-env-" + Guid.NewGuid().ToString("N"));
+        readonly AdministratorForm _form;
+        string EnvPath { get { return Path.Combine(_dir, "sales.xml"); } }
+
+        public EnvironmentTests()
+        {
+            Directory.CreateDirectory(_dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), EnvPath);
+            Program.MainForm = _form = new AdministratorForm();
+            _form.Show();
+            Application.DoEvents();
+            Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[0];
+            Menu("Host/Connect").PerformClick();
+        }
+
+        public void Dispose()
+        {
+            _form.Dispose();
+            if (OdxNS.IsOdxNetRunning(System.Net.Dns.GetHostName(), WelnetixConnection.DEFAULT_ADMIN_PORT))
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("WELNETIX_HOME") + "/bin/welnetix.exe",
+                    "-port=7555 -shutdown") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+            }
+        }
+
+        static IEnumerable<Control> All(Control c) { return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All)); }
+        static T Find<T>(Control root, string name = null) where T : Control { return All(root).OfType<T>().FirstOrDefault(c => name == null || c.Name == name); }
+        static string Text(Form f) { return string.Concat(All(f).Select(c => c.Text)); }
+        static void Click(Form f, string button) { All(f).OfType<Button>().First(b => b.Text == button).PerformClick(); }
+        WelnetixTreeView Explorer { get { return Find<WelnetixTreeView>(_form); } }
+        Control Content { get { return Find<WelnetixTabControl>(_form).SelectedTab.Content; } }
+
+        ToolStripItem Menu(string path, ToolStripItemCollection items = null)
+        {
+            ToolStripItem item = null;
+            foreach (string text in path.Split('/'))
+            {
+                item = (items ?? _form.MainMenuStrip.Items).Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == text);
+                items = (item as ToolStripDropDownItem)?.DropDownItems;
+            }
+            return item;
+        }
+
+        void Tool(Control panel, string path) { Menu(path, Find<ToolStrip>(panel).Items).PerformClick(); }
+
+        // Runs an action that opens modal windows; each window is handed to the handler once.
+        static void WithDialogs(Action action, Action<Form> handler)
+        {
+            var seen = new HashSet<Form>();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, a) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToArray()) { handler(f); }
+            };
+            timer.Start();
+            try { action(); } finally { timer.Dispose(); }
+        }
+
+        // Answers the save-changes list and the .sql file prompts.
+        static Action<Form> Answer(string close, string sql = "OK")
+        {
+            return f =>
+            {
+                if (f is WelnetixDialogClose) { Click(f, close); }
+                else if (f is WelnetixMessageBox && f.Text.Contains("SQL")) { Click(f, sql); }
+            };
+        }
+
+        string ViewSql(Control panel)
+        {
+            string sql = null;
+            WithDialogs(() => Tool(panel, "View SQL"), f => { sql = Find<TextBox>(f).Text; f.Close(); });
+            return sql;
+        }
+
+        // File > Open > Environment... on the local host.
+        WelnetixTreeNodeEnvironment Open()
+        {
+            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f =>
+            {
+                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
+            });
+            // Without a window manager the closed dialog would stay the active form.
+            _form.Activate();
+            return (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
+        }
+
+        void Modify(WelnetixTreeNodeEnvironment node, string options)
+        {
+            Find<TextBox>(Find<WelnetixPageTablesDesign>(Content), "tbOptions").Text = options;
+            Assert.True(node.OdxEnvironmentFile.IsModified);
+            Assert.EndsWith("*", node.Text);
+        }
+
+        // Selects a table; its editor shows (and upper-cases its name).
+        WelnetixPanelTable Table(WelnetixTreeNodeEnvironment env, string name)
+        {
+            Explorer.SelectedNode = env.Nodes[0].Nodes.Cast<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name.ToUpper() == name);
+            return (WelnetixPanelTable)Content;
+        }
+
+        [Fact]
+        public void J8_J9_J21_OpensAnEnvironmentFromTheLocalHostIntoItsPanel()
+        {
+            WelnetixTreeNodeEnvironment node = Open();
+            Assert.True(node.OdxEnvironmentFile.IsOpened);
+            Assert.Equal(EnvPath, node.OdxEnvironmentFile.FullName);
+            var panel = Assert.IsType<WelnetixPanelEnvironment>(Content);
+            DataGridView tables = Find<WelnetixDataGridView>(Find<WelnetixPageTablesDesign>(panel));
+            Assert.Equal(new[] { "customers", "products", "orders" }, tables.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+            Find<WelnetixToggleTabControl>(panel).Buttons[1].Checked = true;
+            Assert.Equal(3, Find<WelnetixDataGridView>(Find<WelnetixPageTablesMaint>(panel)).Rows.Count);
+            Find<WelnetixToggleTabControl>(panel).Buttons[2].Checked = true;
+            Assert.True(Find<WelnetixPageTablesActivity>(panel).Visible);
+            // The stand-in grants no enterprise licence: the Basic/Advanced switch stays hidden.
+            Assert.False(Find<WelnetixToggleBasicAdvanced>(panel).Visible);
+        }
+
+        [Fact]
+        public void J15_SaveWritesTheXmlAndTheSqlFile_SaveAllToo()
+        {
+            WelnetixTreeNodeEnvironment node = Open();
+            Modify(node, "MAX_ROWS=10");
+            WithDialogs(() => Menu("File/Save").PerformClick(), Answer(null));
+            Assert.False(node.OdxEnvironmentFile.IsModified);
+            Assert.Contains("MAX_ROWS=10", File.ReadAllText(EnvPath));
+            Assert.Contains("create table", File.ReadAllText(Path.ChangeExtension(EnvPath, "sql")).ToLowerInvariant());
+            Modify(node, "MAX_ROWS=11");
+            WithDialogs(() => Menu("File/Save All").PerformClick(), Answer(null, "Cancel"));
+            Assert.Contains("MAX_ROWS=11", File.ReadAllText(EnvPath));
+        }
+
+        [Fact]
+        public void J16_SaveAsMovesTheNodeToTheNewFile()
+        {
+            WelnetixTreeNodeEnvironment node = Open();
+            Modify(node, "MAX_ROWS=20");
+            string copy = Path.Combine(_dir, "copy.xml");
+            WithDialogs(() => Menu("File/Save As...").PerformClick(), f =>
+            {
+                if (f is WelnetixDialogSave) { Find<TextBox>(f, "textBoxFilename").Text = copy; Click(f, "OK"); }
+                else { Answer(null, "Cancel")(f); }
+            });
+            Assert.Equal(copy, node.OdxEnvironmentFile.FullName);
+            Assert.False(node.OdxEnvironmentFile.IsModified);
+            Assert.Contains("MAX_ROWS=20", File.ReadAllText(copy));
+            Assert.DoesNotContain("MAX_ROWS", File.ReadAllText(EnvPath));
+        }
+
+        [Fact]
+        public void J17_CloseAsksToSaveChanges_CancelKeepsNoDiscardsYesSaves()
+        {
+            WelnetixTreeNodeEnvironment node = Open();
+            Modify(node, "MAX_ROWS=30");
+            WithDialogs(() => Menu("File/Close").PerformClick(), Answer("Cancel"));
+            Assert.True(node.OdxEnvironmentFile.IsOpened);
+            WithDialogs(() => Menu("File/Close").PerformClick(), Answer("No"));
+            Assert.False(node.OdxEnvironmentFile.IsOpened);
+            Assert.DoesNotContain("MAX_ROWS", File.ReadAllText(EnvPath));
+            Assert.Same(node, Open());
+            Modify(node, "MAX_ROWS=40");
+            WithDialogs(() => Menu("File/Close All").PerformClick(), Answer("Yes", "Cancel"));
+            Assert.False(node.OdxEnvironmentFile.IsOpened);
+            Assert.Contains("MAX_ROWS=40", File.ReadAllText(EnvPath));
+        }
+
+        [Fact]
+        public void J11_DatabaseEditorSetsTheIndexDirectoryAndAddsTables()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            var design = Find<WelnetixPageTablesDesign>(Content);
+            All(Find<WelnetixPageDatabaseNode>(design)).OfType<TextBox>().ElementAt(3).Text = _dir;
+            Assert.Equal(_dir, env.OdxEnvironmentFile.OdxEnvironment.Databases[0].Nodes[0].IndexDirectory);
+            Assert.True(env.OdxEnvironmentFile.IsModified);
+            Assert.Contains("create table", ViewSql(design).ToLowerInvariant());
+            Tool(design, "Add Table");
+            Assert.IsType<WelnetixPanelTable>(Content);
+            Assert.Equal(4, env.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables.Length);
+        }
+
+        [Fact]
+        public void J11_J9_AnAdvancedEnvironmentListsItsDatabasesAndOpensTheDatabaseEditor()
+        {
+            // A second database makes the environment an advanced one.
+            string xml = File.ReadAllText(EnvPath);
+            int start = xml.IndexOf("<database "), end = xml.IndexOf("</databases>");
+            string second = new System.Text.RegularExpressions.Regex("<name>sales<").Replace(xml.Substring(start, end - start).Replace("number=\"1\"", "number=\"2\""), "<name>archive<", 1);
+            File.WriteAllText(EnvPath, xml.Substring(0, end).Replace("<numDatabases>1", "<numDatabases>2") + second + xml.Substring(end));
+            WelnetixTreeNodeEnvironment env = Open();
+            var design = Find<WelnetixPageEnvironmentDesign>(Content);
+            Assert.Equal(new[] { "sales", "archive" }, Find<WelnetixDataGridView>(design, "dgvDatabases").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+            Tool(design, "Add Database");
+            Assert.Equal(3, env.OdxEnvironmentFile.OdxEnvironment.Databases.Length);
+            Explorer.SelectedNode = (WelnetixTreeNode)env.Nodes[0].Nodes[1];
+            Assert.Contains("archive", ViewSql(Assert.IsType<WelnetixPanelDatabase>(Content)));
+        }
+
+        [Fact]
+        public void J12_TableEditorAddsAForeignKeyAndItsDdlShowsTheEdits()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            Tool(Table(env, "CUSTOMERS"), "Add/Constraint");
+            WelnetixPanelTable orders = Table(env, "ORDERS");
+            Tool(orders, "Add/Constraint");
+            Tool(orders, "Add/Constraint");
+            OdxTable table = ((WelnetixTreeNodeTable)Explorer.SelectedNode).OdxTable;
+            OdxConstraint fk = table.Constraints[1];
+            var page = new WelnetixPageConstraint();
+            page.InitializePage(fk, env.OdxEnvironmentFile);
+            All(page).OfType<ComboBox>().First().SelectedItem = OdxConstraintType.FOREIGN;
+            Find<CheckedListBox>(page).SetItemChecked(1, true);
+            Find<CheckedListBox>(page).SetItemChecked(0, false);
+            All(page).OfType<ComboBox>().Last().SelectedItem = "CUSTOMERS";
+            Assert.Same(env.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Constraints[0], fk.ReferenceConstraint);
+            var datatype = new WelnetixDatatype();
+            datatype.Initialize(table.Columns[4]);
+            Assert.Contains("VARCHAR", Find<ComboBox>(datatype).Items.Cast<string>());
+            table.Columns[4].Datatype.SetDatatype(new OdxColumnDatatype("VARCHAR(12)"));
+            string ddl = ViewSql(orders);
+            Assert.Contains("constraint " + fk.Name + " FOREIGN (\"customer_id\") references \"CUSTOMERS\"", ddl);
+            Assert.Contains("VARCHAR(12)", ddl.ToUpperInvariant());
+        }
+
+        [Fact]
+        public void DeletesCheckReferencesFirst_AnUnnamedNewTableGoesWithoutADeleteConfirmation()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable customers = Table(env, "CUSTOMERS");
+            Tool(customers, "Add/Constraint");
+            Tool(Table(env, "ORDERS"), "Add/Constraint");
+            OdxConstraint fk = ((WelnetixTreeNodeTable)Explorer.SelectedNode).OdxTable.Constraints[0];
+            fk.Type = OdxConstraintType.FOREIGN;
+            fk.SetReferenceConstraint(env.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Constraints[0]);
+            customers = Table(env, "CUSTOMERS");
+            var grid = Find<WelnetixGridConstraints>(customers);
+            string error = null, warning = null, prompt = null;
+            WithDialogs(() => typeof(WelnetixGridConstraints).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(8, 0) }), f => { error = Text(f); f.Close(); });
+            Assert.Contains("Unable to delete constraint", error);
+            Assert.Single(env.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Constraints);
+            WithDialogs(() => Tool(customers, "Delete"), f => { warning = Text(f); Click(f, "Cancel"); });
+            Assert.Contains("All constraints that reference this table", warning);
+            Tool(customers, "Add/Table");
+            WithDialogs(() => Tool((WelnetixPanelTable)Content, "Delete"), f => { prompt = Text(f); Click(f, "OK"); });
+            Assert.Contains("remove the new table", prompt);
+            Assert.Equal(3, env.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables.Length);
+        }
+    }
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Data.Odbc;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using Welnetix.Administrator;
+using Welnetix.Metadata;
+using Welnetix.OmniAccess;
+using Xunit;
+
+namespace Welnetix.Tests.Admin
+{
+    // The new-environment wizard, index builds and activity from the Administrator's main window
+    // (Xvfb), connected to the local host; files go to a fresh folder.
+    public class WizardTests : IDisposable
+    {
+        static readonly string Host = Dns.GetHostName();
+        const int Port = WelnetixConnection.DEFAULT_ADMIN_PORT;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-wiz-" + Guid.NewGuid().ToString("N"));
+        AdministratorForm _form;
+        // Texts of the modal windows that came up; a guard closes each so that no test hangs.
+        readonly List<string> _dialogs = new List<string>();
+        Action<Form> _answer;
+        readonly HashSet<Form> _seen = new HashSet<Form>();
+        readonly Timer _guard = new Timer { Interval = 200 };
+        const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+        static readonly Action<Form> Ok = f => Find<Button>(f, b => b.Text == "OK").PerformClick();
+
+        public WizardTests()
+        {
+            _guard.Tick += (s, a) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !(f is WelnetixDialogStatus) && _seen.Add(f)).ToArray())
+                {
+                    if (_answer != null) { _answer(f); continue; }
+                    _dialogs.Add(string.Join("\n", All(f).Select(c => c.Text)));
+                    f.Close();
+                }
+            };
+            _guard.Start();
+            Directory.CreateDirectory(_dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
+            Program.MainForm = _form = new AdministratorForm();
+            _form.Show();
+            Application.DoEvents();
+            Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[0];
+            Menu("Host/Connect").PerformClick();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            _guard.Dispose();
+            foreach (WelnetixDropDownWindow popup in Popups()) { popup.Dispose(); }
+            _form.Dispose();
+            if (OdxNS.IsOdxNetRunning(Host, Port))
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("WELNETIX_HOME") + "/bin/welnetix.exe",
+                    "-port=" + Port + " -shutdown") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+            }
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+        }
+
+        static T Find<T>(Control root, Func<T, bool> match = null) where T : Control
+        {
+            return All(root).OfType<T>().FirstOrDefault(c => match == null || match(c));
+        }
+
+        ToolStripMenuItem Menu(string path)
+        {
+            return path.Split('/').Aggregate((ToolStripMenuItem)null, (item, text) => (item == null ? _form.MainMenuStrip.Items : item.DropDownItems)
+                .OfType<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == text));
+        }
+
+        WelnetixTreeView Explorer { get { return Find<WelnetixTreeView>(_form); } }
+        Control Content { get { return Find<WelnetixTabControl>(_form).SelectedTab.Content; } }
+
+        // Pumps the message loop until the condition holds (background work reports through Invoke).
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+            Assert.True(done());
+        }
+
+        static void Click(Control root, string text)
+        {
+            // Background steps enable the buttons when they complete.
+            Func<Button> button = () => Find<Button>(root, b => b.Text.Trim() == text && b.Visible && b.Enabled);
+            Until(() => button() != null);
+            button().PerformClick();
+            Application.DoEvents();
+        }
+
+        // Steps 1 and 2: the file name on the local host, then the data source.
+        Control StartWizard(string file, string source)
+        {
+            Menu("File/New/Environment...").PerformClick();
+            Control wizard = Content;
+            Assert.IsType<WelnetixPanelWizard>(wizard);
+            Click(wizard, "Next");
+            Assert.Equal("Enter the environment file name.", Find<Label>(wizard, l => l.Name == "labelStatus").Text);
+            Find<TextBox>(Find<WelnetixPageWizardEnvironment>(wizard)).Text = file;
+            Click(wizard, "Next");
+            var db = Find<WelnetixPageDatabaseNode>(wizard);
+            if (source != null) { Find<TextBox>(db).Text = source; }
+            else { Find<ComboBox>(db).SelectedItem = OdxDatabaseType.CustomFile; }
+            Click(wizard, "Next");
+            return wizard;
+        }
+
+        // Raises a grid's cell event as a click would (On<name>), then finds the popup it shows: a
+        // drop-down window, which Mono keeps in ToolStripManager's list.
+        static T Popup<T>(DataGridView grid, string handler, int column, int row) where T : Control
+        {
+            typeof(DataGridView).GetMethod(handler, Hidden)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
+            Application.DoEvents();
+            return Popups().Select(c => Find<T>(c)).Last(d => d != null);
+        }
+
+        static IEnumerable<WelnetixDropDownWindow> Popups()
+        {
+            var strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return strips.Select(w => w.Target as WelnetixDropDownWindow).Where(c => c != null && !c.IsDisposed).ToArray();
+        }
+
+        // File > Open > Environment... of a copy of examples/sales.xml on the local host.
+        Control Open()
+        {
+            string env = Path.Combine(_dir, "sales.xml");
+            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), env);
+            _answer = f =>
+            {
+                if (!(f is WelnetixDialogOpen)) { return; }
+                Find<TextBox>(f, t => t.Name == "textBoxFilename").Text = env;
+                Ok(f);
+            };
+            Menu("File/Open/Environment...").PerformClick();
+            _answer = null;
+            _form.Activate();
+            Application.DoEvents();
+            return Content;
+        }
+
+        [Fact]
+        public void J19_BuildIndexesFromTheToolsMenuShowsProgressRows()
+        {
+            Control panel = Open();
+            // No table is checked: the update asks to take them all.
+            _answer = Ok;
+            Menu("Tools/Build Indexes").PerformClick();
+            var rows = Find<WelnetixDataGridView>(Find<WelnetixPageTablesMaint>(panel)).Rows.Cast<DataGridViewRow>();
+            Until(() => rows.Count() == 3 && rows.All(r => "Updated".Equals(r.Cells["Status"].Value)));
+            Assert.Equal(new[] { 100, 20, 400 }, rows.Select(r => Convert.ToInt32(r.Cells["Rows"].Value)));
+            Assert.Empty(_dialogs);
+        }
+
+        [Fact]
+        public void J20_ActivityListsThisProgramsConnectionAndStatement()
+        {
+            Control panel = Open();
+            WelnetixEnvironmentFile envFile = ((WelnetixTreeNodeEnvironment)Explorer.SelectedNode).OdxEnvironmentFile;
+            using (OdbcConnection cn = envFile.OdbcConnection)
+            using (new OdbcCommand("select * from customers", cn).ExecuteReader())
+            {
+                Find<WelnetixToggleTabControl>(panel).Buttons[2].Checked = true;
+                DataGridView[] grids = All(Find<Welnetix.Administrator.Panels.WelnetixPageTablesActivity>(panel)).OfType<DataGridView>().ToArray();
+                Func<int, string, DataGridViewRow> row = (g, text) => grids[g].Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells.Cast<DataGridViewCell>().Any(c => text.Equals(c.Value)));
+                Until(() => row(0, envFile.FullName) != null && row(1, "select * from customers") != null);
+                // A double click shows the statement with its connection.
+                var detail = Popup<WelnetixPageActivityDetail>(grids[1], "OnCellDoubleClick", 2, row(1, "select * from customers").Index);
+                Assert.Contains(All(detail).OfType<TextBox>(), t => t.Text == envFile.FullName);
+                Assert.Empty(_dialogs);
+            }
+        }
+
+        IEnumerable<TreeNode> Nodes()
+        {
+            Func<TreeNode, IEnumerable<TreeNode>> walk = null;
+            walk = n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>().SelectMany(walk));
+            return Explorer.Nodes.Cast<TreeNode>().SelectMany(walk).ToArray();
+        }
+
+        [Fact]
+        public void J13_AddATableThenCancelIt()
+        {
+            Open();
+            var tables = Nodes().OfType<WelnetixTreeNodeTables>().First();
+            typeof(WelnetixTreeNode).GetMethod("OnOpeningContextMenuStrip", Hidden).Invoke(tables, null);
+            tables.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Add Table").PerformClick();
+            Application.DoEvents();
+            Assert.Equal(4, tables.Nodes.Count);
+            var page = Find<WelnetixPageWizardTable>(Content);
+            Click(page, "Next");
+            Assert.Contains("Blank table name", All(page).Select(c => c.Text));
+            _answer = Ok;
+            Click(page, "Cancel");
+            Assert.Equal(new[] { "customers", "products", "orders" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Empty(_dialogs);
+        }
+
+        [Fact]
+        public void J14_SuggestIndexingForATable()
+        {
+            Open();
+            var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
+            Explorer.SelectedNode = node;
+            Application.DoEvents();
+            LinkLabel link = Find<LinkLabel>(Content, l => l.Text == "Suggest Indexing");
+            _answer = Ok;
+            typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            Until(() => node.OdxEnvironmentFile.OdxEnvironment.FindTable("customers").Indexes.Length == 4);
+            Assert.Empty(_dialogs);
+            // The temporary environment is dropped again.
+            Assert.Equal(new[] { "sales.xml" }, Directory.GetFiles(_dir).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void J7_NewEnvironmentOverARelationalSource()
+        {
+            string file = Path.Combine(_dir, "new.xml");
+            Control wizard = StartWizard(file, "DSN=welnetix_sales");
+            var tables = Find<WelnetixDataGridView>(wizard, g => g.Name == "dgvTables");
+            Until(() => tables.Visible && tables.Rows.Count == 3);
+            Click(wizard, "Next");
+            Click(wizard, "Suggest Indexing");
+            Until(() => tables.Rows.Cast<DataGridViewRow>().All(r => r.Cells[3].Value as string != "Not specified"));
+            // A table's own indexing: removing a column's index makes it custom, left out of later suggestions.
+            Find<CheckBox>(Popup<WelnetixPageWizardTableDetail>(tables, "OnCellContentClick", 1, 0), c => c.Checked).Checked = false;
+            Assert.Equal(new object[] { false, "Custom indexing" }, new[] { tables[0, 0].Value, tables[3, 0].Value });
+            Click(wizard, "Next");
+            Click(wizard, "Build  Indexes");
+            Until(() => File.Exists(file) && tables.Rows.Cast<DataGridViewRow>().All(r => "Updated".Equals(r.Cells["Status"].Value)));
+            Click(wizard, "Next");
+            Click(wizard, "Finish");
+            Assert.Empty(_dialogs);
+            var node = (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
+            Assert.Equal(file, node.OdxEnvironmentFile.FullName);
+            Assert.Contains("<index", File.ReadAllText(file));
+        }
+    
+        [Fact]
+        public void J7_NewEnvironmentOverADelimitedFile()
+        {
+            string file = Path.Combine(_dir, "file.xml"), data = Path.Combine(_dir, "people.csv");
+            File.WriteAllText(data, "id,name\n1,Ann\n2,Bob\n");
+            Control wizard = StartWizard(file, null);
+            Click(wizard, "Add Table");
+            var editor = Find<WelnetixPageWizardTable>(wizard);
+            TextBox[] boxes = All(editor).OfType<TextBox>().ToArray();
+            boxes[0].Text = "people";
+            Click(wizard, "Next");
+            Assert.Equal("No column defined", Find<Label>(wizard, l => l.Name == "labelStatus").Text);
+            boxes[1].Text = data;
+            typeof(Control).GetMethod("OnLeave", Hidden).Invoke(boxes[1], new object[] { EventArgs.Empty });
+            Assert.Equal(SampleDataType.Comma, Find<ComboBox>(editor).SelectedItem);
+            Find<CheckBox>(editor).Checked = true;
+            DataGridView columns = Find<DataGridView>(editor);
+            Assert.Equal(new object[] { "ID", "INTEGER", "1", "NAME" }, new[] { columns[0, 0].Value, columns[1, 0].Value, columns[2, 0].Value, columns[0, 1].Value });
+            columns[0, 1].Value = "person";
+            // The table joins the list; then the indexing step, and (no index) straight on to save.
+            Click(wizard, "Next");
+            Click(wizard, "Next");
+            Click(wizard, "Next");
+            Click(wizard, "Finish");
+            Assert.Empty(_dialogs);
+            string xml = File.ReadAllText(file);
+            Assert.Contains("<name>PEOPLE</name>", xml);
+            Assert.Contains("<name>PERSON</name>", xml);
+        }
+
+        [Fact]
+        public void SampleLayoutIsDetectedFromItsFirstRecord()
+        {
+            Func<string, SampleDataType> detect = text => WelnetixPageWizardTable.DetectFormat(System.Text.Encoding.Default.GetBytes(text));
+            Assert.Equal(SampleDataType.Tab, detect("a\tb,c\n"));
+            Assert.Equal(SampleDataType.Comma, detect("a,b\n"));
+            Assert.Equal(SampleDataType.Fixed, detect("0001Ann  \n0002Bob  \n"));
+            Assert.Equal(SampleDataType.Unknown, detect(""));
+        }
+    }
+}
