@@ -45,6 +45,9 @@ namespace Welnetix.Tests.Query
                     ui.Form = new MainForm() { Filename = file };
                     ui.Search = ui.Form.Controls.OfType<SearchControl>().Single();
                     ui.Form.Show();
+                    // Mono posts the completions of every WinForms synchronization context to one
+                    // control, made on the first UI thread; each test's thread takes it over.
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ui.Form);
                     body(ui);
                     Assert.Empty(ui._unexpected);
                     Assert.Empty(ui._answers);
