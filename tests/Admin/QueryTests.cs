@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Welnetix.Administrator;
+using Welnetix.OmniAccess;
+using Welnetix.OmniSearch.Windows;
+using Xunit;
+
+namespace Welnetix.Tests.Admin
+{
+    // Queries from the main window (Xvfb) on a copy of examples/sales.xml opened from the local
+    // host: each kind opens as a tab holding the search control, runs, is saved and reopened.
+    public class QueryTests : IDisposable
+    {
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-query-" + Guid.NewGuid().ToString("N"));
+        readonly AdministratorForm _form;
+        string EnvPath { get { return Path.Combine(_dir, "sales.xml"); } }
+
+        public QueryTests()
+        {
+            Directory.CreateDirectory(_dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
+            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), EnvPath);
+            Program.MainForm = _form = new AdministratorForm();
+            _form.Show();
+            Application.DoEvents();
+            Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[0];
+            Menu("Host/Connect").PerformClick();
+        }
+
+        public void Dispose()
+        {
+            _form.Dispose();
+            if (OdxNS.IsOdxNetRunning(System.Net.Dns.GetHostName(), WelnetixConnection.DEFAULT_ADMIN_PORT))
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("WELNETIX_HOME") + "/bin/welnetix.exe",
+                    "-port=7555 -shutdown") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
+            }
+        }
+
+        static IEnumerable<Control> All(Control c) { return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All)); }
+        static T Find<T>(Control root, string name = null) where T : Control { return All(root).OfType<T>().FirstOrDefault(c => name == null || c.Name == name); }
+        static void Click(Form f, string button) { All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick(); }
+        RichTextBox Input { get { return All(Search).OfType<RichTextBox>().Except(All(All(Search).First(c => c.Text == "Scratch Pad").Parent.Parent).OfType<RichTextBox>()).First(); } }
+        WelnetixTreeView Explorer { get { return Find<WelnetixTreeView>(_form); } }
+        OmniSearch.Windows.OmniSearch Search { get { return Assert.IsType<OmniSearch.Windows.OmniSearch>(Find<WelnetixTabControl>(_form).SelectedTab.Content); } }
+
+        ToolStripItem Menu(string path, ToolStripItemCollection items = null)
+        {
+            ToolStripItem item = null;
+            foreach (string text in path.Split('/'))
+            {
+                item = (items ?? _form.MainMenuStrip.Items).Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == text);
+                items = (item as ToolStripDropDownItem)?.DropDownItems;
+            }
+            return item;
+        }
+
+        // Runs an action that opens modal windows; each window is handed to the handler once.
+        static void WithDialogs(Action action, Action<Form> handler)
+        {
+            var seen = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, a) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToArray()) { handler(f); }
+            };
+            timer.Start();
+            try { action(); } finally { timer.Dispose(); }
+        }
+
+        // Types the name into a file dialog and presses Save or Open.
+        static Action<Form> FileName(string file)
+        {
+            return f =>
+            {
+                All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+        }
+
+        static void Wait(Func<bool> done)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; Thread.Sleep(20)) { Application.DoEvents(); }
+            Assert.True(done());
+        }
+
+        WelnetixTreeNodeEnvironment Open()
+        {
+            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f =>
+            {
+                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
+            });
+            _form.Activate();
+            return (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
+        }
+
+        // Answers the column dialog of a count query: region shown as a check box list.
+        static void Columns(Form f)
+        {
+            DataGridView g = Find<DataGridView>(f, "dgvColumns");
+            int r = g.Rows.Cast<DataGridViewRow>().First(row => row.Cells[1].Value.ToString() == "region").Index;
+            g[0, r].Value = true;
+            g[4, r].Value = Welnetix.OmniSearch.Configuration.ControlType.CheckBoxList;
+            foreach (string m in new[] { "OnCellContentClick", "OnRowValidated" })
+            {
+                typeof(DataGridView).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(g, new object[] { new DataGridViewCellEventArgs(0, r) });
+            }
+            Click(f, "OK");
+        }
+
+        void NewQuery(WelnetixTreeNode node, string kind)
+        {
+            Explorer.SelectedNode = node;
+            typeof(ContextMenuStrip).GetMethod("OnOpening", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(node.ContextMenuStrip, new object[] { new System.ComponentModel.CancelEventArgs() });
+            WithDialogs(() => Menu("New Query/" + kind, node.ContextMenuStrip.Items).PerformClick(), Columns);
+        }
+
+        // Saves the query under a new name, closes it and opens the file again.
+        void SaveCloseReopen(string file)
+        {
+            WithDialogs(() => Menu("File/Save As...").PerformClick(), FileName(file));
+            Assert.False(Search.IsModified);
+            Menu("File/Close").PerformClick();
+            WithDialogs(() => Menu("File/Open/Query...").PerformClick(), FileName(file));
+            Assert.Equal(file, Search.FileName);
+        }
+
+        [Theory]
+        [InlineData("ActiveCount")]
+        [InlineData("PowerSearch")]
+        public void CountQueryOnATable(string kind)
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            NewQuery(env.Nodes[0].Nodes.Cast<WelnetixTreeNode>().First(n => n.Text == "customers"), kind);
+            Func<bool> counted = () =>
+            {
+                // ActiveCount shows the counts of the criteria tree node clicked.
+                TreeView tree = Find<TreeView>(Search);
+                if (tree != null && tree.Nodes.Count > 0 && tree.Nodes[0].Nodes.Count > 0)
+                {
+                    typeof(TreeView).GetMethod("OnNodeMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 1, 0, 0) });
+                }
+                return All(Search).OfType<Label>().Count(l => l.Text == "25") == 4;
+            };
+            Wait(counted);
+            SaveCloseReopen(Path.Combine(_dir, kind + ".xml"));
+            Wait(counted);
+        }
+
+        [Fact]
+        public void SqlWindowOnTheEnvironmentRuns()
+        {
+            NewQuery(Open(), "SQL Window");
+            RichTextBox input = Input;
+            input.Text = "select name from products where id < 4";
+            All(Search).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.ToolTipText == "Run Query").PerformClick();
+            Wait(() => All(Search).OfType<DataGridView>().Any(g => g.RowCount == 3));
+            SaveCloseReopen(Path.Combine(_dir, "sql.xml"));
+            Assert.Equal("select name from products where id < 4", Input.Text);
+        }
+
+        [Fact]
+        public void NewQueryAfterChoosingTheEnvironmentExports()
+        {
+            WithDialogs(() => Menu("File/New/Query...").PerformClick(), f =>
+            {
+                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
+            });
+            Assert.Contains(EnvPath, Search.ConnectionString);
+            // The new query asks for its kind; the SQL window exports on the server.
+            All(Search).OfType<Button>().First(b => b.Text == "&SQL").PerformClick();
+            Input.Text = "select name, price from products";
+            string tdf = Path.Combine(_dir, "export.txt");
+            WithDialogs(() => Menu("File/Export Query...").PerformClick(), f => { if (f is OmniSearchDlgExport) { Find<TextBox>(f, "tbFile").Text = tdf; } Click(f, "OK"); });
+            Wait(() => File.Exists(tdf) && File.ReadAllLines(tdf).Length == 20);
+        }
+    }
+}
