@@ -8,7 +8,8 @@ cd "$root"
 dotnet build Welnetix.sln -nologo -v q || exit 1
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 log=$(mktemp)
-xvfb-run -a mono "$runner" "$OUT/Welnetix.Tests.dll" -noshadow -parallel none 2>&1 | tee "$log"
+# A fresh home: Mono keeps the file dialogs' last folder there (~/.mono), which may since be gone.
+HOME=$(mktemp -d) xvfb-run -a mono "$runner" "$OUT/Welnetix.Tests.dll" -noshadow -parallel none 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
 line=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$line"); failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$line")

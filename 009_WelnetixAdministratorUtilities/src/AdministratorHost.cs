@@ -1,4 +1,5 @@
 using System;
+using System.Data.Odbc;
 using System.IO;
 using System.Net;
 using Welnetix.OmniAccess;
@@ -66,6 +67,56 @@ namespace Welnetix.Administrator.Utilities
 
             public virtual void Write()
             {
+            }
+
+            // Files are moved through the host's monitor connection, at most this many bytes.
+            private const int MAX_FILE_SIZE = 1048576;
+            private string _localName;
+
+            /// <summary>
+            /// The local copy of the host's file, in the temporary folder.
+            /// </summary>
+            protected string LocalName
+            {
+                get { return _localName ?? (_localName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(FullName))); }
+            }
+
+            private OdbcConnection OpenMonitor()
+            {
+                OdbcConnection conn = new OdbcConnection(String.Format("DRIVER=WELNETIX;ENV=[{0}:{1}]welnetix&$NO_MONITOR,SETCWD=OFF", Connection.HostName, Connection.Port));
+                conn.Open();
+                return conn;
+            }
+
+            /// <summary>
+            /// Copies the host's file to <see cref="LocalName"/>; "DELETE" first removes a copy left from before.
+            /// </summary>
+            protected void DownloadFile(string option)
+            {
+                if (option == "DELETE") { DeleteLocalFile(); }
+                using (OdbcConnection conn = OpenMonitor())
+                using (OdbcCommand cmd = new OdbcCommand("select $retrieve_file(?, 'clob(" + MAX_FILE_SIZE + ")') from $welnetix", conn))
+                {
+                    cmd.Parameters.AddWithValue("file", FullName);
+                    System.IO.File.WriteAllText(LocalName, (string)cmd.ExecuteScalar());
+                }
+            }
+
+            /// <summary>
+            /// Saves <see cref="LocalName"/> as the host's file, or as <paramref name="fileName"/> when one is given.
+            /// </summary>
+            protected void UploadFile(string fileName)
+            {
+                using (OdbcConnection conn = OpenMonitor())
+                using (OdbcCommand cmd = new OdbcCommand(String.Format("$SAVEFILE,A,0,{0};{1}", fileName ?? FullName, System.IO.File.ReadAllText(LocalName)), conn))
+                {
+                    cmd.ExecuteNonQuery();
+                }
+            }
+
+            protected void DeleteLocalFile()
+            {
+                System.IO.File.Delete(LocalName);
             }
 
             /// <summary>

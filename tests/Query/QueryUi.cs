@@ -33,6 +33,10 @@ namespace Welnetix.Tests.Query
         public static void Run(string file, Action<QueryUi> body)
         {
             Exception error = null;
+            // Mono marshals every UI thread's background completions through one control, made on the
+            // thread that first builds this context; made here, it outlives this test's UI thread
+            // (the Administrator tests' status dialogs wait on it).
+            new WindowsFormsSynchronizationContext();
             Thread thread = new Thread(() =>
             {
                 QueryUi ui = new QueryUi();
