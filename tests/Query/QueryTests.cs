@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Welnetix.OmniSearch.Configuration;
 using Welnetix.OmniSearch.Windows;
@@ -118,6 +120,46 @@ namespace Welnetix.Tests.Query
                 name.Text = "Customer 15";
                 Invoke(name, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Assert.Equal(1, page.Data.RowCount);
+            });
+        }
+
+        [Fact]
+        public void TypingInAPowerSearchTextBoxOffersTheKeywordsFromTheData()
+        {
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "PowerSearch");
+                ui.Expect(AddTable("customers", null, "name", ControlType.TextBox));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                All(page).OfType<TextBox>().Last(t => t.Visible).Text = "Customer 1";
+                ListBox list = null;
+                // The suggestions drop down under the box, a tool strip that no form holds.
+                List<WeakReference> strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                ui.Wait(() => (list = strips.ToList().Select(w => w.Target as ToolStripDropDown).Where(d => d != null && d.Visible)
+                    .SelectMany(d => d.Items.OfType<ToolStripControlHost>()).Select(h => h.Control).OfType<ListBox>().FirstOrDefault()) != null);
+                Assert.Equal(new[] { "Customer 1", "Customer 10", "Customer 100" }.Concat(Enumerable.Range(11, 9).Select(n => "Customer " + n)),
+                    list.Items.Cast<autoCompleteType.Keyword>().Select(k => k.Value).OrderBy(v => v, StringComparer.Ordinal));
+            });
+        }
+
+        [Fact]
+        public void ScrollingTheGridToItsEndFetchesTheNextRows()
+        {
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "SQL");
+                Input(page).Text = "select * from orders";
+                Tool(page, "Run Query");
+                // The first 10 rows all lie within 10 rows of the end, so the next 10 come at once;
+                // a wheel notch (3 rows) brings the end near again and fetches 10 more.
+                DataGridView grid = null;
+                ui.Wait(() => (grid = All(page).OfType<DataGridView>().FirstOrDefault(g => g.RowCount > 0)) != null && grid.RowCount == 20);
+                Invoke(grid, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+                ui.Wait(() => grid.RowCount > 20);
+                Assert.Equal(30, grid.RowCount);
             });
         }
 

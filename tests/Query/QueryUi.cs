@@ -51,7 +51,12 @@ namespace Welnetix.Tests.Query
                     ui.Form = new MainForm() { Filename = file };
                     ui.Search = ui.Form.Controls.OfType<SearchControl>().Single();
                     ui.Form.Show();
-                    body(ui);
+                    // That control's thread (the runner's) waits for this one; while the test runs,
+                    // the completions go to this window instead, and back after.
+                    FieldInfo invoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+                    object runners = invoke.GetValue(null);
+                    invoke.SetValue(null, ui.Form);
+                    try { body(ui); } finally { invoke.SetValue(null, runners); }
                     Assert.Empty(ui._unexpected);
                     Assert.Empty(ui._answers);
                 }
