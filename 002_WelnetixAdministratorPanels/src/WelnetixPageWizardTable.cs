@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Welnetix.Metadata;
+using Method = Welnetix.Administrator.WelnetixMethod;
 
 namespace Welnetix.Administrator.Panels
 {
@@ -14,11 +15,11 @@ namespace Welnetix.Administrator.Panels
     /// and tlpInput are never shown together: the table list is the resting state, and the input
     /// panel is shown while a single table is being edited.
     /// </summary>
-    internal class WelnetixPageWizardTable : UserControl
+    internal partial class WelnetixPageWizardTable : UserControl
     {
         public event EventHandler ClearError;
-        public event EventHandler<WizardTableEventArgs> ExpandLayout;
-        public event EventHandler<WizardTableEventArgs> ShowImportButton;
+        public event EventHandler<WelnetixPanelWizard.WizardEventArgs> ExpandLayout;
+        public event EventHandler<WelnetixPanelWizard.WizardEventArgs> ShowImportButton;
 
         private WelnetixEnvironmentFile _odxEnvironmentFile;
         private OdxDatabase _odxDatabase;
@@ -96,8 +97,7 @@ namespace Welnetix.Administrator.Panels
             dgvColumns.HideSelection = true;
 
             _datatypeList = new AutoCompleteStringCollection();
-            WelnetixDatatype dt = new WelnetixDatatype();
-            foreach (String s in dt.List.Items)
+            foreach (String s in WelnetixEnum.GetEnumStringValues(typeof(OdxColumnDatatypeType)))
             {
                 if (!s.StartsWith("-"))
                     _datatypeList.Add(s);
@@ -125,7 +125,7 @@ namespace Welnetix.Administrator.Panels
         /// </summary>
         /// <param name="envFile">The <b>WelnetixEnvironmentFile</b> object.</param>
         /// <param name="odxDatabase">The database.</param>
-        public void InitializePage(WelnetixEnvironmentFile envFile, OdxDatabase odxDatabase)
+        public void InitializePage(WelnetixEnvironmentFile envFile, OdxDatabase odxDatabase = null)
         {
             Method.Trace("InitializePage");
 
@@ -310,13 +310,17 @@ namespace Welnetix.Administrator.Panels
             dgvColumns.Rows.Clear();
             if (_odxTable.Columns.Length > 0)
             {
+                // Mono raises CellValueChanged for the values of added rows: no prompt row is added
+                // between them.
+                _inProgress = true;
                 foreach (OdxColumn column in _odxTable.Columns)
                 {
                     dgvColumns.Rows.Add(
                         String.IsNullOrEmpty(column.Name) ? PROMPT_NAME : column.Name,
-                        column.Datatype.Type == OdxColumnDatatypeType.Undefined ? PROMPT_DATATYPE : column.Datatype.ToString()
+                        column.Datatype.Type == OdxColumnDatatypeType.NONE ? PROMPT_DATATYPE : column.Datatype.ToString()
                         );
                 }
+                _inProgress = false;
                 RefreshRowData();
                 dgvColumns.Visible = true;
                 dgvColumns.ClearSelection();
@@ -328,6 +332,8 @@ namespace Welnetix.Administrator.Panels
 
             if (_sampleData.DataType == SampleDataType.Fixed)
                 AddNewColumnRow();
+            // Mono starts editing the first cell as it is added, before its value is set.
+            dgvColumns.RefreshEdit();
         }
 
         private void OnExpandLayout(Boolean expand)
@@ -335,7 +341,7 @@ namespace Welnetix.Administrator.Panels
             if (ExpandLayout != null)
             {
                 Method.Trace("OnExpandLayout");
-                ExpandLayout.Invoke(this, new WizardTableEventArgs(expand));
+                ExpandLayout.Invoke(this, new WelnetixPanelWizard.WizardEventArgs(expand));
             }
         }
 
@@ -344,7 +350,7 @@ namespace Welnetix.Administrator.Panels
             if (ShowImportButton != null)
             {
                 Method.Trace("OnShowImportButton");
-                ShowImportButton.Invoke(this, new WizardTableEventArgs(visible));
+                ShowImportButton.Invoke(this, new WelnetixPanelWizard.WizardEventArgs(visible));
             }
         }
 
@@ -381,45 +387,37 @@ namespace Welnetix.Administrator.Panels
         }
 
         /// <summary>
-        /// With no current cell in dgvTables, a new empty table is started; otherwise the selected
-        /// table is edited. Data that was saved without a detected format is shown as fixed-length.
+        /// A new table is started empty; otherwise the given table is edited. Data that was saved
+        /// without a detected format is shown as fixed-length.
         /// </summary>
-        private void ShowColumnLayout()
+        public void EditTable(OdxTable table, Boolean isNew)
         {
-            Method.Trace("ShowColumnLayout");
+            Method.Trace("EditTable");
 
             ResetFormatType();
-            if (dgvTables.CurrentCell == null)
-            {
-                // Create an OdxTable inside the Database, set its physical to the first available one.
-                _odxTable = new OdxTable(_odxDatabase);
-                // Clears everything the constructor may have added, so that the new table starts
-                // with no columns.
+            _odxTable = table;
+            // Clears everything the constructor may have added, so that the new table starts
+            // with no columns.
+            if (isNew)
                 _odxTable.DeleteAll();
-            }
-            else
-            {
-                _odxTable = dgvTables.CurrentCell.OwningRow.Tag as OdxTable;
-                if (_odxTable == null)
-                    return;
-            }
 
             // Prepare raw data:
             SetSampleDataContent(_odxTable.Nodes[0].Physical);
             _sampleData.Options = _odxTable.Nodes[0].Options;
 
-            if ((dgvTables.CurrentCell != null) && (_sampleData.DataType == SampleDataType.Unknown))
+            if (!isNew && (_sampleData.DataType == SampleDataType.Unknown))
                 _sampleData.DataType = SampleDataType.Fixed;
 
-            tbName.Tag = tbName.Text = _odxTable.Name;
+            tbName.Tag = tbName.Text = isNew ? null : _odxTable.Name;
             tbPhysical.Tag = tbPhysical.Text = _odxTable.Nodes[0].Physical;
 
             UpdateFormatTypeUI();
             UpdateColumnGridUI();
             fixedLengthBuffer.Visible = (_sampleData.DataType == SampleDataType.Fixed);
 
-            OnShowImportButton(dgvTables.CurrentCell != null);
+            OnShowImportButton(!isNew);
             tlpImportData.Visible = false;
+            ShowTableList(false);
         }
 
         /// <summary>
@@ -454,7 +452,7 @@ namespace Welnetix.Administrator.Panels
             else if (rbFormatOther.Checked)
                 _sampleData.DataType = SampleDataType.Other;
             else
-                _sampleData.DataType = SampleDataType.Unknown;
+                _sampleData.DataType = DetectFormat(_sampleData.NativeData);
             _sampleData.ColumnSeparator = tbColumnSeparator.Text;
             _sampleData.RecordSeparator = tbRecordSeparator.Text;
             _sampleData.EscapeString = tbEscape.Text;
@@ -471,7 +469,7 @@ namespace Welnetix.Administrator.Panels
             // below relies on row.Tag being set.
             dgvColumns.Rows.Clear();
 
-            _odxTable.ColumnCount = _sampleData.ColumnCount;
+            SetColumnCount(_sampleData.ColumnCount);
             if (_sampleData.DataType == SampleDataType.Fixed)
             {
                 // Fixed-length columns are defined by selecting bytes, so only a single entry row
@@ -502,6 +500,8 @@ namespace Welnetix.Administrator.Panels
                     }
                 }
             }
+            // Mono starts editing the first cell as it is added, before its value is set.
+            dgvColumns.RefreshEdit();
             dgvColumns.Visible = true;
             dgvColumns.ClearSelection();
 
@@ -569,7 +569,7 @@ namespace Welnetix.Administrator.Panels
             // The cell edit is committed first, so that setting currentCell.Value below is not
             // overwritten by the editing control.
             dgvColumns.EndEdit();
-            if (dt.Type == OdxColumnDatatypeType.Undefined)
+            if (dt.Type == OdxColumnDatatypeType.NONE)
             {
                 odxColumn.Datatype.SetDatatype(dt);
                 currentCell.Value = PROMPT_DATATYPE;
@@ -699,6 +699,8 @@ namespace Welnetix.Administrator.Panels
                 else
                 {
                     Int32 nameIndex, datatypeIndex;
+                    // The list replaces the columns, as the CREATE statement's table does.
+                    _odxTable.DeleteAll();
 
                     if (ColumnHeaderExist(tbImportData.Lines[0], out nameIndex, out datatypeIndex))
                         ParseDelimitedColumnLayout(tbImportData.Lines, nameIndex, datatypeIndex);
@@ -768,14 +770,14 @@ namespace Welnetix.Administrator.Panels
                 i -= 2;
             else            // No "IN" exist.
             {
-                i = charr.Length - 1;
-                if (charr[i] == ';')
+                i = charr.Length;
+                if (charr[i - 1] == ';')
                     i--;
             }
 
             // new String(charr, 0, i) drops the character at index i as well. On the IN path that
-            // character is the space in front of "IN". On the no-IN path it is the statement's
-            // last character other than ';', which is usually the closing parenthesis.
+            // character is the space in front of "IN". On the no-IN path i is the length less a
+            // final ';', so the whole statement is kept.
             return String.Format("{0} IN \"{1}\";", new String(charr, 0, i), "$TEMPFILE$");
         }
 
@@ -806,7 +808,7 @@ namespace Welnetix.Administrator.Panels
                     OdxColumn column = new OdxColumn(_odxTable);
                     column.Name = name;
                     if (!String.IsNullOrEmpty(datatype))
-                        column.Datatype.Parse(datatype);
+                        column.Datatype.SetDatatype(datatype);
                     lst.Add(column);
                 }
             }
@@ -904,9 +906,8 @@ namespace Welnetix.Administrator.Panels
 
         #region Wizard Callback
         /// <summary>
-        /// Returning true lets the wizard move back a page; that happens only from the table list.
-        /// Otherwise the step is handled here: the import panel closes, or the editor returns to
-        /// the table list.
+        /// Returning true lets the wizard move back a page from the table list, or back to the
+        /// list from the editor. Only the import panel closing is handled here.
         /// </summary>
         public Boolean buttonBack_Click()
         {
@@ -918,7 +919,7 @@ namespace Welnetix.Administrator.Panels
             if (tlpImportData.Visible)
                 ShowImportData(false);
             else
-                ShowTableList(true);
+                return true;
 
             return false;
         }
@@ -942,6 +943,11 @@ namespace Welnetix.Administrator.Panels
                 return true;
             }
 
+            return ValidateNewTable(label) && AddTableRow();
+        }
+
+        public Boolean ValidateNewTable(Label label)
+        {
             if (tlpImportData.Visible)
             {
                 ImportColumnLayout();
@@ -953,7 +959,7 @@ namespace Welnetix.Administrator.Panels
             _odxTable.Nodes[0].Physical = tbPhysical.Text;
             _odxTable.Nodes[0].Options = _sampleData.Options;
             // In fixed-length mode the last grid row is the prompt row and is not a column.
-            _odxTable.ColumnCount = dgvColumns.Rows.Count - (_sampleData.DataType == SampleDataType.Fixed ? 1 : 0);
+            SetColumnCount(dgvColumns.Rows.Count - (_sampleData.DataType == SampleDataType.Fixed ? 1 : 0));
 
             // Check if every column has been configured.
             if (String.IsNullOrEmpty(_odxTable.Name))
@@ -966,14 +972,12 @@ namespace Welnetix.Administrator.Panels
                 label.Text = "Table name is too long";
                 return false;
             }
-            // Duplicate names are checked only when a table is being added. An edited table is not
-            // compared against itself or the other tables.
+            // Duplicate names are checked against the database's other tables.
             if (dgvTables.CurrentCell == null)
             {
-                foreach (DataGridViewRow r in dgvTables.Rows)
+                foreach (OdxTable table in _odxTable.Database.Tables)
                 {
-                    OdxTable table = r.Tag as OdxTable;
-                    if ((table != null) && (table.Name == _odxTable.Name))
+                    if ((table != _odxTable) && (table.Name == _odxTable.Name))
                     {
                         label.Text = "Duplicate table name";
                         return false;
@@ -1017,6 +1021,11 @@ namespace Welnetix.Administrator.Panels
                 return false;
             }
 
+            return true;
+        }
+
+        private Boolean AddTableRow()
+        {
             DataGridViewRow currentRow = null;
             if (dgvTables.CurrentCell == null)
             {
@@ -1055,7 +1064,7 @@ namespace Welnetix.Administrator.Panels
                 dgvTables.CurrentCell = null;
                 OnClearError(EventArgs.Empty);
 
-                ShowColumnLayout();
+                EditTable(new OdxTable(_odxDatabase), true);
 
                 ShowTableList(false);
                 tbName.Focus();
@@ -1078,7 +1087,7 @@ namespace Welnetix.Administrator.Panels
             {
                 if (!dgvTables.IsDeleteColumn(e.ColumnIndex))
                 {
-                    ShowColumnLayout();
+                    EditTable(dgvTables.CurrentCell.OwningRow.Tag as OdxTable, false);
 
                     ShowTableList(false);
                     tbName.Focus();
@@ -1200,7 +1209,7 @@ namespace Welnetix.Administrator.Panels
                 return;
 
             OdxColumnDatatype dt = new OdxColumnDatatype(str);
-            if ((dt.Type == OdxColumnDatatypeType.Char) || (dt.Type == OdxColumnDatatypeType.String))
+            if ((dt.Type == OdxColumnDatatypeType.CHARACTER) || (dt.Type == OdxColumnDatatypeType.STRING))
             {
                 dt.Length = fixedLengthBuffer.SelectionLength;
                 UpdateDatatype(cell, column, dt);
@@ -1397,7 +1406,7 @@ namespace Welnetix.Administrator.Panels
                         OdxColumn column = dgvColumns.Rows[e.RowIndex].Tag as OdxColumn;
                         if (column != null)
                             column.Name = str;
-                        if (_sampleData.DataType == SampleDataType.Fixed)
+                        if ((_sampleData.DataType == SampleDataType.Fixed) && !_inProgress)
                             AddNewColumnRow();
 
                         String dup = _odxTable.GetDuplicateColumnName();
@@ -1407,7 +1416,9 @@ namespace Welnetix.Administrator.Panels
                             dgvColumns.DisableCellMove=true;
                         }
                     }
-                    cell.Value = str;
+                    // Setting the same value again would raise this event again.
+                    if ((String)cell.Value != str)
+                        cell.Value = str;
                 }
                 ChangeCellUI(e.ColumnIndex, e.RowIndex);
             }
@@ -1488,11 +1499,11 @@ namespace Welnetix.Administrator.Panels
         private FlowLayoutPanel flpOptions;
         private CheckBox cbHeader;
         private CheckBox cbQuotes;
-        private AutoSortDataGridView dgvColumns;
+        private WelnetixDataGridView dgvColumns;
         private FlowLayoutPanel flowLayoutPanel5;
         private CheckBox cbRelative;
         private Button buttonBrowse;
-        private AutoSortDataGridView dgvTables;
+        private WelnetixDataGridView dgvTables;
         private WelnetixFixedLength fixedLengthBuffer;
         private CheckBox cbNulls;
         private TableLayoutPanel tlpImportData;
@@ -1502,7 +1513,7 @@ namespace Welnetix.Administrator.Panels
         private void InitializeComponent()
         {
             this.tlpContent = new BufferedTableLayoutPanel();
-            this.dgvTables = new AutoSortDataGridView();
+            this.dgvTables = new WelnetixDataGridView();
             this.buttonAddTable = new Button();
             this.tlpInput = new BufferedTableLayoutPanel();
             this.flowType = new FlowLayoutPanel();
@@ -1530,7 +1541,7 @@ namespace Welnetix.Administrator.Panels
             this.tbPhysical = new TextBox();
             this.cbRelative = new CheckBox();
             this.buttonBrowse = new Button();
-            this.dgvColumns = new AutoSortDataGridView();
+            this.dgvColumns = new WelnetixDataGridView();
             this.fixedLengthBuffer = new WelnetixFixedLength();
             this.tlpImportData = new TableLayoutPanel();
             this.label4 = new Label();

@@ -540,6 +540,16 @@ namespace Welnetix.Administrator
         }
 
         /// <summary>
+        /// The create statements of the environment and its first database, without tables, in a
+        /// temporary environment: the server names the file given as "$TEMPFILE$".
+        /// </summary>
+        public string GenerateTempCreate()
+        {
+            string[] ddl = OdxEnvironment.CreateDDL("$TEMPFILE$");
+            return (ddl[0] + ddl[1]).Replace("\n", "");
+        }
+
+        /// <summary>
         /// Generates a create statement from the environment's creation DDL. It is
         /// the ability to flatten an XML environment into a $CREATE statement. This
         /// is used when the configuration is on a remote machine.

@@ -308,6 +308,9 @@ namespace Welnetix.Administrator
         row.Cells[COLUMN_PREJOIN] = new DataGridViewTextBoxCell();
         row.Cells[COLUMN_PREJOIN].ReadOnly = true;
       }
+      // Mono's cell collection inserts on set instead of replacing: the old cell, now after the new one, goes.
+      if (row.Cells.Count > ColumnCount)
+        row.Cells.RemoveAt(COLUMN_PREJOIN + 1);
     }
   }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -17,6 +18,8 @@ namespace Welnetix.Administrator
         private WelnetixTaskUpdate _update;
         private WelnetixDataGridView dgvTables;
         private Label labelStatus;
+        private Button buttonCancel;
+        private ComboBox cbHistory;
 
         public WelnetixPageTablesMaint(WelnetixController controller)
         {
@@ -24,6 +27,18 @@ namespace Welnetix.Administrator
             dgvTables = new WelnetixDataGridView { Dock = DockStyle.Fill, BackgroundColor = SystemColors.Window, ReadOnly = true };
             Controls.Add(dgvTables);
             Controls.Add(labelStatus);
+            // Cancel stops the running update; the list holds this session's finished updates
+            // (shown by their time) and shows the one chosen again.
+            buttonCancel = new Button { Text = "Cancel", Dock = DockStyle.Right, Enabled = false };
+            buttonCancel.Click += (s, a) => _update?.Cancel();
+            cbHistory = new ComboBox { Dock = DockStyle.Right, Width = 160, DropDownStyle = ComboBoxStyle.DropDownList };
+            cbHistory.SelectionChangeCommitted += (s, a) =>
+            {
+                WelnetixTaskUpdateInfo info = NewInfo(((WelnetixTaskUpdateInfo)cbHistory.SelectedItem).task);
+                info.taskID = ((WelnetixTaskUpdateInfo)cbHistory.SelectedItem).taskID;
+                using (WelnetixTaskUpdate update = new WelnetixTaskUpdate(_odxEnvironmentFile, dgvTables)) { update.RefreshHistory(info); }
+            };
+            labelStatus.Controls.AddRange(new Control[] { cbHistory, buttonCancel });
         }
 
         public void InitializePanel(WelnetixTreeNodeEnvironment treeNode)
@@ -77,6 +92,32 @@ namespace Welnetix.Administrator
                 WelnetixMessageBox.Info("An update is already running on this environment.");
                 return;
             }
+            WelnetixTaskUpdateInfo info = NewInfo(task);
+            WelnetixTaskUpdate update = new WelnetixTaskUpdate(_odxEnvironmentFile, dgvTables);
+            _update = update;
+            cbHistory.Enabled = !(buttonCancel.Enabled = true);
+            update.Completed += (s, a) =>
+            {
+                _update = null;
+                update.Dispose();
+                // Completed comes from the update's thread; a page closed meanwhile is left alone.
+                if (IsHandleCreated)
+                {
+                    BeginInvoke((Action)(() =>
+                    {
+                        cbHistory.Enabled = !(buttonCancel.Enabled = false);
+                        if (info.taskID != 0) { cbHistory.Items.Insert(0, info); }
+                    }));
+                }
+            };
+            update.Execute(info);
+        }
+
+        /// <summary>
+        /// The task over the rows shown, each table selected as its row is checked.
+        /// </summary>
+        private WelnetixTaskUpdateInfo NewInfo(string task)
+        {
             WelnetixTaskUpdateInfo info = new WelnetixTaskUpdateInfo();
             info.task = task;
             info.nodes.Add(new WelnetixTaskUpdateInfo.NodeInfo(null));
@@ -95,14 +136,7 @@ namespace Welnetix.Administrator
                     dbInfo.tables.Add(tableInfo);
                 }
             }
-            WelnetixTaskUpdate update = new WelnetixTaskUpdate(_odxEnvironmentFile, dgvTables);
-            _update = update;
-            update.Completed += (s, a) =>
-            {
-                _update = null;
-                update.Dispose();
-            };
-            update.Execute(info);
+            return info;
         }
     }
 }

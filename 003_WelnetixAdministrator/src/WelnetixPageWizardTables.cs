@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Welnetix.Metadata;
+using Welnetix.Administrator.Panels;
 
 namespace Welnetix.Administrator
 {

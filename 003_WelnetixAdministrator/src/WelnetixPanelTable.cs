@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 using Welnetix.Library;
 using Welnetix.Metadata;
+using Welnetix.Administrator.Panels;
 
 namespace Welnetix.Administrator
 {

@@ -53,6 +53,7 @@ typedef struct Dbc {
     int port; long lastrows; double lastelapsed;
     char *stmtsql[MAXSTMTNO];                               /* translated SQL per $STMT_NUMBER */
     char settings[1024];
+    volatile int cancelled;                                 /* SQLCancel during the running statement */
 } Dbc;
 
 typedef struct {
@@ -353,6 +354,9 @@ static int openenv(Dbc *c, const char *file)
     pthread_mutex_unlock(&lock);
     return 0;
 }
+
+/* A cancel that comes before the statement's steps run stops it too (sqlite3_interrupt alone would miss it). */
+static int cancelcheck(void *c) { return ((Dbc *)c)->cancelled; }
 
 /* $retrieve_file('<file>', 'blob(n)'|'clob(n)'): the first n bytes of a file as a blob or as text. */
 static void retrievefile(sqlite3_context *x, int argc, sqlite3_value **v)
@@ -671,7 +675,7 @@ static int updatetask(Stmt *s, char *sql)
     int tid = task->id;
     pthread_mutex_unlock(&lock);
     double t0 = now();
-    for (int r = 0; r < t.nrows; r++) {
+    for (int r = 0; r < t.nrows && !c->cancelled; r++) {
         const char *name = t.cells[r].p; char q2[512]; double t1 = now();
         Stmt cnt = { .dbc = c, .row = -1 };
         snprintf(q2, sizeof q2, "select count(*) from data.\"%s\"", name);
@@ -689,15 +693,16 @@ static int updatetask(Stmt *s, char *sql)
         pthread_mutex_lock(&lock);
         if (ndetails < 2048) {
             DetailInfo *d = &details[ndetails++];
-            d->taskid = tid; snprintf(d->object, sizeof d->object, "%s", name); snprintf(d->state, sizeof d->state, "Completed");
+            d->taskid = tid; snprintf(d->object, sizeof d->object, "%s", name); snprintf(d->state, sizeof d->state, c->cancelled ? "Cancelled" : "Completed");
             d->start = (time_t)t1; d->rows = rows; d->keywords = kw; d->elapsed = now() - t1;
         }
         pthread_mutex_unlock(&lock);
     }
     pthread_mutex_lock(&lock);
-    snprintf(tasks[tid - 1].state, 16, "Completed"); tasks[tid - 1].elapsed = now() - t0;
+    snprintf(tasks[tid - 1].state, 16, c->cancelled ? "Cancelled" : "Completed"); tasks[tid - 1].elapsed = now() - t0;
     pthread_mutex_unlock(&lock);
     long n = t.nrows; freeresult(&t); freeresult(s); s->rowcount = n;
+    if (c->cancelled) { diag(&s->d, E_SQL, "Operation cancelled"); return -1; }
     return 0;
 }
 
@@ -1155,7 +1160,7 @@ static int execute(Stmt *s, const char *text)
     Dbc *c = s->dbc;
     char *buf = strdup(text), *sql = trim(buf);
     int rc = 0; double t0 = now();
-    freeresult(s);
+    freeresult(s); c->cancelled = 0;
     if (serverlost(c)) { s->d = c->d; free(buf); return -1; }
     int info = startsi(sql, "$STATEMENTINFO"), plan = startsi(sql, "$EXPLAINPLAN");
     pthread_mutex_lock(&lock);
@@ -1371,6 +1376,7 @@ static SQLRETURN connect_(Dbc *c, const char *cs)
         diag(&c->d, E_CONNECT, "Connection failed: %s", sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return SQL_ERROR;
     }
     fillversions(c);
+    sqlite3_progress_handler(c->db, 1000, cancelcheck, c);
     sqlite3_create_function(c->db, "$retrieve_file", 2, SQLITE_UTF8, NULL, retrievefile, NULL, NULL);
     pthread_mutex_lock(&lock);
     ConnInfo *k = &conns[nconns < 512 ? nconns++ : 511];
@@ -1549,7 +1555,7 @@ SQLRETURN SQL_API SQLNumParams(SQLHSTMT h, SQLSMALLINT *n)
 SQLRETURN SQL_API SQLNumResultCols(SQLHSTMT h, SQLSMALLINT *n) { *n = (SQLSMALLINT)((Stmt *)h)->ncols; return SQL_SUCCESS; }
 SQLRETURN SQL_API SQLRowCount(SQLHSTMT h, SQLLEN *n) { *n = ((Stmt *)h)->rowcount; return SQL_SUCCESS; }
 SQLRETURN SQL_API SQLMoreResults(SQLHSTMT h) { return SQL_NO_DATA; }
-SQLRETURN SQL_API SQLCancel(SQLHSTMT h) { Stmt *s = h; if (s->dbc->db) sqlite3_interrupt(s->dbc->db); return SQL_SUCCESS; }
+SQLRETURN SQL_API SQLCancel(SQLHSTMT h) { Stmt *s = h; s->dbc->cancelled = 1; if (s->dbc->db) sqlite3_interrupt(s->dbc->db); return SQL_SUCCESS; }
 
 static int colsize(Stmt *s, int i)
 {

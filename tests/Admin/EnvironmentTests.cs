@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Odbc;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,6 +19,7 @@ namespace Welnetix.Tests.Admin
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-env-" + Guid.NewGuid().ToString("N"));
         readonly AdministratorForm _form;
+        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
         string EnvPath { get { return Path.Combine(_dir, "sales.xml"); } }
 
         public EnvironmentTests()
@@ -59,7 +62,21 @@ namespace Welnetix.Tests.Admin
             return item;
         }
 
+        // Pumps the message loop until the condition holds (a background update reports through BeginInvoke).
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+            Assert.True(done());
+        }
+
         void Tool(Control panel, string path) { Menu(path, Find<ToolStrip>(panel).Items).PerformClick(); }
+
+        // Clicks a link of a table editor's section (its WelnetixCollapsiblePanel).
+        static void Link(Control section, string text)
+        {
+            LinkLabel link = All(section).OfType<LinkLabel>().First(l => l.Text == text);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
 
         // Runs an action that opens modal windows; each window is handed to the handler once.
         static void WithDialogs(Action action, Action<Form> handler)
@@ -252,7 +269,7 @@ namespace Welnetix.Tests.Admin
             customers = Table(env, "CUSTOMERS");
             var grid = Find<WelnetixGridConstraints>(customers);
             string error = null, warning = null, prompt = null;
-            WithDialogs(() => typeof(WelnetixGridConstraints).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            WithDialogs(() => typeof(WelnetixGridConstraints).GetMethod("OnCellContentClick", Hidden)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(8, 0) }), f => { error = Text(f); f.Close(); });
             Assert.Contains("Unable to delete constraint", error);
             Assert.Single(env.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Constraints);
@@ -262,6 +279,96 @@ namespace Welnetix.Tests.Admin
             WithDialogs(() => Tool((WelnetixPanelTable)Content, "Delete"), f => { prompt = Text(f); Click(f, "OK"); });
             Assert.Contains("remove the new table", prompt);
             Assert.Equal(3, env.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables.Length);
+        }
+
+        [Fact]
+        public void J12_ResetOrderPutsAMovedConstraintBack()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable orders = Table(env, "ORDERS");
+            Tool(orders, "Add/Constraint");
+            Tool(orders, "Add/Constraint");
+            OdxTable table = ((WelnetixTreeNodeTable)Explorer.SelectedNode).OdxTable;
+            OdxConstraint[] order = table.Constraints.ToArray();
+            var grid = Find<WelnetixGridConstraints>(orders);
+            // A window tall enough to show the rows; the second row is dragged onto the first.
+            _form.Height = 1400;
+            Application.DoEvents();
+            Rectangle from = grid.GetCellDisplayRectangle(1, 1, false), to = grid.GetCellDisplayRectangle(1, 0, false);
+            typeof(DataGridView).GetMethod("OnMouseDown", Hidden).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0) });
+            Point drop = grid.PointToScreen(new Point(to.X + 2, to.Y + 2));
+            typeof(DataGridView).GetMethod("OnDragDrop", Hidden).Invoke(grid, new object[] { new DragEventArgs(new DataObject(grid.Rows[1]), 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+            Assert.Equal(order.Reverse(), table.Constraints);
+            Assert.True(env.OdxEnvironmentFile.IsModified);
+            var section = Find<WelnetixCollapsiblePanel>(orders, "labelConstraints");
+            Func<bool> resetShown = () => All(section).OfType<LinkLabel>().Single(l => l.Text == "Reset Order").Visible;
+            Assert.True(resetShown());
+            Link(section, "Reset Order");
+            Assert.Equal(order, table.Constraints);
+            Assert.Equal(order, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Tag));
+            Assert.False(resetShown());
+        }
+
+        [Fact]
+        public void J12_AddIndexingIndexesEveryColumn_RemoveIndexingClearsThem()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable customers = Table(env, "CUSTOMERS");
+            var section = Find<WelnetixCollapsiblePanel>(customers, "labelColumns");
+            var grid = Find<WelnetixGridColumns>(customers);
+            Func<string> types = () => string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Index"].Value));
+            Func<string, bool> enabled = text => All(section).OfType<LinkLabel>().Single(l => l.Text == text).Enabled;
+            Link(section, "Add Indexing");
+            Assert.Equal("Key,Word,Word,Word", types());
+            Assert.False(enabled("Add Indexing"));
+            Assert.Contains("\"id\" INTEGER Key, \"name\" VARCHAR(40) Word", ViewSql(customers));
+            WithDialogs(() => Menu("File/Save").PerformClick(), Answer(null, "Cancel"));
+            Assert.Equal(4, new System.Text.RegularExpressions.Regex("<index type=\"(Key|Word)\">").Matches(File.ReadAllText(EnvPath)).Count);
+            WithDialogs(() => Link(section, "Remove Indexing"), f => Click(f, "OK"));
+            Assert.Equal("NONE,NONE,NONE,NONE", types());
+            Assert.True(enabled("Add Indexing") && !enabled("Remove Indexing"));
+            Assert.DoesNotContain(" Word", ViewSql(customers));
+        }
+
+        [Fact]
+        public void J19_AFinishedBuildIsShownAgainFromTheHistoryList()
+        {
+            Open();
+            WithDialogs(() => Menu("Tools/Build Indexes").PerformClick(), f => Click(f, "OK"));
+            var maint = Find<WelnetixPageTablesMaint>(Content);
+            ComboBox history = Find<ComboBox>(maint);
+            Until(() => history.Items.Count == 1 && history.Enabled);
+            // Showing the view again lists the tables afresh; the build chosen in the list comes back.
+            Find<WelnetixToggleTabControl>(Content).Buttons[0].Checked = true;
+            Find<WelnetixToggleTabControl>(Content).Buttons[1].Checked = true;
+            var rows = Find<WelnetixDataGridView>(maint).Rows.Cast<DataGridViewRow>();
+            Assert.All(rows, r => Assert.Null(r.Cells["Status"].Value));
+            history.SelectedIndex = 0;
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", Hidden).Invoke(history, new object[] { EventArgs.Empty });
+            Assert.All(rows, r => Assert.Equal("Updated", r.Cells["Status"].Value));
+            Assert.Equal(new[] { "100", "20", "400" }, rows.Select(r => r.Cells["Rows"].Value));
+        }
+
+        [Fact]
+        public void J19_CancelStopsARunningBuild()
+        {
+            // Two million customers make the build long enough to cancel.
+            string data = Path.Combine(_dir, "big.db");
+            using (var cn = new OdbcConnection("DRIVER=SQLite3;Database=" + data))
+            {
+                cn.Open();
+                new OdbcCommand("create table customers(id integer, name varchar(40), region varchar(10), city varchar(30))", cn).ExecuteNonQuery();
+                new OdbcCommand("with recursive n(i) as (select 1 union all select i + 1 from n where i < 2000000) insert into customers select i, 'n' || i, 'r' || (i % 10), 'c' || (i % 1000) from n", cn).ExecuteNonQuery();
+            }
+            File.WriteAllText(EnvPath, File.ReadAllText(EnvPath).Replace("DSN=welnetix_sales", data));
+            Open();
+            var maint = Find<WelnetixPageTablesMaint>(Content);
+            WithDialogs(() => Menu("Tools/Build Indexes").PerformClick(), f => Click(f, "OK"));
+            Button cancel = All(maint).OfType<Button>().Single(b => b.Text == "Cancel");
+            WithDialogs(() => cancel.PerformClick(), f => Click(f, "OK"));
+            Until(() => !cancel.Enabled);
+            Assert.Equal("Cancelled", Find<WelnetixDataGridView>(maint).Rows[0].Cells["Status"].Value);
+            File.Delete(data);
         }
     }
 }

@@ -59,14 +59,15 @@ namespace Welnetix.Tests.Admin
             return item;
         }
 
-        // Runs an action that opens modal windows; each window is handed to the handler once.
+        // Runs an action that opens modal windows; each window is handed to the handler once. The
+        // search control's status popup, shown while a slow step runs, closes by itself.
         static void WithDialogs(Action action, Action<Form> handler)
         {
             var seen = new HashSet<Form>();
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, a) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToArray()) { handler(f); }
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Name != "OmniSearchDlgStatus" && seen.Add(f)).ToArray()) { handler(f); }
             };
             timer.Start();
             try { action(); } finally { timer.Dispose(); }

@@ -7,6 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Welnetix.Administrator;
+using Welnetix.Administrator.Panels;
 using Welnetix.Metadata;
 using Welnetix.OmniAccess;
 using Xunit;
@@ -247,34 +248,115 @@ namespace Welnetix.Tests.Admin
             Assert.Contains("<index", File.ReadAllText(file));
         }
     
+        // Step 3 of a file database: a new table's editor with its name.
+        WelnetixPageWizardTable AddTable(Control wizard, string name)
+        {
+            Click(wizard, "Add Table");
+            var editor = Find<WelnetixPageWizardTable>(wizard);
+            Find<TextBox>(editor, t => t.Name == "tbName").Text = name;
+            return editor;
+        }
+
+        // The table's data file, typed, then left.
+        static void DataFile(Control editor, string data)
+        {
+            TextBox physical = Find<TextBox>(editor, t => t.Name == "tbPhysical");
+            physical.Text = data;
+            typeof(Control).GetMethod("OnLeave", Hidden).Invoke(physical, new object[] { EventArgs.Empty });
+        }
+
+        // The table joins the list; then the indexing step, and (no index) straight on to save.
+        string Finish(Control wizard, string file)
+        {
+            Click(wizard, "Next");
+            Click(wizard, "Next");
+            Click(wizard, "Next");
+            Click(wizard, "Finish");
+            Assert.Empty(_dialogs);
+            return File.ReadAllText(file);
+        }
+
+        static object[] Cells(DataGridView grid, int column)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value).ToArray();
+        }
+
         [Fact]
         public void J7_NewEnvironmentOverADelimitedFile()
         {
             string file = Path.Combine(_dir, "file.xml"), data = Path.Combine(_dir, "people.csv");
             File.WriteAllText(data, "id,name\n1,Ann\n2,Bob\n");
             Control wizard = StartWizard(file, null);
-            Click(wizard, "Add Table");
-            var editor = Find<WelnetixPageWizardTable>(wizard);
-            TextBox[] boxes = All(editor).OfType<TextBox>().ToArray();
-            boxes[0].Text = "people";
+            var editor = AddTable(wizard, "people");
             Click(wizard, "Next");
             Assert.Equal("No column defined", Find<Label>(wizard, l => l.Name == "labelStatus").Text);
-            boxes[1].Text = data;
-            typeof(Control).GetMethod("OnLeave", Hidden).Invoke(boxes[1], new object[] { EventArgs.Empty });
-            Assert.Equal(SampleDataType.Comma, Find<ComboBox>(editor).SelectedItem);
-            Find<CheckBox>(editor).Checked = true;
-            DataGridView columns = Find<DataGridView>(editor);
+            DataFile(editor, data);
+            Assert.True(Find<RadioButton>(editor, r => r.Name == "rbFormatComma").Checked);
+            Find<CheckBox>(editor, c => c.Name == "cbHeader").Checked = true;
+            DataGridView columns = Find<DataGridView>(editor, g => g.Name == "dgvColumns");
             Assert.Equal(new object[] { "ID", "INTEGER", "1", "NAME" }, new[] { columns[0, 0].Value, columns[1, 0].Value, columns[2, 0].Value, columns[0, 1].Value });
             columns[0, 1].Value = "person";
-            // The table joins the list; then the indexing step, and (no index) straight on to save.
-            Click(wizard, "Next");
-            Click(wizard, "Next");
-            Click(wizard, "Next");
-            Click(wizard, "Finish");
-            Assert.Empty(_dialogs);
-            string xml = File.ReadAllText(file);
-            Assert.Contains("<name>PEOPLE</name>", xml);
+            string xml = Finish(wizard, file);
+            Assert.Contains("<name>people</name>", xml);
             Assert.Contains("<name>PERSON</name>", xml);
+        }
+
+        [Fact]
+        public void J7_FixedLengthColumnsAreSelectedInTheSampleBytes()
+        {
+            string file = Path.Combine(_dir, "fixed.xml"), data = Path.Combine(_dir, "people.dat");
+            File.WriteAllText(data, "0001Ann  \n0002Bob  \n");
+            Control wizard = StartWizard(file, null);
+            var editor = AddTable(wizard, "people");
+            DataFile(editor, data);
+            Assert.True(Find<RadioButton>(editor, r => r.Name == "rbFormatFixed").Checked);
+            var bytes = Find<WelnetixFixedLength>(editor);
+            DataGridView columns = Find<DataGridView>(editor, g => g.Name == "dgvColumns");
+            // A column: its name typed, its bytes dragged over in the sample, Enter on to the next row.
+            float width = TextRenderer.MeasureText("0000000000", bytes.Font, System.Drawing.Size.Empty, TextFormatFlags.NoPadding).Width / 10f;
+            columns.CurrentCell = columns[0, 0];
+            foreach (var column in new[] { Tuple.Create("id", 0, 4), Tuple.Create("name", 4, 9) })
+            {
+                columns.BeginEdit(true);
+                columns.EditingControl.Text = column.Item1;
+                foreach (var mouse in new[] { Tuple.Create("OnMouseDown", column.Item2), Tuple.Create("OnMouseUp", column.Item3) })
+                {
+                    typeof(Control).GetMethod(mouse.Item1, Hidden).Invoke(bytes, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)(mouse.Item2 * width) + 1, 2, 0) });
+                }
+                typeof(Control).GetMethod("OnKeyDown", Hidden).Invoke(bytes, new object[] { new KeyEventArgs(Keys.Return) });
+            }
+            Assert.Equal(new object[] { "ID", "NAME", "Enter Column Name" }, Cells(columns, 0));
+            Assert.Equal(new object[] { "CHARACTER(4)", "CHARACTER(5)", "Enter Datatype" }, Cells(columns, 1));
+            Assert.Equal(new object[] { "0001", "Ann  ", null }, Cells(columns, 2));
+            Assert.Equal(new object[] { "0002", "Bob  ", null }, Cells(columns, 3));
+            // The last column's bytes are coloured in each record.
+            using (var image = new System.Drawing.Bitmap(bytes.Width, bytes.Height))
+            {
+                bytes.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, image.Width, image.Height));
+                var colors = new HashSet<int>(from x in Enumerable.Range(0, image.Width) from y in Enumerable.Range(0, image.Height) select image.GetPixel(x, y).ToArgb());
+                Assert.Contains(bytes.Row2Color.ToArgb(), colors);
+            }
+            string xml = Finish(wizard, file);
+            Assert.Contains("<name>NAME</name>", xml);
+            Assert.DoesNotContain("<column number=\"3\"", xml);
+        }
+
+        [Fact]
+        public void ImportLayoutTakesAPastedCreateStatement()
+        {
+            string file = Path.Combine(_dir, "import.xml"), data = Path.Combine(_dir, "people.dat");
+            File.WriteAllText(data, "0001Ann  \n0002Bob  \n");
+            Control wizard = StartWizard(file, null);
+            var editor = AddTable(wizard, "people");
+            DataFile(editor, data);
+            Click(wizard, "Import Layout");
+            // Without IN, the statement's last column stays.
+            Find<TextBox>(editor, t => t.Name == "tbImportData").Text = "create table t (id char(4), name char(5))";
+            Click(wizard, "Next");
+            DataGridView columns = Find<DataGridView>(editor, g => g.Name == "dgvColumns");
+            Assert.Equal(new object[] { "ID", "NAME", "Enter Column Name" }, Cells(columns, 0));
+            Assert.Equal(new object[] { "0001", "Ann  ", null }, Cells(columns, 2));
+            Assert.Empty(_dialogs);
         }
 
         [Fact]

@@ -202,6 +202,9 @@ namespace Welnetix.Tests.Query
                 // A long statement is cancelled from the tool bar after the prompt.
                 input.Text = "with recursive n(i) as (select 1 union all select i + 1 from n where i < 300000000) select count(*) from n";
                 Tool(page, "Run Query");
+                // Cancelled once it runs in the engine, as a user would.
+                DateTime running = DateTime.Now.AddSeconds(1);
+                ui.Wait(() => DateTime.Now > running);
                 ui.Expect(Press("OK"));
                 Tool(page, "Cancel Query");
                 ui.Wait(() => All(page).OfType<Label>().Any(l => l.Text.Contains("interrupted")));

@@ -91,7 +91,7 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// Parses text such as "VARCHAR(32)", "WELNETIX VARCHAR(32)", "C STRING(31)" or the schema's
+		/// Parses text such as "VARCHAR(32)", "CHAR(10)", "WELNETIX VARCHAR(32)", "C STRING(31)" or the schema's
 		/// "WELNETIXVARCHAR": spaces and underscores are ignored and case does not matter. A C
 		/// string's written length leaves out the terminator, so one is added. An unknown name
 		/// gives type NONE.
@@ -107,6 +107,8 @@ namespace Welnetix.Metadata
 				text = text.Substring(0, ndx);
 			}
 			string key = Normalize(text);
+			// SQL's short form, which the wizard's table editor writes for a text column.
+			if (key == "CHAR") { key = "CHARACTER"; }
 			foreach (Entry e in s_datatypes)
 			{
 				if (Normalize(e.Syntax) == key || Normalize(e.Type.ToString()) == key)
