@@ -201,6 +201,9 @@ namespace Welnetix.Tests.Admin
             var page = Find<WelnetixPageWizardTable>(Content);
             Click(page, "Next");
             Assert.Contains("Blank table name", All(page).Select(c => c.Text));
+            Find<TextBox>(page, t => t.Name == "tbName").Text = "customers";
+            Click(page, "Next");
+            Assert.Contains("Duplicate table name", All(page).Select(c => c.Text));
             _answer = Ok;
             Click(page, "Cancel");
             Assert.Equal(new[] { "customers", "products", "orders" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text));
