@@ -97,7 +97,8 @@ namespace Welnetix.Administrator.Panels
             dgvColumns.HideSelection = true;
 
             _datatypeList = new AutoCompleteStringCollection();
-            foreach (String s in WelnetixEnum.GetEnumStringValues(typeof(OdxColumnDatatypeType)))
+            WelnetixDatatype dt = new WelnetixDatatype();
+            foreach (String s in dt.List.Items)
             {
                 if (!s.StartsWith("-"))
                     _datatypeList.Add(s);

@@ -136,12 +136,6 @@ namespace Welnetix.Administrator
             return _explorer.Nodes.OfType<WelnetixTreeNodeHost>().Select(n => n.Text).ToArray();
         }
 
-        public string GetSelectedHostName()
-        {
-            WelnetixTreeNode node = _explorer.SelectedNode;
-            return (node == null || node.HostNode == null) ? null : node.HostNode.Text;
-        }
-
         public AdministratorHost GetHost(string hostName)
         {
             return new AdministratorHost(hostName);

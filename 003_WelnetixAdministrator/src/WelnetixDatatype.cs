@@ -15,26 +15,26 @@ namespace Welnetix.Administrator
     {
         public event EventHandler ValueChanged;
 
-        private ComboBox _list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDown };
+        public ComboBox List { get; } = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDown };
 
         public override string Text
         {
-            get { return _list.Text; }
-            set { _list.Text = value; }
+            get { return List.Text; }
+            set { List.Text = value; }
         }
 
         public WelnetixDatatype()
         {
-            Controls.Add(_list);
-            Size = new Size(200, _list.PreferredHeight);
-            _list.SelectionChangeCommitted += (s, a) => { _list.Text = (string)_list.SelectedItem; OnValueChanged(); };
-            _list.KeyDown += (s, a) => { if (a.KeyCode == Keys.Enter) { OnValueChanged(); } };
+            List.Items.AddRange(WelnetixEnum.GetEnumStringValues(typeof(OdxColumnDatatypeType))
+                .Where(n => new OdxColumnDatatype(n).Type != OdxColumnDatatypeType.NONE).ToArray());
+            Controls.Add(List);
+            Size = new Size(200, List.PreferredHeight);
+            List.SelectionChangeCommitted += (s, a) => { List.Text = (string)List.SelectedItem; OnValueChanged(); };
+            List.KeyDown += (s, a) => { if (a.KeyCode == Keys.Enter) { OnValueChanged(); } };
         }
 
         public void Initialize(OdxColumn column)
         {
-            _list.Items.AddRange(WelnetixEnum.GetEnumStringValues(typeof(OdxColumnDatatypeType))
-                .Where(n => new OdxColumnDatatype(n).Type != OdxColumnDatatypeType.NONE).ToArray());
             Text = column.Datatype.ToString();
         }
 
@@ -46,7 +46,7 @@ namespace Welnetix.Administrator
             window.Content = this;
             window.OwnerItem = grid;
             window.Show(grid, new Point(bounds.Left, bounds.Bottom));
-            _list.Focus();
+            List.Focus();
         }
 
         private void OnValueChanged()

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Welnetix.Administrator
@@ -16,6 +17,8 @@ namespace Welnetix.Administrator
         public event EventHandler NewTableCompleted;
 
         private bool _active;
+        private Button _suggest;
+        private BackgroundWorker _recommend;
 
         public bool Active
         {
@@ -27,7 +30,7 @@ namespace Welnetix.Administrator
         {
             AutoSize = true;
             FlowLayoutPanel buttons = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill };
-            foreach (var b in new[] { Tuple.Create("Suggest Indexing", (Func<EventHandler>)(() => RecommendIndexes)),
+            foreach (var b in new[] { Tuple.Create("Suggest Indexing", (Func<EventHandler>)(() => Recommend)),
                 Tuple.Create("Finish", (Func<EventHandler>)(() => NewTableCompleted)), Tuple.Create("Back", (Func<EventHandler>)null),
                 Tuple.Create("Cancel", (Func<EventHandler>)(() => NewTableCancelled)) })
             {
@@ -39,8 +42,30 @@ namespace Welnetix.Administrator
                     if (handler != null) { handler(this, EventArgs.Empty); }
                 };
                 buttons.Controls.Add(button);
+                _suggest = _suggest ?? button;
             }
             Controls.Add(buttons);
+        }
+
+        // The panel asks the server for the indexing on a worker thread; meanwhile the button cancels it.
+        private void Recommend(object sender, EventArgs e)
+        {
+            if (_recommend != null)
+            {
+                if (CancelRecommend != null) { CancelRecommend(this, EventArgs.Empty); }
+                return;
+            }
+            if (RecommendIndexes == null) { return; }
+            _suggest.Text = "Cancel Suggest";
+            _recommend = new BackgroundWorker();
+            _recommend.DoWork += (s, a) => RecommendIndexes(this, EventArgs.Empty);
+            _recommend.RunWorkerCompleted += (s, a) =>
+            {
+                _recommend = null;
+                _suggest.Text = "Suggest Indexing";
+                if (a.Error != null) { WelnetixMessageBox.Error(a.Error); }
+            };
+            _recommend.RunWorkerAsync();
         }
     }
 }

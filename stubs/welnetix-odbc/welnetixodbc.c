@@ -1,9 +1,10 @@
 /*
  * Stand-in for the Welnetix engine's ODBC driver (the engine itself can't be had; see README "Stand-ins").
- * A unixODBC driver registered as "Welnetix"/"WELNETIX". The connection string names an environment file:
- * ENV=[host:port]<file>&<options>, FILESPEC=<file>, or DSN=/FILEDSN= whose FILESPEC= names it. With [host:port]
- * the server stand-in must be listening there (TCP; only this machine is served). The environment's first database
- * node <physical> names its data: DSN=<name> whose Database= (odbc.ini) is a SQLite file, or a SQLite file path
+ * A unixODBC driver registered as "Welnetix" (the driver manager finds it as "WELNETIX" too). The connection
+ * string names an environment file: ENV=[host:port]<file>&<options>, FILESPEC=<file>, or DSN=/FILEDSN= whose
+ * FILESPEC= names it. With [host:port] the server stand-in must be listening there (TCP; only this machine is
+ * served). The environment's first database node <physical> names its data: DSN=<name> whose Database= (odbc.ini)
+ * is a SQLite file, or a SQLite file path
  * (relative to the environment file). Ordinary SQL runs on that data with SQLite; the engine's own statements
  * ($VERSIONS, $environment_xml, SET, RECONNECT, top/skip, EXPORT, system tables ...) are answered from the
  * environment file, the data and this driver's state; $ + create statements write an environment file. It grants
@@ -48,8 +49,8 @@ typedef struct { SQLSMALLINT ctype; SQLPOINTER ptr; SQLLEN len; SQLLEN *ind; } B
 typedef struct { Diag d; int odbcver; } Env;
 
 typedef struct Dbc {
-    Diag d; sqlite3 *db; int sock, id, envid, autocommit;
-    char envfile[1024], datafile[1024], host[256], as[128], lastsql[4096];
+    Diag d; sqlite3 *db; int sock, id, envid;
+    char envfile[1024], datafile[1024], host[256], lastsql[4096];
     int port; long lastrows; double lastelapsed;
     char *stmtsql[MAXSTMTNO];                               /* translated SQL per $STMT_NUMBER */
     char settings[1024];
@@ -57,15 +58,15 @@ typedef struct Dbc {
 } Dbc;
 
 typedef struct {
-    Diag d; Dbc *dbc; char *sql; int ncols, nrows, row;
+    Diag d; Dbc *dbc; int ncols, nrows, row;
     char **names; SQLSMALLINT *types; int *sizes; Cell *cells;
     SQLLEN rowcount; int gdcol, gdoff;
-    Bind *params; int nparams; Bind *cols; int ncolbinds;
+    Bind *params; int nparams;
 } Stmt;
 
 /* Driver state shared by the connections of this process: what the $CURRENT_*, $PAST_* and $ENVIRONMENTS
  * system tables show. */
-typedef struct { int id, envid, open, port; char env[1024], host[256], state[16], sql[1024], type[16];
+typedef struct { int id, envid, open, port; char host[256], state[16], sql[1024], type[16];
                  time_t start, last; long retrieved; double elapsed, stmtstart; } ConnInfo;
 typedef struct { int id, connid; char type[64], state[16]; time_t start; double elapsed; } TaskInfo;
 typedef struct { int taskid; char object[256], state[16]; time_t start; long rows, keywords; double elapsed; } DetailInfo;
@@ -350,7 +351,7 @@ static int openenv(Dbc *c, const char *file)
     }
     c->envid = envnumber(c->envfile);
     pthread_mutex_lock(&lock);
-    ConnInfo *k = conninfo(c->id); if (k) { k->envid = c->envid; snprintf(k->env, sizeof k->env, "%s", c->envfile); }
+    ConnInfo *k = conninfo(c->id); if (k) k->envid = c->envid;
     pthread_mutex_unlock(&lock);
     return 0;
 }
@@ -507,7 +508,7 @@ static void lines(Stmt *s, const char *name, char **v, int n)
 
 /* ---------------------------------------------------------------- engine SQL */
 
-typedef struct { int stmtno, distinct, del, tdf; char opts[512]; } WithOpts;
+typedef struct { int stmtno, distinct, del; char opts[512]; } WithOpts;
 
 /* Skips a quoted literal or identifier starting at p; returns the position after it. */
 static const char *skipquoted(const char *p)
@@ -546,7 +547,6 @@ static void cutwith(char *sql, WithOpts *w)
     if ((q = strcasestr(o, "$STMT_NUMBER="))) w->stmtno = atoi(q + 13);
     w->distinct = strcasestr(o, "DISTINCT_KEY") != NULL;
     w->del = strcasestr(o, "DELETE") != NULL;
-    w->tdf = strcasestr(o, "TDF") != NULL;
 }
 
 /* Engine SQL to SQLite: "top N [skip M]" becomes LIMIT/OFFSET, $names become quoted names, a keyword
@@ -1226,14 +1226,11 @@ static int execute(Stmt *s, const char *text)
         char *p = trim(sql + 10), env[1024];
         if (*p == '"') { const char *e = skipquoted(p); snprintf(env, sizeof env, "%.*s", (int)(e - p - 2), p + 1); p = (char *)e; }
         else { size_t n = strcspn(p, " \t"); snprintf(env, sizeof env, "%.*s", (int)n, p); p += n; }
-        p = trim(p); env[strcspn(env, "&")] = 0;
-        if (startsi(p, "AS ")) snprintf(c->as, sizeof c->as, "%s", trim(p + 3));
+        env[strcspn(env, "&")] = 0;
         if (openenv(c, env) != 0) { s->d = c->d; rc = -1; } else s->rowcount = 0;
     }
     else if (startsi(sql, "DROP ENVIRONMENT")) {          /* drop environment [if exists] in "<file>" */
-        char *q = strchr(sql, '"'); char f[1024] = "";
-        if (q) { const char *e = skipquoted(q); snprintf(f, sizeof f, "%.*s", (int)(e - q - 2), q + 1); }
-        slashes(f);
+        char f[1024]; quotedafter(sql, "in", f, sizeof f); slashes(f);
         if (unlink(f) != 0 && (errno != ENOENT || !strcasestr(sql, "IF EXISTS"))) {
             diag(&s->d, E_FILE, "Cannot drop environment \"%s\": %s", f, strerror(errno)); rc = -1;
         } else s->rowcount = 0;
@@ -1265,14 +1262,14 @@ static int execute(Stmt *s, const char *text)
 SQLRETURN SQL_API SQLAllocHandle(SQLSMALLINT type, SQLHANDLE in, SQLHANDLE *out)
 {
     if (type == SQL_HANDLE_ENV) { Env *e = calloc(1, sizeof *e); e->odbcver = 3; *out = e; return SQL_SUCCESS; }
-    if (type == SQL_HANDLE_DBC) { Dbc *c = calloc(1, sizeof *c); c->sock = -1; c->autocommit = 1; *out = c; return SQL_SUCCESS; }
+    if (type == SQL_HANDLE_DBC) { Dbc *c = calloc(1, sizeof *c); c->sock = -1; *out = c; return SQL_SUCCESS; }
     if (type == SQL_HANDLE_STMT) { Stmt *s = calloc(1, sizeof *s); s->dbc = in; s->row = -1; s->rowcount = -1; s->gdcol = -1; *out = s; return SQL_SUCCESS; }
     return SQL_ERROR;
 }
 
 SQLRETURN SQL_API SQLFreeHandle(SQLSMALLINT type, SQLHANDLE h)
 {
-    if (type == SQL_HANDLE_STMT) { Stmt *s = h; freeresult(s); free(s->sql); free(s->params); free(s->cols); }
+    if (type == SQL_HANDLE_STMT) { Stmt *s = h; freeresult(s); free(s->params); }
     free(h);
     return SQL_SUCCESS;
 }
@@ -1282,32 +1279,19 @@ SQLRETURN SQL_API SQLFreeStmt(SQLHSTMT h, SQLUSMALLINT opt)
     Stmt *s = h;
     if (opt == SQL_DROP) return SQLFreeHandle(SQL_HANDLE_STMT, h);
     if (opt == SQL_CLOSE) freeresult(s);
-    if (opt == SQL_UNBIND) { free(s->cols); s->cols = NULL; s->ncolbinds = 0; }
     if (opt == SQL_RESET_PARAMS) { free(s->params); s->params = NULL; s->nparams = 0; }
     return SQL_SUCCESS;
 }
 
-SQLRETURN SQL_API SQLCloseCursor(SQLHSTMT h) { freeresult(h); return SQL_SUCCESS; }
 SQLRETURN SQL_API SQLSetEnvAttr(SQLHENV h, SQLINTEGER a, SQLPOINTER v, SQLINTEGER l) { if (a == SQL_ATTR_ODBC_VERSION) ((Env *)h)->odbcver = (int)(SQLLEN)v; return SQL_SUCCESS; }
 SQLRETURN SQL_API SQLGetEnvAttr(SQLHENV h, SQLINTEGER a, SQLPOINTER v, SQLINTEGER l, SQLINTEGER *ol) { if (v) *(SQLINTEGER *)v = a == SQL_ATTR_ODBC_VERSION ? ((Env *)h)->odbcver : 0; return SQL_SUCCESS; }
 
-SQLRETURN SQL_API SQLSetConnectAttr(SQLHDBC h, SQLINTEGER a, SQLPOINTER v, SQLINTEGER l)
-{
-    Dbc *c = h;
-    if (a == SQL_ATTR_AUTOCOMMIT) {
-        int on = (SQLLEN)v == SQL_AUTOCOMMIT_ON;
-        if (c->db && on != c->autocommit) run(c, on ? "commit" : "begin");
-        c->autocommit = on;
-    }
-    return SQL_SUCCESS;
-}
+SQLRETURN SQL_API SQLSetConnectAttr(SQLHDBC h, SQLINTEGER a, SQLPOINTER v, SQLINTEGER l) { return SQL_SUCCESS; }
 
 SQLRETURN SQL_API SQLGetConnectAttr(SQLHDBC h, SQLINTEGER a, SQLPOINTER v, SQLINTEGER l, SQLINTEGER *ol)
 {
     Dbc *c = h; SQLUINTEGER r = 0;
-    if (a == SQL_ATTR_AUTOCOMMIT) r = c->autocommit;
-    else if (a == SQL_ATTR_CONNECTION_DEAD) r = !c->db ? SQL_CD_TRUE : SQL_CD_FALSE;
-    else if (a == SQL_ATTR_TXN_ISOLATION) r = SQL_TXN_SERIALIZABLE;
+    if (a == SQL_ATTR_CONNECTION_DEAD) r = !c->db ? SQL_CD_TRUE : SQL_CD_FALSE;
     else if (a == SQL_ATTR_CURRENT_CATALOG) { if (v && l > 0) *(char *)v = 0; if (ol) *ol = 0; return SQL_SUCCESS; }
     if (v) *(SQLUINTEGER *)v = r;
     if (ol) *ol = sizeof r;
@@ -1321,13 +1305,7 @@ SQLRETURN SQL_API SQLGetStmtAttr(SQLHSTMT h, SQLINTEGER a, SQLPOINTER v, SQLINTE
     if (a == SQL_ATTR_APP_ROW_DESC || a == SQL_ATTR_APP_PARAM_DESC || a == SQL_ATTR_IMP_ROW_DESC || a == SQL_ATTR_IMP_PARAM_DESC) {
         if (v) *(SQLPOINTER *)v = h; if (ol) *ol = sizeof(SQLPOINTER); return SQL_SUCCESS;
     }
-    SQLULEN r = 0;
-    if (a == SQL_ATTR_ROW_ARRAY_SIZE) r = 1;
-    if (a == SQL_ATTR_CURSOR_TYPE) r = SQL_CURSOR_FORWARD_ONLY;
-    if (a == SQL_ATTR_CONCURRENCY) r = SQL_CONCUR_READ_ONLY;
-    if (a == SQL_ATTR_ROW_NUMBER) r = ((Stmt *)h)->row + 1;
-    if (v) *(SQLULEN *)v = r; if (ol) *ol = sizeof r;
-    return SQL_SUCCESS;
+    return SQL_ERROR;
 }
 
 /* ---------------------------------------------------------------- connect */
@@ -1390,7 +1368,6 @@ static SQLRETURN connect_(Dbc *c, const char *cs)
         sqlite3_close(c->db); c->db = NULL; if (c->sock >= 0) close(c->sock); c->sock = -1;
         return SQL_ERROR;
     }
-    if (!c->autocommit) run(c, "begin");
     return SQL_SUCCESS;
 }
 
@@ -1404,13 +1381,6 @@ SQLRETURN SQL_API SQLDriverConnect(SQLHDBC h, SQLHWND w, SQLCHAR *in, SQLSMALLIN
     return rc;
 }
 
-SQLRETURN SQL_API SQLConnect(SQLHDBC h, SQLCHAR *dsn, SQLSMALLINT dl, SQLCHAR *u, SQLSMALLINT ul, SQLCHAR *p, SQLSMALLINT pl)
-{
-    char *d = instr((char *)dsn, dl), cs[600];
-    snprintf(cs, sizeof cs, "DSN=%s", d); free(d);
-    return connect_(h, cs);
-}
-
 SQLRETURN SQL_API SQLDisconnect(SQLHDBC h)
 {
     Dbc *c = h;
@@ -1422,14 +1392,6 @@ SQLRETURN SQL_API SQLDisconnect(SQLHDBC h)
     c->db = NULL;
     if (c->sock >= 0) close(c->sock);
     c->sock = -1;
-    return SQL_SUCCESS;
-}
-
-SQLRETURN SQL_API SQLEndTran(SQLSMALLINT type, SQLHANDLE h, SQLSMALLINT how)
-{
-    if (type != SQL_HANDLE_DBC) return SQL_SUCCESS;
-    Dbc *c = h;
-    if (!c->autocommit && c->db) { run(c, how == SQL_COMMIT ? "commit" : "rollback"); run(c, "begin"); }
     return SQL_SUCCESS;
 }
 
@@ -1475,21 +1437,15 @@ SQLRETURN SQL_API SQLGetInfo(SQLHDBC h, SQLUSMALLINT type, SQLPOINTER v, SQLSMAL
 
 /* ---------------------------------------------------------------- statements */
 
-static SQLRETURN result(Stmt *s, int rc)
-{
-    if (rc) return SQL_ERROR;
-    return SQL_SUCCESS;
-}
-
 SQLRETURN SQL_API SQLExecDirect(SQLHSTMT h, SQLCHAR *sql, SQLINTEGER len)
 {
     Stmt *s = h; s->d.set = 0;
     char *q = instr((char *)sql, len);
     int rc = execute(s, q); free(q);
-    return result(s, rc);
+    return rc ? SQL_ERROR : SQL_SUCCESS;
 }
 
-/* Statement text from the wide entry points, as UTF-8 (the driver manager's own narrowing keeps only Latin-1). */
+/* Statement text from the wide entry point, as UTF-8 (the driver manager's own narrowing keeps only Latin-1). */
 static char *fromwide(SQLWCHAR *w, SQLINTEGER len)
 {
     if (len == SQL_NTS) for (len = 0; w && w[len]; len++) ;
@@ -1514,41 +1470,12 @@ SQLRETURN SQL_API SQLExecDirectW(SQLHSTMT h, SQLWCHAR *sql, SQLINTEGER len)
     return rc;
 }
 
-SQLRETURN SQL_API SQLPrepareW(SQLHSTMT h, SQLWCHAR *sql, SQLINTEGER len)
-{
-    char *q = fromwide(sql, len);
-    SQLRETURN rc = SQLPrepare(h, (SQLCHAR *)q, SQL_NTS);
-    free(q);
-    return rc;
-}
-
-SQLRETURN SQL_API SQLPrepare(SQLHSTMT h, SQLCHAR *sql, SQLINTEGER len)
-{
-    Stmt *s = h; s->d.set = 0; free(s->sql); s->sql = instr((char *)sql, len); freeresult(s);
-    return SQL_SUCCESS;
-}
-
-SQLRETURN SQL_API SQLExecute(SQLHSTMT h)
-{
-    Stmt *s = h; s->d.set = 0;
-    if (!s->sql) { diag(&s->d, E_SQL, "No statement prepared"); return SQL_ERROR; }
-    return result(s, execute(s, s->sql));
-}
-
 SQLRETURN SQL_API SQLBindParameter(SQLHSTMT h, SQLUSMALLINT n, SQLSMALLINT io, SQLSMALLINT ctype, SQLSMALLINT sqltype,
                                    SQLULEN size, SQLSMALLINT digits, SQLPOINTER ptr, SQLLEN buflen, SQLLEN *ind)
 {
     Stmt *s = h;
     if (n > s->nparams) { s->params = realloc(s->params, n * sizeof(Bind)); memset(s->params + s->nparams, 0, (n - s->nparams) * sizeof(Bind)); s->nparams = n; }
     s->params[n - 1] = (Bind){ ctype == SQL_C_DEFAULT ? SQL_C_CHAR : ctype, ptr, buflen, ind };
-    return SQL_SUCCESS;
-}
-
-SQLRETURN SQL_API SQLNumParams(SQLHSTMT h, SQLSMALLINT *n)
-{
-    Stmt *s = h; int k = 0;
-    for (const char *p = s->sql ? s->sql : ""; *p; ) { if (*p == '\'' || *p == '"') { p = skipquoted(p); continue; } k += *p++ == '?'; }
-    *n = (SQLSMALLINT)k;
     return SQL_SUCCESS;
 }
 
@@ -1564,20 +1491,6 @@ static int colsize(Stmt *s, int i)
     case SQL_TYPE_TIMESTAMP: return 19; case SQL_TYPE_DATE: return 10;
     default: return s->sizes[i] > 0 ? s->sizes[i] : 1;
     }
-}
-
-SQLRETURN SQL_API SQLDescribeCol(SQLHSTMT h, SQLUSMALLINT col, SQLCHAR *name, SQLSMALLINT max, SQLSMALLINT *namelen,
-                                 SQLSMALLINT *type, SQLULEN *size, SQLSMALLINT *digits, SQLSMALLINT *nullable)
-{
-    Stmt *s = h;
-    if (col < 1 || col > s->ncols) { diag(&s->d, E_SQL, "Column %d out of range", col); return SQL_ERROR; }
-    int i = col - 1;
-    copystr(name, max, namelen, s->names[i]);
-    if (type) *type = s->types[i];
-    if (size) *size = colsize(s, i);
-    if (digits) *digits = s->types[i] == SQL_DOUBLE ? 6 : 0;
-    if (nullable) *nullable = SQL_NULLABLE;
-    return SQL_SUCCESS;
 }
 
 SQLRETURN SQL_API SQLColAttribute(SQLHSTMT h, SQLUSMALLINT col, SQLUSMALLINT field, SQLPOINTER str, SQLSMALLINT max,
@@ -1611,12 +1524,6 @@ SQLRETURN SQL_API SQLColAttribute(SQLHSTMT h, SQLUSMALLINT col, SQLUSMALLINT fie
     return SQL_SUCCESS;
 }
 
-SQLRETURN SQL_API SQLColAttributes(SQLHSTMT h, SQLUSMALLINT col, SQLUSMALLINT field, SQLPOINTER str, SQLSMALLINT max,
-                                   SQLSMALLINT *len, SQLLEN *num)
-{
-    return SQLColAttribute(h, col, field, str, max, len, num);
-}
-
 static int parsets(const char *p, SQL_TIMESTAMP_STRUCT *t)
 {
     int y = 0, mo = 0, d = 0, hh = 0, mi = 0, ss = 0;
@@ -1628,14 +1535,14 @@ static int parsets(const char *p, SQL_TIMESTAMP_STRUCT *t)
 }
 
 /* Reads column col of the current row as ctype, in pieces for character and binary data. */
-static SQLRETURN getdata(Stmt *s, int col, SQLSMALLINT ctype, SQLPOINTER v, SQLLEN max, SQLLEN *ind, int chunked)
+static SQLRETURN getdata(Stmt *s, int col, SQLSMALLINT ctype, SQLPOINTER v, SQLLEN max, SQLLEN *ind)
 {
     if (s->row < 0 || s->row >= s->nrows) { diag(&s->d, E_SQL, "No current row"); return SQL_ERROR; }
     if (col < 1 || col > s->ncols) { diag(&s->d, E_SQL, "Column %d out of range", col); return SQL_ERROR; }
     Cell *x = &s->cells[s->row * s->ncols + col - 1];
     SQLSMALLINT t = s->types[col - 1];
-    if (chunked && s->gdcol != col) { s->gdcol = col; s->gdoff = 0; }
-    if (!x->p) { if (ind) *ind = SQL_NULL_DATA; return chunked && s->gdoff++ ? SQL_NO_DATA : SQL_SUCCESS; }
+    if (s->gdcol != col) { s->gdcol = col; s->gdoff = 0; }
+    if (!x->p) { if (ind) *ind = SQL_NULL_DATA; return s->gdoff++ ? SQL_NO_DATA : SQL_SUCCESS; }
     if (ctype == SQL_C_DEFAULT)
         ctype = t == SQL_INTEGER ? SQL_C_SLONG : t == SQL_BIGINT ? SQL_C_SBIGINT : t == SQL_DOUBLE ? SQL_C_DOUBLE :
                 t == SQL_TYPE_TIMESTAMP ? SQL_C_TYPE_TIMESTAMP : t == SQL_TYPE_DATE ? SQL_C_TYPE_DATE : t == SQL_VARBINARY ? SQL_C_BINARY : SQL_C_CHAR;
@@ -1653,17 +1560,17 @@ static SQLRETURN getdata(Stmt *s, int col, SQLSMALLINT ctype, SQLPOINTER v, SQLL
             }
             data = (char *)w; len = n * 2; unit = 2;
         }
-        int term = ctype == SQL_C_BINARY ? 0 : unit, off = chunked ? s->gdoff : 0;
-        if (chunked && off > 0 && off >= len) { free(w); return SQL_NO_DATA; }
+        int term = ctype == SQL_C_BINARY ? 0 : unit, off = s->gdoff;
+        if (off > 0 && off >= len) { free(w); return SQL_NO_DATA; }
         int left = len - off, room = max - term > 0 ? (int)(max - term) / unit * unit : 0, c = left < room ? left : room;
         if (v && max >= term) { memcpy(v, data + off, c); if (term) memset((char *)v + c, 0, term); }
         if (ind) *ind = left;
         free(w);
-        if (chunked) s->gdoff = off + (c > 0 ? c : (left ? 0 : 1));
+        s->gdoff = off + (c > 0 ? c : (left ? 0 : 1));
         if (c < left) { diag(&s->d, 0, "String data, right truncated"); memcpy(s->d.state, "01004", 6); return SQL_SUCCESS_WITH_INFO; }
         return SQL_SUCCESS;
     }
-    if (chunked && s->gdoff++) return SQL_NO_DATA;
+    if (s->gdoff++) return SQL_NO_DATA;
     SQLLEN n = 0;
     switch (ctype) {
     case SQL_C_SLONG: case SQL_C_LONG: case SQL_C_ULONG: *(SQLINTEGER *)v = (SQLINTEGER)strtoll(x->p, NULL, 10); n = 4; break;
@@ -1687,15 +1594,7 @@ static SQLRETURN getdata(Stmt *s, int col, SQLSMALLINT ctype, SQLPOINTER v, SQLL
 SQLRETURN SQL_API SQLGetData(SQLHSTMT h, SQLUSMALLINT col, SQLSMALLINT ctype, SQLPOINTER v, SQLLEN max, SQLLEN *ind)
 {
     Stmt *s = h; s->d.set = 0;
-    return getdata(s, col, ctype, v, max, ind, 1);
-}
-
-SQLRETURN SQL_API SQLBindCol(SQLHSTMT h, SQLUSMALLINT col, SQLSMALLINT ctype, SQLPOINTER v, SQLLEN max, SQLLEN *ind)
-{
-    Stmt *s = h;
-    if (col > s->ncolbinds) { s->cols = realloc(s->cols, col * sizeof(Bind)); memset(s->cols + s->ncolbinds, 0, (col - s->ncolbinds) * sizeof(Bind)); s->ncolbinds = col; }
-    s->cols[col - 1] = (Bind){ ctype, v, max, ind };
-    return SQL_SUCCESS;
+    return getdata(s, col, ctype, v, max, ind);
 }
 
 SQLRETURN SQL_API SQLFetch(SQLHSTMT h)
@@ -1704,47 +1603,7 @@ SQLRETURN SQL_API SQLFetch(SQLHSTMT h)
     if (!s->ncols) { diag(&s->d, E_SQL, "No result set"); memcpy(s->d.state, "24000", 6); return SQL_ERROR; }
     if (++s->row >= s->nrows) { s->row = s->nrows; return SQL_NO_DATA; }
     s->gdcol = -1;
-    SQLRETURN rc = SQL_SUCCESS;
-    for (int i = 0; i < s->ncolbinds && i < s->ncols; i++)
-        if (s->cols[i].ptr || s->cols[i].ind) {
-            SQLRETURN r = getdata(s, i + 1, s->cols[i].ctype, s->cols[i].ptr, s->cols[i].len, s->cols[i].ind, 0);
-            if (r != SQL_SUCCESS) rc = r;
-        }
-    return rc == SQL_ERROR ? SQL_ERROR : rc;
-}
-
-SQLRETURN SQL_API SQLFetchScroll(SQLHSTMT h, SQLSMALLINT o, SQLLEN off)
-{
-    if (o != SQL_FETCH_NEXT) { diag(&((Stmt *)h)->d, E_SQL, "Only forward fetching is served"); return SQL_ERROR; }
-    return SQLFetch(h);
-}
-
-/* Catalog calls answer from the data's own catalog. */
-static SQLRETURN catalog(Stmt *s, const char *sql)
-{
-    s->d.set = 0;
-    return result(s, query(s, sql));
-}
-
-SQLRETURN SQL_API SQLTables(SQLHSTMT h, SQLCHAR *c, SQLSMALLINT cl, SQLCHAR *sc, SQLSMALLINT sl, SQLCHAR *t, SQLSMALLINT tl, SQLCHAR *ty, SQLSMALLINT yl)
-{
-    Stmt *s = h;
-    if (!s->dbc->datafile[0]) return catalog(s, "select null TABLE_CAT,null TABLE_SCHEM,null TABLE_NAME,null TABLE_TYPE,null REMARKS where 0");
-    return catalog(s, "select null TABLE_CAT,null TABLE_SCHEM,name TABLE_NAME,upper(type) TABLE_TYPE,null REMARKS "
-                      "from data.sqlite_master where type in ('table','view') order by name");
-}
-
-SQLRETURN SQL_API SQLGetTypeInfo(SQLHSTMT h, SQLSMALLINT type)
-{
-    char q[1024];
-    snprintf(q, sizeof q, "select * from (select 'VARCHAR' TYPE_NAME,%d DATA_TYPE,8000 COLUMN_SIZE,'''' LITERAL_PREFIX,'''' LITERAL_SUFFIX,"
-             "null CREATE_PARAMS,1 NULLABLE,1 CASE_SENSITIVE,3 SEARCHABLE,null UNSIGNED_ATTRIBUTE,0 FIXED_PREC_SCALE,0 AUTO_UNIQUE_VALUE,"
-             "'VARCHAR' LOCAL_TYPE_NAME,null MINIMUM_SCALE,null MAXIMUM_SCALE,%d SQL_DATA_TYPE,null SQL_DATETIME_SUB,null NUM_PREC_RADIX,"
-             "null INTERVAL_PRECISION union all select 'INTEGER',%d,10,null,null,null,1,0,3,0,0,0,'INTEGER',0,0,%d,null,10,null "
-             "union all select 'DOUBLE',%d,15,null,null,null,1,0,3,0,0,0,'DOUBLE',0,15,%d,null,10,null "
-             "union all select 'TIMESTAMP',%d,19,'''','''',null,1,0,3,null,0,0,'TIMESTAMP',0,0,%d,3,null,null) where %d in (0,DATA_TYPE)",
-             SQL_VARCHAR, SQL_VARCHAR, SQL_INTEGER, SQL_INTEGER, SQL_DOUBLE, SQL_DOUBLE, SQL_TYPE_TIMESTAMP, SQL_DATETIME, type);
-    return catalog(h, q);
+    return SQL_SUCCESS;
 }
 
 /* ---------------------------------------------------------------- diagnostics */

@@ -15,59 +15,12 @@ namespace Welnetix.Tests.Admin
 {
     // The environment jobs from the main window (Xvfb), connected to the local host: a copy of
     // examples/sales.xml in a fresh folder is opened, edited in its panels, saved and closed.
-    public class EnvironmentTests : IDisposable
+    public class EnvironmentTests : AdminWindow
     {
-        readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-env-" + Guid.NewGuid().ToString("N"));
-        readonly AdministratorForm _form;
         const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        string EnvPath { get { return Path.Combine(_dir, "sales.xml"); } }
 
-        public EnvironmentTests()
-        {
-            Directory.CreateDirectory(_dir);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
-            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), EnvPath);
-            Program.MainForm = _form = new AdministratorForm();
-            _form.Show();
-            Application.DoEvents();
-            Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[0];
-            Menu("Host/Connect").PerformClick();
-        }
-
-        public void Dispose()
-        {
-            _form.Dispose();
-            if (OdxNS.IsOdxNetRunning(System.Net.Dns.GetHostName(), WelnetixConnection.DEFAULT_ADMIN_PORT))
-            {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("WELNETIX_HOME") + "/bin/welnetix.exe",
-                    "-port=7555 -shutdown") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
-            }
-        }
-
-        static IEnumerable<Control> All(Control c) { return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All)); }
-        static T Find<T>(Control root, string name = null) where T : Control { return All(root).OfType<T>().FirstOrDefault(c => name == null || c.Name == name); }
         static string Text(Form f) { return string.Concat(All(f).Select(c => c.Text)); }
-        static void Click(Form f, string button) { All(f).OfType<Button>().First(b => b.Text == button).PerformClick(); }
-        WelnetixTreeView Explorer { get { return Find<WelnetixTreeView>(_form); } }
         Control Content { get { return Find<WelnetixTabControl>(_form).SelectedTab.Content; } }
-
-        ToolStripItem Menu(string path, ToolStripItemCollection items = null)
-        {
-            ToolStripItem item = null;
-            foreach (string text in path.Split('/'))
-            {
-                item = (items ?? _form.MainMenuStrip.Items).Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == text);
-                items = (item as ToolStripDropDownItem)?.DropDownItems;
-            }
-            return item;
-        }
-
-        // Pumps the message loop until the condition holds (a background update reports through BeginInvoke).
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-            Assert.True(done());
-        }
 
         void Tool(Control panel, string path) { Menu(path, Find<ToolStrip>(panel).Items).PerformClick(); }
 
@@ -76,19 +29,6 @@ namespace Welnetix.Tests.Admin
         {
             LinkLabel link = All(section).OfType<LinkLabel>().First(l => l.Text == text);
             typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-        }
-
-        // Runs an action that opens modal windows; each window is handed to the handler once.
-        static void WithDialogs(Action action, Action<Form> handler)
-        {
-            var seen = new HashSet<Form>();
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, a) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToArray()) { handler(f); }
-            };
-            timer.Start();
-            try { action(); } finally { timer.Dispose(); }
         }
 
         // Answers the save-changes list and the .sql file prompts.
@@ -106,18 +46,6 @@ namespace Welnetix.Tests.Admin
             string sql = null;
             WithDialogs(() => Tool(panel, "View SQL"), f => { sql = Find<TextBox>(f).Text; f.Close(); });
             return sql;
-        }
-
-        // File > Open > Environment... on the local host.
-        WelnetixTreeNodeEnvironment Open()
-        {
-            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f =>
-            {
-                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
-            });
-            // Without a window manager the closed dialog would stay the active form.
-            _form.Activate();
-            return (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
         }
 
         void Modify(WelnetixTreeNodeEnvironment node, string options)

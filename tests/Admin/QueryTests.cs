@@ -13,65 +13,10 @@ namespace Welnetix.Tests.Admin
 {
     // Queries from the main window (Xvfb) on a copy of examples/sales.xml opened from the local
     // host: each kind opens as a tab holding the search control, runs, is saved and reopened.
-    public class QueryTests : IDisposable
+    public class QueryTests : AdminWindow
     {
-        readonly string _dir = Path.Combine(Path.GetTempPath(), "admin-query-" + Guid.NewGuid().ToString("N"));
-        readonly AdministratorForm _form;
-        string EnvPath { get { return Path.Combine(_dir, "sales.xml"); } }
-
-        public QueryTests()
-        {
-            Directory.CreateDirectory(_dir);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
-            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), EnvPath);
-            Program.MainForm = _form = new AdministratorForm();
-            _form.Show();
-            Application.DoEvents();
-            Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[0];
-            Menu("Host/Connect").PerformClick();
-        }
-
-        public void Dispose()
-        {
-            _form.Dispose();
-            if (OdxNS.IsOdxNetRunning(System.Net.Dns.GetHostName(), WelnetixConnection.DEFAULT_ADMIN_PORT))
-            {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Environment.GetEnvironmentVariable("WELNETIX_HOME") + "/bin/welnetix.exe",
-                    "-port=7555 -shutdown") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
-            }
-        }
-
-        static IEnumerable<Control> All(Control c) { return new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All)); }
-        static T Find<T>(Control root, string name = null) where T : Control { return All(root).OfType<T>().FirstOrDefault(c => name == null || c.Name == name); }
-        static void Click(Form f, string button) { All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick(); }
         RichTextBox Input { get { return All(Search).OfType<RichTextBox>().Except(All(All(Search).First(c => c.Text == "Scratch Pad").Parent.Parent).OfType<RichTextBox>()).First(); } }
-        WelnetixTreeView Explorer { get { return Find<WelnetixTreeView>(_form); } }
         OmniSearch.Windows.OmniSearch Search { get { return Assert.IsType<OmniSearch.Windows.OmniSearch>(Find<WelnetixTabControl>(_form).SelectedTab.Content); } }
-
-        ToolStripItem Menu(string path, ToolStripItemCollection items = null)
-        {
-            ToolStripItem item = null;
-            foreach (string text in path.Split('/'))
-            {
-                item = (items ?? _form.MainMenuStrip.Items).Cast<ToolStripItem>().First(i => i.Text.Replace("&", "") == text);
-                items = (item as ToolStripDropDownItem)?.DropDownItems;
-            }
-            return item;
-        }
-
-        // Runs an action that opens modal windows; each window is handed to the handler once. The
-        // search control's status popup, shown while a slow step runs, closes by itself.
-        static void WithDialogs(Action action, Action<Form> handler)
-        {
-            var seen = new HashSet<Form>();
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, a) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Name != "OmniSearchDlgStatus" && seen.Add(f)).ToArray()) { handler(f); }
-            };
-            timer.Start();
-            try { action(); } finally { timer.Dispose(); }
-        }
 
         // Types the name into a file dialog and presses Save or Open.
         static Action<Form> FileName(string file)
@@ -81,22 +26,6 @@ namespace Welnetix.Tests.Admin
                 All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
             };
-        }
-
-        static void Wait(Func<bool> done)
-        {
-            for (DateTime end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; Thread.Sleep(20)) { Application.DoEvents(); }
-            Assert.True(done());
-        }
-
-        WelnetixTreeNodeEnvironment Open()
-        {
-            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f =>
-            {
-                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
-            });
-            _form.Activate();
-            return (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
         }
 
         // Answers the column dialog of a count query: region shown as a check box list.
@@ -149,9 +78,9 @@ namespace Welnetix.Tests.Admin
                 }
                 return All(Search).OfType<Label>().Count(l => l.Text == "25") == 4;
             };
-            Wait(counted);
+            Until(counted);
             SaveCloseReopen(Path.Combine(_dir, kind + ".xml"));
-            Wait(counted);
+            Until(counted);
         }
 
         [Fact]
@@ -161,7 +90,7 @@ namespace Welnetix.Tests.Admin
             RichTextBox input = Input;
             input.Text = "select name from products where id < 4";
             All(Search).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.ToolTipText == "Run Query").PerformClick();
-            Wait(() => All(Search).OfType<DataGridView>().Any(g => g.RowCount == 3));
+            Until(() => All(Search).OfType<DataGridView>().Any(g => g.RowCount == 3));
             SaveCloseReopen(Path.Combine(_dir, "sql.xml"));
             Assert.Equal("select name from products where id < 4", Input.Text);
         }
@@ -179,7 +108,7 @@ namespace Welnetix.Tests.Admin
             Input.Text = "select name, price from products";
             string tdf = Path.Combine(_dir, "export.txt");
             WithDialogs(() => Menu("File/Export Query...").PerformClick(), f => { if (f is OmniSearchDlgExport) { Find<TextBox>(f, "tbFile").Text = tdf; } Click(f, "OK"); });
-            Wait(() => File.Exists(tdf) && File.ReadAllLines(tdf).Length == 20);
+            Until(() => File.Exists(tdf) && File.ReadAllLines(tdf).Length == 20);
         }
     }
 }

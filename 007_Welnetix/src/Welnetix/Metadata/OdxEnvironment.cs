@@ -81,14 +81,8 @@ namespace Welnetix.Metadata
 			Name = OdxXml.Text(env, "name");
 			Options = OdxXml.Text(env, "options");
 			MaxThreads = (int)OdxXml.UInt(OdxXml.Text(OdxXml.Child(env, "globalSettings"), "maxThreads"));
-			List<OdxEnvironmentNode> nodes = new List<OdxEnvironmentNode>();
-			foreach (XmlElement e in OdxXml.Items(env, "nodes", "node"))
-				nodes.Add(new OdxEnvironmentNode(this, e));
-			Nodes = nodes.ToArray();
-			List<OdxDatabase> dbs = new List<OdxDatabase>();
-			foreach (XmlElement e in OdxXml.Items(env, "databases", "database"))
-				dbs.Add(new OdxDatabase(this, e));
-			Databases = dbs.ToArray();
+			Nodes = OdxXml.Items(env, "nodes", "node").ConvertAll(e => new OdxEnvironmentNode(this, e)).ToArray();
+			Databases = OdxXml.Items(env, "databases", "database").ConvertAll(e => new OdxDatabase(this, e)).ToArray();
 		}
 
 		/// <summary>

@@ -67,14 +67,8 @@ namespace Welnetix.Metadata
 			if (nodes.Count == 0)
 				nodes.Add(new OdxDatabaseNode(this, (OdxEnvironmentNode)null));
 			Nodes = nodes.ToArray();
-			List<OdxIndexGroup> groups = new List<OdxIndexGroup>();
-			foreach (XmlElement g in OdxXml.Items(e, "indexGroups", "indexGroup"))
-				groups.Add(new OdxIndexGroup(this, g));
-			IndexGroups = groups.ToArray();
-			List<OdxTable> tables = new List<OdxTable>();
-			foreach (XmlElement t in OdxXml.Items(e, "tables", "table"))
-				tables.Add(new OdxTable(this, t));
-			Tables = tables.ToArray();
+			IndexGroups = OdxXml.Items(e, "indexGroups", "indexGroup").ConvertAll(g => new OdxIndexGroup(this, g)).ToArray();
+			Tables = OdxXml.Items(e, "tables", "table").ConvertAll(t => new OdxTable(this, t)).ToArray();
 		}
 
 		internal void Write(XmlWriter w)
@@ -167,10 +161,7 @@ namespace Welnetix.Metadata
 			Number = OdxXml.UInt(e.GetAttribute("number"));
 			Name = OdxXml.Text(e, "name");
 			m_ownerTableName = OdxXml.Text(e, "ownerTableName");
-			List<OdxIndexGroupIndex> indexes = new List<OdxIndexGroupIndex>();
-			foreach (XmlElement i in OdxXml.Items(e, "indexGroupIndexes", "indexGroupIndex"))
-				indexes.Add(new OdxIndexGroupIndex(this, i));
-			Indexes = indexes.ToArray();
+			Indexes = OdxXml.Items(e, "indexGroupIndexes", "indexGroupIndex").ConvertAll(i => new OdxIndexGroupIndex(this, i)).ToArray();
 		}
 
 		internal void Write(XmlWriter w)
@@ -287,10 +278,7 @@ namespace Welnetix.Metadata
 			Number = OdxXml.UInt(e.GetAttribute("number"));
 			Type = OdxXml.Enum(e.GetAttribute("type"), OdxConstraintType.PRIMARY);
 			Name = OdxXml.Text(e, "name");
-			List<OdxConstraintColumn> cols = new List<OdxConstraintColumn>();
-			foreach (XmlElement c in OdxXml.Items(e, "constraintColumns", "constraintColumn"))
-				cols.Add(new OdxConstraintColumn(this, c));
-			Columns = cols.ToArray();
+			Columns = OdxXml.Items(e, "constraintColumns", "constraintColumn").ConvertAll(c => new OdxConstraintColumn(this, c)).ToArray();
 			m_referenceConstraintName = OdxXml.Text(e, "referenceConstraintName");
 			m_referenceTableName = OdxXml.Text(e, "referenceTableName");
 		}

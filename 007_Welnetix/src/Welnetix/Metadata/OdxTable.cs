@@ -492,28 +492,16 @@ namespace Welnetix.Metadata
 			Name = OdxXml.Text(e, "name");
 			As = OdxXml.Text(e, "as");
 			Cardinality = OdxXml.ULong(OdxXml.Text(OdxXml.Child(e, "statistics"), "cardinality"));
-			List<OdxPrejoinedTable> prejoins = new List<OdxPrejoinedTable>();
-			foreach (XmlElement p in OdxXml.Items(e, "prejoinedTables", "prejoinedTable"))
-				prejoins.Add(new OdxPrejoinedTable(this, OdxXml.Text(p, "name"), p.GetAttribute("userRequested") != "false"));
-			PrejoinedTables = prejoins.ToArray();
+			PrejoinedTables = OdxXml.Items(e, "prejoinedTables", "prejoinedTable").ConvertAll(p => new OdxPrejoinedTable(this, OdxXml.Text(p, "name"), p.GetAttribute("userRequested") != "false")).ToArray();
 			List<OdxTableNode> nodes = new List<OdxTableNode>();
 			foreach (XmlElement n in OdxXml.Items(e, "nodes", "node"))
 				nodes.Add(new OdxTableNode(this, n));
 			if (nodes.Count == 0)
 				nodes.Add(new OdxTableNode(this, (OdxEnvironmentNode)null));
 			Nodes = nodes.ToArray();
-			List<OdxColumn> cols = new List<OdxColumn>();
-			foreach (XmlElement c in OdxXml.Items(e, "columns", "column"))
-				cols.Add(new OdxColumn(this, c));
-			Columns = cols.ToArray();
-			List<OdxConstraint> constrs = new List<OdxConstraint>();
-			foreach (XmlElement c in OdxXml.Items(e, "constraints", "constraint"))
-				constrs.Add(new OdxConstraint(this, c));
-			Constraints = constrs.ToArray();
-			List<OdxIndex> idxs = new List<OdxIndex>();
-			foreach (XmlElement i in OdxXml.Items(e, "indexes", "index"))
-				idxs.Add(new OdxIndex(this, i));
-			Indexes = idxs.ToArray();
+			Columns = OdxXml.Items(e, "columns", "column").ConvertAll(c => new OdxColumn(this, c)).ToArray();
+			Constraints = OdxXml.Items(e, "constraints", "constraint").ConvertAll(c => new OdxConstraint(this, c)).ToArray();
+			Indexes = OdxXml.Items(e, "indexes", "index").ConvertAll(i => new OdxIndex(this, i)).ToArray();
 			IndexGroups = new OdxIndexGroup[0];
 			UpdateColumnOffsets();
 		}
