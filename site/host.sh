@@ -7,9 +7,11 @@ here=$(cd "$(dirname "$0")" && pwd)
 . "$here/../env.sh"
 port=${WEB_PORT:-8480}; fport=$((port + 1000))
 site="$OUT/site"; run="$OUT/site-run"
-stop() {
-  [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null
-  [ -f "$run/mono.pid" ] && kill "$(cat "$run/mono.pid")" 2>/dev/null
+stop() {   # returns once every thread of both has exited (an exited process may stay a zombie until reaped)
+  for f in "$run/nginx.pid" "$run/mono.pid"; do
+    [ -f "$f" ] && pid=$(cat "$f") && kill "$pid" 2>/dev/null &&
+      while sed 's/.*) //' /proc/$pid/task/*/stat 2>/dev/null | grep -qv '^Z'; do sleep 0.1; done
+  done
   rm -f "$run/nginx.pid" "$run/mono.pid"
 }
 case "${1:-}" in

@@ -273,8 +273,8 @@ namespace Welnetix.OmniSearch.WebControls
             }
 
             /// <summary>
-            /// Refreshes labels, counts and the bold row after events have run, because the table
-            /// was built before the postback handlers changed the data.
+            /// Refreshes labels, counts and the bold row after events have run, because a postback
+            /// handler may change an entry's count or the clicked row without replacing the entries.
             /// </summary>
             protected override void OnPreRender(EventArgs e) {
                 base.OnPreRender(e);
@@ -333,12 +333,14 @@ namespace Welnetix.OmniSearch.WebControls
 
             public void CreateCheckBoxes(CheckBoxEntry[] entries, controlViewType controlView) {
                 // Rebuilding replaces all items, and the column and row counts are recalculated
-                // from the new item count.
+                // from the new item count; the table, built before the events, is built again
+                // from the new items.
                 _items.Clear();
                 foreach (CheckBoxEntry entry in entries)
                     _items.Add(new ListItem(entry));
 
                 controlView.CalcSize(_items.Count, out _columnCount, out _rowCount);
+                ChildControlsCreated = false;
             }
 
             private void OnCheckedChanged(object sender, EventArgs e) {

@@ -139,7 +139,7 @@ namespace Welnetix.OmniSearch.Configuration {
                 return;
             }
             string currentCriteria = e.CompositeData.GetCriteria(this);
-            if ((this._currentCriteria != currentCriteria)) {
+            if (((this._entries == null) || (this._currentCriteria != currentCriteria))) {
                 this.GetCheckBoxEntries(e.CompositeData, panel, control.connectionID, true);
                 this._view.CreateCheckBoxes(this._entries);
                 this._currentCriteria = currentCriteria;
@@ -174,7 +174,6 @@ namespace Welnetix.OmniSearch.Configuration {
                 this._view.ResetSearch();
             }
             this._entries = null;
-            this._currentCriteria = null;
         }
         
         public override string GetCriteria(OmniSearchData compositeData, OmniSearchControlItem caller) {

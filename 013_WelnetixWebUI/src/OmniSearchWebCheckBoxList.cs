@@ -29,7 +29,9 @@ namespace Welnetix.Web.UI
     //==============================
     public List<OmniSearchWebListItem> Items { get { return _items; } }
     public int ColumnCount { get { return _columnCount; } set { _columnCount = value; } }
-    public int RowCount { get { return _rowCount; } set { _rowCount = value; } }
+    // PopulateCheckBoxList sets it after replacing the items, also once the events have run: the table is then
+    // built again from the new items.
+    public int RowCount { get { return _rowCount; } set { _rowCount = value; ChildControlsCreated = false; } }
     public bool AutoPostBack { get { return _autoPostBack; } set { _autoPostBack = value; } }
     public string LabelCssClass { get { return _labelCssClass; } set { _labelCssClass = value; } }
     public int LabelWidth { get { return _labelWidth; } set { _labelWidth = value; } }

@@ -293,7 +293,7 @@ namespace Welnetix.Web.UI {
                 return;
             }
             string crit = e.CompositeData.GetCriteria(this);
-            if (_currentCriteria != crit) {
+            if (_entries == null || _currentCriteria != crit) {
                 GetCheckBoxEntries(e.CompositeData, panel, control.connectionID, true);
                 PopulateCheckBoxList();
                 _currentCriteria = crit;

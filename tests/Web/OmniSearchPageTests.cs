@@ -47,6 +47,24 @@ namespace Welnetix.Tests.Web
         }
 
         [Fact]
+        public void CheckBoxListShowsTheCurrentValuesAfterAChangeAndNewSearch()
+        {
+            var page = new WebPage("Default.aspx");
+            string box = page.Find("name=\"([^\"]+)\" id=\"([^\"]+)\" class=\"txtbox\"");
+            page.PostBack(box, "", box, "Customer 7");
+            Assert.Equal("West 1", page.CheckBoxes);
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("East 25|North 25|South 25|West 25", page.CheckBoxes);
+            string east = page.Find("name=\"([^\"]+)\" checked=\"checked\"[^>]*/><label[^>]*>East<");
+            page.PostBack(east, "", east, null);
+            Assert.Equal("-East 25|North 25|South 25|West 25", page.CheckBoxes);
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("East 25|North 25|South 25|West 25", page.CheckBoxes);
+            page.PostBack(page.Link("View Rows"));
+            Assert.Equal("100", page.Count);
+        }
+
+        [Fact]
         public void CriteriaTreeNodeAddsItsPanel()
         {
             var page = new WebPage("Default.aspx");
@@ -54,6 +72,11 @@ namespace Welnetix.Tests.Web
             page.PostBack(page.Find("__doPostBack\\(&#39;([^&]+)&#39;,&#39;sel\\|0_0&#39;\\)"), "sel|0_0");
             Assert.Contains(">Remove<", page.Html);
             Assert.Contains(">Fairport</label>", page.Html);
+            // The other criteria stay beside it after the next post-back.
+            page.PostBack(page.Link("View Rows"));
+            Assert.Contains(">Fairport</label>", page.Html);
+            Assert.Contains(">East</label>", page.Html);
+            Assert.Contains("New Search", page.Html);
         }
 
         [Fact]

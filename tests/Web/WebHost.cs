@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -18,7 +19,7 @@ namespace Welnetix.Tests.Web
         public WebHost() => Assert.Equal(0, Run("start"));
         public void Dispose() => Run("stop");
 
-        static int Run(string arg)
+        public static int Run(string arg)
         {
             using (var p = Process.Start(new ProcessStartInfo("bash", $"\"{Script}\" {arg}") { UseShellExecute = false }))
             {
@@ -107,6 +108,10 @@ namespace Welnetix.Tests.Web
         public string Find(string pattern) => Regex.Match(Html, pattern).Groups[1].Value;
 
         public string Count => Regex.Match(Html, "(\\d+) customers").Groups[1].Value;
+
+        /// <summary>The check-box rows as "label count" joined by '|'; an unticked row starts with '-'.</summary>
+        public string CheckBoxes => string.Join("|", Regex.Matches(Html, "type=\"checkbox\" name=\"[^\"]+\"( checked)?[^>]*/><label[^>]*>([^<]*)</label></td><td[^>]*>([^<]*)<")
+            .Cast<Match>().Select(m => (m.Groups[1].Success ? "" : "-") + m.Groups[2].Value + " " + m.Groups[3].Value));
     }
 
     [CollectionDefinition("Web")]

@@ -52,6 +52,29 @@ namespace Welnetix.Tests.WebUI
         }
 
         [Fact]
+        public void CheckBoxListShowsTheCurrentValuesAfterAChangeAndNewSearch()
+        {
+            // The export page's configuration with a check-box list of the regions beside its Region text box.
+            string site = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site");
+            File.WriteAllText(Path.Combine(site, "App_Data", "webui-list.xml"), File.ReadAllText(Path.Combine(site, "App_Data", "webui-tools.xml")).Replace("<control><countResultSet>",
+                "<control><checkboxList><displaySQL><sql>select region, count(*) from customers where %CRITERIA% group by region</sql><displayColumns>0</displayColumns>" +
+                "<criteriaColumns>0</criteriaColumns><countColumn>1</countColumn></displaySQL></checkboxList></control><control><countResultSet>"));
+            File.WriteAllText(Path.Combine(site, "WebUIList.aspx"), File.ReadAllText(Path.Combine(site, "WebUIExport.aspx")).Replace("webui-tools.xml", "webui-list.xml"));
+            var page = new WebPage("WebUIList.aspx");
+            string region = page.Find("<td>Region</td><td><input [^>]*name=\"([^\"]+)\"");
+            page.PostBack(region, "", region, "West");
+            Assert.Equal("West 25", page.CheckBoxes);
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("East 25|North 25|South 25|West 25", page.CheckBoxes);
+            string east = page.Find("name=\"([^\"]+)\" checked=\"checked\"[^>]*/><label[^>]*>East<");
+            page.PostBack(east, "", east, null);
+            Assert.Equal("75", Rows(page));
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("East 25|North 25|South 25|West 25", page.CheckBoxes);
+            Assert.Equal("100", Rows(page));
+        }
+
+        [Fact]
         public void ExportWritesTheQualifyingRowsAndSaveSearchKeepsTheCriteria()
         {
             string data = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site", "App_Data");
