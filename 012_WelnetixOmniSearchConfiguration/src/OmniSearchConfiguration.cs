@@ -777,7 +777,7 @@ namespace Welnetix.OmniSearch.Configuration {
         /// <remarks/>
         public override long GetRowCount(OmniSearchData compositeData, controlsTypeControl control) {
             string curCriteria = compositeData.GetCriteria(null);
-            bool changed = (curCriteria != this._currentCriteria);
+            bool changed = ((this._entry == null) || (curCriteria != this._currentCriteria));
             if (compositeData.SearchOptions != null) {
                 if (this._searchOptions == null) {
                     this._searchOptions = new searchTypeOptionsValues();

@@ -65,6 +65,20 @@ namespace Welnetix.Tests.Web
         }
 
         [Fact]
+        public void NewSearchCountsAgainWithTheNameTextBoxFirst()
+        {
+            // The example with its Name text box first in the criteria panel: the first control that counts gives the panel's count.
+            string site = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site");
+            File.WriteAllText(Path.Combine(site, "App_Data", "sales-name.xml"), File.ReadAllText(Path.Combine(site, "App_Data", "sales.xml"))
+                .Replace("<controlID>city</controlID><controlID>name</controlID>", "<controlID>city</controlID>").Replace("<controlID>search</controlID><controlID>region", "<controlID>name</controlID><controlID>search</controlID><controlID>region"));
+            File.WriteAllText(Path.Combine(site, "NameFirst.aspx"), File.ReadAllText(Path.Combine(site, "Default.aspx")).Replace("sales.xml", "sales-name.xml"));
+            var page = new WebPage("NameFirst.aspx");
+            Assert.Equal("100", page.Count);
+            page.PostBack(page.Link("New Search"));
+            Assert.Equal("100", page.Count);
+        }
+
+        [Fact]
         public void CriteriaTreeNodeAddsItsPanel()
         {
             var page = new WebPage("Default.aspx");
