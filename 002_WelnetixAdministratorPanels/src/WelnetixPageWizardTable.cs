@@ -1641,6 +1641,7 @@ namespace Welnetix.Administrator.Panels
             this.flowType.Controls.Add(this.rbFormatComma);
             this.flowType.Controls.Add(this.rbFormatOther);
             this.flowType.Dock = DockStyle.Fill;
+            this.flowType.WrapContents = false;
             this.flowType.Location = new Point(110, 51);
             this.flowType.Margin = new Padding(0);
             this.flowType.Name = "flowType";

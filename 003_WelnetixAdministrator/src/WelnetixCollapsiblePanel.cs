@@ -89,7 +89,6 @@ namespace Welnetix.Administrator
             _prompt.Click += new EventHandler(OnToggle);
 
             _toggle.Image = WelnetixResources.minus;
-            _toggle.Dock = DockStyle.Fill;
             _toggle.Margin = new Padding(3, 3, 1, 0);
             _toggle.Size = new Size(13, 13);
             _toggle.Click += new EventHandler(OnToggle);

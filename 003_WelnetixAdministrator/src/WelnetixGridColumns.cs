@@ -62,10 +62,13 @@ namespace Welnetix.Administrator
 		private OdxTable _odxTable;
 		private WelnetixEnvironmentFile _odxEnvironmentFile;
 		private Font _strikeFont;
+		private bool _nameTyped;
 
 		public void Initialize(WelnetixEnvironmentFile envFile)
 		{
 			_odxEnvironmentFile = envFile;
+			CellBeginEdit += (s, a) => _nameTyped = false;
+			CellValueChanged += (s, a) => { if (_nameTyped) { _nameTyped = false; OnCurrentCellDirtyStateChanged(a); } };
 			SuspendLayout();
 
 			// With no ColumnUnchecked subscriber a hidden Choice column is still added, keeping
@@ -296,8 +299,9 @@ namespace Welnetix.Administrator
 		}
 
 		/// <summary>
-		/// Runs on every keystroke in the name cell, so uppercasing and NameChanged happen live,
-		/// not on commit.
+		/// Upper-cases an edited name and raises NameChanged once the typed text is committed.
+		/// Mono raises no dirty-state event, so a typed name that its editor commits calls it (see
+		/// Initialize).
 		/// </summary>
 		protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
 		{
@@ -324,6 +328,11 @@ namespace Welnetix.Administrator
 
 			switch (CurrentCell.ColumnIndex)
 			{
+				case COLUMN_NAME:
+					e.Control.KeyPress -= OnNameTyped;
+					e.Control.KeyPress += OnNameTyped;
+					break;
+
 				case COLUMN_INDEX_TYPE:
 					if (IndexTypeChanged != null)
 					{
@@ -524,6 +533,11 @@ namespace Welnetix.Administrator
 			                    };
 			page.InitializePage(_odxEnvironmentFile, odxColumn.OdxColumn);
 			page.Show(row.Cells[COLUMN_NAME]);
+		}
+
+		void OnNameTyped(object sender, KeyPressEventArgs e)
+		{
+			_nameTyped = true;
 		}
 
 		void OnIndexTypeChanged(object sender, EventArgs e)

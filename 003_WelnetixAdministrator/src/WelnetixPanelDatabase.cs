@@ -129,7 +129,7 @@ namespace Welnetix.Administrator
                 foreach (OdxDatabaseNode node in _odxDatabase.Nodes)
                 {
                     // Value order must match the columns added in InitializeGridNodes.
-                    int rownum = dgvNodes.Rows.Add(new object[] { node.Node.Name, node.DatabaseType.ToString(), node.IndexMaintenance.ToString(), node.IndexDirectory });
+                    int rownum = dgvNodes.Rows.Add(new object[] { node.Node == null ? null : node.Node.Name, node.DatabaseType.ToString(), node.IndexMaintenance.ToString(), node.IndexDirectory });
                     dgvNodes.Rows[rownum].Tag = node;
                 }
                 dgvNodes.AdjustHeight();

@@ -160,7 +160,7 @@ namespace Welnetix.Administrator
             // 
             // tlpData
             // 
-            this.tlpData.AutoSize = true;
+            this.tlpData.AutoScroll = true;
             this.tlpData.ColumnCount = 2;
             this.tlpTool.SetColumnSpan(this.tlpData, 2);
             this.tlpData.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 125F));

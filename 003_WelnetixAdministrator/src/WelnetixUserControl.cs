@@ -15,5 +15,12 @@ namespace Welnetix.Administrator
                 return WelnetixDialog.SetDoubleBuffered(base.CreateParams);
             }
         }
+
+        // Mono's ContainerControl hands each key to the menu items' shortcuts, which cast the
+        // key's top-level control to Form: in a drop-down popup that is the drop-down.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return TopLevelControl is Form && base.ProcessCmdKey(ref msg, keyData);
+        }
     }
 }

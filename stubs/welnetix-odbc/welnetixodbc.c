@@ -718,13 +718,16 @@ static int quotedafter(const char *sql, const char *word, char *out, int n)
 }
 
 /* $helper database "<db>" <node DDL> [with recommend]: the tables of a data source as environment XML lines.
- * $helper with recommend[,recommend_sample=N][,recommend_tablelist='a,b']: the same for the open environment.
+ * $helper with recommend[,recommend_sample=N][,recommend_tablelist='a,b']: the same for the tables of the open
+ * environment's first database, by its names (the engine's names are not case-sensitive, nor are SQLite's).
+ * Each table's node holds its row count.
  * With recommend, each (listed) table gets an index on every column whose sample holds more than one value:
  * UNIQUE when no value repeats, else NORMAL. */
 static int helper(Stmt *s, char *sql)
 {
     Dbc *c = s->dbc; char name[256] = "", db[256] = "", phys[1024] = "", data[1024], list[1024] = "";
     const char *schema = "data";
+    Stmt t = { .dbc = c, .row = -1 };
     int recommend = strcasestr(sql, "recommend") != NULL;
     const char *sm = strcasestr(sql, "recommend_sample="); long sample = sm ? atol(sm + 17) : 10000;
     const char *tl = strcasestr(sql, "recommend_tablelist='");
@@ -746,12 +749,15 @@ static int helper(Stmt *s, char *sql)
         firsttext(x.p, "<environment", "<name>", name, sizeof name);
         firsttext(x.p, "<database", "<name>", db, sizeof db);
         firsttext(x.p, "<databases", "<physical>", phys, sizeof phys);
-        free(x.p);
+        int n = 0; char **v = calloc(strlen(x.p) / 8 + 1, sizeof(char *)), tn[256]; const char *end = strstr(x.p, "</database>");
+        for (const char *p = x.p; (p = strstr(p, "<table")) && p < end; p++) if (p[6] != 's' && firsttext(p, "<table", "<name>", tn, sizeof tn)) v[n++] = strdup(tn);
+        lines(&t, "name", v, n);
+        free(v); free(x.p);
     }
     Str o = {0}; char q[1024], b[2048];
-    Stmt t = { .dbc = c, .row = -1 }, cols = { .dbc = c, .row = -1 }, cnt = { .dbc = c, .row = -1 };
+    Stmt cols = { .dbc = c, .row = -1 }, cnt = { .dbc = c, .row = -1 };
     snprintf(q, sizeof q, "select name from %s.sqlite_master where type='table' order by rowid", schema);
-    if (query(&t, q) != 0) { s->d = t.d; return -1; }
+    if (!t.ncols && query(&t, q) != 0) { s->d = t.d; return -1; }
     snprintf(b, sizeof b, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<environment xmlns=\"Welnetix\">\n  <name>%s</name>\n"
              "  <databases>\n    <numDatabases>1</numDatabases>\n    <database number=\"1\">\n      <name>%s</name>\n"
              "      <nodes>\n        <numNodes>1</numNodes>\n        <node nodeNumber=\"1\" type=\"ODBC\">\n"
@@ -760,11 +766,15 @@ static int helper(Stmt *s, char *sql)
     sputs(&o, b);
     for (int r = 0; r < t.nrows; r++) {
         const char *tn = t.cells[r].p; char key[300];
-        snprintf(b, sizeof b, "        <table number=\"%d\">\n          <name>%s</name>\n", r + 1, tn); sputs(&o, b);
+        snprintf(q, sizeof q, "select count(*) from %s.\"%s\"", schema, tn);
+        long rows = query(&cnt, q) == 0 && cnt.nrows ? atol(cnt.cells[0].p) : 0;
+        freeresult(&cnt);
+        snprintf(b, sizeof b, "        <table number=\"%d\">\n          <name>%s</name>\n          <nodes><node><statistics><cardinality>%ld</cardinality>"
+                 "</statistics></node></nodes>\n", r + 1, tn, rows); sputs(&o, b);
         snprintf(q, sizeof q, "select name, type from pragma_table_info('%s','%s')", tn, schema);
         query(&cols, q);
         char dotted[300]; snprintf(key, sizeof key, ",%s,", tn); snprintf(dotted, sizeof dotted, ".%s,", tn);
-        int mine = !list[0] || strstr(list, key) || strstr(list, dotted);   /* 'table' or 'database.table' */
+        int mine = !list[0] || strcasestr(list, key) || strcasestr(list, dotted);   /* 'table' or 'database.table' */
         if (recommend && mine) {
             Str ix = {0}; int nix = 0;
             for (int i = 0; i < cols.nrows; i++) {

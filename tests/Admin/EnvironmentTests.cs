@@ -159,6 +159,55 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
+        public void J11_AGridEnvironmentsDatabasesShowTheirNodes()
+        {
+            // Node n1 holds sales; a second database, archive, is on no node yet.
+            File.WriteAllText(EnvPath, File.ReadAllText(EnvPath).Replace("  <databases>", "  <nodes><node type=\"UNPARTITIONED\"><nodeName>n1</nodeName></node></nodes>\n  <databases>")
+                .Replace("<node nodeNumber=\"1\" type=\"ODBC\">", "<node type=\"ODBC\"><nodeName>n1</nodeName>").Replace("</database>", "</database><database><name>archive</name></database>"));
+            WelnetixTreeNodeEnvironment env = Open();
+            Explorer.SelectedNode = (WelnetixTreeNode)env.Nodes[0].Nodes[0];
+            Assert.Equal(1, Find<WelnetixDataGridView>(Content, "dgvNodes").DisplayedRowCount(false));
+            Explorer.SelectedNode = (WelnetixTreeNode)env.Nodes[0].Nodes[1];
+            Assert.Equal("archive", Find<TextBox>(Content, "tbName").Text);
+            Assert.Equal(1, Find<WelnetixDataGridView>(Content, "dgvNodes").Rows.Count);
+        }
+
+        [Fact]
+        public void J12_TheTableEditorsGridsShowAtTheDefaultWindowSize()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable orders = Table(env, "ORDERS");
+            Tool(orders, "Add/Constraint");
+            Tool(orders, "Add/Constraint");
+            DataGridView columns = Find<WelnetixGridColumns>(orders), constraints = Find<WelnetixGridConstraints>(orders);
+            Assert.Equal(5, columns.DisplayedRowCount(false));
+            Assert.Equal(2, constraints.DisplayedRowCount(false));
+            // Wider than the window, they scroll into view.
+            Rectangle area = Find<TableLayoutPanel>(orders, "tlpData").DisplayRectangle;
+            Assert.True(area.Contains(columns.Bounds) && area.Contains(constraints.Bounds));
+        }
+
+        [Fact]
+        public void J12_AColumnNameTypedInTheGridIsKept()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable customers = Table(env, "CUSTOMERS");
+            Link(Find<WelnetixCollapsiblePanel>(customers, "labelColumns"), "Add Column");
+            var grid = Find<WelnetixGridColumns>(customers);
+            grid.CurrentCell = grid[1, 4];
+            grid.BeginEdit(true);
+            // Each character typed reaches the editor as WM_CHAR; Enter goes through its key preprocessing.
+            foreach (char c in "height_cm")
+            {
+                typeof(Control).GetMethod("WndProc", Hidden).Invoke(grid.EditingControl, new object[] { Message.Create(grid.EditingControl.Handle, 0x102, (IntPtr)c, IntPtr.Zero) });
+            }
+            Message enter = Message.Create(grid.EditingControl.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+            grid.EditingControl.PreProcessMessage(ref enter);
+            Assert.Equal("HEIGHT_CM", grid[1, 4].Value);
+            Assert.Contains("\"HEIGHT_CM\"", ViewSql(customers));
+        }
+
+        [Fact]
         public void J12_TableEditorAddsAForeignKeyAndItsDdlShowsTheEdits()
         {
             WelnetixTreeNodeEnvironment env = Open();
@@ -219,9 +268,7 @@ namespace Welnetix.Tests.Admin
             OdxTable table = ((WelnetixTreeNodeTable)Explorer.SelectedNode).OdxTable;
             OdxConstraint[] order = table.Constraints.ToArray();
             var grid = Find<WelnetixGridConstraints>(orders);
-            // A window tall enough to show the rows; the second row is dragged onto the first.
-            _form.Height = 1400;
-            Application.DoEvents();
+            // The second row is dragged onto the first.
             Rectangle from = grid.GetCellDisplayRectangle(1, 1, false), to = grid.GetCellDisplayRectangle(1, 0, false);
             typeof(DataGridView).GetMethod("OnMouseDown", Hidden).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0) });
             Point drop = grid.PointToScreen(new Point(to.X + 2, to.Y + 2));

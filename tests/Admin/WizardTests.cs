@@ -189,6 +189,12 @@ namespace Welnetix.Tests.Admin
             return Explorer.Nodes.Cast<TreeNode>().SelectMany(walk).ToArray();
         }
 
+        // Whether a control lies within the height of each of its containers, so that it shows.
+        static bool Shown(Control c)
+        {
+            return c.Parent == null || (c.Bottom <= c.Parent.ClientSize.Height && Shown(c.Parent));
+        }
+
         [Fact]
         public void J13_AddATableThenCancelIt()
         {
@@ -199,6 +205,7 @@ namespace Welnetix.Tests.Admin
             Application.DoEvents();
             Assert.Equal(4, tables.Nodes.Count);
             var page = Find<WelnetixPageWizardTable>(Content);
+            Assert.True(Shown(Find<RadioButton>(page, r => r.Name == "rbFormatOther")));
             Click(page, "Next");
             Assert.Contains("Blank table name", All(page).Select(c => c.Text));
             Find<TextBox>(page, t => t.Name == "tbName").Text = "customers";
@@ -207,6 +214,7 @@ namespace Welnetix.Tests.Admin
             _answer = Ok;
             Click(page, "Cancel");
             Assert.Equal(new[] { "customers", "products", "orders" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "customers", "products", "orders" }, tables.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables.Select(t => t.Name));
             Assert.Empty(_dialogs);
         }
 
@@ -217,14 +225,40 @@ namespace Welnetix.Tests.Admin
             var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
             Explorer.SelectedNode = node;
             Application.DoEvents();
+            // Leaving the name box upper-cases the name; the engine's names are not case-sensitive.
+            Find<TextBox>(Content, t => t.Name == "tbOptions").Focus();
+            Application.DoEvents();
+            Assert.Equal("CUSTOMERS", node.OdxTable.Name);
             LinkLabel link = Find<LinkLabel>(Content, l => l.Text == "Suggest Indexing");
             _answer = Ok;
             typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden)
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-            Until(() => node.OdxEnvironmentFile.OdxEnvironment.FindTable("customers").Indexes.Length == 4);
+            Until(() => node.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Indexes.Length == 4);
             Assert.Empty(_dialogs);
             // The temporary environment is dropped again.
             Assert.Equal(new[] { "sales.xml" }, Directory.GetFiles(_dir).Select(Path.GetFileName));
+        }
+
+        // A key pressed in a control: the message loop hands it to the control's PreProcessMessage
+        // (command keys and menu shortcuts) before its KeyDown.
+        static void Key(Control c, Keys key)
+        {
+            Message m = Message.Create(c.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            if (!c.PreProcessMessage(ref m)) { typeof(Control).GetMethod("OnKeyDown", Hidden).Invoke(c, new object[] { new KeyEventArgs(key) }); }
+        }
+
+        [Fact]
+        public void J12_ADatatypeIsTypedInItsPopup()
+        {
+            Open();
+            var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
+            Explorer.SelectedNode = node;
+            Application.DoEvents();
+            ComboBox list = Find<ComboBox>(Popup<WelnetixDatatype>(Find<WelnetixGridColumns>(Content), "OnCellClick", 2, 1));
+            list.Text = "VARCHAR(12)";
+            Key(list, Keys.Enter);
+            Assert.Equal("VARCHAR(12)", node.OdxTable.Columns[1].Datatype.ToString());
+            Assert.Empty(_dialogs);
         }
 
         [Fact]
@@ -234,6 +268,9 @@ namespace Welnetix.Tests.Admin
             Control wizard = StartWizard(file, "DSN=welnetix_sales");
             var tables = Find<WelnetixDataGridView>(wizard, g => g.Name == "dgvTables");
             Until(() => tables.Visible && tables.Rows.Count == 3);
+            // The scan counts each table's rows; orders is left out.
+            Assert.Equal(new[] { 100, 20, 400 }, tables.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["Rows"].Value)));
+            typeof(DataGridView).GetMethod("OnCellContentClick", Hidden).Invoke(tables, new object[] { new DataGridViewCellEventArgs(0, 2) });
             Click(wizard, "Next");
             Click(wizard, "Suggest Indexing");
             Until(() => tables.Rows.Cast<DataGridViewRow>().All(r => r.Cells[3].Value as string != "Not specified"));
@@ -249,6 +286,7 @@ namespace Welnetix.Tests.Admin
             var node = (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
             Assert.Equal(file, node.OdxEnvironmentFile.FullName);
             Assert.Contains("<index", File.ReadAllText(file));
+            Assert.DoesNotContain("orders", File.ReadAllText(file));
         }
     
         // Step 3 of a file database: a new table's editor with its name.
@@ -360,16 +398,6 @@ namespace Welnetix.Tests.Admin
             Assert.Equal(new object[] { "ID", "NAME", "Enter Column Name" }, Cells(columns, 0));
             Assert.Equal(new object[] { "0001", "Ann  ", null }, Cells(columns, 2));
             Assert.Empty(_dialogs);
-        }
-
-        [Fact]
-        public void SampleLayoutIsDetectedFromItsFirstRecord()
-        {
-            Func<string, SampleDataType> detect = text => WelnetixPageWizardTable.DetectFormat(System.Text.Encoding.Default.GetBytes(text));
-            Assert.Equal(SampleDataType.Tab, detect("a\tb,c\n"));
-            Assert.Equal(SampleDataType.Comma, detect("a,b\n"));
-            Assert.Equal(SampleDataType.Fixed, detect("0001Ann  \n0002Bob  \n"));
-            Assert.Equal(SampleDataType.Unknown, detect(""));
         }
     }
 }

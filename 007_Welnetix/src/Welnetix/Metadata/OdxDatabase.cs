@@ -150,8 +150,7 @@ namespace Welnetix.Metadata {
             List<OdxTable> newTables = new List<OdxTable>();
             // Rebuild Database.Tables
             foreach (OdxTable syncTbl in Tables) {
-                // Removal is by name, not reference, so every table with that name is dropped.
-                if (!syncTbl.Name.Equals(odxTable.Name))
+                if (!ReferenceEquals(syncTbl, odxTable))
                     newTables.Add(syncTbl);
             }
             // assign database tables
