@@ -633,8 +633,8 @@ namespace Welnetix.OmniSearch.Windows
         }
 
         /// <summary>
-        /// Sets both the property and the cell, because RowValidated copies cell to property only
-        /// for a row that gets validated.
+        /// Sets both the property and the cell, because RowValidated (or CellEndEdit) copies cell
+        /// to property only for a row that gets validated.
         /// </summary>
         private void linkSelect_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -714,7 +714,8 @@ namespace Welnetix.OmniSearch.Windows
 
         /// <summary>
         /// Copies the row's edits back onto its ColumnProperty. The control type is parsed by name
-        /// from ToString, so the cell may hold either the enum or its text.
+        /// from ToString, so the cell may hold either the enum or its text. Mono's grid never
+        /// raises RowValidated, so this also runs when a cell ends its edit.
         /// </summary>
         private void dgvColumns_RowValidated(object sender, DataGridViewCellEventArgs e)
         {
@@ -1063,6 +1064,7 @@ namespace Welnetix.OmniSearch.Windows
             this.dgvColumns.CellContentClick += new DataGridViewCellEventHandler(this.dgvColumns_CellContentClick);
             this.dgvColumns.CurrentCellChanged += new EventHandler(this.dgvColumns_CurrentCellChanged);
             this.dgvColumns.RowValidated += new DataGridViewCellEventHandler(this.dgvColumns_RowValidated);
+            this.dgvColumns.CellEndEdit += new DataGridViewCellEventHandler(this.dgvColumns_RowValidated);
             //
             // ColumnCheck
             //

@@ -28,17 +28,15 @@ namespace Welnetix.Tests.Admin
             };
         }
 
-        // Answers the column dialog of a count query: region shown as a check box list.
+        // Answers the column dialog of a count query: region ticked and shown as a check box list, through the grid.
         static void Columns(Form f)
         {
             DataGridView g = Find<DataGridView>(f, "dgvColumns");
             int r = g.Rows.Cast<DataGridViewRow>().First(row => row.Cells[1].Value.ToString() == "region").Index;
-            g[0, r].Value = true;
-            g[4, r].Value = Welnetix.OmniSearch.Configuration.ControlType.CheckBoxList;
-            foreach (string m in new[] { "OnCellContentClick", "OnRowValidated" })
-            {
-                typeof(DataGridView).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(g, new object[] { new DataGridViewCellEventArgs(0, r) });
-            }
+            Query.QueryUi.ClickCell(g, 0, r);
+            Query.QueryUi.ClickCell(g, 4, r);
+            ((ComboBox)g.EditingControl).SelectedItem = Welnetix.OmniSearch.Configuration.ControlType.CheckBoxList;
+            Find<Button>(f, "buttonOK").Focus();
             Click(f, "OK");
         }
 

@@ -147,6 +147,15 @@ namespace Welnetix.Tests.Query
             All(parent).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripItem>()).First(i => i.ToolTipText == toolTip).PerformClick();
         }
 
+        /// <summary>Raises what a left click in the middle of a grid cell raises, in Mono's order.</summary>
+        public static void ClickCell(DataGridView grid, int column, int row)
+        {
+            System.Drawing.Rectangle r = grid.GetCellDisplayRectangle(column, row, false);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string m in new[] { "OnMouseDown", "OnClick", "OnMouseClick", "OnMouseUp" })
+                Invoke(grid, m, e);
+        }
+
         public static void ClickNode(TreeNode node)
         {
             Invoke(node.TreeView, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
@@ -186,8 +195,8 @@ namespace Welnetix.Tests.Query
 
         /// <summary>
         /// An answer to the table dialog: picks the table, the join columns when a join is asked
-        /// for, checks the columns with their control types ("region", ControlType.CheckBoxList,
-        /// ...) and presses OK.
+        /// for, ticks the columns in the grid and chooses their control types in the cells'
+        /// drop-downs ("region", ControlType.CheckBoxList, ...) and presses OK.
         /// </summary>
         public static Action<Form> AddTable(string table, string[] join, params object[] columnTypes)
         {
@@ -203,11 +212,13 @@ namespace Welnetix.Tests.Query
                 for (int i = 0; i < columnTypes.Length; i += 2)
                 {
                     int r = g.Rows.Cast<DataGridViewRow>().First(row => row.Cells[1].Value.ToString() == (string)columnTypes[i]).Index;
-                    g[0, r].Value = true;
-                    g[4, r].Value = columnTypes[i + 1];
-                    Invoke(g, "OnCellContentClick", new DataGridViewCellEventArgs(0, r));
-                    Invoke(g, "OnRowValidated", new DataGridViewCellEventArgs(0, r));
+                    if (!(bool)g[0, r].Value)
+                        ClickCell(g, 0, r);
+                    ClickCell(g, 4, r);
+                    ((ComboBox)g.EditingControl).SelectedItem = columnTypes[i + 1];
                 }
+                // A click on OK takes the focus from the grid first.
+                Find<Button>(f, "buttonOK").Focus();
                 Press("OK")(f);
             };
         }
