@@ -135,6 +135,7 @@ namespace Welnetix.OmniSearch.Windows
             UpdateTitle();
 
             IsNewQuery = false;
+            IsChanged = true;
         }
 
         internal void Initialize(OmniSearch owner, string envFile, string host, string port,

@@ -290,7 +290,15 @@ namespace Welnetix.Tests.Query
             });
             Assert.Contains("select 5", File.ReadAllText(q[0]));
             Assert.Contains("select 2", File.ReadAllText(q[1]));
-            Run(q[2], ui => Assert.Equal("select 3", Input(ui.Search.CurrentPage).Text));
+            // An opened query, edited, is offered for saving at exit.
+            Run(q[2], ui =>
+            {
+                Assert.Equal("select 3", Input(ui.Search.CurrentPage).Text);
+                Input(ui.Search.CurrentPage).Text = "select 6";
+                ui.Expect(Press("Yes"));
+                ui.Menu("Exit");
+            });
+            Assert.Contains("select 6", File.ReadAllText(q[2]));
         }
 
         [Fact]
