@@ -22,15 +22,15 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (target == null || source == null) { return; }
 
-            target = target.ToLower();
-            if (target == "none" ||
-                target == "off" ||
-                target == "false")
+            string word = target.ToLower();
+            if (word == "none" ||
+                word == "off" ||
+                word == "false")
             {
                 return;
             }
 
-            if (target == "screen" || target == "true") { target = "OdxQuery.log"; }
+            if (word == "screen" || word == "true") { target = "OdxQuery.log"; }
 
             OmniSearchDebug omniSearchDebug = new OmniSearchDebug();
             // The file is overwritten, not appended, so each dump replaces the previous one.

@@ -302,6 +302,18 @@ namespace Welnetix.Tests.Query
         }
 
         [Fact]
+        public void DebugOutputDumpsTheControlsToTheFileNamed()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "odxquery-Debug"), query = Path.Combine(dir, "query.xml"), dump = Path.Combine(dir, "Tree.log");
+            Directory.CreateDirectory(dir);
+            File.Delete(dump);
+            using (StreamReader template = new StreamReader(typeof(OmniSearchData).Assembly.GetManifestResourceStream("Welnetix.OmniSearch.Configuration.OmniSearchTemplate.xml")))
+                File.WriteAllText(query, template.ReadToEnd().Replace("#CONNECTION_STRING#", Env)
+                    .Replace("<global />", "<global><debug>true</debug><debugFilename>" + dump + "</debugFilename><debugOutput>true</debugOutput></global>"));
+            Run(query, ui => Assert.Contains("[Begin of output]", File.ReadAllText(dump)));
+        }
+
+        [Fact]
         public void TellsQueryFilesFromEnvironmentFilesAndCompletesTheirNames()
         {
             string other = Path.GetTempFileName();
