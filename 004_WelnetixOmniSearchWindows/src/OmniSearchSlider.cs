@@ -45,6 +45,13 @@ namespace Welnetix.OmniSearch.Windows
 		{
 			return _slider.Data.CalculateCount();
 		}
+		public void ResetSearch()
+		{
+			// Back to the whole range, as when the control was made.
+			_slider.Reset();
+			_data.SelectedEntry = new SliderEntry();
+			_data.SetData(_slider.Data);
+		}
 		private void OnSliderValueChanged(object sender, OmniSearchEventArgs e)
 		{
 			_data.SetData(_slider.Data);
@@ -137,6 +144,15 @@ namespace Welnetix.OmniSearch.Windows
 				}
 				else
 					_data.SetValue(startPos);
+				UpdateUI();
+			}
+
+			public void Reset()
+			{
+				// Setting the entries puts both positions on the whole range again.
+				_data.Entries = _data.Entries;
+				_sliderControl.StopValue = 100;
+				_sliderControl.StartValue = 0;
 				UpdateUI();
 			}
 

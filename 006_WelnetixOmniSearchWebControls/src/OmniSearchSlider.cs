@@ -85,6 +85,15 @@ namespace Welnetix.OmniSearch.WebControls
             _slider.Data.Entries = sliderEntries;
         }
         /// <summary>
+        /// Puts the slider back on its whole range, as on first load.
+        /// </summary>
+        public void ResetSearch()
+        {
+            _slider.Data.Entries = _data.SliderEntries;
+            _data.SelectedEntry = new SliderEntry();
+            _data.SetData(_slider.Data);
+        }
+        /// <summary>
         /// Uses the slider control data to determine the count customized for user data.
         /// </summary>
         /// <returns></returns>

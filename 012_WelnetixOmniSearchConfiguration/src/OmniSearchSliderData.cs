@@ -180,6 +180,13 @@ namespace Welnetix.OmniSearch.Configuration
                 //
                 this._view.SetEntries(this._sliderEntries);
             }
+
+            // After a reset the view starts again from the whole range
+            //
+            if (this._selectedEntry == null && this._view != null)
+            {
+                this._view.ResetSearch();
+            }
         }
 
         /// <summary>
@@ -191,6 +198,16 @@ namespace Welnetix.OmniSearch.Configuration
             {
                 this._view.UnloadControl();
             }
+        }
+
+        /// <summary>
+        /// Reset omnisearch to default state: nothing is selected until the event completes, when
+        /// the view puts the slider back on the whole range of the entries loaded by then.
+        /// </summary>
+        public override void ResetSearch()
+        {
+            base.ResetSearch();
+            this._selectedEntry = null;
         }
 
         /// <summary>

@@ -199,6 +199,7 @@ namespace Welnetix.OmniSearch.Configuration
         void UnloadControl();
         void SetEntries(SliderEntry[] sliderEntries);
         long CalculateCount();
+        void ResetSearch();
     }
 
     public interface IOmniSearchCriteriaTree

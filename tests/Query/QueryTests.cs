@@ -120,6 +120,17 @@ namespace Welnetix.Tests.Query
                 name.Text = "Customer 15";
                 Invoke(name, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Assert.Equal(1, page.Data.RowCount);
+
+                // Reset undoes them all, the slider's range too.
+                Click(page, "Reset");
+                Control bar = All(page).First(c => c.GetType().Name == "SliderUserControl");
+                TextBox from = (TextBox)bar.Parent.Controls[bar.Parent.Controls.GetChildIndex(bar) - 1];
+                from.Text = "51";
+                Invoke(from, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(50, page.Data.RowCount);
+                Click(page, "Reset");
+                Assert.Equal(100, page.Data.RowCount);
+                Assert.Equal("1", from.Text);
             });
         }
 

@@ -62,6 +62,7 @@ namespace Welnetix.Tests.Web
             var page = new WebPage("Default.aspx");
             string east = page.Find("name=\"([^\"]+)\" checked=\"checked\"[^>]*/><label[^>]*>East<");
             page.PostBack(east, "", east, null);
+            page.PostBack(page.Find("postback=\"__doPostBack\\('([^']+)'"), "1:40");
             page.PostBack(page.Link("New Search"));
             Assert.Equal("100", page.Count);
 
