@@ -112,7 +112,10 @@ namespace Welnetix.OmniSearch.Windows
                       hst.AutoSize = false;
 
                       _popup.Items.Add(hst);
-                      _popup.Show(_textBox.Parent, _textBox.Left, _textBox.Bottom);
+                      // Shown as a window rather than with Show, which under Mono hands the
+                      // keyboard to the drop-down and loses what is typed after the first letter.
+                      _popup.Location = _textBox.Parent.PointToScreen(new Point(_textBox.Left, _textBox.Bottom));
+                      _popup.Visible = true;
                   }
 
                   _popup.SuspendLayout();

@@ -152,6 +152,9 @@ namespace Welnetix.Tests.Query
                     .SelectMany(d => d.Items.OfType<ToolStripControlHost>()).Select(h => h.Control).OfType<ListBox>().FirstOrDefault()) != null);
                 Assert.Equal(new[] { "Customer 1", "Customer 10", "Customer 100" }.Concat(Enumerable.Range(11, 9).Select(n => "Customer " + n)),
                     list.Items.Cast<autoCompleteType.Keyword>().Select(k => k.Value).OrderBy(v => v, StringComparer.Ordinal));
+
+                // It leaves the keyboard to the box: Mono's message loop would send what is typed next to a tool strip holding it.
+                Assert.NotSame(list.Parent, typeof(Application).GetField("keyboard_capture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
             });
         }
 
