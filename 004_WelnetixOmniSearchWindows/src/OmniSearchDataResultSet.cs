@@ -129,6 +129,15 @@ namespace Welnetix.OmniSearch.Windows
 				else
 				{
 					this.FillGrid(compositeData);
+					// Like the form, the list pages through its rows with the grid paging
+					// control in header column 8 (_gridPagingIndex), added once.
+					Control paging = (Control)this.Data.GridPaging.Create(compositeData, (string)null, new OmniSearchDelegate(this.Data.OnPageChanged));
+					if(this.Header.GetControlFromPosition(_gridPagingIndex, 0) == null)
+					{
+						this.Header.Controls.Add(paging, _gridPagingIndex, 0);
+					}
+					this.DisplayContentRow(this._headerIndex, this._gridViewIndex);
+					this.DisplayPaging();
 				}
 			}
 			else
@@ -336,8 +345,9 @@ namespace Welnetix.OmniSearch.Windows
 			var dgv = sender as DataGridView;
 			int index = (int)dgv.Tag;
 			// Virtual mode can ask for rows beyond the downloaded table when RowCount is ahead of
-			// GridData; those cells are left with no value.
-			if(e.RowIndex >= this.Data.GridResults[index].GridData.Rows.Count)
+			// GridData, and for columns beyond it when a new, narrower result is painted before
+			// the grid's columns are rebuilt; those cells are left with no value.
+			if(e.RowIndex >= this.Data.GridResults[index].GridData.Rows.Count || e.ColumnIndex >= this.Data.GridResults[index].GridData.Columns.Count)
 			{
 				return;
 			}

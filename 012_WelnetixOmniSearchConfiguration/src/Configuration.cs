@@ -1512,7 +1512,8 @@ namespace Welnetix.OmniSearch.Configuration {
             {
                 Statement = stmt;
                 GridData = gridData;
-                MoreRows = true;
+                // The table holds a whole page, read to its end; further rows come by paging.
+                MoreRows = false;
             } 
 
             /// <summary>

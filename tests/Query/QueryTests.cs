@@ -92,11 +92,28 @@ namespace Welnetix.Tests.Query
                 DataGridView grid = All(page).OfType<DataGridView>().First(g => g.RowCount > 0);
                 Assert.Equal(10, grid.RowCount);
                 Assert.Equal(9, grid.ColumnCount);
-                Click(All(page).OfType<LinkLabel>().First(l => l.Text == "Form"));
+                Func<string> firstRow = () => string.Join("|", Enumerable.Range(0, grid.ColumnCount).Select(c => grid[c, 0].Value));
+                string pageOne = firstRow();
+                Click(page, "Form");
                 ui.Wait();
                 Assert.Contains(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
                 Click(page, ">");
                 Assert.DoesNotContain(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
+
+                // Back to the list, and its next page from the paging links.
+                Click(page, "List");
+                Click(page, ">");
+                ui.Wait();
+                Assert.Equal(10, grid.RowCount);
+                Assert.NotEqual(pageOne, firstRow());
+
+                // Deleting the joined table shows the customers' rows, with their columns.
+                ClickNode(tree.Nodes[1]);
+                ui.Expect(Press("OK"));
+                tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete Node").PerformClick();
+                ui.Wait();
+                Assert.Equal(4, grid.ColumnCount);
+                Assert.Equal(10, grid.RowCount);
             });
         }
 
