@@ -92,11 +92,28 @@ namespace Welnetix.Tests.Query
                 DataGridView grid = All(page).OfType<DataGridView>().First(g => g.RowCount > 0);
                 Assert.Equal(10, grid.RowCount);
                 Assert.Equal(9, grid.ColumnCount);
-                Click(All(page).OfType<LinkLabel>().First(l => l.Text == "Form"));
+                Func<string> firstRow = () => string.Join("|", Enumerable.Range(0, grid.ColumnCount).Select(c => grid[c, 0].Value));
+                string pageOne = firstRow();
+                Click(page, "Form");
                 ui.Wait();
                 Assert.Contains(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
                 Click(page, ">");
                 Assert.DoesNotContain(All(page).OfType<TextBox>(), t => t.Visible && t.Text == "Customer 8");
+
+                // Back to the list, and its next page from the paging links.
+                Click(page, "List");
+                Click(page, ">");
+                ui.Wait();
+                Assert.Equal(10, grid.RowCount);
+                Assert.NotEqual(pageOne, firstRow());
+
+                // Deleting the joined table shows the customers' rows, with their columns.
+                ClickNode(tree.Nodes[1]);
+                ui.Expect(Press("OK"));
+                tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete Node").PerformClick();
+                ui.Wait();
+                Assert.Equal(4, grid.ColumnCount);
+                Assert.Equal(10, grid.RowCount);
             });
         }
 
@@ -120,6 +137,17 @@ namespace Welnetix.Tests.Query
                 name.Text = "Customer 15";
                 Invoke(name, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Assert.Equal(1, page.Data.RowCount);
+
+                // Reset undoes them all, the slider's range too.
+                Click(page, "Reset");
+                Control bar = All(page).First(c => c.GetType().Name == "SliderUserControl");
+                TextBox from = (TextBox)bar.Parent.Controls[bar.Parent.Controls.GetChildIndex(bar) - 1];
+                from.Text = "51";
+                Invoke(from, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(50, page.Data.RowCount);
+                Click(page, "Reset");
+                Assert.Equal(100, page.Data.RowCount);
+                Assert.Equal("1", from.Text);
             });
         }
 
@@ -141,6 +169,9 @@ namespace Welnetix.Tests.Query
                     .SelectMany(d => d.Items.OfType<ToolStripControlHost>()).Select(h => h.Control).OfType<ListBox>().FirstOrDefault()) != null);
                 Assert.Equal(new[] { "Customer 1", "Customer 10", "Customer 100" }.Concat(Enumerable.Range(11, 9).Select(n => "Customer " + n)),
                     list.Items.Cast<autoCompleteType.Keyword>().Select(k => k.Value).OrderBy(v => v, StringComparer.Ordinal));
+
+                // It leaves the keyboard to the box: Mono's message loop would send what is typed next to a tool strip holding it.
+                Assert.NotSame(list.Parent, typeof(Application).GetField("keyboard_capture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
             });
         }
 
@@ -290,7 +321,27 @@ namespace Welnetix.Tests.Query
             });
             Assert.Contains("select 5", File.ReadAllText(q[0]));
             Assert.Contains("select 2", File.ReadAllText(q[1]));
-            Run(q[2], ui => Assert.Equal("select 3", Input(ui.Search.CurrentPage).Text));
+            // An opened query, edited, is offered for saving at exit.
+            Run(q[2], ui =>
+            {
+                Assert.Equal("select 3", Input(ui.Search.CurrentPage).Text);
+                Input(ui.Search.CurrentPage).Text = "select 6";
+                ui.Expect(Press("Yes"));
+                ui.Menu("Exit");
+            });
+            Assert.Contains("select 6", File.ReadAllText(q[2]));
+        }
+
+        [Fact]
+        public void DebugOutputDumpsTheControlsToTheFileNamed()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "odxquery-Debug"), query = Path.Combine(dir, "query.xml"), dump = Path.Combine(dir, "Tree.log");
+            Directory.CreateDirectory(dir);
+            File.Delete(dump);
+            using (StreamReader template = new StreamReader(typeof(OmniSearchData).Assembly.GetManifestResourceStream("Welnetix.OmniSearch.Configuration.OmniSearchTemplate.xml")))
+                File.WriteAllText(query, template.ReadToEnd().Replace("#CONNECTION_STRING#", Env)
+                    .Replace("<global />", "<global><debug>true</debug><debugFilename>" + dump + "</debugFilename><debugOutput>true</debugOutput></global>"));
+            Run(query, ui => Assert.Contains("[Begin of output]", File.ReadAllText(dump)));
         }
 
         [Fact]
