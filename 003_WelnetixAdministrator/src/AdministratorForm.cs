@@ -141,19 +141,24 @@ namespace Welnetix.Administrator
             return new AdministratorHost(hostName);
         }
 
-        // True when the file is an environment file already opened in the explorer.
+        // True when the file is an environment file already opened in the explorer, unless the
+        // dialog asking is New Query's, which uses it as it is.
         public bool CheckOpenFile(string hostName, string fileName, AdministratorHost.File.FileType fileType)
         {
             WelnetixConnection connection = FindConnection(hostName);
             WelnetixEnvironmentFile envFile = (connection == null || !connection.IsConnected) ? null : _controller.GetEnvironmentFileByName(connection, fileName);
-            return fileType == AdministratorHost.File.FileType.Environment && envFile != null && envFile.IsOpened;
+            return fileType == AdministratorHost.File.FileType.Environment && envFile != null && envFile.IsOpened
+                && !Application.OpenForms.OfType<WelnetixDialogOpen>().Any(d => d.UseOpenFile);
         }
 
-        // An environment file read through the file dialog is opened and shown in the explorer.
+        // An environment file read through the file dialog is opened and shown in the explorer,
+        // unless it is open there already.
         public void OpenFile(AdministratorHost.File file)
         {
             if (file.GetFileType() != AdministratorHost.File.FileType.Environment) { return; }
             WelnetixEnvironmentFile envFile = ((WelnetixDialogOpen.HostFile)file).OdxEnvironmentFile;
+            WelnetixEnvironmentFile open = _controller.GetEnvironmentFileByName(envFile.OdxConnection, envFile.FullName);
+            if (open != null && open.IsOpened) { return; }
             envFile.OpenContent();
             _controller.AddEnvironmentNode(envFile);
         }

@@ -22,10 +22,12 @@ namespace Welnetix.Administrator
         }
 
         // Called from the thread that reads the server's output; the end of that output is null.
+        // Without a window (never shown, or closed) the line goes straight to the text box, as on
+        // .NET, where InvokeRequired is false then; Mono's stays true once a window was made.
         public void AddLine(string text)
         {
             if (text == null) { return; }
-            if (InvokeRequired)
+            if (InvokeRequired && IsHandleCreated)
             {
                 BeginInvoke(new MethodInvoker(() => AddLine(text)));
                 return;

@@ -309,7 +309,7 @@ namespace Welnetix.Administrator
 					_inProgress = false;
 				}
 			}
-			_explorer.Nodes.Remove(treeNode); //remove node and children
+			treeNode.Remove(); //remove node and children
 			// Persists the host and file list at once so the removed entry does not come back next
 			// session.
 			SaveSettings();
@@ -485,6 +485,7 @@ namespace Welnetix.Administrator
 			{
 				dlg.InitializeDialog(_odxConnections, odxHostNode.OdxConnection); //initial host
 				dlg.Text = "Select Welnetix Environment File to use";
+				dlg.UseOpenFile = true;
 				if (dlg.ShowDialog(Form.ActiveForm) == DialogResult.OK)
 				{
 					// The counter is passed in so each new query gets its own number; it goes up

@@ -17,6 +17,9 @@ namespace Welnetix.Administrator
 
         public WelnetixEnvironmentFile OdxEnvironmentFile { get { return _hostFile.OdxEnvironmentFile; } }
 
+        // New Query: an environment file already open in the explorer is used as it is.
+        public bool UseOpenFile { get; set; }
+
         public WelnetixDialogOpen(WelnetixController controller)
         {
         }

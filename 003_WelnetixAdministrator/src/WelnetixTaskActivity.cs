@@ -147,8 +147,9 @@ namespace Welnetix.Administrator
                     }
 
                     // Refreshing is skipped while the connections grid cannot take focus, for
-                    // example while the window is hidden or disabled.
-                    if (!_dgvConnections.CanFocus)
+                    // example while the window is hidden or disabled, or while the grid is on no
+                    // window (Mono's CanFocus stays true for a page taken out of its tab).
+                    if (!_dgvConnections.CanFocus || _dgvConnections.FindForm() == null)
                     {
                         return;
                     }

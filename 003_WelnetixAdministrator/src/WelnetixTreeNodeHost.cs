@@ -14,6 +14,7 @@ namespace Welnetix.Administrator
         private WelnetixTreeNodeEnvironments _environmentsNode;
         private WelnetixConnection _odxConnection;
         private int _viewHost;
+        private WelnetixApp _app;
 
         public WelnetixConnection OdxConnection
         {
@@ -170,8 +171,11 @@ namespace Welnetix.Administrator
             {
                 // The local server is started in the tray when it isn't running, and is waited for.
                 if (_odxConnection.IsLocal && !OdxNS.IsOdxNetRunning(_odxConnection.HostName, _odxConnection.Port)
-                    && new WelnetixApp(_odxConnection.Port).Start())
+                    && (_app = new WelnetixApp(_odxConnection.Port)).Start())
                 {
+                    // The tray goes with the main window; the server goes on running.
+                    WelnetixApp app = _app;
+                    TreeView.FindForm().FormClosed += (s, a) => app.Dispose();
                     for (int i = 0; i < 50 && !OdxNS.IsOdxNetRunning(_odxConnection.HostName, _odxConnection.Port); i++) { Thread.Sleep(100); }
                 }
                 _odxConnection.Connect(false);

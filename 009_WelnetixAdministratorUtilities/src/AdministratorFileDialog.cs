@@ -274,15 +274,23 @@ namespace Welnetix.Administrator.Utilities
 			// A port that is not a whole number leaves _port at 0, and that 0 is what reaches
 			// GetAdministratorHost and Connect.
 			int.TryParse(this.textBoxPort.Text, out _port);
-			// This throws before any worker is created, so the exception leaves the click handler,
-			// nothing is transferred and the dialog stays open.
-			this.CheckIfFileOpened();
-			AdministratorBackgroundWorker worker = new AdministratorBackgroundWorker();
-			worker.DoWork += this.DoWork;
-			worker.Run(this);
-			if (_openFile)
+			// CheckIfFileOpened throws before any worker is created, so nothing is transferred. A
+			// failure, there or in the transfer, is shown and the dialog stays open.
+			try
 			{
-				_mainForm.OpenFile(_hostFile);
+				this.CheckIfFileOpened();
+				AdministratorBackgroundWorker worker = new AdministratorBackgroundWorker();
+				worker.DoWork += this.DoWork;
+				worker.Run(this);
+				if (_openFile)
+				{
+					_mainForm.OpenFile(_hostFile);
+				}
+			}
+			catch (System.Exception x)
+			{
+				WelnetixMessageBox.Error(x);
+				return;
 			}
 			// ShowDialog then returns OK; Cancel returns Cancel through the button's DialogResult.
 			this.DialogResult = System.Windows.Forms.DialogResult.OK;

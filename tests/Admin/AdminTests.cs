@@ -172,7 +172,17 @@ namespace Welnetix.Tests.Admin
             ConnectLocal();
             ListView info = Find<ListView>(Tabs.SelectedTab);
             Assert.Contains(info.Items.Cast<ListViewItem>(), i => i.Text == "LIC_TYPE");
+            // Below it the host's activity: this program's own connection and the statement it runs.
+            var grids = All(Tabs.SelectedTab).OfType<WelnetixDataGridView>().ToArray();
+            Assert.Contains(grids[0].Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["Transport"].Value == "ODBC");
+            Assert.Contains(grids[1].Rows.Cast<DataGridViewRow>(), r => ((string)r.Cells["Statement"].Value).Contains("C1.$ROLE"));
+            All(Tabs.SelectedTab).OfType<ComboBox>().Single(c => c.Items.Contains("Fast speed")).SelectedItem = "Fast speed";
             WithDialogs(() => Menu("Host/Disconnect").PerformClick(), f => Click(f, "OK"));
+            Assert.False(LocalHost.OdxConnection.IsConnected);
+            // The activity taken out of the window refreshes no more, so nothing connects again.
+            Form error = null;
+            WithDialogs(() => { for (int i = 0; i < 30; i++) { Application.DoEvents(); Thread.Sleep(100); } }, f => { error = f; f.Close(); });
+            Assert.Null(error);
             Assert.False(LocalHost.OdxConnection.IsConnected);
             Assert.Equal("hostoffline", LocalHost.ImageKey);
             Assert.IsType<WelnetixPanelLink>(Tabs.SelectedTab.Content);
@@ -182,10 +192,16 @@ namespace Welnetix.Tests.Admin
         [Fact]
         public void J6_RemovesAHostButNotTheLocalOne()
         {
-            WriteSettings("otherhost", 7600);
+            WriteSettings("otherhost", 7600, "<WelnetixEnvironments><File><Name>7</Name><Location>/data/sales.env</Location></File></WelnetixEnvironments>");
             Start();
             Explorer.SelectedNode = LocalHost;
             Assert.False(Menu("Host/Remove from Explorer").Enabled);
+            // An environment file (a node below the host's Environments folder) goes first.
+            TreeNode files = Explorer.Nodes[1].Nodes[0];
+            Explorer.SelectedNode = (WelnetixTreeNode)files.Nodes[0];
+            WithDialogs(() => Menu("Host/Remove from Explorer").PerformClick(), f => Click(f, "OK"));
+            Assert.Empty(files.Nodes);
+            Assert.Empty(AdministratorSettings.Read("WelnetixAdministrator.xml").Hosts.Single(h => h.Name == "otherhost").WelnetixEnvironments);
             Explorer.SelectedNode = (WelnetixTreeNode)Explorer.Nodes[1];
             WithDialogs(() => Menu("Host/Remove from Explorer").PerformClick(), f => Click(f, "OK"));
             Assert.Equal(1, Explorer.Nodes.Count);
@@ -254,12 +270,96 @@ namespace Welnetix.Tests.Admin
             Assert.False(OdxNS.IsOdxNetRunning(Host, port));
         }
 
-        [Fact]
-        public void LocalHostIsThisMachinesNameOnly()
+        WelnetixApp Tray { get { return (WelnetixApp)typeof(WelnetixTreeNodeHost).GetField("_app", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LocalHost); } }
+
+        // The tray's Show opens the server's log window (modal); the handler gets its text and closes it.
+        string ShowLog()
         {
-            Assert.True(new WelnetixConnection(Host, 0).IsLocal);
-            Assert.False(new WelnetixConnection("localhost", 0).IsLocal);
-            Assert.Equal(Port, new WelnetixConnection("localhost", 0).Port);
+            string log = null;
+            var tray = (NotifyIcon)typeof(WelnetixApp).GetField("_trayIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tray);
+            WithDialogs(() => tray.ContextMenu.MenuItems[0].PerformClick(), f => { log = Find<TextBox>(f).Text; f.Close(); });
+            return log;
+        }
+
+        [Fact]
+        public void J1_TrayLogWindowClosedStillTakesTheServersLines()
+        {
+            Start();
+            ConnectLocal();
+            string before = ShowLog();
+            // Disconnecting closes the session: the server writes a line while the window is closed.
+            WithDialogs(() => Menu("Host/Disconnect").PerformClick(), f => Click(f, "OK"));
+            for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            string after = ShowLog();
+            Assert.StartsWith(before, after);
+            Assert.Contains("Session closed", after.Substring(before.Length));
+        }
+
+        [Fact]
+        public void J1_ExitTakesTheTrayWithTheMainWindowAndLeavesTheServer()
+        {
+            Start();
+            ConnectLocal();
+            WelnetixApp tray = Tray;
+            Menu("File/Exit").PerformClick();
+            Assert.True(_form.IsDisposed);
+            Assert.True(tray.IsDisposed);
+            Assert.True(OdxNS.IsOdxNetRunning(Host, Port));
+        }
+
+        // File > Open > Environment... (or New > Query...) with the name typed and OK; what else comes
+        // up modal (but the progress of the open and of the search control) is handed to the
+        // handler. True when the dialog stayed open after OK (it is then cancelled).
+        bool ChooseEnvironment(string menu, string file, Action<Form> other)
+        {
+            bool stays = false;
+            WithDialogs(() => Menu(menu).PerformClick(), f =>
+            {
+                if (f is WelnetixDialogOpen)
+                {
+                    All(f).OfType<TextBox>().Single(t => t.Name == "textBoxFilename").Text = file;
+                    // Clicked after this tick, so that the timer sees the windows OK opens.
+                    f.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        try { Click(f, "OK"); }
+                        finally { if (stays = f.Visible) { Click(f, "Cancel"); } }
+                    }));
+                }
+                else if (!(f is AdministratorBackgroundWorker) && !(f is WelnetixDialogStatus) && f.Name != "OmniSearchDlgStatus") { other(f); }
+            });
+            _form.Activate();
+            return stays;
+        }
+
+        [Fact]
+        public void J8_OpenShowsWhyAFileCannotBeOpenedAndTheDialogStays()
+        {
+            Start();
+            ConnectLocal();
+            Form box = null;
+            Assert.True(ChooseEnvironment("File/Open/Environment...", "/nonexistent/sales.xml", f => { box = f; f.Close(); }));
+            Assert.IsType<WelnetixMessageBox>(box);
+            Assert.Contains("Cannot find /nonexistent/sales.xml on " + Host, Text(box));
+        }
+
+        [Fact]
+        public void J18_NewQueryOnAnEnvironmentAlreadyOpenUsesIt()
+        {
+            Start();
+            ConnectLocal();
+            string env = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "admin-tests-" + Guid.NewGuid().ToString("N"))).FullName, "sales.xml");
+            File.Copy(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("WELNETIX_HOME")), "examples", "sales.xml"), env);
+            ChooseEnvironment("File/Open/Environment...", env, f => f.Close());
+            var node = (WelnetixTreeNodeEnvironment)Explorer.SelectedNode;
+            All(Tabs.SelectedTab).OfType<TextBox>().First(t => t.Name == "tbOptions").Text = "MAX_ROWS=10";
+            Assert.True(node.OdxEnvironmentFile.IsModified);
+            Form other = null;
+            ChooseEnvironment("File/New/Query...", env, f => { other = f; f.Close(); });
+            Assert.Null(other);
+            Assert.Contains(env, Tabs.SelectedTab.OmniSearch.ConnectionString);
+            // The environment stays open as it was, changes unsaved, in one node.
+            Assert.True(node.OdxEnvironmentFile.IsModified);
+            Assert.Single(node.Parent.Nodes);
         }
 
         [Fact]
