@@ -810,7 +810,7 @@ namespace Welnetix.Administrator
 					WelnetixTreeNodeEnvironment odxDupNode = odxHostNode.FindEnvironmentNode(dlg.OdxEnvironmentFile);
 					if (odxDupNode != null)
 					{
-						odxHostNode.Nodes.Remove(odxDupNode); //remove old entry
+						odxDupNode.Remove(); //remove old entry
 						_odxEnvironmentFiles.Remove(odxDupNode.OdxEnvironmentFile);
 					}
 					odxEnvNode.OdxEnvironmentFile.CopyContent(dlg.OdxEnvironmentFile); //overwrite content
@@ -822,7 +822,7 @@ namespace Welnetix.Administrator
 				else //different environment
 				{
 					// On another host the node moves under that host.
-					odxHostNode.Nodes.Remove(odxEnvNode);
+					odxEnvNode.Remove();
 					_odxEnvironmentFiles.Remove(odxEnvNode.OdxEnvironmentFile);
 					AddEnvironmentNode(dlg.OdxEnvironmentFile);
 				}

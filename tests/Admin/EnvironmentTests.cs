@@ -96,15 +96,20 @@ namespace Welnetix.Tests.Admin
         [Fact]
         public void J16_SaveAsMovesTheNodeToTheNewFile()
         {
+            // The target is listed in the explorer (opened, then closed): the saved node takes its place.
+            string copy = Path.Combine(_dir, "copy.xml");
+            File.Copy(EnvPath, copy);
+            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f => { if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = copy; Click(f, "OK"); } });
+            Menu("File/Close").PerformClick();
             WelnetixTreeNodeEnvironment node = Open();
             Modify(node, "MAX_ROWS=20");
-            string copy = Path.Combine(_dir, "copy.xml");
             WithDialogs(() => Menu("File/Save As...").PerformClick(), f =>
             {
                 if (f is WelnetixDialogSave) { Find<TextBox>(f, "textBoxFilename").Text = copy; Click(f, "OK"); }
                 else { Answer(null, "Cancel")(f); }
             });
             Assert.Equal(copy, node.OdxEnvironmentFile.FullName);
+            Assert.Single(node.Parent.Nodes.Cast<TreeNode>(), n => ((WelnetixTreeNodeEnvironment)n).OdxEnvironmentFile.FullName == copy);
             Assert.False(node.OdxEnvironmentFile.IsModified);
             Assert.Contains("MAX_ROWS=20", File.ReadAllText(copy));
             Assert.DoesNotContain("MAX_ROWS", File.ReadAllText(EnvPath));
