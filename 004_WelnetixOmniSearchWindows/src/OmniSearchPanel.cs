@@ -211,8 +211,9 @@ namespace Welnetix.OmniSearch.Windows
             {
                 LinkLabel link = new LinkLabel();
                 link.Text = "Click here to add a table";
-                link.TextAlign = ContentAlignment.MiddleCenter;
-                link.Dock = DockStyle.Fill;
+                // Centred by its cell: Mono draws a centred link's text outside its bounds.
+                link.AutoSize = true;
+                link.Anchor = AnchorStyles.None;
                 link.Click += new EventHandler(OnLabelClick);
                 _content.ColumnCount = 1;
                 _content.RowCount = 1;

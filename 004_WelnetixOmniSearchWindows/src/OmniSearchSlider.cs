@@ -92,6 +92,7 @@ namespace Welnetix.OmniSearch.Windows
 
 
 				_sliderControl.AutoSize = true;
+				_sliderControl.HandleCreated += new EventHandler(OnSliderHandleCreated);
 				// Scrolling updates the data and text boxes live. ValueChanged is passed outward
 				// to the search.
 				_sliderControl.SliderScroll += new EventHandler(OnSliderScroll);
@@ -135,11 +136,11 @@ namespace Welnetix.OmniSearch.Windows
 					return;
 				int range = _data.StopValueRange - _data.StartValueRange;
 				// The slider works in percent from 0 to 100, so a position is scaled by the range
-				// width; with a range of 200, position 50 gives 25.
-				_sliderControl.StartValue = (int)(((float)startPos / (float)range) * 100);
+				// width from its start; with a range of 200 from 0, position 50 gives 25.
+				_sliderControl.StartValue = (int)(((float)(startPos - _data.StartValueRange) / (float)range) * 100);
 				if (_data.IsRange)
 				{
-					_sliderControl.StopValue = (int)(((float)stopPos / range) * 100);
+					_sliderControl.StopValue = (int)(((float)(stopPos - _data.StartValueRange) / range) * 100);
 					_data.SetValue(startPos, stopPos);
 				}
 				else
@@ -180,7 +181,7 @@ namespace Welnetix.OmniSearch.Windows
 				}
 				_data.SetValue(_data.StartValuePosition, pos);
 				int range = _data.StopValueRange - _data.StartValueRange;
-				_sliderControl.StopValue = (int)(((float)pos / range) * 100);
+				_sliderControl.StopValue = (int)(((float)(pos - _data.StartValueRange) / range) * 100);
 				if (_data.ShowCount)
 					_count.Text = _data.CalculateCount().ToString("N0");
 				OnValueChanged(sender, e);
@@ -218,7 +219,7 @@ namespace Welnetix.OmniSearch.Windows
 				}
 				_data.SetValue(pos);
 				int range = _data.StopValueRange - _data.StartValueRange;
-				_sliderControl.StartValue = (int)(((float)pos / range) * 100);
+				_sliderControl.StartValue = (int)(((float)(pos - _data.StartValueRange) / range) * 100);
 				if (_data.ShowCount)
 					_count.Text = _data.CalculateCount().ToString("N0");
 				OnValueChanged(sender, e);
@@ -238,12 +239,12 @@ namespace Welnetix.OmniSearch.Windows
 			#region SliderUserControl Event Handlers
 			/// <summary>
 			/// IsRange and ShowCount are assigned after construction, so visibility is set here
-			/// once the handle exists. When the data is not numeric, values can only come from the
-			/// slider.
+			/// once the slider's handle exists (a PowerSearch panel takes the cells out of this
+			/// table, which then gets no handle). When the data is not numeric, values can only
+			/// come from the slider.
 			/// </summary>
-			protected override void OnHandleCreated(EventArgs e)
+			private void OnSliderHandleCreated(object sender, EventArgs e)
 			{
-				base.OnHandleCreated(e);
 				_sliderControl.IsRange = _data.IsRange;
 				_stopInput.Visible = _data.IsRange;
 				_count.Visible = _data.ShowCount;
@@ -260,12 +261,12 @@ namespace Welnetix.OmniSearch.Windows
 			private void OnSliderScroll(object sender, EventArgs e)
 			{
 				int range = _data.StopValueRange - _data.StartValueRange;
-				// This is the reverse of the percent scaling: 25 percent of a range of 200 gives
-				// position 50.
-				int startPos = (int)((_sliderControl.StartValue / 100f) * range);
+				// This is the reverse of the percent scaling: 25 percent of a range of 200 from 0
+				// gives position 50.
+				int startPos = (int)((_sliderControl.StartValue / 100f) * range) + _data.StartValueRange;
 				if (_data.IsRange)
 				{
-					int stopPos = (int)((_sliderControl.StopValue / 100f) * range);
+					int stopPos = (int)((_sliderControl.StopValue / 100f) * range) + _data.StartValueRange;
 					_data.SetValue(startPos, stopPos);
 				}
 				else

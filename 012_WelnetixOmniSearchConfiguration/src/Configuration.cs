@@ -1022,6 +1022,7 @@ namespace Welnetix.OmniSearch.Configuration {
                     this.Criteria = criteria;
                     this.FormData = null;
                     this.GridResults = null;
+                    this.GridPaging.Reset();
                     this.View.CreateResultView(e.CompositeData, this.GetResultData(e.CompositeData));
                 }
                 else if ((this.ShowForm && this.FormData == null) || (!this.ShowForm && this.GridResults == null))
@@ -1049,6 +1050,8 @@ namespace Welnetix.OmniSearch.Configuration {
             this.Criteria = null;
             this.FormData = null;
             this.GridResults = null;
+            if (this.GridPaging != null)
+                this.GridPaging.Reset();
         }
         #endregion
 

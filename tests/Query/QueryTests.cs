@@ -114,6 +114,15 @@ namespace Welnetix.Tests.Query
                 ui.Wait();
                 Assert.Equal(4, grid.ColumnCount);
                 Assert.Equal(10, grid.RowCount);
+
+                // From the second page, a changed criterion and Reset each show the first.
+                Click(page, ">");
+                ClickNode(tree.Nodes[0].Nodes[0]);
+                Find<CheckBox>(page, c => c.Text == "East").Checked = false;
+                Assert.Equal("1", grid[0, 0].Value.ToString());
+                Click(page, ">");
+                Click(page, "Reset");
+                Assert.Equal("1", grid[0, 0].Value.ToString());
             });
         }
 
@@ -148,6 +157,39 @@ namespace Welnetix.Tests.Query
                 Click(page, "Reset");
                 Assert.Equal(100, page.Data.RowCount);
                 Assert.Equal("1", from.Text);
+            });
+        }
+
+        [Fact]
+        public void APowerSearchRangeSliderPutsItsThumbsOnTheValuesTypedAndTakesTheValuesDragged()
+        {
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "PowerSearch");
+                ui.Expect(AddTable("orders", null, "quantity", ControlType.RangeSlider));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                // Quantities run from 1 to 5, each on 80 orders: from 3 is half way, to 4 three quarters.
+                Control bar = All(page).First(c => c.GetType().Name == "SliderUserControl");
+                Func<string, int> thumb = name => (int)bar.GetType().GetProperty(name).GetValue(bar);
+                int at = bar.Parent.Controls.GetChildIndex(bar);
+                TextBox from = (TextBox)bar.Parent.Controls[at - 1], to = (TextBox)bar.Parent.Controls[at + 1];
+                from.Text = "3";
+                Invoke(from, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                to.Text = "4";
+                Invoke(to, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(160, page.Data.RowCount);
+                Assert.Equal(50, thumb("StartValue"));
+                Assert.Equal(75, thumb("StopValue"));
+
+                // Once drawn, the first thumb dragged back a quarter of its 100 pixels starts the range at 2.
+                bar.Refresh();
+                int x = bar.Margin.Left + 55;
+                foreach (var m in new[] { Tuple.Create("OnMouseDown", x), Tuple.Create("OnMouseMove", x - 25), Tuple.Create("OnMouseUp", x - 25) })
+                    Invoke(bar, m.Item1, new MouseEventArgs(MouseButtons.Left, 1, m.Item2, bar.Margin.Top + 8, 0));
+                Assert.Equal("2", from.Text);
+                Assert.Equal(240, page.Data.RowCount);
             });
         }
 
