@@ -67,6 +67,7 @@ namespace Welnetix.Administrator
         int _animateCount = 0;
 
         bool _replacingValues = false;
+        bool _typed = false;
 
         #endregion
         #region Public Properties
@@ -1079,9 +1080,16 @@ namespace Welnetix.Administrator
 
         protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
         {
-            base.OnRowsAdded(e);
-
             int i;
+
+            // Mono's new rows share their template's style: each gets a copy, as on .NET, so that
+            // a style set on one row (struck through, hovered) stays on that row.
+            for (i = 0; i < e.RowCount; i++)
+            {
+                Rows[e.RowIndex + i].DefaultCellStyle = new DataGridViewCellStyle(RowTemplate.DefaultCellStyle);
+            }
+
+            base.OnRowsAdded(e);
 
             for (i = 0; i < e.RowCount; i++)
             {
@@ -1554,8 +1562,33 @@ namespace Welnetix.Administrator
             // The editor is given the window colour because selection colours match the normal
             // colours and a hovered row is tinted.
             e.CellStyle.BackColor = SystemColors.Window;
+            e.Control.KeyPress -= OnTyped;
+            e.Control.KeyPress += OnTyped;
 
             base.OnEditingControlShowing(e);
+        }
+
+        void OnTyped(object sender, KeyPressEventArgs e)
+        {
+            _typed = true;
+        }
+
+        protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+        {
+            _typed = false;
+            base.OnCellBeginEdit(e);
+        }
+
+        // Mono raises no dirty-state event: a value typed in a cell's editor raises it once the
+        // editor commits it.
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            base.OnCellValueChanged(e);
+            if (_typed)
+            {
+                _typed = false;
+                OnCurrentCellDirtyStateChanged(e);
+            }
         }
 
         protected override bool ProcessDialogKey(Keys keyData)

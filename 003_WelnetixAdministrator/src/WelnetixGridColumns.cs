@@ -62,13 +62,10 @@ namespace Welnetix.Administrator
 		private OdxTable _odxTable;
 		private WelnetixEnvironmentFile _odxEnvironmentFile;
 		private Font _strikeFont;
-		private bool _nameTyped;
 
 		public void Initialize(WelnetixEnvironmentFile envFile)
 		{
 			_odxEnvironmentFile = envFile;
-			CellBeginEdit += (s, a) => _nameTyped = false;
-			CellValueChanged += (s, a) => { if (_nameTyped) { _nameTyped = false; OnCurrentCellDirtyStateChanged(a); } };
 			SuspendLayout();
 
 			// With no ColumnUnchecked subscriber a hidden Choice column is still added, keeping
@@ -178,6 +175,12 @@ namespace Welnetix.Administrator
 			foreach (OdxColumn odxColumn in odxTable.Columns)
 			{
 				AddColumn(odxColumn);
+			}
+			// Mono's grid begins editing a first new row before its values are set, and its editor
+			// keeps that text: it is refreshed to show the name.
+			if (IsCurrentCellInEditMode && CurrentCell.EditType != null)
+			{
+				RefreshEdit();
 			}
 			// Runs after all rows exist, since it works on the complete row set.
 			AdjustDeleteColumn();
@@ -300,8 +303,7 @@ namespace Welnetix.Administrator
 
 		/// <summary>
 		/// Upper-cases an edited name and raises NameChanged once the typed text is committed.
-		/// Mono raises no dirty-state event, so a typed name that its editor commits calls it (see
-		/// Initialize).
+		/// Mono raises no dirty-state event: WelnetixDataGridView calls it then.
 		/// </summary>
 		protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
 		{
@@ -313,6 +315,8 @@ namespace Welnetix.Administrator
 				string columnNameUpper = CurrentCell.Value == null ? string.Empty : (string) CurrentCell.Value;
 				columnNameUpper = columnNameUpper.ToUpper();
 				CurrentCell.Value = columnNameUpper;
+				// Mono's editor keeps the typed text, which a later commit would bring back.
+				RefreshEdit();
 
 				if (NameChanged != null)
 				{
@@ -328,11 +332,6 @@ namespace Welnetix.Administrator
 
 			switch (CurrentCell.ColumnIndex)
 			{
-				case COLUMN_NAME:
-					e.Control.KeyPress -= OnNameTyped;
-					e.Control.KeyPress += OnNameTyped;
-					break;
-
 				case COLUMN_INDEX_TYPE:
 					if (IndexTypeChanged != null)
 					{
@@ -533,11 +532,6 @@ namespace Welnetix.Administrator
 			                    };
 			page.InitializePage(_odxEnvironmentFile, odxColumn.OdxColumn);
 			page.Show(row.Cells[COLUMN_NAME]);
-		}
-
-		void OnNameTyped(object sender, KeyPressEventArgs e)
-		{
-			_nameTyped = true;
 		}
 
 		void OnIndexTypeChanged(object sender, EventArgs e)

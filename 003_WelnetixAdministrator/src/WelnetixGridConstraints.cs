@@ -109,6 +109,10 @@ namespace Welnetix.Administrator
       Rows.Clear();
       foreach (OdxConstraint constr in odxTable.Constraints)
         AddConstraint(constr);
+      // Mono's grid begins editing a first new row before its values are set, and its editor
+      // keeps that text: it is refreshed to show the name.
+      if (IsCurrentCellInEditMode && CurrentCell.EditType != null)
+        RefreshEdit();
 
       // In read-only mode the prejoin column is hidden when no row is prejoined; index 6 is
       // COLUMN_PREJOIN, and text cells hold null there, so only unique-index rows can show it.

@@ -187,24 +187,40 @@ namespace Welnetix.Tests.Admin
             Assert.True(area.Contains(columns.Bounds) && area.Contains(constraints.Bounds));
         }
 
-        [Fact]
-        public void J12_AColumnNameTypedInTheGridIsKept()
+        // Types into a grid's cell as a user does: each character reaches the editor as WM_CHAR;
+        // Enter goes through its key preprocessing.
+        static void Type(DataGridView grid, int column, int row, string text)
         {
-            WelnetixTreeNodeEnvironment env = Open();
-            WelnetixPanelTable customers = Table(env, "CUSTOMERS");
-            Link(Find<WelnetixCollapsiblePanel>(customers, "labelColumns"), "Add Column");
-            var grid = Find<WelnetixGridColumns>(customers);
-            grid.CurrentCell = grid[1, 4];
+            grid.CurrentCell = grid[column, row];
             grid.BeginEdit(true);
-            // Each character typed reaches the editor as WM_CHAR; Enter goes through its key preprocessing.
-            foreach (char c in "height_cm")
+            foreach (char c in text)
             {
                 typeof(Control).GetMethod("WndProc", Hidden).Invoke(grid.EditingControl, new object[] { Message.Create(grid.EditingControl.Handle, 0x102, (IntPtr)c, IntPtr.Zero) });
             }
             Message enter = Message.Create(grid.EditingControl.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
             grid.EditingControl.PreProcessMessage(ref enter);
-            Assert.Equal("HEIGHT_CM", grid[1, 4].Value);
-            Assert.Contains("\"HEIGHT_CM\"", ViewSql(customers));
+        }
+
+        [Fact]
+        public void J12_NamesTypedInTheGridsAreKept()
+        {
+            WelnetixTreeNodeEnvironment env = Open();
+            WelnetixPanelTable customers = Table(env, "CUSTOMERS");
+            Link(Find<WelnetixCollapsiblePanel>(customers, "labelColumns"), "Add Column");
+            Tool(customers, "Add/Constraint");
+            Tool(customers, "Add/Index");
+            Type(Find<WelnetixDataGridView>(customers, "dgvIndexes"), 0, 0, "ix_name");
+            Type(Find<WelnetixGridConstraints>(customers), 1, 0, "pk_id");
+            Type(Find<WelnetixGridColumns>(customers), 1, 4, "height_cm");
+            Assert.Equal("HEIGHT_CM", Find<WelnetixGridColumns>(customers)[1, 4].Value);
+            // The constraints grid, shown again, shows its name, in the editor that Mono's grid opens on its
+            // first new row too.
+            var constraints = Find<WelnetixGridConstraints>(customers);
+            Assert.Equal("PK_ID", constraints.IsCurrentCellInEditMode ? constraints.EditingControl.Text : constraints[1, 0].Value);
+            string ddl = ViewSql(customers);
+            Assert.Contains("\"HEIGHT_CM\"", ddl);
+            Assert.Contains("constraint PK_ID PRIMARY", ddl);
+            Assert.Contains("index \"IX_NAME\" Subindex", ddl);
         }
 
         [Fact]

@@ -233,7 +233,12 @@ namespace Welnetix.Tests.Admin
             _answer = Ok;
             typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden)
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-            Until(() => node.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS").Indexes.Length == 4);
+            // The editor shows the table with its suggested indexes; the first column's name shows too, in
+            // the editor that Mono's grid opens on its first new row.
+            var columns = Find<WelnetixGridColumns>(Content);
+            Func<OdxTable> table = () => node.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS");
+            Until(() => table().Indexes.Length == 4 && columns.GetOdxColumn(0) == table().Columns[0]);
+            Assert.Equal("id", columns.IsCurrentCellInEditMode ? columns.EditingControl.Text : columns[1, 0].Value);
             Assert.Empty(_dialogs);
             // The temporary environment is dropped again.
             Assert.Equal(new[] { "sales.xml" }, Directory.GetFiles(_dir).Select(Path.GetFileName));
@@ -268,9 +273,10 @@ namespace Welnetix.Tests.Admin
             Control wizard = StartWizard(file, "DSN=welnetix_sales");
             var tables = Find<WelnetixDataGridView>(wizard, g => g.Name == "dgvTables");
             Until(() => tables.Visible && tables.Rows.Count == 3);
-            // The scan counts each table's rows; orders is left out.
+            // The scan counts each table's rows; orders is left out, and only its row is struck through.
             Assert.Equal(new[] { 100, 20, 400 }, tables.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["Rows"].Value)));
             typeof(DataGridView).GetMethod("OnCellContentClick", Hidden).Invoke(tables, new object[] { new DataGridViewCellEventArgs(0, 2) });
+            Assert.Equal(new[] { false, false, true }, tables.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Rows"].InheritedStyle.Font.Strikeout));
             Click(wizard, "Next");
             Click(wizard, "Suggest Indexing");
             Until(() => tables.Rows.Cast<DataGridViewRow>().All(r => r.Cells[3].Value as string != "Not specified"));
