@@ -138,6 +138,14 @@ namespace Welnetix.Administrator
             Parent.ResumeLayout();
         }
 
+        // Mono measures an auto-sized table's prompt on one line: bounded by the panel's width, it
+        // wraps there, as on .NET, and the links below it show.
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            _prompt.MaximumSize = new Size(Math.Max(0, Width - _toggle.Width - _toggle.Margin.Horizontal - _prompt.Margin.Horizontal), 0);
+            base.OnLayout(levent);
+        }
+
         public LinkLabel AddLink(string text)
         {
             LinkLabel link = new LinkLabel();

@@ -599,13 +599,13 @@ namespace Welnetix.Administrator
                 string name = dgvColumns[1, a.RowIndex].Value as string;
                 if (name != odxCol.Name)
                 {
+                    odxCol.Name = name;
                     DisplayConstraintGrid();
                     if (odxCol.Indexes != null)
                     {
                         if (odxCol.Index == null || odxCol.Indexes.Length > 1 || !ReferenceEquals(odxCol.Index, odxCol.Indexes[0]))
                             DisplayIndexGrid();
                     }
-                    odxCol.Name = name;
                 }
                 OnDataChanged();
             });
@@ -742,6 +742,10 @@ namespace Welnetix.Administrator
                 if (!odxIndex.IsColumnIndex)
                     AddIndexRow(odxIndex);
             }
+            // Mono's grid begins editing a first new row before its values are set, and its editor
+            // keeps that text: it is refreshed to show the name.
+            if (dgvIndexes.IsCurrentCellInEditMode && dgvIndexes.CurrentCell.EditType != null)
+                dgvIndexes.RefreshEdit();
             dgvIndexes.ResumeLayout();
             labelIndexes.RefreshContent();
         }

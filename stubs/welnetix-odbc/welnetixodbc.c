@@ -720,7 +720,7 @@ static int quotedafter(const char *sql, const char *word, char *out, int n)
 /* $helper database "<db>" <node DDL> [with recommend]: the tables of a data source as environment XML lines.
  * $helper with recommend[,recommend_sample=N][,recommend_tablelist='a,b']: the same for the tables of the open
  * environment's first database, by its names (the engine's names are not case-sensitive, nor are SQLite's).
- * Each table's node holds its row count.
+ * Each table and its node hold its row count.
  * With recommend, each (listed) table gets an index on every column whose sample holds more than one value:
  * UNIQUE when no value repeats, else NORMAL. */
 static int helper(Stmt *s, char *sql)
@@ -748,6 +748,8 @@ static int helper(Stmt *s, char *sql)
         Str x = {0}; readfile(c->envfile, &x);
         firsttext(x.p, "<environment", "<name>", name, sizeof name);
         firsttext(x.p, "<database", "<name>", db, sizeof db);
+        const char *dn = x.p ? strstr(x.p, "<database") : NULL, *tb = dn ? strstr(dn, "<tables") : NULL;
+        if (tb && strstr(dn, "<name>") > tb) db[0] = 0;     /* a database with no name: that was a table's */
         firsttext(x.p, "<databases", "<physical>", phys, sizeof phys);
         int n = 0; char **v = calloc(strlen(x.p) / 8 + 1, sizeof(char *)), tn[256]; const char *end = strstr(x.p, "</database>");
         for (const char *p = x.p; (p = strstr(p, "<table")) && p < end; p++) if (p[6] != 's' && firsttext(p, "<table", "<name>", tn, sizeof tn)) v[n++] = strdup(tn);
@@ -769,8 +771,8 @@ static int helper(Stmt *s, char *sql)
         snprintf(q, sizeof q, "select count(*) from %s.\"%s\"", schema, tn);
         long rows = query(&cnt, q) == 0 && cnt.nrows ? atol(cnt.cells[0].p) : 0;
         freeresult(&cnt);
-        snprintf(b, sizeof b, "        <table number=\"%d\">\n          <name>%s</name>\n          <nodes><node><statistics><cardinality>%ld</cardinality>"
-                 "</statistics></node></nodes>\n", r + 1, tn, rows); sputs(&o, b);
+        snprintf(b, sizeof b, "        <table number=\"%d\">\n          <name>%s</name>\n          <statistics><cardinality>%ld</cardinality></statistics>\n"
+                 "          <nodes><node><statistics><cardinality>%ld</cardinality></statistics></node></nodes>\n", r + 1, tn, rows, rows); sputs(&o, b);
         snprintf(q, sizeof q, "select name, type from pragma_table_info('%s','%s')", tn, schema);
         query(&cols, q);
         char dotted[300]; snprintf(key, sizeof key, ",%s,", tn); snprintf(dotted, sizeof dotted, ".%s,", tn);

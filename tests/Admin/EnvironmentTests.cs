@@ -190,6 +190,9 @@ namespace Welnetix.Tests.Admin
             // Wider than the window, they scroll into view.
             Rectangle area = Find<TableLayoutPanel>(orders, "tlpData").DisplayRectangle;
             Assert.True(area.Contains(columns.Bounds) && area.Contains(constraints.Bounds));
+            // The indexes section, with no rows, shows its link under its two-line title.
+            var indexes = Find<WelnetixCollapsiblePanel>(orders, "labelIndexes");
+            Assert.True(All(indexes).OfType<LinkLabel>().First(l => l.Text == "Add Index").Bottom <= indexes.Height);
         }
 
         // Types into a grid's cell as a user does: each character reaches the editor as WM_CHAR;
@@ -214,7 +217,11 @@ namespace Welnetix.Tests.Admin
             Link(Find<WelnetixCollapsiblePanel>(customers, "labelColumns"), "Add Column");
             Tool(customers, "Add/Constraint");
             Tool(customers, "Add/Index");
-            Type(Find<WelnetixDataGridView>(customers, "dgvIndexes"), 0, 0, "ix_name");
+            var indexes = Find<WelnetixDataGridView>(customers, "dgvIndexes");
+            Type(indexes, 0, 0, "ix_name");
+            // Renaming its column refills the indexes grid: the added index stays there.
+            Type(Find<WelnetixGridColumns>(customers), 1, 0, "cust_id");
+            Assert.Equal(new object[] { "IX_NAME", "CUST_ID" }, new[] { indexes[0, 0].Value, indexes[2, 0].Value });
             Type(Find<WelnetixGridConstraints>(customers), 1, 0, "pk_id");
             Type(Find<WelnetixGridColumns>(customers), 1, 4, "height_cm");
             Assert.Equal("HEIGHT_CM", Find<WelnetixGridColumns>(customers)[1, 4].Value);
@@ -225,7 +232,7 @@ namespace Welnetix.Tests.Admin
             string ddl = ViewSql(customers);
             Assert.Contains("\"HEIGHT_CM\"", ddl);
             Assert.Contains("constraint PK_ID PRIMARY", ddl);
-            Assert.Contains("index \"IX_NAME\" Subindex", ddl);
+            Assert.Contains("index \"IX_NAME\" Subindex (\"CUST_ID\")", ddl);
         }
 
         [Fact]

@@ -293,6 +293,14 @@ namespace Welnetix.Tests.Admin
             Assert.Equal(file, node.OdxEnvironmentFile.FullName);
             Assert.Contains("<index", File.ReadAllText(file));
             Assert.DoesNotContain("orders", File.ReadAllText(file));
+            // A table's editor shows the rows the scan counted, and suggests its indexes again though the
+            // wizard's database has no name.
+            Explorer.SelectedNode = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
+            Assert.Equal("100", Find<TextBox>(Content, t => t.Name == "tbRows").Text);
+            LinkLabel link = Find<LinkLabel>(Content, l => l.Text == "Suggest Indexing");
+            _answer = Ok;
+            typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            Until(() => node.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables[0].Indexes.Length == 4);
         }
     
         // Step 3 of a file database: a new table's editor with its name.

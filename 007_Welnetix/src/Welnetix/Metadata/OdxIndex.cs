@@ -22,7 +22,7 @@ namespace Welnetix.Metadata
 		public OdxIndexCaseType CaseInsensitive;
 		public OdxIndexGroup IndexGroup;
 		/// <summary>
-		/// The column whose own index this is. Set by OdxColumn.UpdateReferences.
+		/// The column the index is made on, or read as its own by OdxColumn.UpdateReferences.
 		/// </summary>
 		public OdxColumn Column;
 		public OdxIndexComponent[] Components;
@@ -59,16 +59,20 @@ namespace Welnetix.Metadata
 		}
 
 		/// <summary>
-		/// True for an index of one whole column.
+		/// True for a column's own index (its Index); another index of that column, such as Add
+		/// Index makes, is not.
 		/// </summary>
 		public bool IsColumnIndex
 		{
-			get { return Components.Length == 1 && Components[0].StartByte == 0 && Components[0].Length == 0; }
+			get { return Column != null && Column.Index == this; }
 		}
 
+		/// <summary>
+		/// True for an index of the whole column alone, which reading a table takes as its own.
+		/// </summary>
 		public bool IsColumnIndexed(OdxColumn column)
 		{
-			return IsColumnIndex && Components[0].Column != null && Components[0].Column.Name.Equals(column.Name);
+			return Components.Length == 1 && Components[0].StartByte == 0 && Components[0].Length == 0 && Components[0].Column != null && Components[0].Column.Name.Equals(column.Name);
 		}
 
 		public string ColumnNames
