@@ -151,7 +151,10 @@ namespace Welnetix.Administrator
             {
                 ex = a.Error;
                 timer.Stop();
-                // Closing ends the modal loop, so base.ShowDialog returns.
+                // Closing ends the modal loop, so base.ShowDialog returns. Mono drops a Close while
+                // another modal form is the active window, as the dialog that opened this one is
+                // until a window manager activates it; DialogResult ends the loop either way.
+                DialogResult = DialogResult.Cancel;
                 Close();
             };
             _startTime = DateTime.Now;

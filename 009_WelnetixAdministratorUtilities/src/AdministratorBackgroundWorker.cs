@@ -338,6 +338,10 @@ namespace Welnetix.Administrator.Utilities
 
             if (_button == null)
             {
+                // Mono drops a Close while another modal form is the active window, as the dialog
+                // that started the work is until a window manager activates this one. DialogResult
+                // ends the modal loop either way.
+                DialogResult = DialogResult.Cancel;
                 Close();
                 Application.DoEvents();
             }
