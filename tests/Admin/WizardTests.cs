@@ -299,6 +299,8 @@ namespace Welnetix.Tests.Admin
             Assert.Equal("100", Find<TextBox>(Content, t => t.Name == "tbRows").Text);
             LinkLabel link = Find<LinkLabel>(Content, l => l.Text == "Suggest Indexing");
             _answer = Ok;
+            link.Focus();   // a click takes the focus from the name box first, which upper-cases the name
+            Application.DoEvents();
             typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
             Until(() => node.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables[0].Indexes.Length == 4);
         }
