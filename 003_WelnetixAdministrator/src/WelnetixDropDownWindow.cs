@@ -97,5 +97,20 @@ namespace Welnetix.Administrator
             // Stays false when a closing handler cancelled the close.
             _closed = !e.Cancel;
         }
+
+        protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
+        {
+            base.OnClosed(e);
+            // A closed window is not shown again. Disposed on the UI thread; under Mono the
+            // finalizer disposes the hosted control on its own thread, which ends the program.
+            BeginInvoke((MethodInvoker)Dispose);
+        }
+
+        // Mono takes Enter as a click on the host once the mouse has been over it and closes the
+        // window; the hosted control takes the key.
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            return keyData != Keys.Enter && base.ProcessDialogKey(keyData);
+        }
     }
 }

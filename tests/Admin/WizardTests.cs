@@ -55,6 +55,14 @@ namespace Welnetix.Tests.Admin
         public void Dispose()
         {
             _guard.Dispose();
+            // A popup left open is closed as Escape closes it: the message loop hands keys to the popup
+            // that holds the keyboard, which otherwise would hold it once disposed.
+            foreach (WelnetixDropDownWindow popup in Popups())
+            {
+                Message escape = Message.Create(popup.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+                popup.PreProcessMessage(ref escape);
+                Application.DoEvents();
+            }
             foreach (WelnetixDropDownWindow popup in Popups()) { popup.Dispose(); }
             _form.Dispose();
             if (OdxNS.IsOdxNetRunning(Host, Port))
@@ -244,12 +252,19 @@ namespace Welnetix.Tests.Admin
             Assert.Equal(new[] { "sales.xml" }, Directory.GetFiles(_dir).Select(Path.GetFileName));
         }
 
-        // A key pressed in a control: the message loop hands it to the control's PreProcessMessage
-        // (command keys and menu shortcuts) before its KeyDown.
-        static void Key(Control c, Keys key)
+        // A user's mouse and keys through the X server (xdotool), taken meanwhile by a message loop
+        // such as the program's own (keys reach an open popup through its PreProcessMessage).
+        static void User(string args)
         {
-            Message m = Message.Create(c.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
-            if (!c.PreProcessMessage(ref m)) { typeof(Control).GetMethod("OnKeyDown", Hidden).Invoke(c, new object[] { new KeyEventArgs(key) }); }
+            using (var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            using (var loop = new ApplicationContext())
+            using (var poll = new Timer { Interval = 100 })
+            {
+                int after = 0;
+                poll.Tick += (s, a) => { if (p.HasExited && ++after == 3) { loop.ExitThread(); } };
+                poll.Start();
+                Application.Run(loop);
+            }
         }
 
         [Fact]
@@ -259,10 +274,26 @@ namespace Welnetix.Tests.Admin
             var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
             Explorer.SelectedNode = node;
             Application.DoEvents();
-            ComboBox list = Find<ComboBox>(Popup<WelnetixDatatype>(Find<WelnetixGridColumns>(Content), "OnCellClick", 2, 1));
-            list.Text = "VARCHAR(12)";
-            Key(list, Keys.Enter);
-            Assert.Equal("VARCHAR(12)", node.OdxTable.Columns[1].Datatype.ToString());
+            var grid = Find<WelnetixGridColumns>(Content);
+            System.Drawing.Rectangle cell = grid.RectangleToScreen(grid.GetCellDisplayRectangle(2, 1, false));
+            // A click opens the popup under the cell; the pointer then rests on it while the user types.
+            User("mousemove " + (cell.X + 5) + " " + (cell.Y + 5) + " click 1 sleep 0.3 mousemove_relative 0 " + (cell.Height + 5));
+            WelnetixDropDownWindow popup = Popups().Single();
+            ComboBox box = Find<ComboBox>(popup);
+            Assert.Equal("VARCHAR(40)", box.Text);
+            User("key End BackSpace BackSpace BackSpace BackSpace type (60)");
+            User("key Return");
+            Assert.Equal("VARCHAR(60)", node.OdxTable.Columns[1].Datatype.ToString());
+            Assert.Equal("VARCHAR(60)", grid[2, 1].Value);
+            // A text that is no datatype puts the current one back.
+            User("key ctrl+a type VARCHOR(20)");
+            User("key Return");
+            Assert.Equal("VARCHAR(60)", box.Text);
+            User("key Escape");
+            Until(() => popup.IsDisposed);
+            _answer = f => Click(f, "Cancel");
+            Menu("File/Save").PerformClick();
+            Assert.Matches(@"<name>name</name>\s*<datatype>VARCHAR</datatype>\s*<length>60</length>", File.ReadAllText(Path.Combine(_dir, "sales.xml")));
             Assert.Empty(_dialogs);
         }
 
