@@ -107,6 +107,10 @@ namespace Welnetix.Administrator.Panels
             dgvNodes.Rows.Clear();
             foreach (OdxEnvironmentNode env in _odxEnvironmentFile.OdxEnvironment.Nodes)
                 DisplayNodeRow(env);
+			// Mono's grid begins editing a first new row before its values are set, and its editor
+			// keeps that text: it is refreshed to show the name.
+			if (dgvNodes.IsCurrentCellInEditMode && dgvNodes.CurrentCell.EditType != null)
+				dgvNodes.RefreshEdit();
 			dgvNodes.ResumeLayout();
 
             dgvDatabases.SuspendLayout();

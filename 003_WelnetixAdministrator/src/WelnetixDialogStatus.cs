@@ -136,7 +136,8 @@ namespace Welnetix.Administrator
         }
 
         /// <summary>
-        /// The timer and worker start before base.ShowDialog because that call blocks until Close.
+        /// The timer starts before base.ShowDialog because that call blocks until Close. The worker
+        /// starts once the dialog is shown, so a window that the task shows comes up above it.
         /// Afterwards a task error wins over cancellation. Either way the caller gets an exception.
         /// </summary>
         public void ShowDialog(IWin32Window owner, Action task)
@@ -159,7 +160,7 @@ namespace Welnetix.Administrator
             };
             _startTime = DateTime.Now;
             timer.Start();
-            _mainTask.RunWorkerAsync();
+            Shown += delegate { _mainTask.RunWorkerAsync(); };
             base.ShowDialog(owner);
             // This is already null if the timer aborted the task after a cancel.
             if (_mainTask != null)

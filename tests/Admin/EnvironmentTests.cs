@@ -163,18 +163,45 @@ namespace Welnetix.Tests.Admin
             Assert.Contains("archive", ViewSql(Assert.IsType<WelnetixPanelDatabase>(Content)));
         }
 
+        // Node n1 holds sales; a second database, archive, is on no node yet.
+        void MakeGrid()
+        {
+            File.WriteAllText(EnvPath, File.ReadAllText(EnvPath).Replace("  <databases>", "  <nodes><node type=\"UNPARTITIONED\"><nodeName>n1</nodeName></node></nodes>\n  <databases>")
+                .Replace("<node nodeNumber=\"1\" type=\"ODBC\">", "<node type=\"ODBC\"><nodeName>n1</nodeName>").Replace("</database>", "</database><database><name>archive</name></database>"));
+        }
+
         [Fact]
         public void J11_AGridEnvironmentsDatabasesShowTheirNodes()
         {
-            // Node n1 holds sales; a second database, archive, is on no node yet.
-            File.WriteAllText(EnvPath, File.ReadAllText(EnvPath).Replace("  <databases>", "  <nodes><node type=\"UNPARTITIONED\"><nodeName>n1</nodeName></node></nodes>\n  <databases>")
-                .Replace("<node nodeNumber=\"1\" type=\"ODBC\">", "<node type=\"ODBC\"><nodeName>n1</nodeName>").Replace("</database>", "</database><database><name>archive</name></database>"));
+            MakeGrid();
             WelnetixTreeNodeEnvironment env = Open();
             Explorer.SelectedNode = (WelnetixTreeNode)env.Nodes[0].Nodes[0];
             Assert.Equal(1, Find<WelnetixDataGridView>(Content, "dgvNodes").DisplayedRowCount(false));
             Explorer.SelectedNode = (WelnetixTreeNode)env.Nodes[0].Nodes[1];
             Assert.Equal("archive", Find<TextBox>(Content, "tbName").Text);
             Assert.Equal(1, Find<WelnetixDataGridView>(Content, "dgvNodes").Rows.Count);
+        }
+
+        [Fact]
+        public void J8_J15_AListedGridEnvironmentOpensWithItsNodeName()
+        {
+            // Opened and closed, the file is listed in the explorer, as after a restart.
+            MakeGrid();
+            Open();
+            Menu("File/Close").PerformClick();
+            var messages = new List<string>();
+            WithDialogs(() => Menu("File/Open/Environment...").PerformClick(), f =>
+            {
+                if (f is WelnetixDialogOpen) { Find<TextBox>(f, "textBoxFilename").Text = EnvPath; Click(f, "OK"); }
+                else if (f is WelnetixMessageBox) { messages.Add(Text(f)); f.Close(); }
+            });
+            _form.Activate();
+            var nodes = Find<WelnetixDataGridView>(Content, "dgvNodes");
+            Assert.Equal("n1", nodes.IsCurrentCellInEditMode ? nodes.EditingControl.Text : nodes[0, 0].Value);
+            Find<TextBox>(Content, "tbOptions").Text = "MAX_ROWS=10";
+            WithDialogs(() => Menu("File/Save").PerformClick(), f => { if (f is WelnetixMessageBox && !f.Text.Contains("SQL")) { messages.Add(Text(f)); f.Close(); } else Answer(null, "Cancel")(f); });
+            Assert.Empty(messages);
+            Assert.Contains("<nodeName>n1</nodeName>", File.ReadAllText(EnvPath).Substring(0, File.ReadAllText(EnvPath).IndexOf("<databases>")));
         }
 
         [Fact]
