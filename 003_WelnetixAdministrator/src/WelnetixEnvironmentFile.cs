@@ -415,8 +415,8 @@ namespace Welnetix.Administrator
                     OdxConnection.CreateEnvironment(GenerateCreateStmt(FullName));
                 }
                 
-                // Clear modified flag
-                SetModifiedFlag(false);
+                // Clear modified flag (its handlers redraw the explorer and the menus)
+                OnUiThread(dlg, () => SetModifiedFlag(false));
 
                 // Check for create SQL
                 if (createSql && FullName.EndsWith(".xml", StringComparison.CurrentCultureIgnoreCase))
@@ -431,7 +431,7 @@ namespace Welnetix.Administrator
                     if (string.IsNullOrWhiteSpace(OdxConnection.GetFileID(filename)))
                     {
                         // Prompt
-                        if (WelnetixMessageBox.Prompt("Create SQL File", "Would you like to create \"{0}\"?\nIt will contain the create statements for this environment file.", filename) == false)
+                        if (OnUiThread(dlg, () => WelnetixMessageBox.Prompt("Create SQL File", "Would you like to create \"{0}\"?\nIt will contain the create statements for this environment file.", filename)) == false)
                         {
                             // Clear
                             filename = null;
@@ -440,7 +440,7 @@ namespace Welnetix.Administrator
                     else
                     {
                         // Prompt
-                        if (WelnetixMessageBox.Prompt("Update SQL File", "\"{0}\" exists.\nDo you want to update this file?", filename) == false)
+                        if (OnUiThread(dlg, () => WelnetixMessageBox.Prompt("Update SQL File", "\"{0}\" exists.\nDo you want to update this file?", filename)) == false)
                         {
                             // Clear
                             filename = null;
@@ -509,6 +509,21 @@ namespace Welnetix.Administrator
 
             // Return
             return saved;
+        }
+
+        /// <summary>
+        /// Runs a step of a save on the status dialog's thread, the UI thread, as UpdateMessage does;
+        /// without a dialog the caller is on it already. Under Mono, a window shown or text drawn from
+        /// the worker thread corrupts the font caches that it shares with the UI thread.
+        /// </summary>
+        private static void OnUiThread(WelnetixDialogStatus dlg, Action step)
+        {
+            OnUiThread(dlg, () => { step(); return true; });
+        }
+
+        private static T OnUiThread<T>(WelnetixDialogStatus dlg, Func<T> step)
+        {
+            return dlg == null ? step() : (T)dlg.Invoke(step);
         }
 
         /// <summary>

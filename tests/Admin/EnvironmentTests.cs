@@ -84,7 +84,11 @@ namespace Welnetix.Tests.Admin
         {
             WelnetixTreeNodeEnvironment node = Open();
             Modify(node, "MAX_ROWS=10");
-            WithDialogs(() => Menu("File/Save").PerformClick(), Answer(null));
+            bool prompted = false;
+            WithDialogs(() => Menu("File/Save").PerformClick(), f => { prompted |= f is WelnetixMessageBox && !f.InvokeRequired; Answer(null)(f); });
+            // The save's worker thread asks through the UI thread: under Mono, a window of its own
+            // corrupts the font caches that both threads use.
+            Assert.True(prompted);
             Assert.False(node.OdxEnvironmentFile.IsModified);
             Assert.Contains("MAX_ROWS=10", File.ReadAllText(EnvPath));
             Assert.Contains("create table", File.ReadAllText(Path.ChangeExtension(EnvPath, "sql")).ToLowerInvariant());
