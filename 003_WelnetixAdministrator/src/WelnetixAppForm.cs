@@ -10,9 +10,11 @@ namespace Welnetix.Administrator
     internal class WelnetixAppForm : WelnetixDialog
     {
         private TextBox _log;
+        private WelnetixApp _app;
 
         public WelnetixAppForm(WelnetixApp app)
         {
+            _app = app;
             InitializeFont();
             Text = "Welnetix";
             Icon = Properties.Resources.odxnet;
@@ -22,14 +24,16 @@ namespace Welnetix.Administrator
         }
 
         // Called from the thread that reads the server's output; the end of that output is null.
-        // Without a window (never shown, or closed) the line goes straight to the text box, as on
-        // .NET, where InvokeRequired is false then; Mono's stays true once a window was made.
+        // Without a window (never shown, or closed) the line goes through the tray's hidden form,
+        // on the same UI thread: under Mono, a text box filled from the reading thread lays its
+        // text out with font caches that the UI thread uses at the same time.
         public void AddLine(string text)
         {
             if (text == null) { return; }
-            if (InvokeRequired && IsHandleCreated)
+            Control owner = IsHandleCreated ? (Control)this : _app;
+            if (InvokeRequired && owner.IsHandleCreated)
             {
-                BeginInvoke(new MethodInvoker(() => AddLine(text)));
+                owner.BeginInvoke(new MethodInvoker(() => AddLine(text)));
                 return;
             }
             lock (_log)
