@@ -416,7 +416,7 @@ namespace Welnetix.Administrator
                 }
                 
                 // Clear modified flag (its handlers redraw the explorer and the menus)
-                OnUiThread(dlg, () => SetModifiedFlag(false));
+                OnUiThread(dlg, () => { SetModifiedFlag(false); return true; });
 
                 // Check for create SQL
                 if (createSql && FullName.EndsWith(".xml", StringComparison.CurrentCultureIgnoreCase))
@@ -516,11 +516,6 @@ namespace Welnetix.Administrator
         /// without a dialog the caller is on it already. Under Mono, a window shown or text drawn from
         /// the worker thread corrupts the font caches that it shares with the UI thread.
         /// </summary>
-        private static void OnUiThread(WelnetixDialogStatus dlg, Action step)
-        {
-            OnUiThread(dlg, () => { step(); return true; });
-        }
-
         private static T OnUiThread<T>(WelnetixDialogStatus dlg, Func<T> step)
         {
             return dlg == null ? step() : (T)dlg.Invoke(step);
