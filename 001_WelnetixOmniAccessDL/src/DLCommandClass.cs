@@ -25,7 +25,7 @@ namespace Welnetix.OmniAccess.DL
 			{
 				dl_translate(new_buf, RSIZE, ref status);
 				if (status.error != 0)
-					throw new InvalidOperationException();
+					return (status.error);
 			}
 			catch( System.DllNotFoundException )
 			{

@@ -461,9 +461,7 @@ public static class OdxDL
             retValue = Translate(buffer, buffer.Capacity, status);
             if (retValue != 0)
             {
-                // This exception is not caught here, so a translation failure reaches the caller;
-                // only a missing native library is swallowed.
-                throw new InvalidOperationException();
+                return retValue;
             }
 
             // The caller's string changes only on success; when the library is missing, buf stays

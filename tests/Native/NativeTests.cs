@@ -34,8 +34,9 @@ namespace Welnetix.Tests.Native
             Assert.Equal(home + "/data/sales.env", spec);
 
             spec = "${WELNETIX_NO_SUCH_VARIABLE}/sales.env";
-            Assert.Throws<InvalidOperationException>(() => DLCommandClass.call_dl_translate(ref spec));
-            Assert.Throws<InvalidOperationException>(() => OdxDL.Translate(ref spec));
+            Assert.NotEqual(0, DLCommandClass.call_dl_translate(ref spec));
+            Assert.NotEqual(0, OdxDL.Translate(ref spec));
+            Assert.Equal("${WELNETIX_NO_SUCH_VARIABLE}/sales.env", spec);
         }
 
         [Fact]
