@@ -410,8 +410,9 @@ namespace Welnetix.Administrator.Panels
 						ComboBox comboBox = e.Control as ComboBox;
 						if (comboBox != null)
 						{
-							// Editing controls are reused between cells, so the handler is removed
-							// before it is added, which keeps it attached only once.
+							// Editing controls are reused between cells, so the handlers are removed
+							// before this one is added, which keeps it attached only once.
+							comboBox.SelectedIndexChanged -= new EventHandler (OnUsageChanged);
 							comboBox.SelectedIndexChanged -= new EventHandler (OnIndexTypeChanged);
 							comboBox.SelectedIndexChanged += new EventHandler (OnIndexTypeChanged);
 						}
@@ -436,6 +437,7 @@ namespace Welnetix.Administrator.Panels
 						ComboBox comboBox = e.Control as ComboBox;
 						if (comboBox != null)
 						{
+							comboBox.SelectedIndexChanged -= new EventHandler(OnIndexTypeChanged);
 							comboBox.SelectedIndexChanged -= new EventHandler(OnUsageChanged);
 							comboBox.SelectedIndexChanged += new EventHandler(OnUsageChanged);
 						}
