@@ -113,7 +113,7 @@ namespace Welnetix.Administrator.Panels
         public void PerformErrorCountChangedEvent(WelnetixErrorList.ErrorListEventArgs e)
         {
             pageColumns.PerformErrorCountChangedEvent(e);
-            pageConstraints.PerformGotoSelectedErrorEvent(e);
+            pageConstraints.PerformErrorCountChangedEvent(e);
         }
 
         public void TestRetrieval(Button button, Label label, PictureBox spinner)
