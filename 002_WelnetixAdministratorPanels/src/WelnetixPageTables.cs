@@ -462,7 +462,7 @@ namespace Welnetix.Administrator.Panels {
       // Enable or disable clear warning
       if (MenuItemClearWarning != null) {
         // Check if the current table is deleted
-        if (dataGridViewTables.CurrentRow.Deleted) {
+        if (dataGridViewTables.CurrentRow == null || dataGridViewTables.CurrentRow.Deleted) {
           MenuItemClearWarning.Enabled = false;
         } else {
           StatusInfo info = dataGridViewTables.CurrentRow.Cells[ColumnStatus.Index].Tag as StatusInfo;
@@ -485,7 +485,7 @@ namespace Welnetix.Administrator.Panels {
         }
         // Default to no build in progress
         bool isBuild = false;
-        if (dataGridViewTables.CurrentRow.Deleted) {
+        if (dataGridViewTables.CurrentRow == null || dataGridViewTables.CurrentRow.Deleted) {
           _menuItemBuildIndex.Enabled = false;
         } else {
           // Determine if BuildInProgress is false
