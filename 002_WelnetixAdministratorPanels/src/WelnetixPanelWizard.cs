@@ -862,7 +862,16 @@ namespace Welnetix.Administrator.Panels
                         buttonRecommend.Text = "0:00";
                         buttonRecommend.Image = Administrator.Panels.Properties.Resources.WizardBanner;
                         buttonBack.Enabled = buttonNext.Enabled = false;
-                        if (SaveEnvironmentFile(labelRecommend))
+                        bool saved = false;
+                        try
+                        {
+                            saved = SaveEnvironmentFile(labelRecommend);
+                        }
+                        catch (Exception ex)
+                        {
+                            WelnetixMessageBox.Error(ex);
+                        }
+                        if (saved)
                         {
                             labelRecommend.Text = "Building indexes...";
                             WelnetixTaskUpdate update = new WelnetixTaskUpdate(_odxEnvironmentFile, dgvTables,

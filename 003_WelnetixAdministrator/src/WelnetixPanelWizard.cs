@@ -980,7 +980,16 @@ namespace Welnetix.Administrator
 						// The environment must be saved before the indexes are built, so a
 						// declined overwrite prompt or a failed save leaves the build unstarted
 						// and restores the button.
-						if (SaveEnvironmentFile(labelRecommend))
+						bool saved = false;
+						try
+						{
+							saved = SaveEnvironmentFile(labelRecommend);
+						}
+						catch (Exception ex)
+						{
+							WelnetixMessageBox.Error(ex);
+						}
+						if (saved)
 						{
 							labelRecommend.Text = "Building indexes...";
 							WelnetixTaskUpdate update =
