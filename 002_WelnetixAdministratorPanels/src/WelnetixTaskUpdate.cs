@@ -211,8 +211,11 @@ namespace Welnetix.Administrator.Panels
 			while (reader.Read())
 			{
                 string strState = reader.GetString(0);
+                if (!String.IsNullOrEmpty(strState)) strState = strState.Trim();
                 string strNode = reader.GetString(1);
+                if (!String.IsNullOrEmpty(strNode)) strNode = strNode.Trim();
                 string strObject = reader.GetString(2);
+                if (!String.IsNullOrEmpty(strObject)) strObject = strObject.Trim();
                 string strDatabase = null;
                 // Server objects come as "database.table"; without a dot the name matches a table
                 // in any database.
@@ -529,6 +532,7 @@ namespace Welnetix.Administrator.Panels
 					_updateInfo.command = _updateInfo.task + sbNode.ToString();
 					return null;
 				}
+				return "You must select whole nodes to update";
             }
             else if ((_updateInfo.nodes[0].selected) || (_updateInfo.nodes[0].databases[0].selected))
             {
