@@ -589,10 +589,11 @@ namespace Welnetix.Administrator
 			}
 			else if (_tabs.SelectedTab.OmniSearch != null)
 			{
-				// The query's close prompt runs first; the tab is disposed after it whatever the
-				// prompt returned.
-				CloseFile(_tabs.SelectedTab.OmniSearch); //expects query already shown
-				_tabs.SelectedTab.Dispose();
+				// The query's close prompt runs first; the tab is disposed only if the query was
+				// closed.
+				OmniSearch os = _tabs.SelectedTab.OmniSearch;
+				CloseFile(os); //expects query already shown
+				if (os.IsDisposed) { _tabs.SelectedTab.Dispose(); }
 			}
 		}
 
