@@ -1545,8 +1545,13 @@ namespace Welnetix.Administrator
                         DataGridViewRow draggedItem = drgevent.Data.GetData(typeof(DataGridViewRow)) as DataGridViewRow;
 
                         // The dragged row is taken out and put back at the drop index. Dropping
-                        // below the last row gives index -1 from HitTest.
+                        // below the last row gives index -1 from HitTest, which places the row
+                        // at the end.
                         Rows.RemoveAt(_dragRowIndex);
+                        if (index == -1)
+                        {
+                            index = Rows.Count;
+                        }
                         Rows.Insert(index, draggedItem);
 
                         RowMoved(this, EventArgs.Empty);
@@ -1595,7 +1600,7 @@ namespace Welnetix.Administrator
         {
             // Enter moves to the next cell instead of the default next row, so row entry runs left
             // to right.
-            if (keyData == Keys.Return)
+            if (keyData == Keys.Return && CurrentCell != null)
             {
                 SelectNextCell();
                 return true;
