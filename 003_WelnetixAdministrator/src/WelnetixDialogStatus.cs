@@ -17,19 +17,35 @@ namespace Welnetix.Administrator
         {
             private bool _isCancelled;
             private Thread _thread;
+            private readonly object _sync = new object();
             public bool IsCancelled
             {
                 get { return _isCancelled; }
             }
             protected override void OnDoWork(DoWorkEventArgs e)
             {
-                // The worker thread is kept so Abort can target it. It is cleared after a normal
-                // finish, so a late Abort finds null and only sets the flag.
+                // The worker thread is kept so Abort can target it. It is cleared once the task
+                // finishes, so a late Abort finds null and only sets the flag.
                 _thread = Thread.CurrentThread;
+                Exception error = null;
                 try
                 {
-                    base.OnDoWork(e);
-                    _thread = null;
+                    try
+                    {
+                        base.OnDoWork(e);
+                    }
+                    catch (ThreadAbortException)
+                    {
+                        throw;
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+                    lock (_sync)
+                    {
+                        _thread = null;
+                    }
                 }
                 catch (ThreadAbortException)
                 {
@@ -39,14 +55,22 @@ namespace Welnetix.Administrator
                     Thread.ResetAbort();
                     throw new Exception("User cancelled");
                 }
+                if (error != null)
+                {
+                    // Rethrown with its own stack trace, which the error box shows.
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+                }
             }
 
             public void Abort()
             {
-                if (_thread != null)
+                lock (_sync)
                 {
-                    _thread.Abort();
-                    _thread = null;
+                    if (_thread != null)
+                    {
+                        _thread.Abort();
+                        _thread = null;
+                    }
                 }
                 _isCancelled = true;
             }
