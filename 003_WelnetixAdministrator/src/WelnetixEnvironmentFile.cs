@@ -773,7 +773,7 @@ namespace Welnetix.Administrator
                         if (fileID.SameString(thisID))
                         {
                             // Get relative directory name
-                            dir = dir.Substring(thisDir.Parent.FullName.Length + 1);
+                            dir = dir.Length > thisDir.Parent.FullName.Length ? dir.Substring(thisDir.Parent.FullName.Length + 1) : string.Empty;
 
                             // Complete
                             break;
