@@ -151,6 +151,10 @@ namespace Welnetix.Administrator
 			{
 				AddImageColumn("Edit", "", Resources.edit);
 			}
+			else
+			{
+				AddColumn("Edit", "", 0, DataGridViewContentAlignment.NotSet).Visible = false;
+			}
 
 			if (ColumnDeleted != null)
 			{
@@ -340,6 +344,7 @@ namespace Welnetix.Administrator
 						{
 							// The editing control is reused between cells, so the handler is
 							// removed before it is added to avoid firing once per earlier edit.
+							indexType.SelectedIndexChanged -= OnUsageChanged;
 							indexType.SelectedIndexChanged -= OnIndexTypeChanged;
 							indexType.SelectedIndexChanged += OnIndexTypeChanged;
 						}
@@ -364,6 +369,7 @@ namespace Welnetix.Administrator
 						ComboBox indexUsage = e.Control as ComboBox;
 						if (indexUsage != null)
 						{
+							indexUsage.SelectedIndexChanged -= OnIndexTypeChanged;
 							indexUsage.SelectedIndexChanged -= OnUsageChanged;
 							indexUsage.SelectedIndexChanged += OnUsageChanged;
 						}
