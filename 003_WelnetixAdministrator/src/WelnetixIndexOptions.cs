@@ -370,7 +370,7 @@ namespace Welnetix.Administrator
 				get { return _value; }
 				// The label shows the same summary as the grid cell. The button is shown only when
 				// there is an index and it is not a File index.
-				set { _value = value; _label.Text = value.ToString(); _button.Visible = _value.OdxIndex != null && _value.OdxIndex.Type != OdxIndexType.File; }
+				set { _value = value; _label.Text = value == null ? string.Empty : value.ToString(); _button.Visible = _value != null && _value.OdxIndex != null && _value.OdxIndex.Type != OdxIndexType.File; }
 			}
 
 			public object EditingControlFormattedValue { get { return this.Value; } set { this.Value = (WelnetixIndexOptions)value; } }
