@@ -94,6 +94,11 @@ namespace Welnetix.Administrator
             {
                 _odxTable = tbl;
             }
+
+            public void SetTable(OdxTable tbl)
+            {
+                _odxTable = tbl;
+            }
         }
 
         #region Initialize/Update
@@ -228,6 +233,12 @@ namespace Welnetix.Administrator
                         if (!_inProgress)
                             OnDataChanged();
                     };
+                }
+                else
+                {
+                    // The wrapper is kept and only repointed, so its DataChanged subscription is
+                    // not duplicated.
+                    _data.SetTable(_odxTable);
                 }
                 if (_odxTable.Name == OdxTable.NEW_TABLE)
                 {
@@ -1123,11 +1134,12 @@ namespace Welnetix.Administrator
                             for (int i = 0; i < _odxTable.Database.Tables.Length; i++)
                             {
                                 // The slot is found by reference rather than by name. The panel's
-                                // own _odxTable is switched only when that slot is found.
+                                // own _odxTable and its tree node's are switched only when that
+                                // slot is found.
                                 if (ReferenceEquals(_odxTable.Database.Tables[i], _odxTable))
                                 {
                                     _odxTable.Database.Tables[i] = recTable;
-                                    _odxTable = recTable;
+                                    _odxTable = _tableNode.OdxTable = recTable;
                                     break;
                                 }
                             }

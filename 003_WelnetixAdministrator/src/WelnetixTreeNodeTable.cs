@@ -20,6 +20,7 @@ namespace Welnetix.Administrator
         public OdxTable OdxTable
         {
             get { return _odxTable; }
+            set { _odxTable = value; }
         }
 
         public WelnetixTreeNodeTable(WelnetixController controller, WelnetixEnvironmentFile envFile, OdxTable table)
