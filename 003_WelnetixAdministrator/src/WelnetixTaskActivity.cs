@@ -113,7 +113,10 @@ namespace Welnetix.Administrator
                 }
                 else
                 {
-                    Initialize();
+                    if (_timer == null)
+                    {
+                        Initialize();
+                    }
 
                     using (WelnetixDialogStatus dlg = new WelnetixDialogStatus())
                     {
@@ -678,6 +681,10 @@ namespace Welnetix.Administrator
         {
             // Each row's Tag holds the raw server record. A missing Tag on a real row is reported
             // as an error.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             object[] connData = (object[])_dgvConnections.Rows[e.RowIndex].Tag;
             if (connData == null || connData.Length == 0)
             {
@@ -713,6 +720,10 @@ namespace Welnetix.Administrator
 
         private void dgvStatements_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             object[] stmtData = (object[])_dgvStatements.Rows[e.RowIndex].Tag;
             if (stmtData == null || stmtData.Length == 0)
             {
