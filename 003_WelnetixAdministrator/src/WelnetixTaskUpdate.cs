@@ -175,8 +175,8 @@ namespace Welnetix.Administrator
 			}
 			else
 			{
-				// FormatCommand returns a message only when the node selections disagree. In that
-				// case nothing is run and the caller is told the run is complete.
+				// FormatCommand returns a message when the selection cannot be run as one command. In
+				// that case nothing is run and the caller is told the run is complete.
 				string msg = FormatCommand();
 				if( string.IsNullOrWhiteSpace( msg ) == false )
 				{
@@ -249,8 +249,11 @@ namespace Welnetix.Administrator
 			while( reader.Read() )
 			{
 				string state = reader.GetString( 0 );
+				if( string.IsNullOrWhiteSpace( state ) == false ) state = state.Trim();
 				string node = reader.GetString( 1 );
+				if( string.IsNullOrWhiteSpace( node ) == false ) node = node.Trim();
 				string obj = reader.GetString( 2 );
+				if( string.IsNullOrWhiteSpace( obj ) == false ) obj = obj.Trim();
 				string db = null;
 
 				// The object may come as "database.table". It is split at the first dot, and
@@ -578,6 +581,10 @@ namespace Welnetix.Administrator
 					// Drops the trailing comma left by the loop.
 					s.Length -= 1;
 					_updateInfo.command = _updateInfo.task + s.ToString();
+				}
+				else
+				{
+					return "You must select whole nodes to update";
 				}
 			}
 			else if( _updateInfo.nodes[0].selected || _updateInfo.nodes[0].databases[0].selected )
