@@ -105,7 +105,10 @@ namespace Welnetix.Administrator
 
         public override void UpdateMenuFlags(MenuItemFlags flags)
         {
-            UpdateConnectDisconnectMenuFlags(flags);
+            if (_odxConnection != null)
+            {
+                UpdateConnectDisconnectMenuFlags(flags);
+            }
             flags.IsOpened = flags.IsModified = flags.AllowSaveAs = false;
             // Host nodes offer no tool actions.
             flags.NoTools = true;
