@@ -22,6 +22,7 @@ namespace Welnetix.OmniSearch.Windows
 			private int _cbWidth;			// maximum prefered width of the any of the checkboxes
 			private int _lblWidth;			// maximum prefered width of the any of the labels
 			private bool _skipCheckEvent;	// used to eliminate firing of the event when the checkboxes are changed with Select functions()
+			private Control _appendedCtl;	// control placed below the columns, kept across re-layouts
 			private const int CHECKBOX_MARGIN = 12;	// margin between checkbox columns
 			#endregion Members
 
@@ -108,7 +109,11 @@ namespace Welnetix.OmniSearch.Windows
 				Controls.Clear();
 				// With no entries, _items stays null, so Select and ResizeWidth return without
 				// doing anything.
-				if (entries.Length == 0) return;
+				if (entries.Length == 0)
+				{
+					if (_appendedCtl != null) AppendControl(_appendedCtl);
+					return;
+				}
 				SuspendLayout();
 				int columnCount = 0, rowCount = 0;
 				controlView.CalcSize(entries.Length, out columnCount, out rowCount);
@@ -156,6 +161,7 @@ namespace Welnetix.OmniSearch.Windows
 			}
 			private void PositionCheckBoxes()
 			{
+				_size.Height = 0;
 				int columnCount = _items.GetLength(0);
 				int rowCount = _items.GetLength(1);
 				Point startPoint = new Point(this.ClientRectangle.X, this.ClientRectangle.Y);
@@ -184,6 +190,7 @@ namespace Welnetix.OmniSearch.Windows
                 // at a stride of 152 give 456.
                 _size.Width = startPoint.X;
 				Size = _size;
+				if (_appendedCtl != null) AppendControl(_appendedCtl);
 			}
 			public void ResizeWidth(int width)
 			{
@@ -233,6 +240,7 @@ namespace Welnetix.OmniSearch.Windows
 			}
 			public void AppendControl(Control ctl)
 			{
+				_appendedCtl = ctl;
 				ctl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 				// Centres the control under the columns, at least 3 pixels from the left and 8
 				// pixels below them. Example: a width of 456 and a control width of 200 put it at
@@ -243,7 +251,8 @@ namespace Welnetix.OmniSearch.Windows
 				// The appended control's height is added to the panel size, so it is not clipped.
 				_size.Height = ctl.Location.Y + ctl.PreferredSize.Height;
 				Size = _size;
-				this.Controls.Add(ctl);
+				if (!this.Controls.Contains(ctl))
+					this.Controls.Add(ctl);
 			}
 			private void OnCheckedChanged(object sender, EventArgs e)
 			{
