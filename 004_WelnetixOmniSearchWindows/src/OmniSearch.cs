@@ -1211,7 +1211,10 @@ namespace Welnetix.OmniSearch.Windows
                 {
                     // if user selects to cancel, indicate and skip disposal
                     case System.Windows.Forms.DialogResult.Cancel:
-                        e.Cancel = true;
+                        if (e != null)
+                        {
+                            e.Cancel = true;
+                        }
                         return;
 
                     // save file and then dispose
@@ -1459,7 +1462,8 @@ namespace Welnetix.OmniSearch.Windows
             _tabs.CloseClick +=
                 delegate(object sender, EventArgs e)
                 {
-                    CloseQuery(null, false);
+                    // The prompt's Cancel (Mono's Escape and title-bar close too) keeps the tab.
+                    CloseQuery(new CancelEventArgs(), false);
                 };
 
             // From here on, bulk operations enumerate the live tab list.
