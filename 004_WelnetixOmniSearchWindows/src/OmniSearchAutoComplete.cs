@@ -58,13 +58,15 @@ namespace Welnetix.OmniSearch.Windows
                 return;
 
             Configuration.autoCompleteType.KeywordList kwdList = null;
-            _worker = new OmniSearchEvent.BackgroundTask();
+            string text = _textBox.Text;
+            OmniSearchEvent.BackgroundTask worker = new OmniSearchEvent.BackgroundTask();
+            _worker = worker;
             _worker.DoWork += new System.ComponentModel.DoWorkEventHandler(
               delegate(object s, DoWorkEventArgs e)
               {
-                  // Runs off the UI thread and only reads the box text; all control work waits for
-                  // the completed handler.
-                  kwdList = _data.GetAutoCompleteKeywords(_compositeData, _control, _textBox.Text);
+                  // Runs off the UI thread and only uses the box text read before it started; all
+                  // control work waits for the completed handler.
+                  kwdList = _data.GetAutoCompleteKeywords(_compositeData, _control, text);
               }
               );
             _worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(
@@ -72,9 +74,10 @@ namespace Welnetix.OmniSearch.Windows
               {
                   // A cancelled lookup must not touch the popup, which HideListBox may already
                   // have disposed.
-                  if (_worker.IsCancelled)
+                  if (worker.IsCancelled)
                   {
-                      _worker = null;
+                      if (_worker == worker)
+                          _worker = null;
                       return;
                   }
 
@@ -168,6 +171,8 @@ namespace Welnetix.OmniSearch.Windows
             Configuration.autoCompleteType.Keyword kwd = _list.SelectedItem as Configuration.autoCompleteType.Keyword;
             if (kwd != null)
                 _textBox.Text = kwd.Value;
+            _inList = false;
+            _textBox.Focus();
         }
         void OnDoubleClick(object sender, EventArgs e)
         {
