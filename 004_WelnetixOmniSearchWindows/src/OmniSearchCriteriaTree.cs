@@ -43,13 +43,24 @@ namespace Welnetix.OmniSearch.Windows
 			_treeView.HideSelection = true;
 			// Keeps the tree's background matching whatever container it is placed in, including
 			// later colour changes of that container.
+			Control backColorParent = null;
+			EventHandler onParentBackColorChanged = (s1, e1) =>
+			{
+				_treeView.BackColor = backColorParent.BackColor;
+			};
 			_treeView.ParentChanged += (s, e) =>
 			{
-				_treeView.BackColor = _treeView.Parent.BackColor;
-				_treeView.Parent.BackColorChanged += (s1, e1) =>
+				if (backColorParent != null)
 				{
-					_treeView.BackColor = _treeView.Parent.BackColor;
-				};
+					backColorParent.BackColorChanged -= onParentBackColorChanged;
+				}
+				backColorParent = _treeView.Parent;
+				if (backColorParent == null)
+				{
+					return;
+				}
+				_treeView.BackColor = backColorParent.BackColor;
+				backColorParent.BackColorChanged += onParentBackColorChanged;
 			};
 			// Nodes never become selected, so there is no highlight. Clicks are handled only
 			// through NodeMouseClick.
@@ -91,7 +102,10 @@ namespace Welnetix.OmniSearch.Windows
 				_treeView.ContextMenuStrip = new ContextMenuStrip();
 				_treeView.ContextMenuStrip.Items.Add(new ToolStripMenuItem("Edit Node", null, (s, e) =>
 				{
-					EditNode(compositeData, _selectedNode);
+					if (_selectedNode != null)
+					{
+						EditNode(compositeData, _selectedNode);
+					}
 				}));
 				_treeView.ContextMenuStrip.Items.Add(new ToolStripMenuItem("Delete Node", null, (s, e) =>
 				{
@@ -350,7 +364,8 @@ namespace Welnetix.OmniSearch.Windows
 
 		/// <summary>
 		/// Rebuilds the table description from saved configuration when a table node has no
-		/// TableProperty. Every column node is parsed from its checkbox list's display SQL.
+		/// TableProperty. Every column node of the edited table is parsed from its checkbox list's
+		/// display SQL.
 		/// </summary>
 		private TableProperty CreateTableProperty(OmniSearchData compositeData)
 		{
@@ -364,12 +379,22 @@ namespace Welnetix.OmniSearch.Windows
 			OdxTable odxTable = null;
 			nodesTypeNode tableNode = null;
 
+			bool inTable = false;
 			foreach (nodesTypeNode node in _data.trees.tree.nodes)
 			{
-				// A node without a dynamic panel ID is the table node.
+				// A node without a dynamic panel ID is a table node. Only the block of the edited
+				// table is read.
 				if (string.IsNullOrWhiteSpace(node.dynamicPanelID))
 				{
-					tableNode = node;
+					inTable = _editTableNode == null || node == _editTableNode;
+					if (inTable)
+					{
+						tableNode = node;
+					}
+					continue;
+				}
+				if (!inTable)
+				{
 					continue;
 				}
 
@@ -481,11 +506,13 @@ namespace Welnetix.OmniSearch.Windows
 			TableProperty tableProp = nodeNode.Tag as TableProperty;
 			if (tableProp == null)
 			{
+				_editTableNode = nodeNode;
 				tableProp = CreateTableProperty(compositeData);
 				if (tableProp == null)
 				{
 					throw new Exception("Internal error, unable to get the table information");
 				}
+				_tables.Add(tableProp);
 			}
 
 			OmniSearchDlgProperty dlg = new OmniSearchDlgProperty();
@@ -519,6 +546,10 @@ namespace Welnetix.OmniSearch.Windows
 
 		private void DeleteNode(OmniSearchData compositeData)
 		{
+			if (_selectedNode == null)
+			{
+				return;
+			}
 			nodesTypeNode nodeNode = (_selectedNode.Parent ?? _selectedNode).Tag as nodesTypeNode;
 			if (nodeNode == null)
 			{
@@ -612,16 +643,16 @@ namespace Welnetix.OmniSearch.Windows
 				_tables.Remove(nodeProp);
 				FixTableJoins(compositeData);
 			}
+			OmniSearch omSearch = compositeData.View as OmniSearch;
+
+			if (omSearch != null)
+			{
+				omSearch.IsModified = true;
+			}
 			// Once no tables remain, aliases and generated control IDs start again from the
 			// beginning.
 			if (_tables.Count == 0)
 			{
-				OmniSearch omSearch = compositeData.View as OmniSearch;
-
-				if (omSearch != null)
-				{
-					omSearch.IsModified = false;
-				}
 				_tableAlias = 0;
 				compositeData.ResetUniqueControlID();
 			}
@@ -747,6 +778,11 @@ namespace Welnetix.OmniSearch.Windows
 		private void CreateTreeNodes(nodesTypeNode[] nodes)
 		{
 			int treeIdx = -1;
+
+			if (nodes == null || nodes.Length == 0)
+			{
+				return;
+			}
 
 			if (nodes[0].TreeNode != null)
 			{
@@ -1037,6 +1073,7 @@ namespace Welnetix.OmniSearch.Windows
 
 		private criteriaTreeType	_data;
 		private TreeNode			_selectedNode;
+		private nodesTypeNode		_editTableNode;
 		private string				_targetPanelID;
 		private TreeView			_treeView;
 		private bool				_designMode;

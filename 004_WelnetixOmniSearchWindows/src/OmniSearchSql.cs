@@ -295,7 +295,7 @@ namespace Welnetix.OmniSearch.Windows
             sc.Panel2.BackColor = Color.WhiteSmoke;
             // The query input gets 90% of the parent's height, e.g. 450 of 500, and the messages
             // get the rest.
-            sc.ParentChanged += (s, e) => sc.SplitterDistance = sc.Parent.Height * 90 / 100;
+            sc.ParentChanged += (s, e) => { if (sc.Parent != null) sc.SplitterDistance = sc.Parent.Height * 90 / 100; };
 
             return new TableLayoutPanel()
             {

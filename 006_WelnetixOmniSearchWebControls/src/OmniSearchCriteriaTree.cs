@@ -61,7 +61,7 @@ namespace Welnetix.OmniSearch.WebControls
             int nodeCounter = 0;
             System.Collections.Generic.Stack<TreeNode> nodeSearch = new System.Collections.Generic.Stack<TreeNode>();
 
-            foreach (nodesTypeNode node in tree.nodes) {
+            foreach (nodesTypeNode node in tree.nodes ?? new nodesTypeNode[0]) {
                 // The stack holds the current ancestry; popping until its size is below the level
                 // makes the top the parent, for example level 2 keeps one ancestor.
                 int level = int.Parse(node.level);
