@@ -410,7 +410,7 @@ namespace Welnetix.OmniSearch.Windows
 				{
 					this.DownloadGridData(dgv, true, index);
 				}
-				else
+				else if(dgv.RowCount > 0)
 				{
 					dgv.CurrentCell = dgv[0, dgv.RowCount - 1];
 				}
@@ -547,6 +547,12 @@ namespace Welnetix.OmniSearch.Windows
 
 					//Do data and content fill
 					this.FillGrid(compositeData, this.GridTab.TabPages[dataGridViewIndex].Controls[0] as Panel);
+				}
+				while (this.GridTab.TabPages.Count > Math.Max(1, this.Data.GridResults.Length))
+				{
+					int lastTabIndex = this.GridTab.TabPages.Count - 1;
+					(this.GridTab.TabPages[lastTabIndex].Controls[0] as Panel).Dispose();
+					this.GridTab.TabPages.RemoveAt(lastTabIndex);
 				}
 				this.GridTab.SelectedIndex = 0;
 			}
@@ -809,7 +815,7 @@ namespace Welnetix.OmniSearch.Windows
 			var result = new OmniSearchLiteral((string)null, true);
 			// Without a prompt label the result is an empty, auto-sized literal; only the first
 			// label entry is used.
-			if (field.prompt == null || field.prompt.label.Length == 0)
+			if (field.prompt == null || field.prompt.label == null || field.prompt.label.Length == 0)
 			{
 				return result;
 			}
