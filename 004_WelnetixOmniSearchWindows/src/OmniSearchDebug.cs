@@ -343,15 +343,15 @@ namespace Welnetix.OmniSearch.Windows
             string name = WriteName(sw, "WebBrowser", ++_web);
 
             WriteValue(sw, name, web.Dock);
-            // The HTML goes into a verbatim string unescaped, so a double quote in the document
-            // makes the generated line invalid C#.
+            // The HTML goes into a verbatim string with its double quotes doubled, so the
+            // generated line stays valid C#.
             if (string.IsNullOrEmpty(web.DocumentText))
             {
                 sw.WriteLine("{0}.DocumentText = null;", name);
             }
             else
             {
-                sw.WriteLine("{0}.DocumentText = @\"{1}\";", name, web.DocumentText);
+                sw.WriteLine("{0}.DocumentText = @\"{1}\";", name, web.DocumentText.Replace("\"", "\"\""));
             }
             return name;
         }
@@ -439,8 +439,8 @@ namespace Welnetix.OmniSearch.Windows
             else
             {
                 // A verbatim string is used so backslashes need no escaping; embedded double
-                // quotes are not doubled.
-                sw.WriteLine("{0}.Text = @\"{1}\";", name, value);
+                // quotes are doubled.
+                sw.WriteLine("{0}.Text = @\"{1}\";", name, value.Replace("\"", "\"\""));
             }
         }
 
