@@ -41,6 +41,7 @@ namespace Welnetix.OmniSearch.Windows
                     {
                         // first row
                         rowSc = sc = OmniSearchSplitContainer.CreateSplitter(Orientation.Horizontal);
+                        rowSc.Panel2Collapsed = _data.row.Length == 1;
                         rowPanel = rowSc.Panel1;
                     }
                     else
@@ -170,7 +171,7 @@ namespace Welnetix.OmniSearch.Windows
         private void OnParentChanged(object sender, System.EventArgs e)
         {
             OmniSearchSplitContainer control = sender as OmniSearchSplitContainer;
-            if (control == null) { return; }
+            if (control == null || control.Parent == null) { return; }
             // Based on a magnitude of 100, set the result and other panels
             if (control.Orientation == Orientation.Horizontal)
             {
