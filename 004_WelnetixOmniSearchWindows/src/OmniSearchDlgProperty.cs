@@ -234,8 +234,12 @@ namespace Welnetix.OmniSearch.Windows
 
             // Setting SelectedItem runs cbTableName_SelectedIndexChanged, which rebuilds the rows
             // with defaults and sets tbName from the table name. The rows are then replaced with
-            // the saved columns below, but tbName keeps the text that handler set.
+            // the saved columns below, and tbName with the saved text when there is one.
             cbTableName.SelectedItem = tableProp.Table;
+            if (!string.IsNullOrWhiteSpace(tableProp.Text))
+            {
+                tbName.Text = tableProp.Text;
+            }
             dgvColumns.Rows.Clear();
             foreach (ColumnProperty col in tableProp.Columns)
             {
