@@ -95,15 +95,21 @@ namespace Welnetix.OmniSearch.Windows
 
                     throw new Exception("User cancelled");
                 }
+                finally
+                {
+                    _thread = null;
+                }
             }
 
             public void Abort()
             {
                 // After the work finishes the thread reference is cleared, so a late Abort only
-                // sets the cancelled flag.
-                if (_thread != null)
+                // sets the cancelled flag. The reference is read once, as the worker may clear it
+                // meanwhile.
+                System.Threading.Thread thread = _thread;
+                if (thread != null)
                 {
-                    _thread.Abort();
+                    thread.Abort();
                     _thread = null;
                 }
                 _isCancelled = true;
