@@ -152,8 +152,8 @@ namespace Welnetix.OmniSearch.Windows
                         this.MainPlan = null;
                     }
 
-                    // Tabs are only added, never removed here, so after a run of 3 results a run
-                    // of 2 leaves tab 3 showing its old plan.
+                    // Tabs are added here as needed; tabs past the current result count, except
+                    // the first, are removed below.
                     for (int i = 0; i < this.ResultSetData.GridResults.Length; i++)
                     {
                         // are we creating a new tab?
@@ -168,6 +168,14 @@ namespace Welnetix.OmniSearch.Windows
 
                         // fill out the plan
                         this.FillPlan(this.PlanTab.TabPages[i].Controls[0] as Panel, i);
+                    }
+
+                    while (this.PlanTab.TabPages.Count > count && this.PlanTab.TabPages.Count > 1)
+                    {
+                        panel = this.PlanTab.TabPages[this.PlanTab.TabPages.Count - 1].Controls[0] as Panel;
+                        panel.Dispose();
+
+                        this.PlanTab.TabPages.RemoveAt(this.PlanTab.TabPages.Count - 1);
                     }
 
                     this.PlanTab.SelectedIndex = 0;
