@@ -236,16 +236,22 @@ namespace Welnetix.OmniSearch.Windows
             _owner.ExecuteTask(_compositeData, OmniSearchData.GetSchemaMsg, () =>
             {
                 _owner.SkipStatusUpdate = true;
+                try
+                {
+                    var odbc = _compositeData.DefaultConnection.Odbc;
+                    odbc.Connect();
+                    _owner.CheckStatus();
 
-                var odbc = _compositeData.DefaultConnection.Odbc;
-                odbc.Connect();
-                _owner.CheckStatus();
+                    _environment = new Metadata.OdxEnvironment();
+                    _environment.Initialize(odbc.XmlContent);
+                    _owner.CheckStatus();
 
-                _environment = new Metadata.OdxEnvironment();
-                _environment.Initialize(odbc.XmlContent);
-                _owner.CheckStatus();
-
-                _owner.UpdateStatus(OmniSearchData.BuildEngineMsg);
+                    _owner.UpdateStatus(OmniSearchData.BuildEngineMsg);
+                }
+                finally
+                {
+                    _owner.SkipStatusUpdate = false;
+                }
             });
             _owner.CheckStatus();
         }
