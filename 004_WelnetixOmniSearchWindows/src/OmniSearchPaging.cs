@@ -20,6 +20,12 @@ namespace Welnetix.OmniSearch.Windows {
 		private TableLayoutPanel _panel;
 
 		/// <summary>
+		/// The links the last Create removed. The next Create disposes them: the clicked link is
+		/// still in its own mouse handler, and Mono's LinkLabel repaints it on mouse-up.
+		/// </summary>
+		private Control[] _oldControls = new Control[0];
+
+		/// <summary>
 		/// Constructor
 		/// </summary>
 		public OmniSearchPaging(pagingType paging) {
@@ -43,6 +49,9 @@ namespace Welnetix.OmniSearch.Windows {
 			// Clear out the panel.
 			List<pagingType.Link> links = _data.CreateLinks();
 			// Clears old links before any early return so a previous page row never lingers.
+			foreach (Control oldControl in _oldControls) oldControl.Dispose();
+			_oldControls = new Control[_panel.Controls.Count];
+			_panel.Controls.CopyTo(_oldControls, 0);
 			_panel.Controls.Clear();
 
 			// Check for empty.
