@@ -88,6 +88,7 @@ namespace Welnetix.OmniSearch.Windows
             /// </summary>
             public void Clear()
             {
+                Controls.Clear();
                 RowStyles.Clear();
                 SetRowCount(1);
             }
