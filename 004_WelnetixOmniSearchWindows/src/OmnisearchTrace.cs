@@ -410,7 +410,8 @@ namespace Welnetix.OmniSearch.Windows
 					sb.Append(s);
 					sb.Append(Environment.NewLine);
 				}
-				Clipboard.SetText(sb.ToString());
+				if (sb.Length > 0)
+					Clipboard.SetText(sb.ToString());
 				OmniSearchDlgMessage.ShowInfo(null, "History copied to clipboard.");
 				return;
 			}
