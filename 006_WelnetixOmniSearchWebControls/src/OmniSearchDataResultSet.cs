@@ -293,7 +293,7 @@ namespace Welnetix.OmniSearch.WebControls
 								cell.Controls.Add( label);
 								// Only the first label of the prompt is used; with no prompt or no
 								// labels, a blank space is shown instead.
-								if( fld.prompt == null || fld.prompt.label.Length == 0){
+								if( fld.prompt == null || fld.prompt.label == null || fld.prompt.label.Length == 0){
 									label.Controls.Add( new LiteralControl( "&nbsp"));
 								}else{
 									labelType promptData = fld.prompt.label[0];
