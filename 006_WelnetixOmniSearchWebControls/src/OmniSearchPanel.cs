@@ -187,12 +187,13 @@ namespace Welnetix.OmniSearch.WebControls
 		}
 
 		/// <summary>
-		/// The new panel goes into the first content cell, so the content row must already hold at
-		/// least one cell.
+		/// The new panel goes into the first content cell; with sibling order it gets a cell of its
+		/// own, so the content row may hold none.
 		/// </summary>
 		public void AddPanel(OmniSearchData compositeData, panelsTypePanel dynamicPanel)
 		{
-			AddContent(_panelTable.Rows[_contentIndex].Cells[0], (Control)dynamicPanel.CreateRuntimeControl(compositeData, false), true);
+			HtmlTableCellCollection cells = _panelTable.Rows[_contentIndex].Cells;
+			AddContent(cells.Count == 0 ? null : cells[0], (Control)dynamicPanel.CreateRuntimeControl(compositeData, false), true);
 			SetColSpan();
 			Show(_data.Visible);
 		}
@@ -360,12 +361,12 @@ namespace Welnetix.OmniSearch.WebControls
 				}
 			}
 			// Help panels create their content cell only when displayOrder is first_child or
-			// last_sibling; otherwise cell is null here.
+			// last_sibling; otherwise cell is null here and the help gets a cell of its own.
 			if (_data.panelType == panelTypeType.helpcontent)
 			{
 				_helpDiv = new OmniSearchDiv();
 				_helpDiv.ID = _data.GetHelpID(compositeData);
-				cell.Controls.Add(_helpDiv);
+				AddContent(cell, _helpDiv, false);
 				return;
 			}
 			if (_data.Panels != null)
@@ -580,6 +581,8 @@ namespace Welnetix.OmniSearch.WebControls
 		{
 			HtmlTableRow contentRow = _panelTable.Rows[_contentIndex];
 			int contentRowCellCount = contentRow.Cells.Count;
+			if (contentRowCellCount == 0)
+				return;
 			// A single content cell stays full width unless a dynamic panel ID is set, in which
 			// case an empty second cell reserves the 60% side.
 			if (contentRowCellCount == 1)
