@@ -324,7 +324,8 @@ namespace Welnetix.Metadata
 					{
 						OdxConstraint refConstr = c.ReferenceConstraint;
 						if (refConstr != null 
-							&& refConstr.Name.Equals(Name))
+							&& refConstr.Name.Equals(Name)
+							&& refConstr.Table.Name.Equals(Table.Name))
 						{
 								foreignList.Add(c);
 						}
@@ -352,7 +353,7 @@ namespace Welnetix.Metadata
 			List<OdxConstraint> newForeignReferences = new List<OdxConstraint>();
 			foreach (OdxConstraint c in ForeignReferences)
 			{
-				if (c.Name.Equals(constr.Name) == false)
+				if (c.Name.Equals(constr.Name) == false || c.Table.Name.Equals(constr.Table.Name) == false)
 				{
 					newForeignReferences.Add(c);
 				}
