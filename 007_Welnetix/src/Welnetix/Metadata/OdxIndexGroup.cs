@@ -189,9 +189,10 @@ namespace Welnetix.Metadata {
                     sb.Append(string.Format("\"{0}\".\"{1}\", ", idx.Table.Name, idx.Name));
                 }
             }
-            // Removes the trailing ", " of the last entry. An empty Indexes array would instead
-            // cut the opening " (" and leave malformed output.
-            sb.Length -= 2;
+            // Removes the trailing ", " of the last entry; an empty Indexes array has none to
+            // remove, so the opening " (" is kept.
+            if (Indexes.Length > 0)
+                sb.Length -= 2;
             sb.Append(") ");
         }
         /// <summary>
