@@ -39,6 +39,12 @@ namespace Welnetix.Administrator.Utilities
             {
                 if (_label == null)
                 {
+                    if (labelStatus.InvokeRequired)
+                    {
+                        labelStatus.Invoke(new Action<string>(delegate(string text) { Status = text; }), value);
+                        return;
+                    }
+
                     labelStatus.Text = value;
                     labelStatus.Update();
                     return;
