@@ -116,6 +116,8 @@ namespace Welnetix.Administrator.Utilities
             // A click on a checked button does nothing, so a choice can be moved to another cell
             // but never cleared by clicking.
             if (Value != null && (bool)Value == true) return;
+            // A read-only cell is not toggled by the grid, so its peers are left as they are.
+            if (ReadOnly) return;
 
             base.OnContentClick(e);
             // The edit is committed before the peers are cleared, so this cell's new value is
