@@ -28,11 +28,15 @@ namespace Welnetix.Administrator.Utilities
 
             base.Add(row);
 
-            // Count is raised before the insert so the new row lands after every earlier child: an
-            // owner at index 4 with two children inserts its third at index 7.
+            // Count is raised before the insert so the new row lands after every earlier child and
+            // its descendants: an owner at index 4 with two childless children inserts its third at index 7.
             _owner.ChildrenCount++;
 
-            _owner.DataGridView.Rows.Insert(_owner.Index + _owner.ChildrenCount, row);
+            int descendants = 0;
+            foreach (AdministratorDataGridViewRow child in this)
+                descendants += CountDescendants(child);
+
+            _owner.DataGridView.Rows.Insert(_owner.Index + _owner.ChildrenCount + descendants, row);
 
             AdministratorDataGridViewTreeCell treeCell = row.Cells[0] as AdministratorDataGridViewTreeCell;
             if (treeCell != null)
@@ -45,6 +49,14 @@ namespace Welnetix.Administrator.Utilities
                 _owner.NoneRow.Visible = false;
 
             return row;
+        }
+
+        private static int CountDescendants(AdministratorDataGridViewRow row)
+        {
+            int count = row.ChildrenCount;
+            foreach (AdministratorDataGridViewRow child in row.Children)
+                count += CountDescendants(child);
+            return count;
         }
 
         /// <summary>
