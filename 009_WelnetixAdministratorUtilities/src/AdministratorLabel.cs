@@ -115,27 +115,20 @@ namespace Welnetix.Administrator.Utilities
         {
             base.OnPaint (e);
 
-            if(_buttonLabel && _inMouse)
-            {
-                Pen linePen = new Pen(this.ForeColor,1);
-
-                // One pixel is taken off each size because a 1-pixel pen draws one pixel past the
-                // given width and height; a 100x20 label gets an outline from 0,0 to 99,19, fully
-                // inside the control.
-                e.Graphics.DrawRectangle(linePen,0,0,(this.Size.Width-1),(this.Size.Height-1));
-
-                linePen.Dispose();
-            }
-
-            // The back-colour fill hides the horizontal text base.OnPaint drew, before the text is
+            // The background repaint hides the horizontal text base.OnPaint drew, before the text is
             // drawn rotated.
             if (_vertical)
             {
                 Pen p = new Pen(this.BackColor,0f);
                 SolidBrush br = new SolidBrush(this.BackColor);
 
-                e.Graphics.DrawRectangle(p,0,0,this.Size.Width,this.Size.Height);
-                e.Graphics.FillRectangle(br,0,0,this.Size.Width,this.Size.Height);
+                if (_gradient)
+                    OnPaintBackground(e);
+                else
+                {
+                    e.Graphics.DrawRectangle(p,0,0,this.Size.Width,this.Size.Height);
+                    e.Graphics.FillRectangle(br,0,0,this.Size.Width,this.Size.Height);
+                }
 
                 p.Dispose();
                 br.Dispose();
@@ -160,6 +153,19 @@ namespace Welnetix.Administrator.Utilities
                 }
 
                 b.Dispose();
+                e.Graphics.ResetTransform();
+            }
+
+            if(_buttonLabel && _inMouse)
+            {
+                Pen linePen = new Pen(this.ForeColor,1);
+
+                // One pixel is taken off each size because a 1-pixel pen draws one pixel past the
+                // given width and height; a 100x20 label gets an outline from 0,0 to 99,19, fully
+                // inside the control.
+                e.Graphics.DrawRectangle(linePen,0,0,(this.Size.Width-1),(this.Size.Height-1));
+
+                linePen.Dispose();
             }
         }
 
