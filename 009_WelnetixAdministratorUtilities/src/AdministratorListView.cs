@@ -246,6 +246,12 @@ namespace Welnetix.Administrator.Utilities
                 {
                     // Column 1 is the drop-down column. The editor is placed over that subitem and
                     // starts with its text.
+                    if (SelectedItems[0].SubItems.Count < 2)
+                    {
+                        _comboBox.Visible = false;
+                        return;
+                    }
+
                     ListViewItem.ListViewSubItem subItem = SelectedItems[0].SubItems[1];
                     
                     _comboBox.Bounds = subItem.Bounds;
@@ -345,7 +351,7 @@ namespace Welnetix.Administrator.Utilities
         {
             base.OnColumnClick(e);
 
-            if (ListViewItemSorter == null)
+            if (ListViewItemSorter == null || _sorter == null)
                 return;
 
             // The snapshot of the original order is taken only on the first header click. Items
