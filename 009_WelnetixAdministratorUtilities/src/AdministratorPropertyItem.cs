@@ -147,7 +147,7 @@ namespace Welnetix.Administrator.Utilities
                 {
                     value = AdministratorEnum.ToString((int)value, _enumList);
                 }
-                else if (value.GetType().IsEnum && _listBoxEntries != null)
+                else if (value.GetType().IsEnum && _listBoxEntries is string[])
                 {
                     // Setting _isEnum here lets the setter parse the display string back.
                     // InitializeComponent reads Value once, so the flag is already set at
