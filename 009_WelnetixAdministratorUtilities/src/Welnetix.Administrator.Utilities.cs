@@ -372,7 +372,8 @@ namespace Welnetix.Administrator.Utilities
 				// when a Next handler skipped pages.
 				AdministratorWizardPage tempPage = _activePage; // save off old page
 				SetActivePage( ev.Page );
-				_activePage.PreviousPage = tempPage;
+				if ( _activePage != tempPage )
+					_activePage.PreviousPage = tempPage;
 			}
 		}
 
@@ -404,7 +405,8 @@ namespace Welnetix.Administrator.Utilities
 		private void buttonCancel_Click( object sender, EventArgs e )
 		{
 			AdministratorWizardPage.PageCancelEventArgs ev = new AdministratorWizardPage.PageCancelEventArgs();
-			_activePage.OnPageCancel( ev );
+			if ( _activePage != null )
+				_activePage.OnPageCancel( ev );
 			if ( ev.Cancel )
 				return;
 			Close(); // this will close the form, all other handling happens in OnFormClosing
@@ -431,7 +433,8 @@ namespace Welnetix.Administrator.Utilities
 			if ( DialogResult != DialogResult.OK ) // if they hit the X button at the top, etc.
 			{
 				AdministratorWizardPage.PageClosingEventArgs ev = new AdministratorWizardPage.PageClosingEventArgs();
-				_activePage.OnPageClosing( ev );
+				if ( _activePage != null )
+					_activePage.OnPageClosing( ev );
 				if ( ev.Cancel )
 				{
 					e.Cancel = true;
