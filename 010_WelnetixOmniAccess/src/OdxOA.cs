@@ -199,14 +199,14 @@ namespace Welnetix.OmniAccess
 			    public ColumnItem column;
 
                 /// <summary>
-                /// The four name widths sum to 166 (33+33+67+33), wider than the 132-byte overlay.
+                /// The four name widths sum to 132 (33+33+33+33), matching the 132-byte overlay.
                 /// </summary>
                 public struct ColumnItem {
                     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
 				    public string environment;   // left <env>.<db>.<fil>.<col>  format environment name optional
                     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
 				    public string database;      // left <db>.<fil>.<col>         format definition name optional
-                    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 67)]
+                    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
 				    public string table;         // left <fil>.<col>       format file name required
                     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
 				    public string column;        // right <col>            column name, required
