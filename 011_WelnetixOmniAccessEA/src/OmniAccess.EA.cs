@@ -268,7 +268,7 @@ namespace Welnetix.OmniAccess.EA {
         }
         public ConversionStatus GetConversionStatus() {
             if (this._conversionStatus != null) {
-                return this._conversionStatus;
+                this._conversionStatus = null;
             }
 
             switch (this.datatype)
