@@ -204,7 +204,7 @@ namespace Welnetix.OmniAccess.EA
         public void SetDefaultDatabase(string fileName)
         {
             databasesTypeDatabase db;
-            if (this.databases == null)
+            if (this.GetDatabaseCount() == 0)
             {
                 db = new databasesTypeDatabase(this);
                 this.AddDatabase(db);
