@@ -278,7 +278,7 @@ namespace Welnetix.OmniAccess.EA
         {
             if (_conversionStatus != null)
             {
-                return _conversionStatus;
+                _conversionStatus = null;
             }
             if (this.type == tableConstraintType.PRIMARY || this.type == tableConstraintType.UNIQUE)
             {
