@@ -142,6 +142,9 @@ namespace Welnetix.OmniSearch.Configuration {
         }
         
         public override long GetTargetRowCount(string sourceCriteria) {
+            if ((this._entries == null)) {
+                return -1;
+            }
             OmniSearchGeoEntryList entry = this.GetSelection(sourceCriteria);
             if ((entry != null)) {
                 return entry.GetRowCount();
