@@ -434,19 +434,17 @@ namespace Welnetix.OmniSearch.Configuration {
             int index = 0;
             int max = this.RowPerPage*2;
             bool first = true;
-            int rowNum = this._keywords.Count;
             for (int i = (this._keywords.Count-1); i >= 0; i--) {
                 string kw = this._keywords[i];
                 if (kw.StartsWith(this._currentKeyword, System.StringComparison.CurrentCultureIgnoreCase)) {
                     if ((first && (index == this.RowPerPage))) {
                         first = false;
                     }
-                    list.Insert(rowNum, kw, ((this._counts.Count == 0) ? 0 : this._counts[i]), first);
+                    list.Insert(0, kw, ((this._counts.Count == 0) ? 0 : this._counts[i]), first);
                     index++;
                     if (index == max) {
                         break;
                     }
-                    rowNum--;
                 }
             }
             list.Arrows = true;
