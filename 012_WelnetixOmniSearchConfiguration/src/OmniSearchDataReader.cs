@@ -89,12 +89,17 @@ namespace Welnetix.OmniSearch.Configuration
 
         public void Cancel()
         {
-            // The reader reference is dropped without closing it, so later Read and Get calls see
+            // The reader reference is dropped first, so later Read and Get calls see
             // no reader.
+            System.Data.Odbc.OdbcDataReader reader = this._reader;
             this._reader = null;
             if (this._command != null)
             {
                 this._command.Cancel();
+            }
+            if (reader != null)
+            {
+                reader.Close();
             }
         }
 
