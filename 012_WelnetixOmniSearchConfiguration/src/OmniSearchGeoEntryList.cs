@@ -719,9 +719,14 @@ namespace Welnetix.OmniSearch.Configuration
 				}
 			}
 
+            // With fewer than 3 (or 2) columns there are no check-box columns to size.
+            if (max_columns < (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW ? 3 : 2))
+            {
+                return;
+            }
+
             if (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW)
             {
-                // Assumes at least 3 (or 2) columns; fewer leaves a zero divisor and throws.
                 cb_size = 100 / (max_columns / 3);
                 space_size = (cb_size * 30) / 200;
             }

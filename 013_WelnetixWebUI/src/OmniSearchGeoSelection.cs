@@ -703,14 +703,19 @@ namespace Welnetix.Web.UI
 				}
 			}
 
+			// With fewer than 3 (or 2) columns there are no check-box columns to size.
+			if (maxCols < (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW ? 3 : 2))
+			{
+				return;
+			}
+
 			// Calculate the widths
 			int textWidth;
 			int countWidth;
 			if (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW)
 			{
 				// Integer division: with 6 cells in advanced view, textWidth is 100 / 2 = 50 and
-				// countWidth 50 * 30 / 200 = 7, leaving 43% text and 7% per count. maxCols below 3
-				// (or 2) divides by zero.
+				// countWidth 50 * 30 / 200 = 7, leaving 43% text and 7% per count.
 				textWidth = 100 / (maxCols / 3);
 				countWidth = textWidth * 30 / 200;
 			}
