@@ -48,14 +48,13 @@ namespace Welnetix.OmniSearch.Configuration {
             }
         }
         /// <summary>
-        /// The reader reference is dropped without being closed; the next ExecuteSql then finds no
-        /// reader to close.
+        /// The running command is cancelled and the open reader is closed.
         /// </summary>
         public void Cancel() {
-            Reader = null;
             if (Command != null) {
                 Command.Cancel();
             }
+            CloseReader();
         }
 
         // Query Execution
