@@ -356,6 +356,7 @@ namespace Welnetix.OmniSearch.Configuration
             // Loop thru entries preprocessing data
             //
             this._isNumeric = false;
+            this._dataFormat = null;
             for (int i = 0; i < this._entries.Length; i++)
             {
                 //

@@ -315,6 +315,7 @@ namespace Welnetix.Web.UI
                 throw new Exception("No data for slider");
 
             _numericData = false;
+            _dataFormat = null;
             for (int i = 0; i < _entries.Length; ++i)
                 if (i == 0 || _numericData)
                 {
