@@ -330,15 +330,24 @@ namespace Welnetix.OmniSearch.Configuration
             if (this.NumericCriteria)
             {
                 double number;
-                // The value is parsed with the current culture, and NaN or Infinity are refused.
+                // The value is parsed with the invariant culture, then with the current culture,
+                // and NaN or Infinity are refused.
                 // This keeps anything that is not a plain number out of an unquoted SQL literal.
-                if (!Double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out number) ||
-                    Double.IsNaN(number) || Double.IsInfinity(number))
+                if (!Double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                {
+                    if (!Double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out number) ||
+                        Double.IsNaN(number) || Double.IsInfinity(number))
+                    {
+                        throw new FormatException("Slider value is not numeric");
+                    }
+                    return number.ToString("R", CultureInfo.InvariantCulture);
+                }
+                if (Double.IsNaN(number) || Double.IsInfinity(number))
                 {
                     throw new FormatException("Slider value is not numeric");
                 }
-                // The original text is returned, not the parsed double, so the literal keeps its
-                // own formatting.
+                // Invariant text is returned as is, not the parsed double, so the literal keeps
+                // its own formatting.
                 return value;
             }
             // Doubling single quotes keeps the value inside the quoted SQL literal.

@@ -82,7 +82,10 @@ namespace Welnetix.Web.UI
 			if (numeric)
 			{
 				decimal number;
-				return decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? text : null;
+				if (decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+					return text;
+				// A value in the current culture's format (e.g. "12,5") is written in the invariant one.
+				return decimal.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out number) ? number.ToString(CultureInfo.InvariantCulture) : null;
 			}
 
 			return "'" + text.Replace("'", "''") + "'";
