@@ -180,6 +180,7 @@ namespace Welnetix.OmniSearch.Configuration
                 }
             }
             _entries[0].Selected = true;
+            _selectedIndex = 0;
             if (_view != null)
                 _view.ResetSearch();
         }
@@ -260,6 +261,7 @@ namespace Welnetix.OmniSearch.Configuration
             {
                 // adjust new index selection. entryList[0] is always "-------" (i.e. no criteria)
                 // as we need to keep user selection
+                _selectedIndex = 0;
                 for (int i = 0; i < _entries.Length; i++)
                 {
                     if (_entries[i].Selected)
@@ -276,6 +278,7 @@ namespace Welnetix.OmniSearch.Configuration
                         break;
                     }
                 }
+                entryList[_selectedIndex].Selected = true;
             }
             _entries = entryList.ToArray();
             _currentCriteria = compositeData.GetCriteria(this);
