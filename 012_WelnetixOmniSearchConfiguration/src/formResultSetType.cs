@@ -445,7 +445,7 @@ namespace Welnetix.OmniSearch.Configuration {
                                 // Label display
                                 OmniSearchDiv div = new OmniSearchDiv(htmlCell.Controls.Count == 0 ? "omniSearch-cForm-firstLabel" : "omniSearch-cForm-label");
                                 htmlCell.Controls.Add(div);
-                                if (field.prompt == null || field.prompt.label.Length == 0)
+                                if (field.prompt == null || field.prompt.label == null || field.prompt.label.Length == 0)
                                 {
                                     div.Controls.Add(new LiteralControl("&nbsp"));
                                 }
