@@ -250,7 +250,8 @@ namespace Welnetix.Web.UI
                     break;
             }
             panels = newPanels;
-            AddContent(_panelTable.Rows[_contentIndex].Cells[0], newPanel.Create(compositeData, this), true);
+            AddContent(_panelTable.Rows[_contentIndex].Cells.Count > 0 ? _panelTable.Rows[_contentIndex].Cells[0] : null,
+                newPanel.Create(compositeData, this), true);
             SetColSpan();
             Show(Visible);
         }
@@ -1281,7 +1282,7 @@ namespace Welnetix.Web.UI
                     _helpDivID = compositeData.UniqueControlID;
                 }
                 _helpDiv.ID = _helpDivID;
-                cell.Controls.Add(_helpDiv);
+                AddContent(cell, _helpDiv, false);
             }
             else
                 if (panels != null)
@@ -1366,7 +1367,18 @@ namespace Welnetix.Web.UI
                 {
                     if (panels[i] == deletedPanel)
                     {
-                        _panelTable.Rows[_contentIndex].Cells[0].Controls.RemoveAt(i);
+                        Control removed = deletedPanel._panelTable;
+                        if (removed != null && removed.Parent != null)
+                        {
+                            if (displayOrder == displayOrderType.LEFT || displayOrder == displayOrderType.RIGHT)
+                            {
+                                _panelTable.Rows[_contentIndex].Cells.Remove((HtmlTableCell)removed.Parent);
+                            }
+                            else
+                            {
+                                removed.Parent.Controls.Remove(removed);
+                            }
+                        }
                     }
                     else
                     {
