@@ -210,6 +210,7 @@ namespace Welnetix.Web.UI
                 }
 
             _entries[0].Selected = true;
+            _selectedIndex = 0;
 
             if (_dropDownList != null)
                 _dropDownList.SelectedIndex = 0;
@@ -293,6 +294,12 @@ namespace Welnetix.Web.UI
 
             }
             else
+            {
+                entries[0].Selected = true;
+                _selectedIndex = 0;
+            }
+
+            if (_selectedIndex >= entries.Count || !entries[_selectedIndex].Selected)
             {
                 entries[0].Selected = true;
                 _selectedIndex = 0;
