@@ -68,6 +68,9 @@ namespace Welnetix.Web.UI {
             return value;
         }
         public override long GetTargetRowCount(string sourceCriteria) {
+            if (_entries == null) {
+                return -1;
+            }
             OmniSearchGeoSelection selection = GetSelection(sourceCriteria);
             if (selection != null) {
                 return selection.GetRowCount();
