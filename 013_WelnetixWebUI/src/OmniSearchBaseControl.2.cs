@@ -51,7 +51,7 @@ namespace Welnetix.Web.UI
                 {
                     int selectedIndex = _parentPanel.GetPowerSearchSelectedIndex();
 
-                    if (selectedIndex <= 0)
+                    if (selectedIndex <= 0 || _entries.Length == 0)
                     {
                         return null;
                     }
@@ -210,11 +210,12 @@ namespace Welnetix.Web.UI
         {
             if (visibleSpecified && !visible)
             {
-                _entries = new string[settings.Length];
+                // A hidden slider's entries are criteria formats; a missing one means Exact.
+                _entries = new string[settings == null ? 0 : settings.Length];
 
-                for (int index = 0; index < settings.Length; index++)
+                for (int index = 0; index < _entries.Length; index++)
                 {
-                    _entries[index] = settings[index].criteria.Text;
+                    _entries[index] = (settings[index].criteria == null ? null : settings[index].criteria.Text);
                 }
 
                 _parentPanel = panel;

@@ -217,7 +217,7 @@ namespace Welnetix.Web.UI
             if (powerSearch == null)
                 return 0;
 
-            return powerSearch.visibleSpecified && !powerSearch.visible ? powerSearch.settings.Length + 1 : 0;
+            return powerSearch.visibleSpecified && !powerSearch.visible ? (powerSearch.settings == null ? 0 : powerSearch.settings.Length) + 1 : 0;
         }
 
         public override void PerformEventCompleted(OmniSearchEventArgs e, panelsTypePanel panel, controlsTypeControl control)
