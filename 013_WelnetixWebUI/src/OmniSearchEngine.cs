@@ -273,11 +273,11 @@ namespace Welnetix.Web.UI
         {
             get
             {
-                // The key is made from the clock ticks of the first request and is then carried in
-                // control state. Two controls created within one tick would share a session key.
+                // The key is made from a new unique identifier on the first request and is then
+                // carried in control state.
                 if (_controlStateID == null)
                     _controlStateID = string.Format(
-                    "OmniSearchControlID{0}", DateTime.Now.Ticks);
+                    "OmniSearchControlID{0}", Guid.NewGuid().ToString("N"));
                 return _controlStateID;
             }
             //must provide a set accessor to make ViewState
