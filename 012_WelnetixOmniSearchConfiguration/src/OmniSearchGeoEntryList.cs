@@ -315,6 +315,11 @@ namespace Welnetix.OmniSearch.Configuration
 		/// </summary>
 		public HtmlTable CreateCheckBoxList(OmniSearchData compositeData, geoCheckboxListType control, Control radiusSearchControl, string bottomLink)
 		{
+			// The table is not serialized, so it is made again after deserialization.
+			if (_checkBoxList == null)
+			{
+				_checkBoxList = new HtmlTable();
+			}
 			_checkBoxList.Rows.Clear();
 			_checkBoxList.ID = control.GetUniqueID(compositeData);
 

@@ -313,6 +313,10 @@ namespace Welnetix.Web.UI
 		{
 			// The table is reused across calls, so old rows are cleared first; it is not
 			// serialized and is rebuilt after deserialization.
+			if (_checkBoxList == null)
+			{
+				_checkBoxList = new HtmlTable();
+			}
 			_checkBoxList.Rows.Clear();
 			_checkBoxList.ID = control.GetUniqueID(compositeData);
 			if (_topEntries.Length > 0)
