@@ -247,9 +247,8 @@ namespace Welnetix.OmniSearch.Configuration
             }
             catch (Exception e)
             {
-                // Assumes the serializer wraps the cause. An exception without an InnerException
-                // throws a NullReferenceException out of this handler.
-                pErrorText = "Error in deserialize of Environment " + strDsn + " " + e.InnerException.Message.ToString();
+                // The serializer wraps the cause; other exceptions give their own message.
+                pErrorText = "Error in deserialize of Environment " + strDsn + " " + (e.InnerException != null ? e.InnerException.Message : e.Message);
             }
 
             // The generated XML is deleted whether or not deserialization succeeded. A FILESPEC
@@ -283,7 +282,7 @@ namespace Welnetix.OmniSearch.Configuration
             }
             catch (Exception e)
             {
-                pErrorText = e.InnerException.Message.ToString();
+                pErrorText = (e.InnerException != null ? e.InnerException.Message : e.Message);
                 return false;
             }
             //find first non-null name in array..

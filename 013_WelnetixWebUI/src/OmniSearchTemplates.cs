@@ -202,6 +202,7 @@ namespace Welnetix.Web.UI
                                     Process proc = new Process();
                                     ProcessStartInfo startInfo = null;
                                     StreamReader output = null, error = null;
+                                    bool converted = false;
                                     try
                                     {
                                           startInfo = new ProcessStartInfo(oadacomp);
@@ -230,21 +231,24 @@ namespace Welnetix.Web.UI
                                         {
                                             if (proc.ExitCode != 0)
                                             {
+                                                pErrorText = "oadecomp failed for " + textFileName + " ";
                                                 string line = null;
                                                 while ((line = output.ReadLine()) != null)
                                                 {
                                                     pErrorText += line;
                                                 }
                                             }
+                                            else
+                                            {
+                                                converted = true;
+                                            }
                                             output.Close();
                                             error.Close();
                                         }
                                     }
-                                    // pErrorText is treated as a success flag here. It is set only
-                                    // by the Win32Exception handler or by oadecomp output on a
-                                    // nonzero exit code. This check therefore expects callers to
-                                    // pass pErrorText in as null.
-                                    if (pErrorText == null)
+                                    // converted is set only when oadecomp started and exited with
+                                    // a zero exit code.
+                                    if (converted)
                                     {
                                             readEnv = true;
                                     }
@@ -262,7 +266,7 @@ namespace Welnetix.Web.UI
                                     success = true;
                                 } catch (Exception e)
                                 {
-                                    pErrorText = "Error in deserialize of Environment " + textFileName + " " +   e.InnerException.Message.ToString();
+                                    pErrorText = "Error in deserialize of Environment " + textFileName + " " +   (e.InnerException != null ? e.InnerException.Message : e.Message);
                                 }
                             }
 
@@ -326,7 +330,7 @@ namespace Welnetix.Web.UI
                     pConfigs = configs.Read(this.fileTemplate);
                 } catch (Exception e)
                 {
-                    pErrorText = e.InnerException.Message.ToString();
+                    pErrorText = (e.InnerException != null ? e.InnerException.Message : e.Message);
                     return (false);
                 }
 
@@ -765,6 +769,10 @@ namespace Welnetix.Web.UI
             char[] separator = { '.' };
             string[] strNames = pParseName.Split(separator);
             Int32 numStrings = strNames.Length;
+
+            this.findTblName = null;
+            this.findDBName = null;
+            this.findEnvName = null;
 
             // More than three dot-separated parts, e.g. "a.b.c.d", are kept whole as the table
             // name. Otherwise parts are taken from the right: "a.b" gives table b and database a,
