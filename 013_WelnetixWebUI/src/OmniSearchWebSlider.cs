@@ -724,7 +724,7 @@ namespace Welnetix.Web.UI
                 }
             }
             if (dispMsgs)
-                sb.Append(string.Format(" msg=\"{0}\"", msgs));
+                sb.Append(string.Format(" msg=\"{0}\"", HttpUtility.HtmlAttributeEncode(msgs.ToString())));
             // The value list is written whenever counts or messages are, because the client
             // matches them to a handle position through these values in entry order.
             if (_showCount || dispMsgs)
