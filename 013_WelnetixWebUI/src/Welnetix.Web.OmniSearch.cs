@@ -471,9 +471,10 @@ namespace Welnetix.Web.UI
 
             _clock.Start(clockTypeType.ODBC);
             Int64 count = 0;
+            System.Data.Odbc.OdbcDataReader reader = null;
             try
             {
-                System.Data.Odbc.OdbcDataReader reader = GetOdbcCommand(sql, connectionID).ExecuteReader();
+                reader = GetOdbcCommand(sql, connectionID).ExecuteReader();
                 if (reader.Read())
                 {
                     int reliable = reader.GetInt32(0);
@@ -487,6 +488,8 @@ namespace Welnetix.Web.UI
             }
             finally
             {
+                if (reader != null)
+                    reader.Close();
                 _clock.Stop(clockTypeType.ODBC);
                 WritePageTrace("OmniSearch Data Access", "End Query");
             }
