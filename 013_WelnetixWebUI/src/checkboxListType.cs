@@ -180,7 +180,7 @@ namespace Welnetix.Web.UI {
             if (targetPanel == null) {
                 return FormatCriteria(_entries);
             }
-            string booleanOperator = ((caller != null) && _entries[_selectedIndex].Selected ? caller.BooleanOperator : null);
+            string booleanOperator = ((caller != null) && (0 <= _selectedIndex) && (_selectedIndex < _entries.Length) && _entries[_selectedIndex].Selected ? caller.BooleanOperator : null);
             System.Text.StringBuilder targetCriteria = new System.Text.StringBuilder();
             System.Text.StringBuilder sb;
             if (booleanOperator != null) {
@@ -299,7 +299,7 @@ namespace Welnetix.Web.UI {
                 _currentCriteria = crit;
                 _reliableCount = true;
             }
-            else if ((_targetPanelID != null) && (_entries != null) && _entries[_selectedIndex].Selected) {
+            else if ((_targetPanelID != null) && (_entries != null) && (0 <= _selectedIndex) && (_selectedIndex < _entries.Length) && _entries[_selectedIndex].Selected) {
                 panelsTypePanel targetPanel = e.CompositeData.FindPanel(_targetPanelID, false);
                 if (targetPanel != null && displaySQL.countColumnSpecified) {
                     long count = targetPanel.GetTargetRowCount(_entries[_selectedIndex].CriteriaValue);
