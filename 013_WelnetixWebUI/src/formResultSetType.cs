@@ -91,6 +91,12 @@ namespace Welnetix.Web.UI
 						_columnInfo = columns.ToArray();
 						_currentRow = _row;
 					}
+					else if (_row == 0)
+					{
+						_columnInfo = null;
+						_currentRow = 0;
+						_lastRow = 0;
+					}
 					else
 					{
 						_row--;
