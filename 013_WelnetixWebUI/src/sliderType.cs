@@ -70,6 +70,7 @@ namespace Welnetix.Web.UI {
         public override void ResetSearch()
         {
             base.ResetSearch();
+            _entry = null;
         }
 
         protected override void OnSliderChanged(object sender, OmniSearchEventArgs e)
