@@ -172,7 +172,7 @@ namespace Welnetix.Web.UI
         {
             string newCriteria = compositeData.GetCriteria(null);
 
-            if (_currentCriteria != newCriteria) // recalculate
+            if (_currentCriteria != newCriteria || (newCriteria == null && _count == 0)) // recalculate
             {
                 _currentCriteria = newCriteria;
 
