@@ -89,6 +89,9 @@ namespace Welnetix.Tests.Admin
             input.Text = "select name from products where id < 4";
             All(Search).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.ToolTipText == "Run Query").PerformClick();
             Until(() => All(Search).OfType<DataGridView>().Any(g => g.RowCount == 3));
+            // Close, cancelled at the save prompt, keeps the query and its text.
+            WithDialogs(() => Menu("File/Close").PerformClick(), f => Click(f, "Cancel"));
+            Assert.Equal("select name from products where id < 4", Input.Text);
             SaveCloseReopen(Path.Combine(_dir, "sql.xml"));
             Assert.Equal("select name from products where id < 4", Input.Text);
         }

@@ -247,6 +247,10 @@ namespace Welnetix.Tests.Admin
             Func<OdxTable> table = () => node.OdxEnvironmentFile.OdxEnvironment.FindTable("CUSTOMERS");
             Until(() => table().Indexes.Length == 4 && columns.GetOdxColumn(0) == table().Columns[0]);
             Assert.Equal("id", columns.IsCurrentCellInEditMode ? columns.EditingControl.Text : columns[1, 0].Value);
+            Assert.Same(table(), node.OdxTable);
+            // A name typed then names the suggested table.
+            Find<TextBox>(Content, t => t.Name == "tbName").Text = "clients";
+            Assert.Equal("CLIENTS", node.OdxEnvironmentFile.OdxEnvironment.Databases[0].Tables[0].Name);
             Assert.Empty(_dialogs);
             // The temporary environment is dropped again.
             Assert.Equal(new[] { "sales.xml" }, Directory.GetFiles(_dir).Select(Path.GetFileName));

@@ -129,6 +129,12 @@ namespace Welnetix.Tests.Metadata
 			orderId.CheckReferences();
 			orders.DeleteColumn(orderId);
 			Assert.Equal(new[] { "CUSTID" }, orders.Columns.Select(c => c.Name));
+
+			// A key of another table under the referenced key's name is not referenced.
+			db = Load(Xml.Replace("<constraints><constraint type=\"FOREIGN\">", "<constraints><constraint type=\"PRIMARY\"><name>PK1</name>"
+				+ "<constraintColumns><constraintColumn><name>ORDERID</name></constraintColumn></constraintColumns></constraint><constraint type=\"FOREIGN\">")).Databases[0];
+			db.FindTable("ORDERS").FindConstraint("PK1").CheckReferences("Unable to delete constraint");
+			Assert.Throws<Exception>(() => db.FindTable("CUSTOMERS").FindConstraint("PK1").CheckReferences("Unable to delete constraint"));
 		}
 	}
 }

@@ -64,6 +64,8 @@ namespace Welnetix.Tests.Query
         [Fact]
         public void ActiveCountCountsATableAndAJoinedTableAndShowsTheRows()
         {
+            string query = Path.Combine(Path.GetTempPath(), "odxquery-count.xml");
+            File.Delete(query);
             Run(Env, ui =>
             {
                 OmniSearchPage page = ui.Search.CurrentPage;
@@ -124,6 +126,26 @@ namespace Welnetix.Tests.Query
                 Click(page, "Reset");
                 Assert.Equal("1", grid[0, 0].Value.ToString());
             });
+
+            // Deleting a saved query's only table is a change to save; saved so, the query opens again.
+            Run(Env, ui =>
+            {
+                OmniSearchPage page = ui.Search.CurrentPage;
+                Click(page, "ActiveCount");
+                ui.Expect(AddTable("customers", null, "region", ControlType.CheckBoxList));
+                Click(page, "Click here to add a table");
+                ui.Wait();
+                ui.Expect(FileName(query));
+                ui.Menu("Save As...");
+                TreeView tree = Find<TreeView>(page);
+                ClickNode(tree.Nodes[0]);
+                ui.Expect(Press("OK"));
+                tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete Node").PerformClick();
+                ui.Wait();
+                Assert.Equal("odxquery-count.xml* - Welnetix Query", ui.Form.Text);
+                ui.Menu("Save");
+            });
+            Run(query, ui => Assert.Empty(Find<TreeView>(ui.Search.CurrentPage).Nodes));
         }
 
         [Fact]
@@ -272,6 +294,16 @@ namespace Welnetix.Tests.Query
                 Tool(page, "Save History/SQL Statements");
                 Assert.Contains("FROM customers", File.ReadAllText(history));
 
+                // Three results, then two: a tab each.
+                input.Text = "select 1; select 2; select 3;";
+                Tool(page, "Run Query");
+                TabControl results = null;
+                ui.Wait(() => (results = All(page).OfType<TabControl>().FirstOrDefault(t => t.Visible && t.TabPages.Count > 0 && t.TabPages[0].Text == "Query 1")) != null && results.TabPages.Count == 3);
+                input.Text = "select 1; select 2;";
+                Tool(page, "Run Query");
+                ui.Wait(() => results.TabPages.Count == 2);
+                Assert.Equal(2, results.TabPages.Count);
+
                 // A long statement is cancelled from the tool bar after the prompt.
                 input.Text = "with recursive n(i) as (select 1 union all select i + 1 from n where i < 300000000) select count(*) from n";
                 Tool(page, "Run Query");
@@ -351,6 +383,13 @@ namespace Welnetix.Tests.Query
                 Input(ui.Search.CurrentPage).Text = "select 4";
                 ui.Expect(Press("Cancel"));
                 ui.Menu("Close");
+                Assert.Equal("odxquery-q3.xml* - Welnetix Query", ui.Form.Text);
+                // So does the close button on the query's tab.
+                TabControl queries = All(ui.Search).OfType<TabControl>().First(t => t.GetType().Name == "TabbedPanel");
+                System.Drawing.Rectangle tab = queries.GetTabRect(queries.SelectedIndex);
+                ui.Expect(Press("Cancel"));
+                foreach (string m in new[] { "OnMouseDown", "OnClick", "OnMouseClick", "OnMouseUp" })
+                    Invoke(queries, m, new MouseEventArgs(MouseButtons.Left, 1, tab.Right - 12, tab.Height / 2, 0));
                 Assert.Equal("odxquery-q3.xml* - Welnetix Query", ui.Form.Text);
                 ui.Expect(Press("No"));
                 ui.Menu("Close");

@@ -102,6 +102,13 @@ namespace Welnetix.Tests.Web
             page.PostBack(page.Find("postback=\"__doPostBack\\('([^']+)'"), "1:40");
             page.PostBack(page.Link("New Search"));
             Assert.Equal("100", page.Count);
+            // A city chosen after New Search counts on its own.
+            string city = page.Find("<select name=\"([^\"]+)\"");
+            page.PostBack(city, "", city, page.Find("<option value=\"(\\d+)\">Hillview<"));
+            page.PostBack(page.Link("New Search"));
+            page.PostBack(city, "", city, page.Find("<option value=\"(\\d+)\">Springfield<"));
+            Assert.Equal("20", page.Count);
+            page.PostBack(page.Link("New Search"));
 
             string saved = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site", "App_Data", "test-search.xml");
             File.Delete(saved);

@@ -61,6 +61,7 @@ namespace Welnetix.Tests.WebUI
                 "<criteriaColumns>0</criteriaColumns><countColumn>1</countColumn></displaySQL></checkboxList></control><control><countResultSet>"));
             File.WriteAllText(Path.Combine(site, "WebUIList.aspx"), File.ReadAllText(Path.Combine(site, "WebUIExport.aspx")).Replace("webui-tools.xml", "webui-list.xml"));
             var page = new WebPage("WebUIList.aspx");
+            Assert.Equal("100", Rows(page));
             string region = page.Find("<td>Region</td><td><input [^>]*name=\"([^\"]+)\"");
             page.PostBack(region, "", region, "West");
             Assert.Equal("West 25", page.CheckBoxes);
