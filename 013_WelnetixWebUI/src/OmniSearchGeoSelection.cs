@@ -313,6 +313,10 @@ namespace Welnetix.Web.UI
 		{
 			// The table is reused across calls, so old rows are cleared first; it is not
 			// serialized and is rebuilt after deserialization.
+			if (_checkBoxList == null)
+			{
+				_checkBoxList = new HtmlTable();
+			}
 			_checkBoxList.Rows.Clear();
 			_checkBoxList.ID = control.GetUniqueID(compositeData);
 			if (_topEntries.Length > 0)
@@ -703,14 +707,19 @@ namespace Welnetix.Web.UI
 				}
 			}
 
+			// With fewer than 3 (or 2) columns there are no check-box columns to size.
+			if (maxCols < (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW ? 3 : 2))
+			{
+				return;
+			}
+
 			// Calculate the widths
 			int textWidth;
 			int countWidth;
 			if (control.ViewType == geoCheckBoxViewType.ADVANCED_VIEW)
 			{
 				// Integer division: with 6 cells in advanced view, textWidth is 100 / 2 = 50 and
-				// countWidth 50 * 30 / 200 = 7, leaving 43% text and 7% per count. maxCols below 3
-				// (or 2) divides by zero.
+				// countWidth 50 * 30 / 200 = 7, leaving 43% text and 7% per count.
 				textWidth = 100 / (maxCols / 3);
 				countWidth = textWidth * 30 / 200;
 			}
