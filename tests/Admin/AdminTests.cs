@@ -116,7 +116,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J2_ExplorerRestoredFromSettingsAndSavedOnClose()
+        public void ExplorerRestoredFromSettingsAndSavedOnClose()
         {
             WriteSettings("otherhost", 7600, "<WelnetixEnvironments><File><Name>7</Name><Location>/data/sales.env</Location></File></WelnetixEnvironments>");
             Start();
@@ -130,7 +130,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J3_ConnectsToTheLocalHostAndFailsCleanlyWhereNoServerListens()
+        public void ConnectsToTheLocalHostAndFailsCleanlyWhereNoServerListens()
         {
             WriteSettings("localhost", 7999);
             Start();
@@ -148,7 +148,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J4_AddsAHost()
+        public void AddsAHost()
         {
             Start();
             ConnectLocal();
@@ -166,7 +166,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J5_J10_HostViewThenDisconnect()
+        public void HostViewThenDisconnect()
         {
             Start();
             ConnectLocal();
@@ -190,7 +190,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J6_RemovesAHostButNotTheLocalOne()
+        public void RemovesAHostButNotTheLocalOne()
         {
             WriteSettings("otherhost", 7600, "<WelnetixEnvironments><File><Name>7</Name><Location>/data/sales.env</Location></File></WelnetixEnvironments>");
             Start();
@@ -209,7 +209,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J22_ExpandAndCollapseFollowTheMenuFlags()
+        public void ExpandAndCollapseFollowTheMenuFlags()
         {
             Start();
             Explorer.SelectedNode = LocalHost;
@@ -223,7 +223,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J23_ErrorBoxShowsTheExceptionChainAndTheLogItNames()
+        public void ErrorBoxShowsTheExceptionChainAndTheLogItNames()
         {
             string log = Path.GetTempFileName();
             File.WriteAllText(log, "engine said no\n");
@@ -240,7 +240,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J24_StatusDialogCancelStopsTheTask()
+        public void StatusDialogCancelStopsTheTask()
         {
             var watch = System.Diagnostics.Stopwatch.StartNew();
             Exception e = null;
@@ -254,7 +254,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J1_TrayStartsTheServerShowsItsOutputAndTerminates()
+        public void TrayStartsTheServerShowsItsOutputAndTerminates()
         {
             const int port = 7611;
             var app = new WelnetixApp(port);
@@ -282,7 +282,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J1_TrayLogWindowClosedStillTakesTheServersLines()
+        public void TrayLogWindowClosedStillTakesTheServersLines()
         {
             Start();
             ConnectLocal();
@@ -296,7 +296,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J1_ExitTakesTheTrayWithTheMainWindowAndLeavesTheServer()
+        public void ExitTakesTheTrayWithTheMainWindowAndLeavesTheServer()
         {
             Start();
             ConnectLocal();
@@ -332,7 +332,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J8_OpenShowsWhyAFileCannotBeOpenedAndTheDialogStays()
+        public void OpenShowsWhyAFileCannotBeOpenedAndTheDialogStays()
         {
             Start();
             ConnectLocal();
@@ -343,7 +343,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J18_NewQueryOnAnEnvironmentAlreadyOpenUsesIt()
+        public void NewQueryOnAnEnvironmentAlreadyOpenUsesIt()
         {
             Start();
             ConnectLocal();

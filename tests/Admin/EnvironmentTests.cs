@@ -63,7 +63,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J8_J9_J21_OpensAnEnvironmentFromTheLocalHostIntoItsPanel()
+        public void OpensAnEnvironmentFromTheLocalHostIntoItsPanel()
         {
             WelnetixTreeNodeEnvironment node = Open();
             Assert.True(node.OdxEnvironmentFile.IsOpened);
@@ -80,7 +80,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J15_SaveWritesTheXmlAndTheSqlFile_SaveAllToo()
+        public void SaveWritesTheXmlAndTheSqlFile_SaveAllToo()
         {
             WelnetixTreeNodeEnvironment node = Open();
             Modify(node, "MAX_ROWS=10");
@@ -98,7 +98,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J16_SaveAsMovesTheNodeToTheNewFile()
+        public void SaveAsMovesTheNodeToTheNewFile()
         {
             // The target is listed in the explorer (opened, then closed): the saved node takes its place.
             string copy = Path.Combine(_dir, "copy.xml");
@@ -120,7 +120,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J17_CloseAsksToSaveChanges_CancelKeepsNoDiscardsYesSaves()
+        public void CloseAsksToSaveChanges_CancelKeepsNoDiscardsYesSaves()
         {
             WelnetixTreeNodeEnvironment node = Open();
             Modify(node, "MAX_ROWS=30");
@@ -137,7 +137,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J11_DatabaseEditorSetsTheIndexDirectoryAndAddsTables()
+        public void DatabaseEditorSetsTheIndexDirectoryAndAddsTables()
         {
             WelnetixTreeNodeEnvironment env = Open();
             var design = Find<WelnetixPageTablesDesign>(Content);
@@ -151,7 +151,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J11_J9_AnAdvancedEnvironmentListsItsDatabasesAndOpensTheDatabaseEditor()
+        public void AnAdvancedEnvironmentListsItsDatabasesAndOpensTheDatabaseEditor()
         {
             // A second database makes the environment an advanced one.
             string xml = File.ReadAllText(EnvPath);
@@ -175,7 +175,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J11_AGridEnvironmentsDatabasesShowTheirNodes()
+        public void AGridEnvironmentsDatabasesShowTheirNodes()
         {
             MakeGrid();
             WelnetixTreeNodeEnvironment env = Open();
@@ -187,7 +187,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J8_J15_AListedGridEnvironmentOpensWithItsNodeName()
+        public void AListedGridEnvironmentOpensWithItsNodeName()
         {
             // Opened and closed, the file is listed in the explorer, as after a restart.
             MakeGrid();
@@ -209,7 +209,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_TheTableEditorsGridsShowAtTheDefaultWindowSize()
+        public void TheTableEditorsGridsShowAtTheDefaultWindowSize()
         {
             WelnetixTreeNodeEnvironment env = Open();
             WelnetixPanelTable orders = Table(env, "ORDERS");
@@ -241,7 +241,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_NamesTypedInTheGridsAreKept()
+        public void NamesTypedInTheGridsAreKept()
         {
             WelnetixTreeNodeEnvironment env = Open();
             WelnetixPanelTable customers = Table(env, "CUSTOMERS");
@@ -267,7 +267,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_TableEditorAddsAForeignKeyAndItsDdlShowsTheEdits()
+        public void TableEditorAddsAForeignKeyAndItsDdlShowsTheEdits()
         {
             WelnetixTreeNodeEnvironment env = Open();
             Tool(Table(env, "CUSTOMERS"), "Add/Constraint");
@@ -318,7 +318,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_ResetOrderPutsAMovedConstraintBack()
+        public void ResetOrderPutsAMovedConstraintBack()
         {
             WelnetixTreeNodeEnvironment env = Open();
             WelnetixPanelTable orders = Table(env, "ORDERS");
@@ -344,7 +344,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_AddIndexingIndexesEveryColumn_RemoveIndexingClearsThem()
+        public void AddIndexingIndexesEveryColumn_RemoveIndexingClearsThem()
         {
             WelnetixTreeNodeEnvironment env = Open();
             WelnetixPanelTable customers = Table(env, "CUSTOMERS");
@@ -365,7 +365,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J19_AFinishedBuildIsShownAgainFromTheHistoryList()
+        public void AFinishedBuildIsShownAgainFromTheHistoryList()
         {
             Open();
             WithDialogs(() => Menu("Tools/Build Indexes").PerformClick(), f => Click(f, "OK"));
@@ -384,7 +384,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J19_CancelStopsARunningBuild()
+        public void CancelStopsARunningBuild()
         {
             // Two million customers make the build long enough to cancel.
             string data = Path.Combine(_dir, "big.db");

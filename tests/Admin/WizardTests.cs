@@ -159,7 +159,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J19_BuildIndexesFromTheToolsMenuShowsProgressRows()
+        public void BuildIndexesFromTheToolsMenuShowsProgressRows()
         {
             Control panel = Open();
             // No table is checked: the update asks to take them all.
@@ -172,7 +172,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J20_ActivityListsThisProgramsConnectionAndStatement()
+        public void ActivityListsThisProgramsConnectionAndStatement()
         {
             Control panel = Open();
             WelnetixEnvironmentFile envFile = ((WelnetixTreeNodeEnvironment)Explorer.SelectedNode).OdxEnvironmentFile;
@@ -204,7 +204,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J13_AddATableThenCancelIt()
+        public void AddATableThenCancelIt()
         {
             Open();
             var tables = Nodes().OfType<WelnetixTreeNodeTables>().First();
@@ -227,7 +227,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J14_SuggestIndexingForATable()
+        public void SuggestIndexingForATable()
         {
             Open();
             var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
@@ -272,7 +272,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J12_ADatatypeIsTypedInItsPopup()
+        public void ADatatypeIsTypedInItsPopup()
         {
             Open();
             var node = Nodes().OfType<WelnetixTreeNodeTable>().First(n => n.OdxTable.Name == "customers");
@@ -302,7 +302,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J7_NewEnvironmentOverARelationalSource()
+        public void NewEnvironmentOverARelationalSource()
         {
             string file = Path.Combine(_dir, "new.xml");
             Control wizard = StartWizard(file, "DSN=welnetix_sales");
@@ -374,7 +374,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J7_NewEnvironmentOverADelimitedFile()
+        public void NewEnvironmentOverADelimitedFile()
         {
             string file = Path.Combine(_dir, "file.xml"), data = Path.Combine(_dir, "people.csv");
             File.WriteAllText(data, "id,name\n1,Ann\n2,Bob\n");
@@ -394,7 +394,7 @@ namespace Welnetix.Tests.Admin
         }
 
         [Fact]
-        public void J7_FixedLengthColumnsAreSelectedInTheSampleBytes()
+        public void FixedLengthColumnsAreSelectedInTheSampleBytes()
         {
             string file = Path.Combine(_dir, "fixed.xml"), data = Path.Combine(_dir, "people.dat");
             File.WriteAllText(data, "0001Ann  \n0002Bob  \n");
