@@ -47,7 +47,7 @@ namespace Welnetix.Administrator.Panels
 		private Label label2;
 		private TableLayoutPanel tableLayoutPanel1;
 		private Label label4;
-		private WelnetixToggleBasicAdvanced basadToggle;
+		private WelnetixToggleBasicAdvanced basicAdvancedToggle;
 
 		public WelnetixPageEnvironmentDesign(WelnetixController worker)
 		{
@@ -83,7 +83,7 @@ namespace Welnetix.Administrator.Panels
                 
             this.SuspendLayout();
 
-			basadToggle.Initialize(_worker, _odxEnvironmentFile);
+			basicAdvancedToggle.Initialize(_worker, _odxEnvironmentFile);
 			_data = new Data(_odxEnvironmentFile.OdxEnvironment);
 			// The property names must match the properties of Data.
 			_data.Bind(tbName, "Name", true);
@@ -101,7 +101,7 @@ namespace Welnetix.Administrator.Panels
 		{
             this.SuspendLayout();
 
-            basadToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
+            basicAdvancedToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
 
             dgvNodes.SuspendLayout();
             dgvNodes.Rows.Clear();
@@ -485,7 +485,7 @@ namespace Welnetix.Administrator.Panels
 			this.label2 = new Label();
 			this.tableLayoutPanel1 = new TableLayoutPanel();
 			this.label4 = new Label();
-			this.basadToggle = new WelnetixToggleBasicAdvanced();
+			this.basicAdvancedToggle = new WelnetixToggleBasicAdvanced();
 			this.toolStrip1.SuspendLayout();
 			this.tlpData.SuspendLayout();
 			((ISupportInitialize)(this.dgvDatabases)).BeginInit();
@@ -753,7 +753,7 @@ namespace Welnetix.Administrator.Panels
 			this.tableLayoutPanel1.Controls.Add(this.label4, 0, 1);
 			this.tableLayoutPanel1.Controls.Add(this.tlpData, 0, 2);
 			this.tableLayoutPanel1.Controls.Add(this.toolStrip1, 0, 0);
-			this.tableLayoutPanel1.Controls.Add(this.basadToggle, 1, 0);
+			this.tableLayoutPanel1.Controls.Add(this.basicAdvancedToggle, 1, 0);
 			this.tableLayoutPanel1.Dock = DockStyle.Fill;
 			this.tableLayoutPanel1.Location = new Point(0, 0);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -775,13 +775,13 @@ namespace Welnetix.Administrator.Panels
 			this.label4.Size = new Size(797, 2);
 			this.label4.TabIndex = 10;
 			// 
-			// basadToggle
+			// basicAdvancedToggle
 			// 
-			this.basadToggle.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200F));
-			this.basadToggle.Location = new Point(600, 3);
-			this.basadToggle.Name = "toggleTab";
-			this.basadToggle.Size = new Size(200, 26);
-			this.basadToggle.TabIndex = 11;
+			this.basicAdvancedToggle.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200F));
+			this.basicAdvancedToggle.Location = new Point(600, 3);
+			this.basicAdvancedToggle.Name = "toggleTab";
+			this.basicAdvancedToggle.Size = new Size(200, 26);
+			this.basicAdvancedToggle.TabIndex = 11;
 			// 
 			// WelnetixPageEnvironmentDesign
 			// 

@@ -41,7 +41,7 @@ namespace Welnetix.Administrator.Panels
         private Label label4;
         private TextBox tbFilename;
         private Button buttonBrowse;
-        private WelnetixToggleBasicAdvanced basadToggle;
+        private WelnetixToggleBasicAdvanced basicAdvancedToggle;
 
         public WelnetixPageTablesDesign(WelnetixController worker)
         {
@@ -72,7 +72,7 @@ namespace Welnetix.Administrator.Panels
             // and edits the first.
             _odxDatabase = _odxEnvironmentFile.OdxEnvironment.Databases[0];
             SuspendLayout();
-            basadToggle.Initialize(_worker, _odxEnvironmentFile);
+            basicAdvancedToggle.Initialize(_worker, _odxEnvironmentFile);
             tbFilename.Text = _odxEnvironmentFile.FullName;
             tbOptions.Text = _odxEnvironmentFile.OdxEnvironment.Options;
             // The handler is attached only after the initial text is set, so filling the box does
@@ -103,7 +103,7 @@ namespace Welnetix.Administrator.Panels
 
             // Rows are cleared and rebuilt from the model on each call, so repeated updates do not
             // duplicate tables.
-            basadToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
+            basicAdvancedToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
 
             databaseNode.InitializePage(
                 _odxEnvironmentFile, _odxDatabase.Nodes[0] as OdxDatabaseNode, false);
@@ -308,7 +308,7 @@ namespace Welnetix.Administrator.Panels
             this.tsbAddTable = new ToolStripButton();
             this.toolStripSeparator1 = new ToolStripSeparator();
             this.tsbSql = new ToolStripButton();
-            this.basadToggle = new WelnetixToggleBasicAdvanced();
+            this.basicAdvancedToggle = new WelnetixToggleBasicAdvanced();
             this.tableLayoutPanel2.SuspendLayout();
             this.tlpData.SuspendLayout();
             ((ISupportInitialize)(this.dgvTables)).BeginInit();
@@ -325,7 +325,7 @@ namespace Welnetix.Administrator.Panels
             this.tableLayoutPanel2.Controls.Add(this.label4, 0, 1);
             this.tableLayoutPanel2.Controls.Add(this.tlpData, 0, 2);
             this.tableLayoutPanel2.Controls.Add(this.toolStrip1, 0, 0);
-            this.tableLayoutPanel2.Controls.Add(this.basadToggle, 1, 0);
+            this.tableLayoutPanel2.Controls.Add(this.basicAdvancedToggle, 1, 0);
             this.tableLayoutPanel2.Dock = DockStyle.Fill;
             this.tableLayoutPanel2.Location = new System.Drawing.Point(0, 0);
             this.tableLayoutPanel2.Name = "tableLayoutPanel2";
@@ -619,13 +619,13 @@ namespace Welnetix.Administrator.Panels
             this.tsbSql.ToolTipText = "View Create Environment Statement";
             this.tsbSql.Click += new EventHandler(this.tsbSql_Click);
             // 
-            // basadToggle
+            // basicAdvancedToggle
             // 
-            this.basadToggle.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200F));
-            this.basadToggle.Location = new System.Drawing.Point(678, 3);
-            this.basadToggle.Name = "toggleTab";
-            this.basadToggle.Size = new System.Drawing.Size(200, 26);
-            this.basadToggle.TabIndex = 9;
+            this.basicAdvancedToggle.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 200F));
+            this.basicAdvancedToggle.Location = new System.Drawing.Point(678, 3);
+            this.basicAdvancedToggle.Name = "toggleTab";
+            this.basicAdvancedToggle.Size = new System.Drawing.Size(200, 26);
+            this.basicAdvancedToggle.TabIndex = 9;
             // 
             // WelnetixPageTablesDesign
             // 

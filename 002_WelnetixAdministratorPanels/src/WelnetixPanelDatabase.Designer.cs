@@ -61,7 +61,7 @@ namespace Welnetix.Administrator.Panels
             this.label1 = new System.Windows.Forms.Label();
             this.labelNodeSeparator = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
-            this.basadToggle = new Welnetix.Administrator.Panels.BasicAdvancedToggle();
+            this.basicAdvancedToggle = new Welnetix.Administrator.Panels.BasicAdvancedToggle();
             this.tlpContent.SuspendLayout();
             this.tableLayoutPanel1.SuspendLayout();
             this.toolStrip1.SuspendLayout();
@@ -108,7 +108,7 @@ namespace Welnetix.Administrator.Panels
             this.tableLayoutPanel1.Controls.Add(this.label4, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.toolStrip1, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.tlpData, 0, 2);
-            this.tableLayoutPanel1.Controls.Add(this.basadToggle, 1, 0);
+            this.tableLayoutPanel1.Controls.Add(this.basicAdvancedToggle, 1, 0);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(3, 6);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -497,13 +497,13 @@ namespace Welnetix.Administrator.Panels
             this.label3.Size = new System.Drawing.Size(830, 2);
             this.label3.TabIndex = 34;
             // 
-            // basadToggle
+            // basicAdvancedToggle
             // 
-            this.basadToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
-            this.basadToggle.Location = new System.Drawing.Point(659, 3);
-            this.basadToggle.Name = "basadToggle";
-            this.basadToggle.Size = new System.Drawing.Size(200, 26);
-            this.basadToggle.TabIndex = 10;
+            this.basicAdvancedToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
+            this.basicAdvancedToggle.Location = new System.Drawing.Point(659, 3);
+            this.basicAdvancedToggle.Name = "basicAdvancedToggle";
+            this.basicAdvancedToggle.Size = new System.Drawing.Size(200, 26);
+            this.basicAdvancedToggle.TabIndex = 10;
             // 
             // WelnetixPanelDatabase
             // 
@@ -556,7 +556,7 @@ namespace Welnetix.Administrator.Panels
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
 		private System.Windows.Forms.Label label4;
-		private BasicAdvancedToggle basadToggle;
+		private BasicAdvancedToggle basicAdvancedToggle;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
 		private BufferedTableLayoutPanel tlpContent;
 		private ToggleTabControl toggleTabControl;

@@ -57,7 +57,7 @@ namespace Welnetix.Administrator.Panels
 			SuspendLayout();
 
 			toggleTabControl.SelectedIndex = 0;
-			basadToggle.Initialize(_worker, _odxEnvironmentFile);
+			basicAdvancedToggle.Initialize(_worker, _odxEnvironmentFile);
 
 			tbName.Text = _odxDatabase.Name;
 			// Text is set before the handler is attached, so loading the value does not mark the

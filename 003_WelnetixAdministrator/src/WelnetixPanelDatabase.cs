@@ -69,7 +69,7 @@ namespace Welnetix.Administrator
             this.SuspendLayout();
 
             toggleTabControl.SelectedIndex = 0;
-            basadToggle.Initialize(_controller, _odxEnvironmentFile);
+            basicAdvancedToggle.Initialize(_controller, _odxEnvironmentFile);
 
             tbName.Text = _odxDatabase.Name;
             // Subscribed after Text is set, so loading the value does not mark the file modified.
@@ -585,7 +585,7 @@ namespace Welnetix.Administrator
             this.label1 = new System.Windows.Forms.Label();
             this.labelNodeSeparator = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
-            this.basadToggle = new WelnetixToggleBasicAdvanced();
+            this.basicAdvancedToggle = new WelnetixToggleBasicAdvanced();
             this.tlpContent.SuspendLayout();
             this.tableLayoutPanel1.SuspendLayout();
             this.toolStrip1.SuspendLayout();
@@ -633,7 +633,7 @@ namespace Welnetix.Administrator
             this.tableLayoutPanel1.Controls.Add(this.label4, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.toolStrip1, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.tlpData, 0, 2);
-            this.tableLayoutPanel1.Controls.Add(this.basadToggle, 1, 0);
+            this.tableLayoutPanel1.Controls.Add(this.basicAdvancedToggle, 1, 0);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(3, 3);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -1051,13 +1051,13 @@ namespace Welnetix.Administrator
             this.label3.Size = new System.Drawing.Size(829, 2);
             this.label3.TabIndex = 34;
             // 
-            // basadToggle
+            // basicAdvancedToggle
             // 
-            this.basadToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
-            this.basadToggle.Location = new System.Drawing.Point(658, 3);
-            this.basadToggle.Name = "basadToggle";
-            this.basadToggle.Size = new System.Drawing.Size(200, 26);
-            this.basadToggle.TabIndex = 10;
+            this.basicAdvancedToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
+            this.basicAdvancedToggle.Location = new System.Drawing.Point(658, 3);
+            this.basicAdvancedToggle.Name = "basicAdvancedToggle";
+            this.basicAdvancedToggle.Size = new System.Drawing.Size(200, 26);
+            this.basicAdvancedToggle.TabIndex = 10;
             // 
             // WelnetixPanelDatabase
             // 
@@ -1108,7 +1108,7 @@ namespace Welnetix.Administrator
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Label label4;
-        private WelnetixToggleBasicAdvanced basadToggle;
+        private WelnetixToggleBasicAdvanced basicAdvancedToggle;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.TableLayoutPanel tlpContent;
         private WelnetixToggleTabControl toggleTabControl;

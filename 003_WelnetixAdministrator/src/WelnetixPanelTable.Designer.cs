@@ -83,7 +83,7 @@ namespace Welnetix.Administrator
             this.tsbDelete = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.tsbSQL = new System.Windows.Forms.ToolStripButton();
-            this.basadToggle = new Welnetix.Administrator.WelnetixToggleBasicAdvanced();
+            this.basicAdvancedToggle = new Welnetix.Administrator.WelnetixToggleBasicAdvanced();
             this.tlpContent.SuspendLayout();
             this.tlpTool.SuspendLayout();
             this.tlpData.SuspendLayout();
@@ -136,7 +136,7 @@ namespace Welnetix.Administrator
             this.tlpTool.Controls.Add(this.labelToolSeparator, 0, 1);
             this.tlpTool.Controls.Add(this.tlpData, 0, 2);
             this.tlpTool.Controls.Add(this.toolStrip1, 0, 0);
-            this.tlpTool.Controls.Add(this.basadToggle, 1, 0);
+            this.tlpTool.Controls.Add(this.basicAdvancedToggle, 1, 0);
             this.tlpTool.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tlpTool.Location = new System.Drawing.Point(3, 3);
             this.tlpTool.Name = "tlpTool";
@@ -917,13 +917,13 @@ namespace Welnetix.Administrator
             this.tsbSQL.ToolTipText = "View Create Table statement";
             this.tsbSQL.Click += new System.EventHandler(this.tsbSQL_Click);
             // 
-            // basadToggle
+            // basicAdvancedToggle
             // 
-            this.basadToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
-            this.basadToggle.Location = new System.Drawing.Point(765, 3);
-            this.basadToggle.Name = "basadToggle";
-            this.basadToggle.Size = new System.Drawing.Size(200, 24);
-            this.basadToggle.TabIndex = 9;
+            this.basicAdvancedToggle.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 200F));
+            this.basicAdvancedToggle.Location = new System.Drawing.Point(765, 3);
+            this.basicAdvancedToggle.Name = "basicAdvancedToggle";
+            this.basicAdvancedToggle.Size = new System.Drawing.Size(200, 24);
+            this.basicAdvancedToggle.TabIndex = 9;
             // 
             // WelnetixPanelTable
             // 
@@ -1018,7 +1018,7 @@ namespace Welnetix.Administrator
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel3;
         private System.Windows.Forms.Button buttonBrowse;
         private System.Windows.Forms.CheckBox cbRelative;
-        private WelnetixToggleBasicAdvanced basadToggle;
+        private WelnetixToggleBasicAdvanced basicAdvancedToggle;
         private System.Windows.Forms.TableLayoutPanel tlpContent;
         private WelnetixToggleTabControl toggleTabControl;
         private System.Windows.Forms.ToolStripButton tsbSave;

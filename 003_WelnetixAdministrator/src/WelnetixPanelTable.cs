@@ -182,7 +182,7 @@ namespace Welnetix.Administrator
             // Table toggle control
             toggleTabControl.SelectedIndex = 0;
 
-            basadToggle.Initialize(_controller, _odxEnvironmentFile);
+            basicAdvancedToggle.Initialize(_controller, _odxEnvironmentFile);
             if (!_odxEnvironmentFile.AdvancedMode)
             {
                 labelNodes.Visible = dgvNodes.Visible = labelNodeSeparator.Visible = 
@@ -217,7 +217,7 @@ namespace Welnetix.Administrator
             {
                 this.SuspendLayout();
                 _inProgress = true;
-                basadToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
+                basicAdvancedToggle.AdvancedMode = _odxEnvironmentFile.AdvancedMode;
                 UpdateLinkUI();
 
                 #region Table
