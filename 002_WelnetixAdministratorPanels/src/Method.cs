@@ -152,12 +152,12 @@ namespace Welnetix.Administrator.Panels
         }
 
         /// <summary>
-        /// Sizes use 1024-based units and integer division, so 1536 prints "1 KB". When bwz is set,
+        /// Sizes use 1024-based units and integer division, so 1536 prints "1 KB". When blankWhenZero is set,
         /// zero returns null instead of "0".
         /// </summary>
-        public static string FormatBytes(ulong value, bool bwz = false)
+        public static string FormatBytes(ulong value, bool blankWhenZero = false)
         {
-            if (value == 0 && bwz)
+            if (value == 0 && blankWhenZero)
                 return null;
 
             if (value < 1024)

@@ -297,11 +297,11 @@ namespace Welnetix.Administrator
         }
 
         public DataGridViewTextBoxColumn AddNumericColumn(string columnName, string headerText, int width = 100,
-            DataGridViewContentAlignment alignment = DataGridViewContentAlignment.MiddleRight, bool bwz = false)
+            DataGridViewContentAlignment alignment = DataGridViewContentAlignment.MiddleRight, bool blankWhenZero = false)
         {
             DataGridViewTextBoxColumn col = AddColumn(columnName, headerText, width, alignment);
 
-            if (alignment == DataGridViewContentAlignment.MiddleRight && !bwz)
+            if (alignment == DataGridViewContentAlignment.MiddleRight && !blankWhenZero)
             {
                 // Right-aligned numbers get thousands separators unless blank-when-zero is set. In
                 // that mode integer zeros are replaced by null so the cell shows empty.
@@ -314,7 +314,7 @@ namespace Welnetix.Administrator
 
             SetColumnHeaderColor(col);
 
-            if (bwz)
+            if (blankWhenZero)
             {
                 // RowsAdded gives a starting index and a count; each new row in that range is
                 // formatted.
@@ -322,14 +322,14 @@ namespace Welnetix.Administrator
                 {
                     for (int i = 0; i < a.RowCount; i++)
                     {
-                        FormatCellNumericBwz(col.Index, a.RowIndex + i);
+                        FormatCellBlankWhenZero(col.Index, a.RowIndex + i);
                     }
                 };
                 CellValueChanged += delegate(object s, DataGridViewCellEventArgs a)
                 {
                     if (_replacingValues && a.ColumnIndex == col.Index)
                     {
-                        FormatCellNumericBwz(col.Index, a.RowIndex);
+                        FormatCellBlankWhenZero(col.Index, a.RowIndex);
                     }
                 };
             }
@@ -892,7 +892,7 @@ namespace Welnetix.Administrator
 
         public void ReplaceValues(DataGridViewRow row, object[] values, int count)
         {
-            // This flag lets the date and bwz columns' CellValueChanged handlers reformat only
+            // This flag lets the date and blank-when-zero columns' CellValueChanged handlers reformat only
             // values written here. Edits made by the user are left as typed.
             _replacingValues = true;
 
@@ -1640,7 +1640,7 @@ namespace Welnetix.Administrator
             }
         }
 
-        private void FormatCellNumericBwz(int columnIndex, int rowIndex)
+        private void FormatCellBlankWhenZero(int columnIndex, int rowIndex)
         {
             object value = this[columnIndex, rowIndex].Value;
             if (value != null && value.GetType() == typeof(int) && (int)value == 0)

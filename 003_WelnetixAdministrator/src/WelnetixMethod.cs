@@ -166,13 +166,13 @@ namespace Welnetix.Administrator
 
         /// <summary>
         /// Integer division truncates, so 1536 gives "1 KB". Values under 1024 have no unit. Only
-        /// zero with bwz set returns null.
+        /// zero with blankWhenZero set returns null.
         /// </summary>
-        public static string FormatBytes(ulong value, bool bwz = false)
+        public static string FormatBytes(ulong value, bool blankWhenZero = false)
         {
             if (value == 0)
             {
-                if (bwz)
+                if (blankWhenZero)
                 {
                     return null;
                 }
