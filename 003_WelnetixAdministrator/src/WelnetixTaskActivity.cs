@@ -28,8 +28,8 @@ namespace Welnetix.Administrator
         {
             // The accessors swap the delegate with CompareExchange and retry if another thread
             // changed it in between, so concurrent subscribe and unsubscribe calls are not lost.
-            add { EventHandler h_; EventHandler n_; do { h_ = _refreshed; n_ = (EventHandler)Delegate.Combine(h_, value); } while (h_ != System.Threading.Interlocked.CompareExchange(ref _refreshed, n_, h_)); }
-            remove { EventHandler h_; EventHandler n_; do { h_ = _refreshed; n_ = (EventHandler)Delegate.Remove(h_, value); } while (h_ != System.Threading.Interlocked.CompareExchange(ref _refreshed, n_, h_)); }
+            add { EventHandler current; EventHandler updated; do { current = _refreshed; updated = (EventHandler)Delegate.Combine(current, value); } while (current != System.Threading.Interlocked.CompareExchange(ref _refreshed, updated, current)); }
+            remove { EventHandler current; EventHandler updated; do { current = _refreshed; updated = (EventHandler)Delegate.Remove(current, value); } while (current != System.Threading.Interlocked.CompareExchange(ref _refreshed, updated, current)); }
         }
 
         #endregion
@@ -587,10 +587,10 @@ namespace Welnetix.Administrator
                 {
                     if (dgvTarget.GetIntegerValue(targetIndex, row.Index) == sourceId)
                     {
-                        WelnetixDataGridView.RowExpandedEventArgs rea_ = new WelnetixDataGridView.RowExpandedEventArgs();
-                        rea_.Expanded = expanded;
-                        rea_.Row = row;
-                        dgvTarget.ExpandRows(rea_);
+                        WelnetixDataGridView.RowExpandedEventArgs eventArgs = new WelnetixDataGridView.RowExpandedEventArgs();
+                        eventArgs.Expanded = expanded;
+                        eventArgs.Row = row;
+                        dgvTarget.ExpandRows(eventArgs);
                         break;
                     }
                 }
