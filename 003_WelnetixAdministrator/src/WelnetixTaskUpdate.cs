@@ -971,22 +971,22 @@ namespace Welnetix.Administrator
 
 							dbInfo.done = true;
 
-							long dbc = 0, dbk = 0;
+							long dbRowCount = 0, dbKwdCount = 0;
 							foreach( WelnetixTaskUpdateInfo.TableInfo tabInfo in dbInfo.tables )
 							{
 								if( tabInfo.done == false ) dbInfo.done = false;
-								dbc += tabInfo.rowCount;
-								dbk += tabInfo.kwdCount;
+								dbRowCount += tabInfo.rowCount;
+								dbKwdCount += tabInfo.kwdCount;
 							}
-							rowCount += dbc;
-							kwdCount += dbk;
+							rowCount += dbRowCount;
+							kwdCount += dbKwdCount;
 
 							if( dbInfo.done == false ) nodeInfo.done = false;
 
 							if( dbInfo.row != null )
 							{
-								dbInfo.row.Cells[_rowsIndex].Value = WelnetixMethod.FormatNumber( dbc );
-								dbInfo.row.Cells[_keywordsIndex].Value = WelnetixMethod.FormatNumber( dbk );
+								dbInfo.row.Cells[_rowsIndex].Value = WelnetixMethod.FormatNumber( dbRowCount );
+								dbInfo.row.Cells[_keywordsIndex].Value = WelnetixMethod.FormatNumber( dbKwdCount );
 
 								if( dbInfo.done )
 								{
@@ -997,8 +997,8 @@ namespace Welnetix.Administrator
 									}
 									dbInfo.row.Cells[_statusIndex].Value = STATUS_UPDATED;
 									dbInfo.row.Cells[_progressIndex].Value = WelnetixResources.check;
-									dbInfo.rowCount = dbc;
-									dbInfo.kwdCount = dbk;
+									dbInfo.rowCount = dbRowCount;
+									dbInfo.kwdCount = dbKwdCount;
 								}
 							}
 						}
