@@ -112,11 +112,11 @@ namespace Welnetix.Administrator
             this.SuspendLayout();
             // True when the environment is not a grid. In that case the single databaseNode page
             // shows Nodes[0] and the nodes grid is hidden.
-            bool vprocGrid = !_odxDatabase.Environment.IsGrid;
+            bool singleNode = !_odxDatabase.Environment.IsGrid;
 
             dgvNodes.SuspendLayout();
             dgvNodes.Rows.Clear();
-            if (vprocGrid)
+            if (singleNode)
             {
                 // Requires at least one database node.
                 databaseNode.InitializePage(_odxEnvironmentFile, _odxDatabase.Nodes[0]);
@@ -137,12 +137,12 @@ namespace Welnetix.Administrator
             }
             dgvNodes.ResumeLayout();
 
-            databaseNode.Visible = _indexMaintColumn.Visible = vprocGrid;
+            databaseNode.Visible = _indexMaintColumn.Visible = singleNode;
 
             labelName.Visible = tbName.Visible =
             labelControllerIndex.Visible = tbControllerIndex.Visible = buttonControllerBrowse.Visible =
             labelNodes.Visible = dgvNodes.Visible = labelNodeSeparator.Visible =
-                !vprocGrid;
+                !singleNode;
 
             dgvTables.SuspendLayout();
             dgvTables.Rows.Clear();
@@ -318,33 +318,33 @@ namespace Welnetix.Administrator
         /// </summary>
         void AdjustScrollBar()
         {
-            int[] rsrow = { 4, 6, 2 };
+            int[] layoutRows = { 4, 6, 2 };
             DataGridView[] datagrid = { dgvTables, dgvIndexGroups, dgvNodes };
 
             // Only the first two entries are sized when the nodes section is hidden, so row 2
             // keeps the AutoSize set in UpdatePanel.
-            int igrid = labelNodes.Visible ? 3 : 2;
+            int gridCount = labelNodes.Visible ? 3 : 2;
 
             // Every row starts as Percent. The loop below then turns a row to AutoSize when its
             // grid is hidden or already shows all of its rows.
-            for (int i = 0; i < igrid; i++)
-                tlpData.RowStyles[rsrow[i]].SizeType = SizeType.Percent;
+            for (int i = 0; i < gridCount; i++)
+                tlpData.RowStyles[layoutRows[i]].SizeType = SizeType.Percent;
 
-            for (int i = 0; i < igrid; i++)
+            for (int i = 0; i < gridCount; i++)
             {
                 if (!datagrid[i].Visible ||
                     datagrid[i].DisplayedRowCount(false) == datagrid[i].Rows.Count)
                 {
-                    tlpData.RowStyles[rsrow[i]].SizeType = SizeType.AutoSize;
+                    tlpData.RowStyles[layoutRows[i]].SizeType = SizeType.AutoSize;
                     // Once a row collapses to AutoSize, the space it frees may let an earlier
                     // Percent grid show all its rows, so that grid is checked again. For example,
                     // tables at 10 of 12 rows may fit once index groups shrink.
                     for (int j = 0; j < i; j++)
                     {
-                        if (tlpData.RowStyles[rsrow[j]].SizeType == SizeType.Percent &&
+                        if (tlpData.RowStyles[layoutRows[j]].SizeType == SizeType.Percent &&
                             datagrid[j].DisplayedRowCount(false) == datagrid[j].Rows.Count)
                         {
-                            tlpData.RowStyles[rsrow[j]].SizeType = SizeType.AutoSize;
+                            tlpData.RowStyles[layoutRows[j]].SizeType = SizeType.AutoSize;
                         }
                     }
                 }
