@@ -1087,14 +1087,14 @@ namespace Welnetix.Administrator
                 _cancelled = false;
                 // Database and table names are quoted inside single quotes, so embedded quotes are
                 // doubled. For example, O'NEIL becomes O''NEIL.
-                string doitCmd = string.Format("$helper with recommend,recommend_sample=10000,recommend_existing=ignore,recommend_tablelist='{0}.{1}'", 
+                string recommendSql = string.Format("$helper with recommend,recommend_sample=10000,recommend_existing=ignore,recommend_tablelist='{0}.{1}'", 
                     EscapeQuotes(_odxTable.Database.Name), EscapeQuotes(_odxTable.Name));
                 // The current environment is saved to a temporary file so the server works from
                 // the edited, unsaved definition. The file is dropped in the finally block.
                 tempFileName = _odxEnvironmentFile.SaveToTempFile();
                 using (OdbcConnection odbcConnection = _odxEnvironmentFile.OdxConnection.GetOdbcConnection(null, tempFileName))
                 {
-                    using (OdbcCommand odbcCommand = new OdbcCommand(doitCmd, odbcConnection))
+                    using (OdbcCommand odbcCommand = new OdbcCommand(recommendSql, odbcConnection))
                     {
                         // The command is kept in a field so CancelRecommend, called from the UI
                         // thread, can cancel it while ExecuteReader is blocked.
@@ -1102,15 +1102,15 @@ namespace Welnetix.Administrator
                         // A value of 0 removes the ODBC command timeout, so the recommendation can
                         // run as long as it needs.
                         odbcCommand.CommandTimeout = 0;
-                        OdxEnvironment recDsn = new OdxEnvironment();
-                        recDsn.Initialize(odbcCommand.ExecuteReader());
+                        OdxEnvironment recEnvironment = new OdxEnvironment();
+                        recEnvironment.Initialize(odbcCommand.ExecuteReader());
                         // A cancel can arrive after the reader has already returned. Throwing here
                         // makes RunWorkerCompleted report it through its Error argument.
                         if (_cancelled)
                             throw new Exception("Cancelled");
 
                         OdxTable recTable = null;
-                        foreach (OdxDatabase db in recDsn.Databases)
+                        foreach (OdxDatabase db in recEnvironment.Databases)
                         {
                             if (db.Name == _odxTable.Database.Name)
                             {
@@ -1664,34 +1664,34 @@ namespace Welnetix.Administrator
 
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            using (OpenFileDialog opd = new OpenFileDialog())
+            using (OpenFileDialog openDialog = new OpenFileDialog())
             {
-                opd.Title = "Browse Data File";
-                opd.CheckFileExists = true;
-                opd.Multiselect = true;
-                opd.Filter = "All Files (*.*)|*.*";
-                opd.AddExtension = false;
-                opd.DefaultExt = null;
-                opd.ShowHelp = true;
+                openDialog.Title = "Browse Data File";
+                openDialog.CheckFileExists = true;
+                openDialog.Multiselect = true;
+                openDialog.Filter = "All Files (*.*)|*.*";
+                openDialog.AddExtension = false;
+                openDialog.DefaultExt = null;
+                openDialog.ShowHelp = true;
                 // The dialog opens in the folder of the first listed file. A file name is
                 // preselected only when exactly one file is listed.
                 if (!string.IsNullOrWhiteSpace(tbPhysical.Text))
                 {
                     string[] files = tbPhysical.Text.Split(',');
                     FileInfo fi = new FileInfo(_odxEnvironmentFile.FormatFilename(files[0], false));
-                    opd.InitialDirectory = fi.DirectoryName;
+                    openDialog.InitialDirectory = fi.DirectoryName;
                     if (files.Length == 1)
                     {
-                        opd.FileName = fi.Name;
-                        opd.ValidateNames = true;
+                        openDialog.FileName = fi.Name;
+                        openDialog.ValidateNames = true;
                     }
                 }
-                if (opd.ShowDialog() == DialogResult.OK)
+                if (openDialog.ShowDialog() == DialogResult.OK)
                 {
                     StringBuilder sb = new StringBuilder();
                     // The selected files are joined with commas. The final comma is removed by
                     // shortening the builder by one. An OK result always has at least one file.
-                    foreach (string file in opd.FileNames)
+                    foreach (string file in openDialog.FileNames)
                     {
                         sb.Append(_odxEnvironmentFile.FormatFilename(file, cbRelative.Checked));
                         sb.Append(',');
