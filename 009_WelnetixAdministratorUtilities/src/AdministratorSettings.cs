@@ -270,11 +270,11 @@ namespace Welnetix.Administrator.Utilities
                             environments.Add(environment);
                             // A plain TreeNode keeps only its name. File name and port come only
                             // from an AdministratorTreeNode.
-                            AdministratorTreeNode anode = file as AdministratorTreeNode;
-                            if (anode != null)
+                            AdministratorTreeNode adminNode = file as AdministratorTreeNode;
+                            if (adminNode != null)
                             {
-                                environment.Location = anode.GetFileName();
-                                environment.Port = anode.GetPortNumber();
+                                environment.Location = adminNode.GetFileName();
+                                environment.Port = adminNode.GetPortNumber();
                             }
                         }
                         // An environment group cannot also be a configuration group, so the second
@@ -288,10 +288,10 @@ namespace Welnetix.Administrator.Utilities
                             File configuration = new File();
                             configuration.Name = file.Text;
                             configurations.Add(configuration);
-                            AdministratorTreeNode anode = file as AdministratorTreeNode;
-                            if (anode != null)
+                            AdministratorTreeNode adminNode = file as AdministratorTreeNode;
+                            if (adminNode != null)
                             {
-                                configuration.Location = anode.GetFileName();
+                                configuration.Location = adminNode.GetFileName();
                             }
                         }
                     }
