@@ -738,48 +738,48 @@ namespace Welnetix.Administrator.Panels
         /// </summary>
         private String FormatCreateSql(String createSql)
         {
-            Char[] charr = createSql.ToCharArray();
-            Int32 i = charr.Length - 1;
+            Char[] chars = createSql.ToCharArray();
+            Int32 i = chars.Length - 1;
             Char ch;
 
-            if (charr[i] == ';')
+            if (chars[i] == ';')
                 i--;
-            while ((i >= 0) && (charr[i] == ' '))
+            while ((i >= 0) && (chars[i] == ' '))
                 i--;
 
             // Examine if delimited by '"' or "'".
-            if (charr[i] == '"')
+            if (chars[i] == '"')
                 ch = '"';
-            else if (charr[i] == '\'')
+            else if (chars[i] == '\'')
                 ch = '\'';
             else
                 ch = ' ';
             i--;
 
             // Trim the storage name.
-            while ((i >= 0) && (charr[i] != ch))
+            while ((i >= 0) && (chars[i] != ch))
                 i--;
 
             // After delimiter, remove 'IN'.
             if (i > 0)
                 i--;
-            while ((i >= 0) && (charr[i] == ' '))
+            while ((i >= 0) && (chars[i] == ' '))
                 i--;
-            // charr[i - 1] is read with no check that i is at least 1, so this test assumes at
+            // chars[i - 1] is read with no check that i is at least 1, so this test assumes at
             // least two characters remain before this point.
-            if (((charr[i - 1] == 'I') && (charr[i] == 'N')))
+            if (((chars[i - 1] == 'I') && (chars[i] == 'N')))
                 i -= 2;
             else            // No "IN" exist.
             {
-                i = charr.Length;
-                if (charr[i - 1] == ';')
+                i = chars.Length;
+                if (chars[i - 1] == ';')
                     i--;
             }
 
-            // new String(charr, 0, i) drops the character at index i as well. On the IN path that
+            // new String(chars, 0, i) drops the character at index i as well. On the IN path that
             // character is the space in front of "IN". On the no-IN path i is the length less a
             // final ';', so the whole statement is kept.
-            return String.Format("{0} IN \"{1}\";", new String(charr, 0, i), "$TEMPFILE$");
+            return String.Format("{0} IN \"{1}\";", new String(chars, 0, i), "$TEMPFILE$");
         }
 
         /// <summary>
@@ -824,33 +824,33 @@ namespace Welnetix.Administrator.Panels
         /// exactly once, before the first empty or unrecognised field. Example: "Column, Datatype"
         /// gives name 0 and datatype 1.
         /// </summary>
-        private Boolean ColumnHeaderExist(String buffer, out Int32 name, out Int32 datatype)
+        private Boolean ColumnHeaderExist(String buffer, out Int32 nameIndex, out Int32 datatypeIndex)
         {
             Boolean columnExist = false;
             String[] strArray = buffer.Trim().ToUpper().Split(new Char[] { ',', '\t' });
 
-            name = datatype = -1;
+            nameIndex = datatypeIndex = -1;
             Int32 index = 0;
             foreach (String str in strArray)
             {
-                String str1 = str.Trim(' ', '"', '\'');
-                if (String.IsNullOrEmpty(str1))
+                String field = str.Trim(' ', '"', '\'');
+                if (String.IsNullOrEmpty(field))
                     break;
-                else if (str1 == "COLUMN")
+                else if (field == "COLUMN")
                 {
-                    if (name != -1)
+                    if (nameIndex != -1)
                         break;
-                    name = index;
+                    nameIndex = index;
                 }
-                else if (str1 == "DATATYPE")
+                else if (field == "DATATYPE")
                 {
-                    if (datatype != -1)
+                    if (datatypeIndex != -1)
                         break;
-                    datatype = index;
+                    datatypeIndex = index;
                 }
                 else
                     break;
-                columnExist = ((name != -1) && (datatype != -1));
+                columnExist = ((nameIndex != -1) && (datatypeIndex != -1));
 
                 index++;
             }
@@ -870,23 +870,23 @@ namespace Welnetix.Administrator.Panels
 
             for (Int32 i = 1; i < lines.Length; i++)
             {
-                String name = lines[i];
+                String line = lines[i];
                 String columnName = String.Empty, datatype = String.Empty;
                 Int32 j = 0;
 
-                foreach (String str in name.Trim().ToUpper().Split(new Char[] { ',', '\t' }))
+                foreach (String str in line.Trim().ToUpper().Split(new Char[] { ',', '\t' }))
                 {
                     if (j > 1)
                         break;
 
-                    String str1 = str.Trim(' ', '"', '\'');
-                    if (String.IsNullOrEmpty(str1))
+                    String field = str.Trim(' ', '"', '\'');
+                    if (String.IsNullOrEmpty(field))
                         break;
 
                     if (j == namePos)
-                        columnName = str1;
+                        columnName = field;
                     else if (j == datatypePos)
-                        datatype = str1;
+                        datatype = field;
 
                     j++;
                 }
