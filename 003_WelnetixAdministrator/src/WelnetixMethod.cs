@@ -147,21 +147,21 @@ namespace Welnetix.Administrator
             {
                 return string.Format("{0:N0}", value);
             }
-            string tmp;
-            string num;
+            string amount;
+            string unit;
             if (value < 1000000000)
             {
-                tmp = string.Format("{0:N1}", value / 1000000.0f);
-                num = "million";
+                amount = string.Format("{0:N1}", value / 1000000.0f);
+                unit = "million";
             }
             else
             {
-                tmp = string.Format("{0:N1}", value / 1000000000.0f);
-                num = "billion";
+                amount = string.Format("{0:N1}", value / 1000000000.0f);
+                unit = "billion";
             }
-            tmp = tmp.TrimEnd('0');
-            tmp = tmp.TrimEnd('.');
-            return string.Format("{0} {1}", tmp, num);
+            amount = amount.TrimEnd('0');
+            amount = amount.TrimEnd('.');
+            return string.Format("{0} {1}", amount, unit);
         }
 
         /// <summary>
