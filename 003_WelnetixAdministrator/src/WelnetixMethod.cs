@@ -95,7 +95,7 @@ namespace Welnetix.Administrator
         {
             if (longFormat)
             {
-                TimeSpan span = new TimeSpan((long)(value * 10000000));
+                TimeSpan span = new TimeSpan((long)(value * TimeSpan.TicksPerSecond));
                 StringBuilder sb = new StringBuilder();
 
                 if (span.Days == 1)
@@ -133,7 +133,7 @@ namespace Welnetix.Administrator
                 return sb.ToString();
             }
 
-            return FormatTime(new TimeSpan((long)(value * 10000000)));
+            return FormatTime(new TimeSpan((long)(value * TimeSpan.TicksPerSecond)));
         }
 
         /// <summary>
