@@ -94,7 +94,7 @@ namespace Welnetix.Administrator
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public bool HilitSelection { set { _hilit = value; } }
+        public bool HighlightOnHover { set { _hilit = value; } }
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool HideSelection { set { _hide = value; } }
@@ -106,7 +106,7 @@ namespace Welnetix.Administrator
         public int MaximumRow { set { _maximumRow = value; } }
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public List<DataGridViewRow> HilitRows
+        public List<DataGridViewRow> HighlightedRows
         {
             get { return _hilitRows ?? (_hilitRows = new List<DataGridViewRow>()); }
         }
@@ -1504,7 +1504,7 @@ namespace Welnetix.Administrator
             if (_inside)
             {
                 _inside = false;
-                Hilit();
+                ClearHoverHighlight();
             }
         }
 
@@ -1516,7 +1516,7 @@ namespace Welnetix.Administrator
             if (_inside)
             {
                 // A row index of -1 from HitTest, over headers or empty space, removes the hover.
-                Hilit(HitTest(e.X, e.Y).RowIndex);
+                SetHoverHighlight(HitTest(e.X, e.Y).RowIndex);
             }
 
             // A drag starts only once the left button has left the drag-size box around the press
@@ -1617,7 +1617,7 @@ namespace Welnetix.Administrator
             // not hide the selection.
             if (_hilitRow != null && DefaultCellStyle.SelectionForeColor == SystemColors.HighlightText)
             {
-                Hilit();
+                ClearHoverHighlight();
             }
         }
 
@@ -1675,7 +1675,7 @@ namespace Welnetix.Administrator
             }
         }
 
-        private void Hilit()
+        private void ClearHoverHighlight()
         {
             if (_hilitRow != null)
             {
@@ -1705,20 +1705,20 @@ namespace Welnetix.Administrator
 
                 _hilitRow = null;
             }
-        }   // Hilit (removes hilit)
+        }   // ClearHoverHighlight
 
 
-        private void Hilit(int rowIndex)
+        private void SetHoverHighlight(int rowIndex)
         {
             if (rowIndex < 0)
             {
-                Hilit();
+                ClearHoverHighlight();
                 return;
             }
 
             if (_hilitRow == null || _hilitRow.Index != rowIndex)
             {
-                Hilit();
+                ClearHoverHighlight();
 
                 DataGridViewRow row = Rows[rowIndex];
                 // When selection colours have been switched to the highlight colours, a selected
@@ -1744,7 +1744,7 @@ namespace Welnetix.Administrator
                     }
                 }
             }
-        }   // Hilit with rowIndex (adds hilit)
+        }   // SetHoverHighlight
 
         #endregion
 
