@@ -217,8 +217,8 @@ namespace Welnetix.Administrator
 		{
 			foreach (DataGridViewRow row in Rows)
 			{
-				RowData existingOdxColumn = row.Tag as RowData;
-				if (existingOdxColumn != null && existingOdxColumn.OdxColumn.Name == odxColumn.Name)
+				RowData existingRowData = row.Tag as RowData;
+				if (existingRowData != null && existingRowData.OdxColumn.Name == odxColumn.Name)
 				{
 					DisplayColumnRow(row, odxColumn, true);
 					break;
@@ -234,26 +234,26 @@ namespace Welnetix.Administrator
 		{
 			foreach (DataGridViewRow row in Rows)
 			{
-				RowData odxColumn = row.Tag as RowData;
-				if (odxColumn != null)
+				RowData rowData = row.Tag as RowData;
+				if (rowData != null)
 				{
-					if (odxColumn.Datatype.Changed)
+					if (rowData.Datatype.Changed)
 					{
-						odxColumn.OdxColumn.Datatype.SetDatatype(new OdxColumnDatatype(odxColumn.Datatype.Value));
+						rowData.OdxColumn.Datatype.SetDatatype(new OdxColumnDatatype(rowData.Datatype.Value));
 					}
-					if (odxColumn.Usage.Changed)
+					if (rowData.Usage.Changed)
 					{
-						odxColumn.OdxColumn.Usage = odxColumn.Usage.Value;
+						rowData.OdxColumn.Usage = rowData.Usage.Value;
 					}
-					if (odxColumn.IndexType.Changed)
+					if (rowData.IndexType.Changed)
 					{
-						odxColumn.OdxColumn.ChangeIndexType(odxColumn.IndexType.Value);
+						rowData.OdxColumn.ChangeIndexType(rowData.IndexType.Value);
 					}
 					// Options are restored only while the column still has an index, because
 					// restoring the index type above may have removed it.
-					if (odxColumn.OdxColumn.Index != null && odxColumn.IndexOptionsChanged)
+					if (rowData.OdxColumn.Index != null && rowData.IndexOptionsChanged)
 					{
-						odxColumn.OdxColumn.Index.Options = odxColumn.IndexOptions;
+						rowData.OdxColumn.Index.Options = rowData.IndexOptions;
 					}
 				}
 			}
@@ -272,10 +272,10 @@ namespace Welnetix.Administrator
 				// Cast assumes every Choice cell holds a bool. DisplayColumnRow always sets true.
 				if ((bool) row.Cells[COLUMN_CHOICE].Value)
 				{
-					RowData odxColumn = row.Tag as RowData;
-					if (odxColumn != null)
+					RowData rowData = row.Tag as RowData;
+					if (rowData != null)
 					{
-						_odxTable.Columns[columnCount++] = odxColumn.OdxColumn;
+						_odxTable.Columns[columnCount++] = rowData.OdxColumn;
 					}
 				}
 			}
@@ -292,8 +292,8 @@ namespace Welnetix.Administrator
 
 		public OdxColumn GetOdxColumn(int rowIndex)
 		{
-			RowData odxColumn = Rows[rowIndex].Tag as RowData;
-			return odxColumn != null ? odxColumn.OdxColumn : null;
+			RowData rowData = Rows[rowIndex].Tag as RowData;
+			return rowData != null ? rowData.OdxColumn : null;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -387,14 +387,14 @@ namespace Welnetix.Administrator
 			if (DatatypeChanged != null && e.RowIndex >= 0 && e.ColumnIndex == COLUMN_DATATYPE)
 			{
 				DataGridViewRow row = Rows[e.RowIndex];
-				RowData odxColumn = row.Tag as RowData;
-				if (odxColumn == null)
+				RowData rowData = row.Tag as RowData;
+				if (rowData == null)
 				{
 					return;
 				}
 
 				WelnetixDatatype dropDownDatatype = new WelnetixDatatype();
-				dropDownDatatype.Initialize(odxColumn.OdxColumn);
+				dropDownDatatype.Initialize(rowData.OdxColumn);
 				dropDownDatatype.ValueChanged += (s, a) =>
 				                                 	{
 				                                 		OdxColumnDatatype newDatatype = new OdxColumnDatatype(dropDownDatatype.Text);
@@ -404,19 +404,19 @@ namespace Welnetix.Administrator
 														if (newDatatype.Type == OdxColumnDatatypeType.NONE)
 				                                 		{
 															// not a valid value, take it back
-				                                 			dropDownDatatype.Text = odxColumn.OdxColumn.Datatype.ToString();
+				                                 			dropDownDatatype.Text = rowData.OdxColumn.Datatype.ToString();
 															return;
 				                                 		}
 
 				                                 		// Only a change in type or length counts; equal
 				                                 		// values do not set Changed or raise
 				                                 		// DatatypeChanged.
-				                                 		if (newDatatype.Type != odxColumn.OdxColumn.Datatype.Type || newDatatype.Length != odxColumn.OdxColumn.Datatype.Length)
+				                                 		if (newDatatype.Type != rowData.OdxColumn.Datatype.Type || newDatatype.Length != rowData.OdxColumn.Datatype.Length)
 				                                 		{
-				                                 			odxColumn.OdxColumn.Datatype.SetDatatype(newDatatype);
-				                                 			dropDownDatatype.Text = odxColumn.OdxColumn.Datatype.ToString();
-				                                 			row.Cells[COLUMN_DATATYPE].Value = odxColumn.OdxColumn.Datatype.ToString();
-				                                 			odxColumn.Datatype.Changed = true;
+				                                 			rowData.OdxColumn.Datatype.SetDatatype(newDatatype);
+				                                 			dropDownDatatype.Text = rowData.OdxColumn.Datatype.ToString();
+				                                 			row.Cells[COLUMN_DATATYPE].Value = rowData.OdxColumn.Datatype.ToString();
+				                                 			rowData.Datatype.Changed = true;
 															DatatypeChanged(this, EventArgs.Empty);
 														}
 														EndEdit();
@@ -441,14 +441,14 @@ namespace Welnetix.Administrator
 					if (ColumnDeleted == null)
 						return;
 					DataGridViewRow row = Rows[e.RowIndex];
-					RowData odxColumn = row.Tag as RowData;
-					if (odxColumn == null)
+					RowData rowData = row.Tag as RowData;
+					if (rowData == null)
 						return;
 					try
 					{
 						// Throws when other objects still reference the column. Its message is
 						// shown and the delete is cancelled.
-						odxColumn.OdxColumn.CheckReferences();
+						rowData.OdxColumn.CheckReferences();
 					}
 					catch (Exception ex)
 					{
@@ -456,11 +456,11 @@ namespace Welnetix.Administrator
 						return;
 					}
 
-					if (WelnetixMessageBox.ConfirmDelete(odxColumn.OdxColumn.Name))
+					if (WelnetixMessageBox.ConfirmDelete(rowData.OdxColumn.Name))
 					{
 						// The table is updated before the row is removed, so both stay in step
 						// before listeners run.
-						_odxTable.DeleteColumn(odxColumn.OdxColumn);
+						_odxTable.DeleteColumn(rowData.OdxColumn);
 						Rows.RemoveAt(row.Index);
 						AdjustHeight(0);
 						ColumnDeleted(this, EventArgs.Empty);
@@ -526,17 +526,17 @@ namespace Welnetix.Administrator
 			if (NameChanged == null)
 				return;
 			DataGridViewRow row = Rows[e.RowIndex];
-			RowData odxColumn = row.Tag as RowData;
-			if (odxColumn == null)
+			RowData rowData = row.Tag as RowData;
+			if (rowData == null)
 				return;
 			WelnetixPageColumn page = new WelnetixPageColumn();
 
 			page.DataChanged += (s, a) =>
 			                    {
 									NameChanged(this, e);
-			                    	DisplayColumnRow(row, odxColumn.OdxColumn, true);
+			                    	DisplayColumnRow(row, rowData.OdxColumn, true);
 			                    };
-			page.InitializePage(_odxEnvironmentFile, odxColumn.OdxColumn);
+			page.InitializePage(_odxEnvironmentFile, rowData.OdxColumn);
 			page.Show(row.Cells[COLUMN_NAME]);
 		}
 
@@ -548,15 +548,15 @@ namespace Welnetix.Administrator
 			if (indexType == null)
 				return;
 
-			RowData odxColumn = CurrentRow.Tag as RowData;
-			if (odxColumn == null)
+			RowData rowData = CurrentRow.Tag as RowData;
+			if (rowData == null)
 				return;
 
-			odxColumn.IndexType.Changed = true;
+			rowData.IndexType.Changed = true;
 			// The NONE label maps to an empty type name. Changing the type may add or remove the
 			// index, so the row is redrawn to refresh the options cell.
-			odxColumn.OdxColumn.ChangeIndexType(indexType.Text == "NONE" ? "" : indexType.Text);	// create or delete indexes as appropriate for new type
-			DisplayColumnRow(CurrentRow, odxColumn.OdxColumn, true);
+			rowData.OdxColumn.ChangeIndexType(indexType.Text == "NONE" ? "" : indexType.Text);	// create or delete indexes as appropriate for new type
+			DisplayColumnRow(CurrentRow, rowData.OdxColumn, true);
 			IndexTypeChanged(sender, e);
 		}
 
@@ -564,11 +564,11 @@ namespace Welnetix.Administrator
 		{
 			if (CurrentRow == null)
 				return;
-			RowData odxColumn = CurrentRow.Tag as RowData;
-			if (odxColumn == null)
+			RowData rowData = CurrentRow.Tag as RowData;
+			if (rowData == null)
 				return;
 
-			odxColumn.IndexOptionsChanged = true;
+			rowData.IndexOptionsChanged = true;
 			IndexOptionsChanged(sender, e);
 		}
 
@@ -580,15 +580,15 @@ namespace Welnetix.Administrator
 			if (usageType == null)
 				return;
 
-			RowData odxColumn = CurrentRow.Tag as RowData;
-			if (odxColumn == null)
+			RowData rowData = CurrentRow.Tag as RowData;
+			if (rowData == null)
 				return;
 
 			// Selecting the usage already in place does not mark the row as changed.
-			if (odxColumn.OdxColumn.Usage != usageType.Text)
+			if (rowData.OdxColumn.Usage != usageType.Text)
 			{
-				odxColumn.Usage.Changed = true;
-				odxColumn.OdxColumn.Usage = usageType.Text;
+				rowData.Usage.Changed = true;
+				rowData.OdxColumn.Usage = usageType.Text;
 				UsageChanged(this, EventArgs.Empty);
 			}
 		}
