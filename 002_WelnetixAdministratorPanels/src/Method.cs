@@ -19,10 +19,10 @@ namespace Welnetix.Administrator.Panels
         {
             // Messages starting with "ERROR [U" lose their first 14 characters, and every result
             // gets an "Error: " prefix.
-            string exstr = ex.Message;
-            if (exstr.StartsWith("ERROR [U"))
-                exstr = exstr.Substring(14);
-            return String.Format("Error: {0}", exstr);
+            string message = ex.Message;
+            if (message.StartsWith("ERROR [U"))
+                message = message.Substring(14);
+            return String.Format("Error: {0}", message);
         }
 
         /// <summary>Returns a nicely formatted time in v:m:s format</summary>
@@ -132,23 +132,23 @@ namespace Welnetix.Administrator.Panels
             if (value < 1000000)
                 return String.Format("{0:N0}", value);
 
-            string fnum, funit;
+            string amount, unit;
             if (value < 1000000000)
             {
                 // 2,500,000 gives "2.5 million".
-                fnum = String.Format("{0:N1}", (float)value / 1000000);
-                funit = "million";
+                amount = String.Format("{0:N1}", (float)value / 1000000);
+                unit = "million";
             }
             else
             {
-                fnum = String.Format("{0:N1}", (float)value / 1000000000);
-                funit = "billion";
+                amount = String.Format("{0:N1}", (float)value / 1000000000);
+                unit = "billion";
             }
             // Trailing zeros and then the dot are trimmed, so 3,000,000 becomes "3.0", then "3",
             // then "3 million".
-            string str = fnum.TrimEnd(new char[] { '0' });
-            fnum = str.TrimEnd(new char[] { '.' });
-            return String.Format("{0} {1}", fnum, funit);
+            string str = amount.TrimEnd(new char[] { '0' });
+            amount = str.TrimEnd(new char[] { '.' });
+            return String.Format("{0} {1}", amount, unit);
         }
 
         /// <summary>
