@@ -1273,8 +1273,8 @@ namespace Welnetix.Administrator.Panels
                     }
                 }
             }
-            bool qdxIndexes = _updateInfo.task.Contains("INDEXES");
-			bool qdxDelimitedIndex = _updateInfo.task.Contains("DELIMITED");
+            bool isIndexTask = _updateInfo.task.Contains("INDEXES");
+			bool isDelimitedTask = _updateInfo.task.Contains("DELIMITED");
 			foreach (WelnetixUpdateInfoNode infoNode in _updateInfo.nodes)
 			{
 				foreach (WelnetixUpdateInfoDatabase infoDatabase in infoNode.databases)
@@ -1295,7 +1295,7 @@ namespace Welnetix.Administrator.Panels
 							{
 								infoTable.row.Cells[_statusIndex].Value = "Error";
 							}
-							else if (qdxIndexes)
+							else if (isIndexTask)
 							{
 								OdxTable odxTable = infoTable.row.Tag as OdxTable;
 								if (odxTable != null && odxTable.Indexes.Length == 0)
@@ -1307,7 +1307,7 @@ namespace Welnetix.Administrator.Panels
 									infoTable.row.Cells[_statusIndex].Value = "Unknown";
 								}
 							}
-							else if (qdxDelimitedIndex)
+							else if (isDelimitedTask)
 							{
 								infoTable.row.Cells[_statusIndex].Value = "No delimited files";
 							}
