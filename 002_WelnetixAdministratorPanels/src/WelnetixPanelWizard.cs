@@ -291,8 +291,8 @@ namespace Welnetix.Administrator.Panels
             foreach (TableInfo info in _tableInfo)
             {
                 OdxTableNode node = info.Table.Nodes[0];
-                int rrow = dgvTables.Rows.Add(new object[] { true, info.Table.Name, node.Rows, node.Physical });
-                DataGridViewRow row = dgvTables.Rows[rrow];
+                int rowIndex = dgvTables.Rows.Add(new object[] { true, info.Table.Name, node.Rows, node.Physical });
+                DataGridViewRow row = dgvTables.Rows[rowIndex];
                 row.Tag = info;
                 row.DefaultCellStyle.Font = null;
             }
@@ -391,8 +391,8 @@ namespace Welnetix.Administrator.Panels
             foreach (TableInfo info in _tableInfo)
             {
                 OdxTableNode node = info.Table.Nodes[0];
-                int rrow = dgvTables.Rows.Add(new object[] { info.Index, info.Table.Name, node.Rows, info.IndexType });
-                DataGridViewRow row = dgvTables.Rows[rrow];
+                int rowIndex = dgvTables.Rows.Add(new object[] { info.Index, info.Table.Name, node.Rows, info.IndexType });
+                DataGridViewRow row = dgvTables.Rows[rowIndex];
                 row.Tag = info;
             }
             dgvTables.UpdateChoiceHeaderUI();
@@ -472,8 +472,8 @@ namespace Welnetix.Administrator.Panels
             foreach (TableInfo info in _tableInfo)
             {
                 OdxTableNode node = info.Table.Nodes[0];
-                int rrow = dgvTables.Rows.Add(new object[] { true, info.Table.Name, null, null, node.Rows });
-                DataGridViewRow row = dgvTables.Rows[rrow];
+                int rowIndex = dgvTables.Rows.Add(new object[] { true, info.Table.Name, null, null, node.Rows });
+                DataGridViewRow row = dgvTables.Rows[rowIndex];
                 // The tag here is the OdxTable itself, not a TableInfo, because the build step
                 // reads tags as OdxTable.
                 row.Tag = info.Table;
@@ -776,8 +776,8 @@ namespace Welnetix.Administrator.Panels
                             dgvTables.AddChoiceColumn();
                             foreach (OdxTable table in _wizTable.Tables)
                             {
-                                int rrow = dgvTables.Rows.Add(new object[] { true });
-                                dgvTables.Rows[rrow].Tag = new TableInfo(table);
+                                int rowIndex = dgvTables.Rows.Add(new object[] { true });
+                                dgvTables.Rows[rowIndex].Tag = new TableInfo(table);
                             }
                             UpdateFileTableDesignUI(false);
                             UpdateRelationalTableDesignUI(true);
