@@ -120,13 +120,13 @@ namespace Welnetix.Administrator
       {
         bool prejoin = false;
         foreach (DataGridViewRow row in Rows)
-          if (row.Cells[6].Value != null && (bool)row.Cells[6].Value)
+          if (row.Cells[COLUMN_PREJOIN].Value != null && (bool)row.Cells[COLUMN_PREJOIN].Value)
           {
             prejoin = true;
             break;
           }
         if (prejoin == false)
-          Columns[6].Visible = false;
+          Columns[COLUMN_PREJOIN].Visible = false;
       }
 
       AdjustDeleteColumn();
@@ -207,7 +207,7 @@ namespace Welnetix.Administrator
           };
 
           pcon.InitializePage(constr, _odxEnvironmentFile);
-          pcon.Show(row.Cells[1]);
+          pcon.Show(row.Cells[COLUMN_NAME]);
         }
         else if (e.ColumnIndex == COLUMN_DELETE)
         {
@@ -282,7 +282,7 @@ namespace Welnetix.Administrator
     private void DisplayConstraintRow(DataGridViewRow row, OdxConstraint constr)
     {
       // A new or refreshed row always starts chosen in the choice column.
-      row.Cells[0].Value = true;
+      row.Cells[COLUMN_CHOICE].Value = true;
       row.Cells[COLUMN_NAME].Value = constr.Name;
       row.Cells[COLUMN_TYPE].Value = constr.Type;
       row.Cells[COLUMN_COLUMNS].Value = constr.ColumnNames;
