@@ -322,17 +322,17 @@ namespace Welnetix.Administrator
 			if (visible)
 			{
                 labelHelp.Text = "Step 3: Choose which tables to include in the environment.";
-				ExpandRowLayout(4, true);
+				ExpandRowLayout(INDEX_TABLELIST, true);
 				// The grid first gets the expanded row. If every row then fits, the layout shrinks
 				// back to the grid's own height and the extra space is dropped.
 				if (dgvTables.DisplayedRowCount(false) == dgvTables.VisibleRowCount)
 				{
-					ExpandRowLayout(4, false);
+					ExpandRowLayout(INDEX_TABLELIST, false);
 					dgvTables.AdjustHeight();
 				}
 			}
 			else
-				ExpandRowLayout(4, false);
+				ExpandRowLayout(INDEX_TABLELIST, false);
         }
 
 		private void UpdateFileTableDesignUI(bool visible)
@@ -342,7 +342,7 @@ namespace Welnetix.Administrator
 			{
 				dgvTables.Visible = false;
 				buttonRecommend.Visible = labelRecommend.Visible = false;
-				ExpandRowLayout(4, false);
+				ExpandRowLayout(INDEX_TABLELIST, false);
 
 				labelHelp.Text = "Step 3: Add the table to include in the environment";
                 _wizTables.Focus();
@@ -439,7 +439,7 @@ namespace Welnetix.Administrator
 
 			if (dgvTables.DisplayedRowCount(false) == dgvTables.VisibleRowCount)
 			{
-				ExpandRowLayout(4, false);
+				ExpandRowLayout(INDEX_TABLELIST, false);
 				dgvTables.AdjustHeight();
 			}
 
@@ -545,7 +545,7 @@ namespace Welnetix.Administrator
 			}
 
 			// The row expands only when some rows would otherwise be hidden.
-			ExpandRowLayout(4, dgvTables.DisplayedRowCount(false) != dgvTables.VisibleRowCount);
+			ExpandRowLayout(INDEX_TABLELIST, dgvTables.DisplayedRowCount(false) != dgvTables.VisibleRowCount);
 			buttonRecommend.Focus();
 		}
 
@@ -565,7 +565,7 @@ namespace Welnetix.Administrator
 			dgvTables.Visible = labelStatus.Visible =
 			buttonCancel.Visible = buttonBack.Visible = buttonNext.Visible = false;
 			tlpFinish.Visible = buttonFinish.Visible = true;
-			ExpandRowLayout(4, false);
+			ExpandRowLayout(INDEX_TABLELIST, false);
 
 			// On the finish page the recommend label and button move into row 1 of the button
 			// strip. The maintenance UI moves them back into the table area.
