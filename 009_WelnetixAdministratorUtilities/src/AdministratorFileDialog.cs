@@ -187,7 +187,7 @@ namespace Welnetix.Administrator.Utilities
 			_directory = directory;
 			_hostName = hostName;
 			// Opening always starts from this port; the user can change it before OK.
-			_port = 7555;
+			_port = WelnetixConnection.DEFAULT_ADMIN_PORT;
 			this.Text = "Open " + this.Title;
 			this.PopulateComboBoxHost();
 			this.comboBoxHost.Text = _hostName;
