@@ -619,9 +619,9 @@ namespace Welnetix.Administrator
                         // indent 1 afterwards, so the root shows as having children; only the row
                         // just before is checked, which works because the query orders node rows
                         // right after their root.
-                        if (indent == 2 && dataTable.Rows.Count > 1 && (int) dataTable.Rows[dataTable.Rows.Count - 2][(int) CONN_INDENT] == 0)
+                        if (indent == 2 && dataTable.Rows.Count > 1 && (int) dataTable.Rows[dataTable.Rows.Count - 2][CONN_INDENT] == 0)
                         {
-                            dataTable.Rows[dataTable.Rows.Count - 2][(int) CONN_INDENT] = 1;
+                            dataTable.Rows[dataTable.Rows.Count - 2][CONN_INDENT] = 1;
                         }
                     }
                 }
@@ -819,9 +819,9 @@ namespace Welnetix.Administrator
 
                             // Same as for connections: a node row right after a root row turns
                             // that root's indent to 1 to mark it as a parent.
-                            if (indent != 0 && dataTable.Rows.Count > 1 && (int)dataTable.Rows[dataTable.Rows.Count - 2][(int)STMT_INDENT] == 0)
+                            if (indent != 0 && dataTable.Rows.Count > 1 && (int)dataTable.Rows[dataTable.Rows.Count - 2][STMT_INDENT] == 0)
                             {
-                                dataTable.Rows[dataTable.Rows.Count - 2][(int)STMT_INDENT] = 1;
+                                dataTable.Rows[dataTable.Rows.Count - 2][STMT_INDENT] = 1;
                             }
                         }
                     }
