@@ -190,11 +190,11 @@ namespace Welnetix.Administrator.Utilities
 
             foreach (TreeNode node in this.Nodes)
             {
-                AdministratorTreeNode node1 = node as AdministratorTreeNode;
+                AdministratorTreeNode adminNode = node as AdministratorTreeNode;
 
-                if (node1 != null)
+                if (adminNode != null)
                 {
-                    node1.CheckBuildProgress(list);
+                    adminNode.CheckBuildProgress(list);
                 }
             }
         }
@@ -208,11 +208,11 @@ namespace Welnetix.Administrator.Utilities
         {
             foreach (TreeNode node in nodes)
             {
-                AdministratorTreeNode node1 = node as AdministratorTreeNode;
+                AdministratorTreeNode adminNode = node as AdministratorTreeNode;
 
-                if (node1 != null)
+                if (adminNode != null)
                 {
-                    node1.SetImageIndex(treeView);
+                    adminNode.SetImageIndex(treeView);
                 }
             }
         }
@@ -276,11 +276,11 @@ namespace Welnetix.Administrator.Utilities
             // in a depth-first search of its children. Overrides that own a panel end the search.
             foreach (TreeNode node in this.Nodes)
             {
-                AdministratorTreeNode node1 = node as AdministratorTreeNode;
+                AdministratorTreeNode adminNode = node as AdministratorTreeNode;
 
-                if (node1 != null)
+                if (adminNode != null)
                 {
-                    result = node1.GetPanelContent();
+                    result = adminNode.GetPanelContent();
 
                     if (result != null)
                     {
