@@ -456,16 +456,16 @@ namespace Welnetix.Administrator.Panels
 				RowData data = row.Tag as RowData;
 				if (data == null) return;
 
-				WelnetixDatatype od = new WelnetixDatatype();
-				od.Initialize(data.odxColumn);
-				od.ValueChanged += delegate(object o, EventArgs a)
+				WelnetixDatatype dropDownDatatype = new WelnetixDatatype();
+				dropDownDatatype.Initialize(data.odxColumn);
+				dropDownDatatype.ValueChanged += delegate(object o, EventArgs a)
 				{
-					OdxColumnDatatype newType = new OdxColumnDatatype(od.Text);
+					OdxColumnDatatype newType = new OdxColumnDatatype(dropDownDatatype.Text);
 					// Text that does not parse to a datatype is put back to the current type, and
 					// the edit stays open.
 					if (newType.Type == OdxColumnDatatypeType.NONE)
 					{
-						od.Text = data.odxColumn.Datatype.ToString();
+						dropDownDatatype.Text = data.odxColumn.Datatype.ToString();
 						return;
 					}
 					// Only a change in type or length counts as a change; the text is normalised
@@ -473,14 +473,14 @@ namespace Welnetix.Administrator.Panels
 					if (newType.Type != data.odxColumn.Datatype.Type  ||  newType.Length != data.odxColumn.Datatype.Length)
 					{
 						data.odxColumn.Datatype.SetDatatype(newType);
-						od.Text = data.odxColumn.Datatype.ToString();
+						dropDownDatatype.Text = data.odxColumn.Datatype.ToString();
 						row.Cells[COLUMN_DATATYPE].Value = data.odxColumn.Datatype.ToString();
 						data.datatype.changed = true;
 						DatatypeChanged(this, EventArgs.Empty);
 					}
 					EndEdit();
 				};
-				od.Show(this, e.ColumnIndex, e.RowIndex);
+				dropDownDatatype.Show(this, e.ColumnIndex, e.RowIndex);
 			}
 		}
 

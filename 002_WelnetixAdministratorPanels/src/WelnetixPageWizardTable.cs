@@ -1232,15 +1232,15 @@ namespace Welnetix.Administrator.Panels
 
             if (e.ColumnIndex == COLUMN_DATATYPE)
             {
-                WelnetixDatatype od = new WelnetixDatatype();
-                od.Initialize(odxColumn);
+                WelnetixDatatype dropDownDatatype = new WelnetixDatatype();
+                dropDownDatatype.Initialize(odxColumn);
                 // The picker's text is replaced by the normalised type, so it shows what was
                 // actually stored.
-                od.ValueChanged += (object o, EventArgs a) =>
+                dropDownDatatype.ValueChanged += (object o, EventArgs a) =>
                 {
-                    od.Text = UpdateDatatype(dgvColumns.CurrentCell, odxColumn, od.Text);
+                    dropDownDatatype.Text = UpdateDatatype(dgvColumns.CurrentCell, odxColumn, dropDownDatatype.Text);
                 };
-                od.Show(dgvColumns, e.ColumnIndex, e.RowIndex);
+                dropDownDatatype.Show(dgvColumns, e.ColumnIndex, e.RowIndex);
             }
             else if (dgvColumns.IsDeleteColumn(e.ColumnIndex))
             {
