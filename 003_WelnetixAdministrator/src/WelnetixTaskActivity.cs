@@ -345,16 +345,16 @@ namespace Welnetix.Administrator
 
             foreach (DataGridViewRow connRow in _dgvConnections.Rows)
             {
-                int cp = _dgvConnections.GetIntegerValue(_portColumn.Index, connRow.Index);
-                if (cp != 0 && !_cbPort.Items.Contains(cp))
+                int connPort = _dgvConnections.GetIntegerValue(_portColumn.Index, connRow.Index);
+                if (connPort != 0 && !_cbPort.Items.Contains(connPort))
                 {
-                    _cbPort.Items.Add(cp);
+                    _cbPort.Items.Add(connPort);
                 }
-                if (port != 0 && cp != port)
+                if (port != 0 && connPort != port)
                 {
                     // A row with no port that has a tree node, such as a header, is kept while a
                     // port filter is on.
-                    if ((cp == 0) && (_dgvConnections.GetRowTreeNodeType(connRow) != WelnetixDataGridView.RowTreeNodeType.SINGLE))
+                    if ((connPort == 0) && (_dgvConnections.GetRowTreeNodeType(connRow) != WelnetixDataGridView.RowTreeNodeType.SINGLE))
                     {
                         continue;
                     }
