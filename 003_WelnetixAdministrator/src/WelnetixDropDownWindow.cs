@@ -40,12 +40,12 @@ namespace Welnetix.Administrator
         {
             set
             {
-                Control c1 = value;
-                while ((c1 = c1.Parent) != null)
+                Control control = value;
+                while ((control = control.Parent) != null)
                 {
-                    if (c1 is WelnetixDropDownWindow)
+                    if (control is WelnetixDropDownWindow)
                     {
-                        base.OwnerItem = ((WelnetixDropDownWindow)c1).Host;
+                        base.OwnerItem = ((WelnetixDropDownWindow)control).Host;
                         return;
                     }
                 }
