@@ -94,7 +94,7 @@ namespace Welnetix.Administrator
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public bool HilitSelection { set { _hilit = value; } }
+        public bool HighlightOnHover { set { _hilit = value; } }
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool HideSelection { set { _hide = value; } }
@@ -106,7 +106,7 @@ namespace Welnetix.Administrator
         public int MaximumRow { set { _maximumRow = value; } }
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public List<DataGridViewRow> HilitRows
+        public List<DataGridViewRow> HighlightedRows
         {
             get { return _hilitRows ?? (_hilitRows = new List<DataGridViewRow>()); }
         }
@@ -297,11 +297,11 @@ namespace Welnetix.Administrator
         }
 
         public DataGridViewTextBoxColumn AddNumericColumn(string columnName, string headerText, int width = 100,
-            DataGridViewContentAlignment alignment = DataGridViewContentAlignment.MiddleRight, bool bwz = false)
+            DataGridViewContentAlignment alignment = DataGridViewContentAlignment.MiddleRight, bool blankWhenZero = false)
         {
             DataGridViewTextBoxColumn col = AddColumn(columnName, headerText, width, alignment);
 
-            if (alignment == DataGridViewContentAlignment.MiddleRight && !bwz)
+            if (alignment == DataGridViewContentAlignment.MiddleRight && !blankWhenZero)
             {
                 // Right-aligned numbers get thousands separators unless blank-when-zero is set. In
                 // that mode integer zeros are replaced by null so the cell shows empty.
@@ -314,7 +314,7 @@ namespace Welnetix.Administrator
 
             SetColumnHeaderColor(col);
 
-            if (bwz)
+            if (blankWhenZero)
             {
                 // RowsAdded gives a starting index and a count; each new row in that range is
                 // formatted.
@@ -322,14 +322,14 @@ namespace Welnetix.Administrator
                 {
                     for (int i = 0; i < a.RowCount; i++)
                     {
-                        FormatCellNumericBwz(col.Index, a.RowIndex + i);
+                        FormatCellBlankWhenZero(col.Index, a.RowIndex + i);
                     }
                 };
                 CellValueChanged += delegate(object s, DataGridViewCellEventArgs a)
                 {
                     if (_replacingValues && a.ColumnIndex == col.Index)
                     {
-                        FormatCellNumericBwz(col.Index, a.RowIndex);
+                        FormatCellBlankWhenZero(col.Index, a.RowIndex);
                     }
                 };
             }
@@ -892,7 +892,7 @@ namespace Welnetix.Administrator
 
         public void ReplaceValues(DataGridViewRow row, object[] values, int count)
         {
-            // This flag lets the date and bwz columns' CellValueChanged handlers reformat only
+            // This flag lets the date and blank-when-zero columns' CellValueChanged handlers reformat only
             // values written here. Edits made by the user are left as typed.
             _replacingValues = true;
 
@@ -1504,7 +1504,7 @@ namespace Welnetix.Administrator
             if (_inside)
             {
                 _inside = false;
-                Hilit();
+                ClearHoverHighlight();
             }
         }
 
@@ -1516,7 +1516,7 @@ namespace Welnetix.Administrator
             if (_inside)
             {
                 // A row index of -1 from HitTest, over headers or empty space, removes the hover.
-                Hilit(HitTest(e.X, e.Y).RowIndex);
+                SetHoverHighlight(HitTest(e.X, e.Y).RowIndex);
             }
 
             // A drag starts only once the left button has left the drag-size box around the press
@@ -1617,7 +1617,7 @@ namespace Welnetix.Administrator
             // not hide the selection.
             if (_hilitRow != null && DefaultCellStyle.SelectionForeColor == SystemColors.HighlightText)
             {
-                Hilit();
+                ClearHoverHighlight();
             }
         }
 
@@ -1640,7 +1640,7 @@ namespace Welnetix.Administrator
             }
         }
 
-        private void FormatCellNumericBwz(int columnIndex, int rowIndex)
+        private void FormatCellBlankWhenZero(int columnIndex, int rowIndex)
         {
             object value = this[columnIndex, rowIndex].Value;
             if (value != null && value.GetType() == typeof(int) && (int)value == 0)
@@ -1675,7 +1675,7 @@ namespace Welnetix.Administrator
             }
         }
 
-        private void Hilit()
+        private void ClearHoverHighlight()
         {
             if (_hilitRow != null)
             {
@@ -1705,20 +1705,20 @@ namespace Welnetix.Administrator
 
                 _hilitRow = null;
             }
-        }   // Hilit (removes hilit)
+        }   // ClearHoverHighlight
 
 
-        private void Hilit(int rowIndex)
+        private void SetHoverHighlight(int rowIndex)
         {
             if (rowIndex < 0)
             {
-                Hilit();
+                ClearHoverHighlight();
                 return;
             }
 
             if (_hilitRow == null || _hilitRow.Index != rowIndex)
             {
-                Hilit();
+                ClearHoverHighlight();
 
                 DataGridViewRow row = Rows[rowIndex];
                 // When selection colours have been switched to the highlight colours, a selected
@@ -1744,7 +1744,7 @@ namespace Welnetix.Administrator
                     }
                 }
             }
-        }   // Hilit with rowIndex (adds hilit)
+        }   // SetHoverHighlight
 
         #endregion
 

@@ -95,7 +95,7 @@ namespace Welnetix.Administrator
         {
             if (longFormat)
             {
-                TimeSpan span = new TimeSpan((long)(value * 10000000));
+                TimeSpan span = new TimeSpan((long)(value * TimeSpan.TicksPerSecond));
                 StringBuilder sb = new StringBuilder();
 
                 if (span.Days == 1)
@@ -133,7 +133,7 @@ namespace Welnetix.Administrator
                 return sb.ToString();
             }
 
-            return FormatTime(new TimeSpan((long)(value * 10000000)));
+            return FormatTime(new TimeSpan((long)(value * TimeSpan.TicksPerSecond)));
         }
 
         /// <summary>
@@ -147,32 +147,32 @@ namespace Welnetix.Administrator
             {
                 return string.Format("{0:N0}", value);
             }
-            string tmp;
-            string num;
+            string amount;
+            string unit;
             if (value < 1000000000)
             {
-                tmp = string.Format("{0:N1}", value / 1000000.0f);
-                num = "million";
+                amount = string.Format("{0:N1}", value / 1000000.0f);
+                unit = "million";
             }
             else
             {
-                tmp = string.Format("{0:N1}", value / 1000000000.0f);
-                num = "billion";
+                amount = string.Format("{0:N1}", value / 1000000000.0f);
+                unit = "billion";
             }
-            tmp = tmp.TrimEnd('0');
-            tmp = tmp.TrimEnd('.');
-            return string.Format("{0} {1}", tmp, num);
+            amount = amount.TrimEnd('0');
+            amount = amount.TrimEnd('.');
+            return string.Format("{0} {1}", amount, unit);
         }
 
         /// <summary>
         /// Integer division truncates, so 1536 gives "1 KB". Values under 1024 have no unit. Only
-        /// zero with bwz set returns null.
+        /// zero with blankWhenZero set returns null.
         /// </summary>
-        public static string FormatBytes(ulong value, bool bwz = false)
+        public static string FormatBytes(ulong value, bool blankWhenZero = false)
         {
             if (value == 0)
             {
-                if (bwz)
+                if (blankWhenZero)
                 {
                     return null;
                 }
