@@ -64,35 +64,35 @@ namespace Welnetix.OmniSearch.Windows
 				{
 					case checkboxListType.SelectType.All:
 						items = _items;
-						int iu = items.GetUpperBound(0), ju = items.GetUpperBound(1);
-						for (int i=items.GetLowerBound(0); i<=iu; i++)
-							for (int j=items.GetLowerBound(1); j<=ju; j++)
+						int lastColumn = items.GetUpperBound(0), lastRow = items.GetUpperBound(1);
+						for (int i=items.GetLowerBound(0); i<=lastColumn; i++)
+							for (int j=items.GetLowerBound(1); j<=lastRow; j++)
 							{
-								ListItem lli = items[i, j];
-								if (lli == null) continue;
-								lli.Selected = true; 
+								ListItem item = items[i, j];
+								if (item == null) continue;
+								item.Selected = true; 
 							}
 						break;
 					case checkboxListType.SelectType.None:
 						items = _items;
-						ju = items.GetUpperBound(0); iu = items.GetUpperBound(1);
-						for (int i=items.GetLowerBound(0); i<=ju; i++)
-							for (int j=items.GetLowerBound(1); j<=iu; j++)
+						lastColumn = items.GetUpperBound(0); lastRow = items.GetUpperBound(1);
+						for (int i=items.GetLowerBound(0); i<=lastColumn; i++)
+							for (int j=items.GetLowerBound(1); j<=lastRow; j++)
 							{
-								ListItem lli = items[i, j];
-								if (lli == null) continue;
-								lli.Selected = false; 
+								ListItem item = items[i, j];
+								if (item == null) continue;
+								item.Selected = false; 
 							}
 						break;
 					case checkboxListType.SelectType.Invert:
 						items = _items;
-						iu = items.GetUpperBound(0); ju = items.GetUpperBound(1);
-						for (int i=items.GetLowerBound(0); i<=iu; i++)
-							for (int j=items.GetLowerBound(1); j<=ju; j++)
+						lastColumn = items.GetUpperBound(0); lastRow = items.GetUpperBound(1);
+						for (int i=items.GetLowerBound(0); i<=lastColumn; i++)
+							for (int j=items.GetLowerBound(1); j<=lastRow; j++)
 							{
-								ListItem lli = items[i, j];
-								if (lli == null) continue;
-								lli.Selected = !lli.Selected; 
+								ListItem item = items[i, j];
+								if (item == null) continue;
+								item.Selected = !item.Selected; 
 							}
 						break;
 				}
@@ -126,19 +126,19 @@ namespace Welnetix.OmniSearch.Windows
 					for (int row = 0; (row<rowCount) && (_cbCount<entries.Length); row++)
 					{
 						// instantiate new wrapper and store reference to it
-						ListItem lli = new ListItem(entries[_cbCount], _cbCount);
-						_items[column, row] = lli;
-						lli.CheckBox.Text = OmniSearchLiteral.Trim(lli.Entry.DisplayValue);
-						lli.CheckBox.CheckedChanged += new EventHandler(OnCheckedChanged);
-						this.Controls.Add(lli.CheckBox);
+						ListItem item = new ListItem(entries[_cbCount], _cbCount);
+						_items[column, row] = item;
+						item.CheckBox.Text = OmniSearchLiteral.Trim(item.Entry.DisplayValue);
+						item.CheckBox.CheckedChanged += new EventHandler(OnCheckedChanged);
+						this.Controls.Add(item.CheckBox);
 						if (_displayCount)
 						{
-							lli.Label = new Label();
-							lli.Label.Text = lli.Entry.DisplayCount.ToString("N0");
-							lli.Label.ForeColor = Color.Red;
-							lli.Label.Margin = new Padding(3);
-							lli.Label.TextAlign = ContentAlignment.MiddleRight;
-							this.Controls.Add(lli.Label);
+							item.Label = new Label();
+							item.Label.Text = item.Entry.DisplayCount.ToString("N0");
+							item.Label.ForeColor = Color.Red;
+							item.Label.Margin = new Padding(3);
+							item.Label.TextAlign = ContentAlignment.MiddleRight;
+							this.Controls.Add(item.Label);
 						}
 						_cbCount++;
 					}
@@ -147,13 +147,13 @@ namespace Welnetix.OmniSearch.Windows
 				{
 					for (int row=0; row<rowCount; row++)
 					{
-						ListItem lli = _items[column, row];
-						if (lli == null) continue;
-						if (_cbWidth < lli.CheckBox.PreferredSize.Width)
-							_cbWidth = lli.CheckBox.PreferredSize.Width;
+						ListItem item = _items[column, row];
+						if (item == null) continue;
+						if (_cbWidth < item.CheckBox.PreferredSize.Width)
+							_cbWidth = item.CheckBox.PreferredSize.Width;
 						// The extra 3 matches the label's 3-pixel margin.
-						if (_displayCount && (_lblWidth < (lli.Label.PreferredWidth+3)))
-							_lblWidth = lli.Label.PreferredWidth+3;
+						if (_displayCount && (_lblWidth < (item.Label.PreferredWidth+3)))
+							_lblWidth = item.Label.PreferredWidth+3;
 					}
 				}
 				PositionCheckBoxes();
@@ -170,17 +170,17 @@ namespace Welnetix.OmniSearch.Windows
 					Point colPoint = startPoint;
 					for (int row = 0; row < rowCount; row++)
 					{
-						ListItem lli = _items[column, row];
-						if (lli == null) continue;
-                        lli.CheckBox.Location = colPoint;
-						lli.CheckBox.Size = new Size(_cbWidth, lli.CheckBox.Height);
+						ListItem item = _items[column, row];
+						if (item == null) continue;
+                        item.CheckBox.Location = colPoint;
+						item.CheckBox.Size = new Size(_cbWidth, item.CheckBox.Height);
 						if (_displayCount)
 						{
 							// The label sits directly right of the checkbox, raised by one pixel.
-							lli.Label.Location = new Point(colPoint.X + _cbWidth, colPoint.Y-1);
-							lli.Label.Size = new Size(_lblWidth, lli.Label.Height);
+							item.Label.Location = new Point(colPoint.X + _cbWidth, colPoint.Y-1);
+							item.Label.Size = new Size(_lblWidth, item.Label.Height);
 						}
-                        colPoint.Y += lli.CheckBox.Height;
+                        colPoint.Y += item.CheckBox.Height;
 					}
 					// Height only grows here, so the final value is the tallest column.
 					if (_size.Height < colPoint.Y) _size.Height = colPoint.Y;
@@ -259,13 +259,13 @@ namespace Welnetix.OmniSearch.Windows
 				if (_skipCheckEvent) return;
 				CheckBox checkCtl = sender as CheckBox;
 				if (checkCtl == null) return;
-				ListItem lli = checkCtl.Tag as ListItem;
-				if (lli == null) return;
-                lli.Selected = checkCtl.Checked;
+				ListItem item = checkCtl.Tag as ListItem;
+				if (item == null) return;
+                item.Selected = checkCtl.Checked;
 				// Unchecking clears the last clicked index, so it only ever refers to a checked
 				// option. Index is the option's position in the entries array.
 				if (checkCtl.Checked)
-					_lastClickedIndex = lli.Index;
+					_lastClickedIndex = item.Index;
 				else
 					_lastClickedIndex = -1;
 				if (SelectedIndexChanged != null)
@@ -337,15 +337,15 @@ namespace Welnetix.OmniSearch.Windows
             _checkBoxList.SelectedIndexChanged += new EventHandler(new OmniSearchEvent(_data.OnSelectedIndexChanged, compositeData).DoEvent);
             if (_data.Entries != null)
 				CreateCheckBoxes(_data.Entries);
-            FlowLayoutPanel fpc = (FlowLayoutPanel)_data.controlView.CreateLinks(compositeData, _data);
+            FlowLayoutPanel linksPanel = (FlowLayoutPanel)_data.controlView.CreateLinks(compositeData, _data);
             if (control.VisibleHelpLink)
             {
                 _helpLink = new OmniSearchLink("Help", compositeData, new OmniSearchDelegate(control.OnShowHelpClicked));
-                fpc.Controls.Add(_helpLink);
+                linksPanel.Controls.Add(_helpLink);
             }
             // The link panel is only appended when it holds at least one link.
-            if (fpc.Controls.Count > 0)
-                _checkBoxList.AppendControl(fpc);
+            if (linksPanel.Controls.Count > 0)
+                _checkBoxList.AppendControl(linksPanel);
             return _checkBoxList;
 		}
 		public void CreateCheckBoxes(CheckBoxEntry[] entries)
