@@ -85,11 +85,11 @@ namespace Welnetix.OmniSearch.Windows
 
         public OmniSearchSql FindSqlWindow()
         {
-            OmniSearchSql turl = null;
+            OmniSearchSql sqlView = null;
             Configuration.sqlType def = _data.Item as Configuration.sqlType;
             if (def != null)
-                turl = def.View as OmniSearchSql;
-            return turl;
+                sqlView = def.View as OmniSearchSql;
+            return sqlView;
         }
 
         #endregion

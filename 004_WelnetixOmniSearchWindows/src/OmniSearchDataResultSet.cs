@@ -362,39 +362,39 @@ namespace Welnetix.OmniSearch.Windows
 		}
 		private void OnGridPaint(object sender, PaintEventArgs e)
 		{
-			var sdgw = sender as DataGridView;
+			var grid = sender as DataGridView;
 			using(var headerBoundBrush = new SolidBrush(OmniSearch.PanelBackColor))
 			{
-			    var topleft = new Rectangle(1, 1, sdgw.RowHeadersWidth, sdgw.ColumnHeadersHeight);
+			    var topleft = new Rectangle(1, 1, grid.RowHeadersWidth, grid.ColumnHeadersHeight);
 			    e.Graphics.FillRectangle(headerBoundBrush, topleft);
 				
 				// ReSharper disable PossibleNullReferenceException
-				if(sdgw.Columns.Count == sdgw.DisplayedColumnCount(false))
+				if(grid.Columns.Count == grid.DisplayedColumnCount(false))
 				{
-					int colWidth = sdgw.RowHeadersWidth;
-					for(int colIndex = 0; colIndex < sdgw.Columns.Count; colIndex++)
+					int colWidth = grid.RowHeadersWidth;
+					for(int colIndex = 0; colIndex < grid.Columns.Count; colIndex++)
 					{
-						colWidth += sdgw.Columns[colIndex].Width;
+						colWidth += grid.Columns[colIndex].Width;
 					}
-					if(colWidth < sdgw.Width)
+					if(colWidth < grid.Width)
 					{
-						int numRows = sdgw.DisplayedRowCount(true);
-						int gridViewHeight = sdgw.ColumnHeadersHeight;
+						int numRows = grid.DisplayedRowCount(true);
+						int gridViewHeight = grid.ColumnHeadersHeight;
 						for(int rowIndex = 0; rowIndex < numRows; rowIndex++)
 						{
-							gridViewHeight += sdgw.RowTemplate.Height;
+							gridViewHeight += grid.RowTemplate.Height;
 						}
 						// The height is limited to the control height so the line stops at the
 						// visible area.
-						if(gridViewHeight > sdgw.Height)
+						if(gridViewHeight > grid.Height)
 						{
 							//the remaining columns will be cut off by horizontal scroll bar
-							gridViewHeight = sdgw.Height;
+							gridViewHeight = grid.Height;
 						}
 
 						//paint border by header background color
 						topleft = new Rectangle(1, 1, colWidth, gridViewHeight);
-						ControlPaint.DrawBorder(e.Graphics, topleft, Color.Black, 0, ButtonBorderStyle.None, Color.Black, 0, ButtonBorderStyle.None, sdgw.GridColor, 1, ButtonBorderStyle.Solid, Color.Black, 0, ButtonBorderStyle.None);
+						ControlPaint.DrawBorder(e.Graphics, topleft, Color.Black, 0, ButtonBorderStyle.None, Color.Black, 0, ButtonBorderStyle.None, grid.GridColor, 1, ButtonBorderStyle.Solid, Color.Black, 0, ButtonBorderStyle.None);
 					}
 				}
 				// ReSharper restore PossibleNullReferenceException

@@ -65,15 +65,15 @@ namespace Welnetix.OmniSearch.Windows {
 				// An entry without an ID is rendered as a bold plain label rather than a link.
 				if (string.IsNullOrEmpty(link.ID)) {
 
-					var lite = new OmniSearchLiteral(link.Text, true);
-					lite.Bold = true;
-					_panel.Controls.Add(lite, i, 0);
+					var currentPageLabel = new OmniSearchLiteral(link.Text, true);
+					currentPageLabel.Bold = true;
+					_panel.Controls.Add(currentPageLabel, i, 0);
 				}
 				else {
 
-					OmniSearchLink snl = new OmniSearchLink(link.Text, compositeData, link.Click);
-					snl.Enabled = link.Enabled;
-					_panel.Controls.Add(snl, i, 0);
+					OmniSearchLink pageLink = new OmniSearchLink(link.Text, compositeData, link.Click);
+					pageLink.Enabled = link.Enabled;
+					_panel.Controls.Add(pageLink, i, 0);
 				}
 				i++;
 			}

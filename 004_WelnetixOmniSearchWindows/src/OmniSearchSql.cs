@@ -513,22 +513,22 @@ namespace Welnetix.OmniSearch.Windows
                 // Entries from CumulativeSql go first, then those from CurrentSql.
                 for (int i = 0; i < _compositeData.Trace.CumulativeSql.Count; i++)
                 {
-                    OmniSearchTraceData.History hx = _compositeData.Trace.CumulativeSql[i];
-                    globalTypeLine gl = new globalTypeLine();
-                    gl.timestamp = hx.TimeStamp;
-                    gl.elapsed = hx.Elapsed;
-                    gl.sql = hx.Sql;
-                    history.Add(gl);
+                    OmniSearchTraceData.History entry = _compositeData.Trace.CumulativeSql[i];
+                    globalTypeLine line = new globalTypeLine();
+                    line.timestamp = entry.TimeStamp;
+                    line.elapsed = entry.Elapsed;
+                    line.sql = entry.Sql;
+                    history.Add(line);
                 }
 
                 for (int i = 0; i < _compositeData.Trace.CurrentSql.Count; i++)
                 {
-                    OmniSearchTraceData.History hx = _compositeData.Trace.CurrentSql[i];
-                    globalTypeLine gl = new globalTypeLine();
-                    gl.timestamp = hx.TimeStamp;
-                    gl.elapsed = hx.Elapsed;
-                    gl.sql = hx.Sql;
-                    history.Add(gl);
+                    OmniSearchTraceData.History entry = _compositeData.Trace.CurrentSql[i];
+                    globalTypeLine line = new globalTypeLine();
+                    line.timestamp = entry.TimeStamp;
+                    line.elapsed = entry.Elapsed;
+                    line.sql = entry.Sql;
+                    history.Add(line);
                 }
                 
                 _compositeData.Configuration.global.history = history.ToArray();
@@ -740,12 +740,12 @@ namespace Welnetix.OmniSearch.Windows
             panel.InitializeControls(compositeData.Configuration, false);
 
             // Locate the resultSet control needed for display
-            controlsTypeControl tdc = panel.FindControl(ItemChoiceType2.dataResultSet);
+            controlsTypeControl resultSetControl = panel.FindControl(ItemChoiceType2.dataResultSet);
 
-            if (tdc == null)
+            if (resultSetControl == null)
                 return;
 
-            _rsData = tdc.Item as dataResultSetType;
+            _rsData = resultSetControl.Item as dataResultSetType;
 
             // Set the sql parent control so that this sql can be located
             if (_rsData != null)
@@ -804,16 +804,16 @@ namespace Welnetix.OmniSearch.Windows
             OmniSearchOdbc odbc = _compositeData.DefaultConnection.Odbc;
             // The parent fills Buffer with the directory the dialog starts in. After OK, the same
             // args report the chosen file back to it.
-            OmniSearch.TaskEventArgs svea = new OmniSearch.TaskEventArgs(OmniSearch.Task.GetExportDirectory);
-            _parent.OnTaskRunning(svea);
+            OmniSearch.TaskEventArgs taskArgs = new OmniSearch.TaskEventArgs(OmniSearch.Task.GetExportDirectory);
+            _parent.OnTaskRunning(taskArgs);
 
-            OmniSearchDlgExport dlg = new OmniSearchDlgExport("Export Query Result", odbc, svea.Buffer);
+            OmniSearchDlgExport dlg = new OmniSearchDlgExport("Export Query Result", odbc, taskArgs.Buffer);
 
             if (dlg.ShowDialog() != DialogResult.OK)
                 return;
 
-            svea.SetDirectoryName(OmniSearch.Task.SetExportDirectory, dlg.FileName);
-            _parent.OnTaskRunning(svea);
+            taskArgs.SetDirectoryName(OmniSearch.Task.SetExportDirectory, dlg.FileName);
+            _parent.OnTaskRunning(taskArgs);
 
             StringBuilder sb = new StringBuilder();
             sb.Append("export ");

@@ -430,9 +430,9 @@ namespace Welnetix.OmniSearch.Windows
 			// The SQL window is looked up once and kept for later runs.
 			if (_sqlWindow == null)
 			{
-				OmniSearch earth			= _compositeData.View as OmniSearch;
-				if (earth != null)
-					_sqlWindow				= earth.FindSqlWindow();
+				OmniSearch searchView			= _compositeData.View as OmniSearch;
+				if (searchView != null)
+					_sqlWindow				= searchView.FindSqlWindow();
 				if (_sqlWindow == null)
 				{
 					OmniSearchDlgMessage.ShowError(null, "Internal Error, Unable to find the SQL window");
