@@ -306,18 +306,18 @@ namespace Welnetix.OmniSearch.Windows
 
         internal void Write(string filename)
         {
-            bool flag = IsModified;
+            bool titleNeedsUpdate = IsModified;
             if (!string.IsNullOrWhiteSpace(filename))
             {
-                if (filename != _configFile) flag = true;
+                if (filename != _configFile) titleNeedsUpdate = true;
                 _configFile = filename;
             }
 
             _compositeData.Configuration.Write(_configFile, true);
             IsNewQuery = IsModified = false;
             // IsModified only calls UpdateTitle when its value changes, so a save that renames an
-            // unmodified page would leave the old tab title; flag forces the refresh in that case.
-            if (flag) UpdateTitle();
+            // unmodified page would leave the old tab title; titleNeedsUpdate forces the refresh in that case.
+            if (titleNeedsUpdate) UpdateTitle();
         }
 
         internal void ExportQuery()

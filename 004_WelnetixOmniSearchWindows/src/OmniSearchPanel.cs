@@ -1009,7 +1009,7 @@ namespace Welnetix.OmniSearch.Windows
         /// <summary>
         /// The selected tab is stored so later builds and Show read that tab's content.
         /// </summary>
-        private void OnPanelTabClicked(object sedner, OmniSearchEventArgs e)
+        private void OnPanelTabClicked(object sender, OmniSearchEventArgs e)
         {
             _data.TabIndex = _tabs.SelectedIndex;
             e.CountChanged = true;
@@ -1166,7 +1166,7 @@ namespace Welnetix.OmniSearch.Windows
             private void PaintTab(PaintEventArgs e, int index, StringFormat fmt, Brush tabBack, Brush tabFore, Brush brBack, Pen penBack, Pen penFore, Pen penDBlue)
             {
                 Rectangle rc = GetTabRectangle(index);
-                bool addtab = TabPages[index].Text == "+";
+                bool isAddTab = TabPages[index].Text == "+";
                 using (GraphicsPath path = new GraphicsPath())
                 {
                     // top tab segment
@@ -1204,9 +1204,9 @@ namespace Welnetix.OmniSearch.Windows
                         e.Graphics.FillPath(brBack, path);
                         e.Graphics.DrawPath(penBack, path);
                         // The "+" tab never gets a close icon.
-                        if (addtab || CloseClick == null)
+                        if (isAddTab || CloseClick == null)
                         {
-                            if (addtab)
+                            if (isAddTab)
                                 rc.X += 2;
                             e.Graphics.DrawString(TabPages[index].Text, TabFont, Brushes.DarkBlue, rc, fmt);
                         }
