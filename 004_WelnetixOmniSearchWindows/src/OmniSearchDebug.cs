@@ -10,8 +10,8 @@ namespace Welnetix.OmniSearch.Windows
     /// </summary>
     internal class OmniSearchDebug
     {
-        private int _sc = 0, _tlp = 0, _flp = 0, _llb = 0, _tv = 0, _tn = 0, _ctl = 0, _lbl = 0, _pnl = 0, _pb = 0;
-        private int _cb = 0, _dgv = 0, _tb = 0, _web = 0, _lv = 0;
+        private int _splitContainerCount = 0, _tableLayoutPanelCount = 0, _flowLayoutPanelCount = 0, _linkLabelCount = 0, _treeViewCount = 0, _treeNodeCount = 0, _controlCount = 0, _labelCount = 0, _panelCount = 0, _pictureBoxCount = 0;
+        private int _checkBoxCount = 0, _dataGridViewCount = 0, _textBoxCount = 0, _webBrowserCount = 0, _listViewCount = 0;
 
         /// <summary>
         /// A null target or source writes nothing. The target is compared case-insensitively;
@@ -80,7 +80,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (sc == null) { return null; }
 
-            string name = WriteName(sw, "SplitContainer", ++_sc);
+            string name = WriteName(sw, "SplitContainer", ++_splitContainerCount);
 
             WriteValue(sw, name, sc.Dock);
             WriteValue(sw, name, sc.Orientation);
@@ -111,7 +111,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (panel == null) { return null; }
 
-            string name = WriteName(sw, "TableLayoutPanel", ++_tlp);
+            string name = WriteName(sw, "TableLayoutPanel", ++_tableLayoutPanelCount);
 
             WriteValue(sw, name, panel.Dock);
             WriteValue(sw, name, "AutoSize", panel.AutoSize);
@@ -197,7 +197,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (panel == null) { return null; }
 
-            string name = WriteName(sw, "FlowLayoutPanel", ++_flp);
+            string name = WriteName(sw, "FlowLayoutPanel", ++_flowLayoutPanelCount);
 
             WriteValue(sw, name, panel.Dock);
             WriteValue(sw, name, "AutoSize", panel.AutoSize);
@@ -213,7 +213,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (panel == null) { return null; }
 
-            string name = WriteName(sw, "Panel", ++_pnl);
+            string name = WriteName(sw, "Panel", ++_panelCount);
 
             WriteValue(sw, name, panel.Dock);
             WriteValue(sw, name, "AutoScroll", panel.AutoScroll);
@@ -227,7 +227,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (label == null) { return null; }
 
-            string name = WriteName(sw, "LinkLabel", ++_llb);
+            string name = WriteName(sw, "LinkLabel", ++_linkLabelCount);
 
             WriteValue(sw, name, label.Dock);
             WriteValue(sw, name, "AutoSize", label.AutoSize);
@@ -240,7 +240,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (tv == null) { return null; }
 
-            string name = WriteName(sw, "TreeView", ++_tv);
+            string name = WriteName(sw, "TreeView", ++_treeViewCount);
 
             WriteValue(sw, name, tv.Dock);
             WriteValue(sw, name, tv.BorderStyle);
@@ -257,7 +257,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             foreach (TreeNode node in nodes)
             {
-                string name = WriteName(sw, "TreeNode", ++_tn);
+                string name = WriteName(sw, "TreeNode", ++_treeNodeCount);
                 WriteValue(sw, name, node.Text);
 
                 sw.WriteLine("{0}.Nodes.Add({1});", parent, name);
@@ -270,7 +270,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (lbl == null) { return null; }
 
-            string name = WriteName(sw, "Label", ++_lbl);
+            string name = WriteName(sw, "Label", ++_labelCount);
 
             WriteValue(sw, name, lbl.Dock);
             WriteValue(sw, name, "AutoSize", lbl.AutoSize);
@@ -287,7 +287,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (pb == null) { return null; }
 
-            string name = WriteName(sw, "PictureBox", ++_pb);
+            string name = WriteName(sw, "PictureBox", ++_pictureBoxCount);
 
             WriteValue(sw, name, pb.Dock);
             WriteValue(sw, name, pb.SizeMode);
@@ -299,7 +299,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (cb == null) { return null; }
 
-            string name = WriteName(sw, "CheckBox", ++_cb);
+            string name = WriteName(sw, "CheckBox", ++_checkBoxCount);
 
             WriteValue(sw, name, cb.Dock);
             WriteValue(sw, name, "AutoSize", cb.AutoSize);
@@ -313,7 +313,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (dgv == null) { return null; }
 
-            string name = WriteName(sw, "DataGridView", ++_dgv);
+            string name = WriteName(sw, "DataGridView", ++_dataGridViewCount);
 
             WriteValue(sw, name, dgv.Dock);
             WriteValue(sw, name, "AutoSize", dgv.AutoSize);
@@ -326,7 +326,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (tb == null) { return null; }
 
-            string name = WriteName(sw, "TextBox", ++_tb);
+            string name = WriteName(sw, "TextBox", ++_textBoxCount);
 
             WriteValue(sw, name, tb.Dock);
             WriteValue(sw, name, tb.Text);
@@ -340,7 +340,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (web == null) { return null; }
 
-            string name = WriteName(sw, "WebBrowser", ++_web);
+            string name = WriteName(sw, "WebBrowser", ++_webBrowserCount);
 
             WriteValue(sw, name, web.Dock);
             // The HTML goes into a verbatim string with its double quotes doubled, so the
@@ -360,7 +360,7 @@ namespace Welnetix.OmniSearch.Windows
         {
             if (lv == null) { return null; }
 
-            string name = WriteName(sw, "ListView", ++_lv);
+            string name = WriteName(sw, "ListView", ++_listViewCount);
 
             WriteValue(sw, name, lv.Dock);
             WriteValue(sw, name, "AutoArrange", lv.AutoArrange);
@@ -400,7 +400,7 @@ namespace Welnetix.OmniSearch.Windows
 
         private string WriteControl(StreamWriter sw, Control ctl)
         {
-            string name = WriteName(sw, "Control", ++_ctl);
+            string name = WriteName(sw, "Control", ++_controlCount);
 
             WriteValue(sw, name, ctl.Dock);
             WriteValue(sw, name, ctl.Controls);
