@@ -70,8 +70,8 @@ namespace Welnetix.OmniSearch.Windows
             /// <summary>Gets or sets the buffer to exchange the result.</summary>
             public string Buffer { get; set; }
 
-            /// <summary>Gets or sets the flag to exchange the result.</summary>
-            public bool Flag { get; set; }
+            /// <summary>Gets or sets whether the query or export is running.</summary>
+            public bool IsRunning { get; set; }
 
             /// <summary>
             /// Initializes a new instance of the TaskEventArgs class.
@@ -97,11 +97,11 @@ namespace Welnetix.OmniSearch.Windows
             /// Initializes a new instance of the TaskEventArgs class.
             /// </summary>
             /// <param name="task">The task of the event.</param>
-            /// <param name="flag">The flag of the event.</param>
-            public TaskEventArgs(OmniSearch.Task task, bool flag)
+            /// <param name="isRunning">Whether the query or export is running.</param>
+            public TaskEventArgs(OmniSearch.Task task, bool isRunning)
             {
                 Task = task;
-                Flag = flag;
+                IsRunning = isRunning;
             }
 
             /// <summary>

@@ -133,8 +133,8 @@ namespace Welnetix.OmniSearch.OdxQuery
                 case Windows.OmniSearch.Task.SetExportDirectory: _exportDirectory = e.Buffer; break;
                 case Windows.OmniSearch.Task.RunQuery:
                 case Windows.OmniSearch.Task.ExportQuery:
-                    // Flag is true while the query or export runs.
-                    _running = e.Flag;
+                    // IsRunning is true while the query or export runs.
+                    _running = e.IsRunning;
                     UpdateCommands();
                     break;
                 case Windows.OmniSearch.Task.SaveQuery: UpdateCommands(); break;
