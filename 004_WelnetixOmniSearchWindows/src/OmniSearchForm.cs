@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using odxsc = Welnetix.OmniSearch.Configuration;
 
 namespace Welnetix.OmniSearch.Windows
 {

@@ -2,10 +2,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Delegate = Welnetix.OmniSearch.Configuration.OmniSearchDelegate;
-using EventArgs = Welnetix.OmniSearch.Configuration.OmniSearchEventArgs;
-using VData = Welnetix.OmniSearch.Configuration.OmniSearchData;
-
 namespace Welnetix.OmniSearch.WebControls
 {
 	internal class OmniSearchPrompt

@@ -5,10 +5,6 @@ using System.Web.UI.WebControls;
 
 using Config = Welnetix.OmniSearch.Configuration;
 using Data = Welnetix.OmniSearch.Configuration.OmniSearchData;
-using Delegate = Welnetix.OmniSearch.Configuration.OmniSearchDelegate;
-using EventArgs = Welnetix.OmniSearch.Configuration.OmniSearchEventArgs;
-using PV = System.Web.UI.WebControls.WebControl;
-using UV = Welnetix.OmniSearch.Configuration.panelsTypePanel;
 
 namespace Welnetix.OmniSearch.WebControls
 {
@@ -74,7 +70,7 @@ namespace Welnetix.OmniSearch.WebControls
 
 		#region Searching...
 
-		public object CreateRuntimeControl(Data compositeData, UV panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
+		public object CreateRuntimeControl(Data compositeData, Config.panelsTypePanel panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
 		{
 			_content = new Control();
 
@@ -174,19 +170,19 @@ namespace Welnetix.OmniSearch.WebControls
 
 			if (_data.allowNewSpecified && _data.allowNew)
 			{
-				_content.Controls.Add(CreateLink(_newLink.Create(compositeData, "New Search", new Delegate(OnNewSearchClicked)), linkEnabled, clearStyle));
+				_content.Controls.Add(CreateLink(_newLink.Create(compositeData, "New Search", new Config.OmniSearchDelegate(OnNewSearchClicked)), linkEnabled, clearStyle));
 				clearStyle = null;
 			}
 
 			if (_data.allowSaveSpecified && _data.allowSave)
 			{
-				_content.Controls.Add(CreateLink(_saveLink.Create(compositeData, "Save Search", new Delegate(OnSaveSearchClicked)), linkEnabled, clearStyle));
+				_content.Controls.Add(CreateLink(_saveLink.Create(compositeData, "Save Search", new Config.OmniSearchDelegate(OnSaveSearchClicked)), linkEnabled, clearStyle));
 				clearStyle = null;
 			}
 
 			if (_data.allowLoadSpecified && _data.allowLoad)
 			{
-				_content.Controls.Add(CreateLink(_loadLink.Create(compositeData, "Load Search", new Delegate(OnLoadSearchClicked)), linkEnabled, clearStyle));
+				_content.Controls.Add(CreateLink(_loadLink.Create(compositeData, "Load Search", new Config.OmniSearchDelegate(OnLoadSearchClicked)), linkEnabled, clearStyle));
 				clearStyle = null;
 			}
 
@@ -257,14 +253,14 @@ namespace Welnetix.OmniSearch.WebControls
 			Button ok = new Button();
 			if (_btnOKID == null) _btnOKID = compositeData.UniqueControlID;
 			ok.ID = _btnOKID;
-			ok.Click += new EventHandler(new Config.OmniSearchEvent(new Delegate(OnButtonOKClicked), compositeData).DoEvent);
+			ok.Click += new EventHandler(new Config.OmniSearchEvent(new Config.OmniSearchDelegate(OnButtonOKClicked), compositeData).DoEvent);
 			_content.Controls.Add(ok);
 
 			Button cancel = new Button();
 			if (_btnCancelID == null) _btnCancelID = compositeData.UniqueControlID;
 			cancel.ID = _btnCancelID;
 			cancel.Text = "Cancel";
-			cancel.Click += new EventHandler(new Config.OmniSearchEvent(new Delegate(OnButtonCancelClicked), compositeData).DoEvent);
+			cancel.Click += new EventHandler(new Config.OmniSearchEvent(new Config.OmniSearchDelegate(OnButtonCancelClicked), compositeData).DoEvent);
 			_content.Controls.Add(cancel);
 
 			_cb = new CheckBox();
@@ -378,7 +374,7 @@ namespace Welnetix.OmniSearch.WebControls
 			Button btn = new Button();
 			btn.ID = divID + "_btn";
 			btn.Text = "OK";
-			btn.Click += new EventHandler(new Config.OmniSearchEvent(new Delegate(OnButtonOKOptionClicked), compositeData).DoEvent);
+			btn.Click += new EventHandler(new Config.OmniSearchEvent(new Config.OmniSearchDelegate(OnButtonOKOptionClicked), compositeData).DoEvent);
 			table.AddRow().AddColumn(btn);
 			// Centres the OK button cell, the last cell added.
 			table.Rows[table.Rows.Count - 1].Cells[0].Align = "center";
@@ -386,26 +382,26 @@ namespace Welnetix.OmniSearch.WebControls
 			return table;
 		}
 
-		private void OnNewSearchClicked(object sender, EventArgs e)
+		private void OnNewSearchClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			e.CompositeData.PerformResetSearch();
 		}
 		
-		private void OnSaveSearchClicked(object sender, EventArgs e)
+		private void OnSaveSearchClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			_newLink.Enabled = _saveLink.Enabled = _loadLink.Enabled = false;
 			_activeLink = activeLinkType.SAVE_SEARCH;
 			CreatePrompt(e.CompositeData);
 		}
 
-		private void OnLoadSearchClicked(object sender, EventArgs e)
+		private void OnLoadSearchClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			_newLink.Enabled = _saveLink.Enabled = _loadLink.Enabled = false;
 			_activeLink = activeLinkType.LOAD_SEARCH;
 			CreatePrompt(e.CompositeData);
 		}
 
-		private void OnButtonOKClicked(object sender, EventArgs e)
+		private void OnButtonOKClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			// An empty name leaves the prompt open and does nothing.
 			if (string.IsNullOrEmpty(_name.Text)) return;
@@ -424,7 +420,7 @@ namespace Welnetix.OmniSearch.WebControls
 			OnButtonCancelClicked(sender, e);
 		}
 
-		private void OnButtonCancelClicked(object sender, EventArgs e)
+		private void OnButtonCancelClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			_newLink.Enabled = _saveLink.Enabled = _loadLink.Enabled = true;
 			_activeLink = activeLinkType.NONE;
@@ -434,7 +430,7 @@ namespace Welnetix.OmniSearch.WebControls
 			CreateAllLinks(e.CompositeData);
 		}
 
-		private void OnButtonOKOptionClicked(object sender, EventArgs e)
+		private void OnButtonOKOptionClicked(object sender, Config.OmniSearchEventArgs e)
 		{
 			e.CompositeData.SetPowerSearch();
 			e.CountChanged = true;

@@ -4,8 +4,6 @@ using System.Web.UI.WebControls;
 
 using Config = Welnetix.OmniSearch.Configuration;
 using Data = Welnetix.OmniSearch.Configuration.OmniSearchData;
-using EventArgs = Welnetix.OmniSearch.Configuration.OmniSearchEventArgs;
-using UV = Welnetix.OmniSearch.Configuration.panelsTypePanel;
 
 namespace Welnetix.OmniSearch.WebControls
 {
@@ -31,13 +29,13 @@ namespace Welnetix.OmniSearch.WebControls
 
 		#region Sql...
 
-		public object CreateRuntimeControl(Data compositeData, UV panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
+		public object CreateRuntimeControl(Data compositeData, Config.panelsTypePanel panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
 		{
 			// An empty Control keeps the control tree non-null.
 			return new Control();
 		}
 		
-		public void PreRenderControl(EventArgs e, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
+		public void PreRenderControl(Config.OmniSearchEventArgs e, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
 		{}
 		
 		public void UpdateResultView()

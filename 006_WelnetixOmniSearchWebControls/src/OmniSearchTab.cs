@@ -5,9 +5,6 @@ using System.Web.UI.HtmlControls;
 
 using Config = Welnetix.OmniSearch.Configuration;
 using Data = Welnetix.OmniSearch.Configuration.OmniSearchData;
-using Delegate = Welnetix.OmniSearch.Configuration.OmniSearchDelegate;
-using EventArgs = Welnetix.OmniSearch.Configuration.OmniSearchEventArgs;
-using UV = Welnetix.OmniSearch.Configuration.panelsTypePanel;
 
 namespace Welnetix.OmniSearch.WebControls
 {
@@ -36,7 +33,7 @@ namespace Welnetix.OmniSearch.WebControls
     /// Builds the tab body cell. When the controls collection gives no single control, each listed
     /// control is added in order instead.
     /// </summary>
-    public object CreateContent(Data compositeData, UV parent)
+    public object CreateContent(Data compositeData, Config.panelsTypePanel parent)
 		{
 			HtmlTableCell content = new HtmlTableCell();
 			SetTabClass(content, PanelContentCss);

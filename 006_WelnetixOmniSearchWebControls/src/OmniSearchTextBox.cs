@@ -6,10 +6,6 @@ using System.Web.UI.WebControls;
 
 using Config = Welnetix.OmniSearch.Configuration;
 using Data = Welnetix.OmniSearch.Configuration.OmniSearchData;
-using Delegate = Welnetix.OmniSearch.Configuration.OmniSearchDelegate;
-using EventArgs = Welnetix.OmniSearch.Configuration.OmniSearchEventArgs;
-using PV = System.Web.UI.WebControls.WebControl;
-using UV = Welnetix.OmniSearch.Configuration.panelsTypePanel;
 
 namespace Welnetix.OmniSearch.WebControls
 {
@@ -50,7 +46,7 @@ namespace Welnetix.OmniSearch.WebControls
 
 		#region Textbox...
 
-		public object CreateRuntimeControl(Data compositeData, UV panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
+		public object CreateRuntimeControl(Data compositeData, Config.panelsTypePanel panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
 		{
 			// Create the textbox control
 			//
@@ -64,7 +60,7 @@ namespace Welnetix.OmniSearch.WebControls
 			// "enableviewstate" must be false because the ondosearch handler will reset
 			// the text to the default.
 			_textBox.EnableViewState = false;
-			_textBox.TextChanged += new EventHandler(new Config.OmniSearchEvent(new Delegate(OnTextChanged), compositeData).DoEvent);
+			_textBox.TextChanged += new EventHandler(new Config.OmniSearchEvent(new Config.OmniSearchDelegate(OnTextChanged), compositeData).DoEvent);
 			_textBox.CssClass = "txtbox";
 
 			System.Web.UI.Control content = _textBox;
@@ -166,7 +162,7 @@ namespace Welnetix.OmniSearch.WebControls
 			if (_textBox != null) _textBox.Text = _data.Text;
 		}
 		
-		public void PerformEventCompleted(EventArgs e, Welnetix.OmniSearch.Configuration.panelsTypePanel panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
+		public void PerformEventCompleted(Config.OmniSearchEventArgs e, Welnetix.OmniSearch.Configuration.panelsTypePanel panel, Welnetix.OmniSearch.Configuration.controlsTypeControl control)
 		{
 			// acomBlur is put in front of the blur handler set by SetAutoHelp, so both run and
 			// auto-complete closes first.
@@ -194,14 +190,14 @@ namespace Welnetix.OmniSearch.WebControls
 		{
 			if (_helpLink == null)
 				_helpLink = new OmniSearchLink();
-			return _helpLink.Create(compositeData, "Help", new Delegate(control.OnShowHelpClicked));
+			return _helpLink.Create(compositeData, "Help", new Config.OmniSearchDelegate(control.OnShowHelpClicked));
 		}
 
 		#endregion Helpers...
 
 		#region Textbox Events...
 
-		private void OnTextChanged(object sender, EventArgs e)
+		private void OnTextChanged(object sender, Config.OmniSearchEventArgs e)
 		{
 			TextBox tb = sender as TextBox;
 			// Only a TextBox sender is accepted; any other sender throws.
