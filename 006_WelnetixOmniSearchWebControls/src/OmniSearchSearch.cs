@@ -195,21 +195,21 @@ namespace Welnetix.OmniSearch.WebControls
 				CompositeControl composite = (CompositeControl)compositeData.View;
 				HyperLink link = _optionsLink.CreateHyperLink(compositeData, "Options");
 
-				OmniSearchDiv diDiv = new OmniSearchDiv();
-				diDiv.ID = link.ID + "opts";
-				diDiv.CssClass = "optsDiv";
-				diDiv.Attributes["onmouseover"] = "inOptionsDiv=true;";
-				diDiv.Attributes["onmouseout"] = "inOptionsDiv=false;";
-				diDiv.Controls.Add(CreateOptionsControl(compositeData, _data.options, link.ClientID, diDiv.ID));
+				OmniSearchDiv optionsDiv = new OmniSearchDiv();
+				optionsDiv.ID = link.ID + "opts";
+				optionsDiv.CssClass = "optsDiv";
+				optionsDiv.Attributes["onmouseover"] = "inOptionsDiv=true;";
+				optionsDiv.Attributes["onmouseout"] = "inOptionsDiv=false;";
+				optionsDiv.Controls.Add(CreateOptionsControl(compositeData, _data.options, link.ClientID, optionsDiv.ID));
 
 				link.NavigateUrl = "javascript:" + composite.Page.ClientScript.GetCallbackEventReference(
 					composite,
-					string.Format("optionsGetArgs('{0}','{1}','{2}_{1}')", link.ClientID, diDiv.ID, composite.ID),
+					string.Format("optionsGetArgs('{0}','{1}','{2}_{1}')", link.ClientID, optionsDiv.ID, composite.ID),
 					"optionsGetResult", null);
 
 				OmniSearchDiv divLink = CreateLink(null, linkEnabled, clearStyle);
 				divLink.Controls.Add(link);
-				divLink.Controls.Add(diDiv);
+				divLink.Controls.Add(optionsDiv);
 
 				_content.Controls.Add(divLink);
 			}

@@ -71,16 +71,16 @@ namespace Welnetix.OmniSearch.WebControls
 			{
 				CompositeControl composite = (CompositeControl)compositeData.View;
 
-				OmniSearchDiv acomDiv = new OmniSearchDiv();
-				acomDiv.ID = _textBox.ID + "ac";
-				acomDiv.CssClass = "acomDiv";
-				acomDiv.Attributes["cb"] = composite.Page.ClientScript.GetCallbackEventReference(composite, "acomScrollText()", "acomScrollResult", null);
+				OmniSearchDiv autoCompleteDiv = new OmniSearchDiv();
+				autoCompleteDiv.ID = _textBox.ID + "ac";
+				autoCompleteDiv.CssClass = "acomDiv";
+				autoCompleteDiv.Attributes["cb"] = composite.Page.ClientScript.GetCallbackEventReference(composite, "acomScrollText()", "acomScrollResult", null);
 				// Client attributes: "dc" is rows per page, "cb" the callback script, "mk" minimum
 				// keystrokes before suggesting.
-				acomDiv.Attributes["dc"] = _data.autoComplete.RowPerPage.ToString();
+				autoCompleteDiv.Attributes["dc"] = _data.autoComplete.RowPerPage.ToString();
 
-				_textBox.Attributes["onKeyUp"] = string.Format("return acomKeyUp(event,this,'{0}');", acomDiv.ID);
-				_textBox.Attributes["onKeyDown"] = string.Format("return acomKeyDown(event,this,'{0}');", acomDiv.ID);
+				_textBox.Attributes["onKeyUp"] = string.Format("return acomKeyUp(event,this,'{0}');", autoCompleteDiv.ID);
+				_textBox.Attributes["onKeyDown"] = string.Format("return acomKeyDown(event,this,'{0}');", autoCompleteDiv.ID);
 				_textBox.Attributes["cb"] = composite.Page.ClientScript.GetCallbackEventReference(composite, "acomText()", "acomResult", null);
 				// Zero or unset minimum keystrokes adds no "mk" attribute.
 				if (_data.autoComplete.minKeystrokesSpecified && _data.autoComplete.minKeystrokes > 0)
@@ -97,7 +97,7 @@ namespace Welnetix.OmniSearch.WebControls
 				microTable.Rows[0].Cells[0].Controls.Add(content);
 				microTable.Rows.Add(new HtmlTableRow());
 				microTable.Rows[1].Cells.Add(new HtmlTableCell());
-				microTable.Rows[1].Cells[0].Controls.Add(acomDiv);
+				microTable.Rows[1].Cells[0].Controls.Add(autoCompleteDiv);
 
 				content = microTable;
 			}
