@@ -278,17 +278,17 @@ namespace Welnetix.OmniSearch.Windows
         /// </summary>
         private void AddColumnJoin(ColumnJoin colJoin)
         {
-            Label lb = new Label();
-            lb.Dock = DockStyle.Fill;
-            lb.AutoSize = true;
-            lb.Text = "Column";
-            lb.TextAlign = ContentAlignment.MiddleLeft;
+            Label fromLabel = new Label();
+            fromLabel.Dock = DockStyle.Fill;
+            fromLabel.AutoSize = true;
+            fromLabel.Text = "Column";
+            fromLabel.TextAlign = ContentAlignment.MiddleLeft;
 
-            Label lb1 = new Label();
-            lb1.Dock = DockStyle.Fill;
-            lb1.AutoSize = true;
-            lb1.Text = "Column";
-            lb1.TextAlign = ContentAlignment.MiddleLeft;
+            Label toLabel = new Label();
+            toLabel.Dock = DockStyle.Fill;
+            toLabel.AutoSize = true;
+            toLabel.Text = "Column";
+            toLabel.TextAlign = ContentAlignment.MiddleLeft;
 
             ComboBox cbFromColumn = new ComboBox();
             cbFromColumn.Dock = DockStyle.Fill;
@@ -336,10 +336,10 @@ namespace Welnetix.OmniSearch.Windows
 
             tlpJoin.SetCellPosition(llAddJoin, new TableLayoutPanelCellPosition(0, tlpJoin.RowCount - 1));
 
-            tlpJoin.Controls.Add(lb, 0, tlpJoin.RowCount - 2);
+            tlpJoin.Controls.Add(fromLabel, 0, tlpJoin.RowCount - 2);
             tlpJoin.Controls.Add(cbFromColumn, 1, tlpJoin.RowCount - 2);
 
-            tlpJoin.Controls.Add(lb1, 2, tlpJoin.RowCount - 2);
+            tlpJoin.Controls.Add(toLabel, 2, tlpJoin.RowCount - 2);
             tlpJoin.Controls.Add(cbToColumn, 3, tlpJoin.RowCount - 2);
 
             tlpJoin.Controls.Add(ll, 4, tlpJoin.RowCount - 2);

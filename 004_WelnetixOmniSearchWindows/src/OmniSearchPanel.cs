@@ -91,9 +91,9 @@ namespace Welnetix.OmniSearch.Windows
                 // shrinks by 5 on each axis, and the border sits one pixel outside the margin.
                 rc.Inflate(-Margin.Size.Width + 1, -Margin.Size.Height + 1);
                 rc.Width -= 1;
-                using (Pen pen2 = new Pen(_title.BackColor))
+                using (Pen borderPen = new Pen(_title.BackColor))
                 {
-                    e.Graphics.DrawRectangle(pen2, rc);
+                    e.Graphics.DrawRectangle(borderPen, rc);
                 }
             }
         }

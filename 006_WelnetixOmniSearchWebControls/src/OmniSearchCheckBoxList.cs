@@ -68,9 +68,9 @@ namespace Welnetix.OmniSearch.WebControls
                 CreateCheckBoxes(_data.Entries);
 
             // Now build the final control collection that is needed to build the output correctly
-            Control control2 = new Control();
+            Control container = new Control();
 
-            control2.Controls.Add(_checkBoxList);
+            container.Controls.Add(_checkBoxList);
 
             // May return null when the view defines no links; a cell is then created only if the
             // help link needs one.
@@ -100,10 +100,10 @@ namespace Welnetix.OmniSearch.WebControls
                 linkTable.Rows.Add(new HtmlTableRow());
                 linkTable.Rows[0].Cells.Add(linkCell);
 
-                control2.Controls.Add(linkTable);
+                container.Controls.Add(linkTable);
             } // show link
 
-            return control2;
+            return container;
         } // CreateRuntimeControl
 
         public void CreateCheckBoxes(CheckBoxEntry[] entries)

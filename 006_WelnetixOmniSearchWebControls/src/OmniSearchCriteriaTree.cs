@@ -113,21 +113,21 @@ namespace Welnetix.OmniSearch.WebControls
                 nodeSearch.Push(treeNode);
             }
 
-            OmniSearchWebControl control2 = new OmniSearchWebControl();
+            OmniSearchWebControl container = new OmniSearchWebControl();
 
             if (tree.content != null) {
                 OmniSearchDiv c = new OmniSearchDiv();
 
                 tree.content.CreateContentControl(compositeData, c, webTreeView, null);
 
-                control2.Controls.Add(c);
+                container.Controls.Add(c);
             } else {
-                control2.Controls.Add(webTreeView);
+                container.Controls.Add(webTreeView);
             }
 
-            if (compositeData.ReadOnly) control2.Enabled = false;
+            if (compositeData.ReadOnly) container.Enabled = false;
 
-            return control2;
+            return container;
         } // CreateRuntimeControl
 
         public void EditRuntimeControl(OmniSearchData compositeData)

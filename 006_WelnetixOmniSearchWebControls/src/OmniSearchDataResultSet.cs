@@ -351,20 +351,20 @@ namespace Welnetix.OmniSearch.WebControls
 			// One row per query column, in the order given by FormData, with the name on the left
 			// and the value on the right.
 			foreach ( dataResultSetType.ColumnInfo columnInfo in _data.FormData){
-				HtmlTableCell cell = new HtmlTableCell();
-				cell.Controls.Add( new LiteralControl( columnInfo.Name));
+				HtmlTableCell nameCell = new HtmlTableCell();
+				nameCell.Controls.Add( new LiteralControl( columnInfo.Name));
 
-				HtmlTableCell cell2 = new HtmlTableCell();
+				HtmlTableCell valueCell = new HtmlTableCell();
 				TextBox textBox;
-				cell2.Controls.Add( textBox = new TextBox());
+				valueCell.Controls.Add( textBox = new TextBox());
 				textBox.MaxLength = textBox.Columns = columnInfo.Size;
 				textBox.Text = columnInfo.Content;
 				textBox.ReadOnly = true;
 				
 				HtmlTableRow row;
 				_formTable.Rows.Add( row = new HtmlTableRow());
-				row.Cells.Add( cell);
-				row.Cells.Add( cell2);
+				row.Cells.Add( nameCell);
+				row.Cells.Add( valueCell);
 			}
 		}
 
