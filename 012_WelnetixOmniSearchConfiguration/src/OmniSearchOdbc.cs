@@ -87,18 +87,18 @@ namespace Welnetix.OmniSearch.Configuration {
         /// </summary>
         public string GetHostName() {
             var source = ConnectionString;
-            var lhp = source.IndexOf('[');
-            if (lhp == -1) {
+            var openBracket = source.IndexOf('[');
+            if (openBracket == -1) {
                 return Dns.GetHostName();
             }
-            var rhp = source.IndexOf(':', lhp);
-            if (rhp == -1) {
-                rhp = source.IndexOf(']');
+            var nameEnd = source.IndexOf(':', openBracket);
+            if (nameEnd == -1) {
+                nameEnd = source.IndexOf(']');
             }
-            if (rhp == -1) {
+            if (nameEnd == -1) {
                 return Dns.GetHostName();
             }
-            var name = source.Substring(lhp + 1, rhp - lhp - 1);
+            var name = source.Substring(openBracket + 1, nameEnd - openBracket - 1);
             if (name.ToUpper() == "LOCALHOST" || name == "127.0.0.0" || name == "127.0.0.1") {
                 return Dns.GetHostName();
             }
@@ -110,11 +110,11 @@ namespace Welnetix.OmniSearch.Configuration {
         /// </summary>
         public string GetDatasource() {
             var source = ConnectionString;
-            var en = source.IndexOf(']');
-            if (en == -1) {
+            var closeBracket = source.IndexOf(']');
+            if (closeBracket == -1) {
                 return source;
             }
-            return source.Substring(en + 1);
+            return source.Substring(closeBracket + 1);
         }
         public void Connect() {
             if (Connection == null) {
