@@ -373,7 +373,7 @@ namespace Welnetix.OmniSearch.Configuration {
         private void GetNextPage(KeywordList list, string startKeyword) {
             int index = 0;
             int max = this.RowPerPage*2;
-            int xkw = this.RowPerPage*3;
+            int keywordLimit = this.RowPerPage*3;
             for (int i = 0; i < this._keywords.Count; i++) {
                 string kw = this._keywords[i];
                 if (kw.StartsWith(this._currentKeyword, System.StringComparison.CurrentCultureIgnoreCase)) {
@@ -384,7 +384,7 @@ namespace Welnetix.OmniSearch.Configuration {
                         }
                         startKeyword = null;
                     }
-                    if (index == xkw) {
+                    if (index == keywordLimit) {
                         list.NextPage = true;
                         break;
                     }
