@@ -354,25 +354,25 @@ namespace Welnetix.Metadata {
         internal void DeleteIndexGroups(OdxIndexGroup[] indexGroups) {
             // Matched groups are first set to null, then each array is compacted once, and only if
             // it changed. Matching is by name.
-            bool @flag = false;
-            bool @flag2 = false;
+            bool removedSingle = false;
+            bool removedMulti = false;
             foreach (OdxIndexGroup deleteIdxGrp in indexGroups) {
                 for (int i = 0; i < IndexGroups.Length; ++i) {
                     OdxIndexGroup idxGrp = IndexGroups[i];
                     if (idxGrp != null && deleteIdxGrp.Name.Equals(idxGrp.Name)) {
                         IndexGroups[i] = null;
-                        @flag = true;
+                        removedSingle = true;
                     }
                 }
                 for (int i = 0; i < MultiTableIndexGroups.Length; ++i) {
                     OdxIndexGroup idxGrp = MultiTableIndexGroups[i];
                     if (idxGrp != null && deleteIdxGrp.Name.Equals(idxGrp.Name)) {
                         MultiTableIndexGroups[i] = null;
-                        flag2 = true;
+                        removedMulti = true;
                     }
                 }
             }
-            if (@flag) {
+            if (removedSingle) {
                 List<OdxIndexGroup> newidxgrps = new List<OdxIndexGroup>();
                 foreach (OdxIndexGroup idxGrp in IndexGroups) {
                     if (idxGrp != null) {
@@ -381,7 +381,7 @@ namespace Welnetix.Metadata {
                 }
                 IndexGroups = newidxgrps.ToArray();
             }
-            if (flag2) {
+            if (removedMulti) {
                 List<OdxIndexGroup> newidxgrps = new List<OdxIndexGroup>();
                 foreach (OdxIndexGroup idxGrp in MultiTableIndexGroups) {
                     if (idxGrp != null) {
