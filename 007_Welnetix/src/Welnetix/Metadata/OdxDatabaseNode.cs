@@ -131,21 +131,21 @@ namespace Welnetix.Metadata {
         /// <summary>
         /// Internal. Creates DDL statement for database node.
         /// </summary>
-        internal void CreateDDL(StringBuilder strb) {
+        internal void CreateDDL(StringBuilder sb) {
             // Clauses with empty values are left out, so an unconfigured node produces little more
             // than "type X ".
             OdxEnvironmentNode envNode = this.Node;
             if (envNode != null) {
                 if (!string.IsNullOrEmpty(envNode.Name)) {
-                    strb.Append(string.Format("node \"{0}\" ", Node.Name));
+                    sb.Append(string.Format("node \"{0}\" ", Node.Name));
                 }
             }
-            strb.Append(string.Format("type {0} ", DatabaseType));
+            sb.Append(string.Format("type {0} ", DatabaseType));
             // Subtype is written only for ODBC and only when known.
             if (DatabaseType == OdxDatabaseType.ODBC) {
                 OdxDatabaseSubType tempDatabaseSubType = DatabaseSubType;
                 if(tempDatabaseSubType != OdxDatabaseSubType.UNKNOWN) {
-                    strb.Append(string.Format("subtype {0} ", tempDatabaseSubType));
+                    sb.Append(string.Format("subtype {0} ", tempDatabaseSubType));
                 }
             }
             if (!string.IsNullOrEmpty(Physical)) {
@@ -153,31 +153,31 @@ namespace Welnetix.Metadata {
                 // or filedsn clause, e.g. "DSN=Sales" gives dsn "Sales". 8 and 4 are the lengths
                 // of "FILEDSN=" and "DSN=".
                 if (Physical.StartsWith("FILEDSN=", true, CultureInfo.CurrentCulture)) {
-                    strb.Append(string.Format("filedsn \"{0}\" ", Physical.Substring(8)));
+                    sb.Append(string.Format("filedsn \"{0}\" ", Physical.Substring(8)));
                 }
                 else if (Physical.StartsWith("DSN=", true, CultureInfo.CurrentCulture)) {
-                    strb.Append(string.Format("dsn \"{0}\" ", Physical.Substring(4)));
+                    sb.Append(string.Format("dsn \"{0}\" ", Physical.Substring(4)));
                 }
                 else {
-                    strb.Append(string.Format("physical \"{0}\" ", Physical));
+                    sb.Append(string.Format("physical \"{0}\" ", Physical));
                 }
             }
             if (!string.IsNullOrEmpty(User)) {
-                strb.Append(string.Format("user \"{0}\" ", User));
+                sb.Append(string.Format("user \"{0}\" ", User));
             }
             if (!string.IsNullOrEmpty(Password)) {
                 // The password is written into the statement text as it stands.
-                strb.Append(string.Format("password \"{0}\" ", Password));
+                sb.Append(string.Format("password \"{0}\" ", Password));
             }
             if (!string.IsNullOrEmpty(Version)) {
-                strb.Append(string.Format("version \"{0}\" ", Version));
+                sb.Append(string.Format("version \"{0}\" ", Version));
             }
             if (!string.IsNullOrEmpty(IndexDirectory)) {
-                strb.Append(string.Format("index_directory \"{0}\" ", IndexDirectory));
+                sb.Append(string.Format("index_directory \"{0}\" ", IndexDirectory));
             }
             OdxIndexMaintenanceType indexmain = IndexMaintenance;
             if (indexmain != OdxIndexMaintenanceType.WELNETIX) {
-                strb.Append(string.Format("index_maintenance {0} ", indexmain));
+                sb.Append(string.Format("index_maintenance {0} ", indexmain));
             }
         }
 
