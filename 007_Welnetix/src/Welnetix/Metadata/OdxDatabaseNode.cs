@@ -134,18 +134,16 @@ namespace Welnetix.Metadata {
         internal void CreateDDL(StringBuilder sb) {
             // Clauses with empty values are left out, so an unconfigured node produces little more
             // than "type X ".
-            OdxEnvironmentNode envNode = this.Node;
-            if (envNode != null) {
-                if (!string.IsNullOrEmpty(envNode.Name)) {
+            if (Node != null) {
+                if (!string.IsNullOrEmpty(Node.Name)) {
                     sb.Append(string.Format("node \"{0}\" ", Node.Name));
                 }
             }
             sb.Append(string.Format("type {0} ", DatabaseType));
             // Subtype is written only for ODBC and only when known.
             if (DatabaseType == OdxDatabaseType.ODBC) {
-                OdxDatabaseSubType tempDatabaseSubType = DatabaseSubType;
-                if(tempDatabaseSubType != OdxDatabaseSubType.UNKNOWN) {
-                    sb.Append(string.Format("subtype {0} ", tempDatabaseSubType));
+                if(DatabaseSubType != OdxDatabaseSubType.UNKNOWN) {
+                    sb.Append(string.Format("subtype {0} ", DatabaseSubType));
                 }
             }
             if (!string.IsNullOrEmpty(Physical)) {
@@ -175,9 +173,8 @@ namespace Welnetix.Metadata {
             if (!string.IsNullOrEmpty(IndexDirectory)) {
                 sb.Append(string.Format("index_directory \"{0}\" ", IndexDirectory));
             }
-            OdxIndexMaintenanceType indexmain = IndexMaintenance;
-            if (indexmain != OdxIndexMaintenanceType.WELNETIX) {
-                sb.Append(string.Format("index_maintenance {0} ", indexmain));
+            if (IndexMaintenance != OdxIndexMaintenanceType.WELNETIX) {
+                sb.Append(string.Format("index_maintenance {0} ", IndexMaintenance));
             }
         }
 
