@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using System.Reflection;
 
 namespace Welnetix.OmniAccess.EA {
-	public class func {
+	public class EnumHelper {
 		/// <summary>
 		/// Only integer, floating and WELNETIXDATE types have a size here. Every other type returns
 		/// the text "problem" rather than a number, so callers must check for it before parsing.
@@ -24,11 +24,11 @@ namespace Welnetix.OmniAccess.EA {
 		/// Returns the XmlEnum name that the serializer writes for the value, or the member name
 		/// when the field has no XmlEnum attribute.
 		/// </summary>
-		public static string enumToString(object myobj) {
-			string type = myobj.ToString();
+		public static string enumToString(object value) {
+			string memberName = value.ToString();
             string result = null;
 
-			FieldInfo fi = myobj.GetType().GetField(type);
+			FieldInfo fi = value.GetType().GetField(memberName);
 
 			object[] attrs = fi.GetCustomAttributes(true);
 			foreach(object e in attrs) {
@@ -40,7 +40,7 @@ namespace Welnetix.OmniAccess.EA {
 			}
 
             if (result == null) {
-                return type;
+                return memberName;
             } else {
 			    return result;
             }
