@@ -114,11 +114,11 @@ namespace Welnetix.OmniAccess.EA
         {
             constraintsTypeConstraint constr = null;
             // match on name
-            foreach (constraintsTypeConstraint constrx in GetConstraints(false))
+            foreach (constraintsTypeConstraint candidate in GetConstraints(false))
             {
-                if (constrx.name == name)
+                if (candidate.name == name)
                 {
-                    constr = constrx;
+                    constr = candidate;
                     break;
                 }
             }
@@ -129,11 +129,11 @@ namespace Welnetix.OmniAccess.EA
         {
             constraintsTypeConstraint constr = null;
             // match on type
-            foreach (constraintsTypeConstraint constrx in GetConstraints(false))
+            foreach (constraintsTypeConstraint candidate in GetConstraints(false))
             {
-                if (constrx.type == type)
+                if (candidate.type == type)
                 {
-                    constr = constrx;
+                    constr = candidate;
                     break;
                 }
             }

@@ -43,11 +43,11 @@ namespace Welnetix.OmniAccess.EA
         {
             databaseNodesTypeNode node = null;
             // match on name
-            foreach (databaseNodesTypeNode nodex in GetNodes())
+            foreach (databaseNodesTypeNode candidate in GetNodes())
             {
-                if (nodex.nodeName == name)
+                if (candidate.nodeName == name)
                 {
-                    node = nodex;
+                    node = candidate;
                     break;
                 }
             }

@@ -61,11 +61,11 @@ namespace Welnetix.OmniAccess.EA
             databasesTypeDatabase db = null;
 
             // match on name
-            foreach (databasesTypeDatabase dbx in GetDatabases())
+            foreach (databasesTypeDatabase candidate in GetDatabases())
             {
-                if (dbx.name == name)
+                if (candidate.name == name)
                 {
-                    db = dbx;
+                    db = candidate;
                     break;
                 }
             }
