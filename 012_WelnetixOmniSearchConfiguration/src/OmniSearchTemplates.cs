@@ -22,7 +22,7 @@ namespace Welnetix.OmniSearch.Configuration
         static string tblname_replace = "#Table_Name#";
         static string colname_replace = "#Column_Name#";
         static string collabel_replace = "#Column_Label#";
-        static string cdest_replace = "#Column_Description#";
+        static string coldesc_replace = "#Column_Description#";
         string fileTemplate;
         environmentType pEnv;
         string findEnvName;
@@ -679,7 +679,7 @@ namespace Welnetix.OmniSearch.Configuration
             {
                 // Help text counts as usable only if it contains the description placeholder.
                 // Otherwise each generated control or panel gets no content.
-                retVal = pContent.helpText.text.Text.Contains(cdest_replace);
+                retVal = pContent.helpText.text.Text.Contains(coldesc_replace);
             }
             return retVal;
         }
@@ -994,7 +994,7 @@ namespace Welnetix.OmniSearch.Configuration
             }
             if (col_desc != null)
             {
-                txt = replace_tag(txt, cdest_replace, col_desc);
+                txt = replace_tag(txt, coldesc_replace, col_desc);
             }
             contentType pNew = (contentType)pCurrent.BinaryClone();
             pNew.helpText.text.Text = txt;

@@ -23,7 +23,7 @@ namespace Welnetix.Web.UI
         static string tblname_replace = "#Table_Name#";
         static string colname_replace = "#Column_Name#";
         static string collabel_replace = "#Column_Label#";
-        static string cdest_replace =  "#Column_Description#";
+        static string coldesc_replace =  "#Column_Description#";
 
         private const Int32 MAXENVPLUSFILE = 3;
 
@@ -898,7 +898,7 @@ namespace Welnetix.Web.UI
             {
                 // Help text is rebuilt per column only when the template text contains the
                 // description placeholder.
-                rval = (pContent.helpText.text.Text.Contains(cdest_replace));
+                rval = (pContent.helpText.text.Text.Contains(coldesc_replace));
             }
             return(rval);
         }
@@ -1390,7 +1390,7 @@ namespace Welnetix.Web.UI
  
             if (col_desc != null)
             {
-                locData = replace_tag(locData, cdest_replace, col_desc);
+                locData = replace_tag(locData, coldesc_replace, col_desc);
             } 
 
             contentType locContent = null;
