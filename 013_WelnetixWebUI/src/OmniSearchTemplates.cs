@@ -1326,7 +1326,7 @@ namespace Welnetix.Web.UI
                      * Use alternative, non-shallow copy, to get desired results.
                      */
 
-                    nodesTypeNode shallowNodeCopy = null;
+                    nodesTypeNode nodeCopy = null;
 
                     // A serialize-and-deserialize round trip gives each column its own independent
                     // node. Assigning the pattern node directly would make all columns share one
@@ -1337,11 +1337,11 @@ namespace Welnetix.Web.UI
                     {
                         formatter.Serialize(stream, node);
                         stream.Seek(0, System.IO.SeekOrigin.Begin);
-                        shallowNodeCopy = (nodesTypeNode)formatter.Deserialize(stream);
+                        nodeCopy = (nodesTypeNode)formatter.Deserialize(stream);
                     }
 
 
-                    newNodes[n] = shallowNodeCopy;
+                    newNodes[n] = nodeCopy;
                     newNodes[n].label = boo.get_label();
                     newNodes[n].dynamicPanelID = boo.get_cn();
                     // Each node's hover help is built from the pattern node's text, so earlier
