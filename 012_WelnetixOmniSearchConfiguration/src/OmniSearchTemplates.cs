@@ -32,7 +32,7 @@ namespace Welnetix.OmniSearch.Configuration
         /// One qualifying column: where it lives, how it is shown, and its statistics cardinality.
         /// Cardinality 0 means no statistics were present.
         /// </summary>
-        class myDataArray
+        class TemplateColumn
         {
             private string env_name = null;
             private string db_name = null;
@@ -41,7 +41,7 @@ namespace Welnetix.OmniSearch.Configuration
             private string col_label = null;
             private string col_desc = null;
             private int cardinality = 0;
-            public myDataArray(string env, string db, string tb, string cn, string label, string description, string card)
+            public TemplateColumn(string env, string db, string tb, string cn, string label, string description, string card)
             {
                 this.env_name = env;
                 this.db_name = db;
@@ -292,7 +292,7 @@ namespace Welnetix.OmniSearch.Configuration
             object theObject = dataArray[0];
             if (theObject != null)
             {
-                myDataArray colData = (myDataArray)theObject;
+                TemplateColumn colData = (TemplateColumn)theObject;
                 myReturnName = colData.get_tb();
             }
             else
@@ -465,7 +465,7 @@ namespace Welnetix.OmniSearch.Configuration
         {
             bool res = false;
             object theObject = null;
-            myDataArray colData = null;
+            TemplateColumn colData = null;
             // The loop stops at the first match. Comparison is case-sensitive, unlike the table
             // and column lookups elsewhere.
             for (int loop = 0; res == false && loop < colArray.Count; loop++)
@@ -473,7 +473,7 @@ namespace Welnetix.OmniSearch.Configuration
                 theObject = colArray[loop];
                 if (theObject != null)
                 {
-                    colData = (myDataArray)theObject;
+                    colData = (TemplateColumn)theObject;
                     if (envname.Equals(colData.get_env())
                         && dbname.Equals(colData.get_db())
                         && tblname.Equals(colData.get_tb())
@@ -570,7 +570,7 @@ namespace Welnetix.OmniSearch.Configuration
                                         descData = null;
                                     }
                                     String cardData = pCol.statistics == null ? null : pCol.statistics.cardinality;
-                                    pData.Add(new myDataArray(envname, dbname, pTbl.name, pCol.name, labelData, descData,cardData));
+                                    pData.Add(new TemplateColumn(envname, dbname, pTbl.name, pCol.name, labelData, descData,cardData));
                                     return true;
                                 }
                             }
@@ -716,7 +716,7 @@ namespace Welnetix.OmniSearch.Configuration
             pPanel.controls.Items = new Object[colArray.Count];
             contentType pContent = control.content;
             object theObject = null;
-            myDataArray colData = null;
+            TemplateColumn colData = null;
             string colName = null;
             string colDesc = null;
             bool contentHasText = text_replace(pContent);
@@ -726,7 +726,7 @@ namespace Welnetix.OmniSearch.Configuration
                 theObject = colArray[loop];
                 if (theObject != null)
                 {
-                    colData = (myDataArray)theObject;
+                    colData = (TemplateColumn)theObject;
                     colName = colData.get_cn();
                     // setup new control - new control ids use column name..
                     newControlArray[loop + 1] = cloneTextBox(colData, pTextBox, colName);
@@ -764,7 +764,7 @@ namespace Welnetix.OmniSearch.Configuration
             checkboxListType pcheckBoxList = (checkboxListType)pConfig.controls[2].Item;
             textboxType pTextBox = (textboxType)pConfig.controls[3].Item;
             object theObject = null;
-            myDataArray colData = null;
+            TemplateColumn colData = null;
             // Keeps panels 0–2 and controls 0–1, then adds one panel and one control per column.
             // For example, 5 columns give 8 panels and 7 controls.
             panelsTypePanel[] newPanelArray = new panelsTypePanel[colArray.Count + 3];
@@ -781,7 +781,7 @@ namespace Welnetix.OmniSearch.Configuration
             {
                 theObject = colArray[loop];
                 if (theObject == null) continue;
-                colData = (myDataArray)theObject;
+                colData = (TemplateColumn)theObject;
                 colName = colData.get_cn();
                 pPanel = newPanelArray[loop + 3] = pLabel.DeepClone();
                 pPanel.panelID = colName;
@@ -841,7 +841,7 @@ namespace Welnetix.OmniSearch.Configuration
         protected bool createTreeSearchTemplate(string pDsn, string pTable, config pConfig, ArrayList colArray)
         {
             object theObject = null;
-            myDataArray colData = null;
+            TemplateColumn colData = null;
             panelsTypePanel pLabel = null;
             panelsTypePanel pNew = null;
             string colName = null;
@@ -883,7 +883,7 @@ namespace Welnetix.OmniSearch.Configuration
                 theObject = colArray[loop];
                 if (theObject != null)
                 {
-                    colData = (myDataArray)theObject;
+                    colData = (TemplateColumn)theObject;
                     colName = colData.get_cn();
                     // setup new controlInfo - id use column name..
                     pNew = newPanelArray[loop + 3] = pLabel.DeepClone();
@@ -913,7 +913,7 @@ namespace Welnetix.OmniSearch.Configuration
         /// Copies only the column, table and a relabelled prompt from the template textbox. Other
         /// textbox settings are not carried over.
         /// </summary>
-        private static controlsTypeControl cloneTextBox(myDataArray data, textboxType pTextBox, string controlID)
+        private static controlsTypeControl cloneTextBox(TemplateColumn data, textboxType pTextBox, string controlID)
         {
             textboxType pNew = new textboxType();
             pNew.colName = data.get_cn();
@@ -931,7 +931,7 @@ namespace Welnetix.OmniSearch.Configuration
         private void copyNewCriteriaTree(controlsTypeControl control, ArrayList colArray)
         {
             object theObject = null;
-            myDataArray colData = null;
+            TemplateColumn colData = null;
             // Does nothing unless the control is a criteria tree with one tree whose first node is
             // the label and panel placeholder.
             if (control.ItemElementName != ItemChoiceType2.criteriaTree) return;
@@ -951,7 +951,7 @@ namespace Welnetix.OmniSearch.Configuration
                 theObject = colArray[loop];
                 if (theObject != null)
                 {
-                    colData = (myDataArray)theObject;
+                    colData = (TemplateColumn)theObject;
                     newNodeArray[loop] = (nodesTypeNode)OmniSearchData.BinaryClone(dummyNode);
                     newNodeArray[loop].label = colData.get_label();
                     newNodeArray[loop].dynamicPanelID = colData.get_cn();

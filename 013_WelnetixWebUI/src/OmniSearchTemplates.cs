@@ -39,7 +39,7 @@ namespace Welnetix.Web.UI
         /// Holds one qualifying column: its location (environment, database, table), its label, its
         /// description, and its cardinality parsed to Int32.
         /// </summary>
-        private class myDataArray
+        private class TemplateColumn
         {
 
             private String env_name;
@@ -50,7 +50,7 @@ namespace Welnetix.Web.UI
             private String col_desc;
             private Int32 cardinality;
 
-            public myDataArray (String env, String db, String tb, String cn, String label, String description, String card)
+            public TemplateColumn (String env, String db, String tb, String cn, String label, String description, String card)
             {
                 this.env_name = env;
                 this.db_name = db;
@@ -307,17 +307,17 @@ namespace Welnetix.Web.UI
             /* correct the table name even if a pattern was specified  */
 
                 String correctTableName = null;
-                object oc;
-                myDataArray boo;
+                object item;
+                TemplateColumn column;
 
                  // The table name is taken from the first match found. This gives the schema's
                  // spelling of the name rather than the user's input, e.g. "CUSTOMERS" for
                  // "db.customers".
-                 oc = resultsArray[0];
-                 if (oc != null)
+                 item = resultsArray[0];
+                 if (item != null)
                  {
-                     boo = (myDataArray)oc;
-                     correctTableName = boo.get_tb();
+                     column = (TemplateColumn)item;
+                     correctTableName = column.get_tb();
                  } else
                  {
                      correctTableName = this.findTblName;
@@ -599,18 +599,18 @@ namespace Welnetix.Web.UI
         private bool duplicateDataArray (ref ArrayList colArray, string envname, string dbname, string tblname, string colname)
         {
             Boolean found = false;
-            object og;
-            myDataArray boo;
+            object item;
+            TemplateColumn column;
    
             // The comparison is ordinal and case-sensitive on all four names. Two entries count as
             // duplicates only if env, db, table and column match exactly.
             for (int n = 0; !found && n < colArray.Count; n++)
             {
-                 og = colArray[n];
-                 if (og != null)
+                 item = colArray[n];
+                 if (item != null)
                  {
-                     boo = (myDataArray)og;
-                     if (envname.Equals(boo.get_env()) && dbname.Equals(boo.get_db()) && tblname.Equals(boo.get_tb()) && colname.Equals(boo.get_cn()))
+                     column = (TemplateColumn)item;
+                     if (envname.Equals(column.get_env()) && dbname.Equals(column.get_db()) && tblname.Equals(column.get_tb()) && colname.Equals(column.get_cn()))
                      {
                             found = true;
                      }
@@ -748,7 +748,7 @@ namespace Welnetix.Web.UI
 
                                             // Convert.ToInt32 of a null cardinality yields 0. A
                                             // non-numeric value throws FormatException here.
-                                            pData.Add(new myDataArray(envname, dbname, pTbl.name, col.name, label, description, col.cardinality));
+                                            pData.Add(new TemplateColumn(envname, dbname, pTbl.name, col.name, label, description, col.cardinality));
                                             // At most one column is added per index, so the method
                                             // returns after the first match.
                                             return (true);
@@ -935,36 +935,36 @@ namespace Welnetix.Web.UI
                 {
                     // The single template textbox becomes one textbox per column, all in the same
                     // panel and in colArray order.
-                    controlsTypeControl[] nc = new controlsTypeControl[colArray.Count];
+                    controlsTypeControl[] newControls = new controlsTypeControl[colArray.Count];
                     contentType conCheck = panel1.controls[0].content;
-                    object oc;
-                    myDataArray boo;
+                    object item;
+                    TemplateColumn column;
                     string  desc;
 
                     Boolean chkDesc = test_replace(conCheck);
 
                  for (Int32 n=0; n < colArray.Count; n++)
                  {
-                      oc = colArray[n];
-                      if (oc != null)
+                      item = colArray[n];
+                      if (item != null)
                       {
-                          boo = (myDataArray)oc;
+                          column = (TemplateColumn)item;
 
-                          cloneTextBox(boo, text, nc, n);
+                          cloneTextBox(column, text, newControls, n);
 
-                          desc = boo.get_desc();
+                          desc = column.get_desc();
                           if ((desc != null)&&(chkDesc != false))
                           {
-                              nc[n].content = this.helpTextReplace(conCheck, boo.get_label(), desc);
+                              newControls[n].content = this.helpTextReplace(conCheck, column.get_label(), desc);
                           }
                           else
                           {
-                              nc[n].content = null;
+                              newControls[n].content = null;
                           }
                       }
                  }
 
-                    panel1.controls = nc;
+                    panel1.controls = newControls;
                 }
             }
 
@@ -1002,8 +1002,8 @@ namespace Welnetix.Web.UI
             textboxType textbox = (textboxType)panel2.controls[0].Item;
 
 
-            object i;
-            myDataArray boo;
+            object item;
+            TemplateColumn column;
             // The array holds the first three template panels followed by one panel per column.
             // The two pattern panels do not survive; for example, 4 columns give 7 panels.
             panelsTypePanel[] newPanels = new panelsTypePanel[colArray.Count + 3];
@@ -1024,13 +1024,13 @@ namespace Welnetix.Web.UI
 
             for (Int32 n = 0; n < colArray.Count; n++)
             {
-                i = colArray[n];
-                if (i != null)
+                item = colArray[n];
+                if (item != null)
                 {
-                    boo = (myDataArray)i;
+                    column = (TemplateColumn)item;
 
-                    colName = boo.get_cn();
-                    card = boo.get_cardinality();
+                    colName = column.get_cn();
+                    card = column.get_cardinality();
                     // Columns with 1 to 99 distinct values get a checklist, e.g. a cardinality of
                     // 12. A cardinality of 0 (unknown) or 100 and above gets a textbox panel.
                     if ((card != 0) && (card < 100))
@@ -1078,10 +1078,10 @@ namespace Welnetix.Web.UI
                         controlsTypeControl[] chkControl = new controlsTypeControl[1];
 
 
-                        desc = boo.get_desc();
+                        desc = column.get_desc();
                         if ((desc != null)&&(chk != false))
                         {
-                            p.content = helpTextReplace(panel1.content, boo.get_label(), desc);
+                            p.content = helpTextReplace(panel1.content, column.get_label(), desc);
                         } else
                         {
                             p.content = null;
@@ -1134,22 +1134,22 @@ namespace Welnetix.Web.UI
 
                         p.panelID = colName;
 
-                        controlsTypeControl[] nc = new controlsTypeControl[1];
+                        controlsTypeControl[] newControls = new controlsTypeControl[1];
 
-                        desc = boo.get_desc();
+                        desc = column.get_desc();
                         if ((desc != null)&&(chkText != false))
                         {
-                            p.content = helpTextReplace(panel2.content, boo.get_label(), desc);
+                            p.content = helpTextReplace(panel2.content, column.get_label(), desc);
                         } else
                         {
                             p.content = null;
                         }
 
                         // Index 0 is used because each textbox panel holds exactly one control.
-                        cloneTextBox(boo, textbox, nc, 0);
+                        cloneTextBox(column, textbox, newControls, 0);
 
 
-                        p.controls = nc;
+                        p.controls = newControls;
                     }
                 }
             }
@@ -1161,8 +1161,8 @@ namespace Welnetix.Web.UI
 
         protected Boolean createTreeSearchTemplate(string pDsn, string pTable, configs pConfig, ArrayList colArray)
         {
-            object oi;
-            myDataArray boo;
+            object item;
+            TemplateColumn column;
             panelsTypePanel pref;
             panelsTypePanel p;
 
@@ -1217,28 +1217,28 @@ namespace Welnetix.Web.UI
 
                 for (Int32 n = 0; n < colArray.Count; n++)
                 {
-                    oi = colArray[n];
-                    if (oi != null)
+                    item = colArray[n];
+                    if (item != null)
                     {
-                        boo = (myDataArray)oi;
+                        column = (TemplateColumn)item;
 
                         newPanels[n + 3] = pref.DeepClone();
                         p = newPanels[n + 3];
-                        p.panelID = boo.get_cn();
+                        p.panelID = column.get_cn();
 
-                        desc = boo.get_desc();
+                        desc = column.get_desc();
                         if ((desc != null) && (chk != false))
                         {
-                            p.content = helpTextReplace(pref.content, boo.get_label(), desc);
+                            p.content = helpTextReplace(pref.content, column.get_label(), desc);
                         } else
                         {
                             p.content = null;
                         }
 
-                        controlsTypeControl[] nc = new controlsTypeControl[1];
-                        cloneTextBox(boo, text, nc, 0);
+                        controlsTypeControl[] newControls = new controlsTypeControl[1];
+                        cloneTextBox(column, text, newControls, 0);
 
-                        p.controls = nc;
+                        p.controls = newControls;
                     }
                 }
 
@@ -1256,7 +1256,7 @@ namespace Welnetix.Web.UI
         /// Builds a new textbox for one column and stores it at pNewControls[n]. Only the column,
         /// table and label are carried over; other textbox settings of the template are not copied.
         /// </summary>
-        private static void cloneTextBox(myDataArray data, textboxType pTextBox, controlsTypeControl[] pNewControls, Int32 n)
+        private static void cloneTextBox(TemplateColumn data, textboxType pTextBox, controlsTypeControl[] pNewControls, Int32 n)
         {
             /*
             <panelID>#Database_Name#.#Owner_Table_Name#.#Column_Name#_s</panelID>
@@ -1287,7 +1287,7 @@ namespace Welnetix.Web.UI
 
         private static void copyNewCriteriaTree(panelsTypePanel pPanel, ArrayList colArray)
         {
-            object oa;
+            object item;
 
             // If the panel is not a single criteria tree with one tree whose first node carries
             // both placeholders, it is left as is.
@@ -1316,10 +1316,10 @@ namespace Welnetix.Web.UI
 
             for (Int32 n = 0; n < colArray.Count; n++)
             {
-                oa = colArray[n];
-                if (oa != null)
+                item = colArray[n];
+                if (item != null)
                 {
-                    myDataArray boo = (myDataArray)oa;
+                    TemplateColumn column = (TemplateColumn)item;
 
 
                     /* 
@@ -1342,11 +1342,11 @@ namespace Welnetix.Web.UI
 
 
                     newNodes[n] = nodeCopy;
-                    newNodes[n].label = boo.get_label();
-                    newNodes[n].dynamicPanelID = boo.get_cn();
+                    newNodes[n].label = column.get_label();
+                    newNodes[n].dynamicPanelID = column.get_cn();
                     // Each node's hover help is built from the pattern node's text, so earlier
                     // columns' replacements do not carry over.
-                    newNodes[n].hoverHelp = replace_tag(node.hoverHelp, colname_replace, boo.get_cn());
+                    newNodes[n].hoverHelp = replace_tag(node.hoverHelp, colname_replace, column.get_cn());
                 }
             }
             critTree.trees.tree[0].nodes = newNodes;
