@@ -191,7 +191,7 @@ namespace OmniSearchWizard
          statusClass = new oastatusStruct();
          int pNameStyle = 0;
          int pNodesArraySize = 5;
-         string ltemp =null;
+         string osVersion =null;
          string version = null;
          IntPtr pNodesArray = IntPtr.Zero;
 
@@ -204,7 +204,7 @@ namespace OmniSearchWizard
          int useryear = datenow.Year;
 
 
-         StringCollection SCollectBanner = new StringCollection();
+         StringCollection bannerFields = new StringCollection();
 
          errCode = OACommandClass.CLoaversion(
              pNameStyle,
@@ -219,34 +219,34 @@ namespace OmniSearchWizard
          // os and licensee fields to display at the top of the print out
          if (errCode == 0) //success
          {
-             OACommandClass.oaversion_classStruct nodeStuff; //structure to hold the returning array for this call.
+             OACommandClass.oaversion_classStruct versionRecord; //structure to hold the returning array for this call.
 
              IntPtr tempIntPtr = IntPtr.Zero; // temporary pointer for use in the for loop.
 
              int nodeStructSize = OACommandClass.oaVersion_SizeOf(); // get the size of the array of structure to locate the next array position.
 
-             int TMPiStart = 0;
+             int offset = 0;
              // Reads exactly pNodesArraySize entries, matching the five fields requested from
-             // CLoaversion, so SCollectBanner indexes 0 to 4 line up with those fields in order.
-             for (int TMPiCount = 0; TMPiCount < pNodesArraySize; TMPiCount++)
+             // CLoaversion, so bannerFields indexes 0 to 4 line up with those fields in order.
+             for (int i = 0; i < pNodesArraySize; i++)
              {
                  // Each entry is found by stepping nodeStructSize bytes from the array start, so
                  // entry n begins at n * oaVersion_SizeOf().
-                 tempIntPtr = new IntPtr(pNodesArray.ToInt64() + TMPiStart); // create new pointer for the start for next sized array position.
-                 nodeStuff = (OACommandClass.oaversion_classStruct)Marshal.PtrToStructure(tempIntPtr, typeof(OACommandClass.oaversion_classStruct)); // marshall in to the structure from raw data .
+                 tempIntPtr = new IntPtr(pNodesArray.ToInt64() + offset); // create new pointer for the start for next sized array position.
+                 versionRecord = (OACommandClass.oaversion_classStruct)Marshal.PtrToStructure(tempIntPtr, typeof(OACommandClass.oaversion_classStruct)); // marshall in to the structure from raw data .
 
-                 TMPiStart = TMPiStart + nodeStructSize; // move to next struct position in array.
-                 SCollectBanner.Add(nodeStuff.version); // add each entry to the stringcollection for the banner.
+                 offset = offset + nodeStructSize; // move to next struct position in array.
+                 bannerFields.Add(versionRecord.version); // add each entry to the stringcollection for the banner.
 
              }
          }
          else
          {
-             SCollectBanner.Add("Unknown version");
-             SCollectBanner.Add("Unknown platform");
-             SCollectBanner.Add("Unknown");
-             SCollectBanner.Add("Unknown");
-             SCollectBanner.Add("Unregistered");
+             bannerFields.Add("Unknown version");
+             bannerFields.Add("Unknown platform");
+             bannerFields.Add("Unknown");
+             bannerFields.Add("Unknown");
+             bannerFields.Add("Unregistered");
          }
 
          Console.Write(title);
@@ -259,45 +259,45 @@ namespace OmniSearchWizard
          Console.Write("(c) Example Systems Corp.  1981-" + useryear);
          // The 5 reserves room for the four-digit year plus one space; a long version string makes
          // the length negative or larger than the 45-space source and Substring throws.
-         Console.Write("                                             ".Substring(0, 80 - ("(c) Example Systems Corp.  1981-").Length - (5) - SCollectBanner[0].Length)); // pad spaces as needed.
-         Console.Write(SCollectBanner[0]);
+         Console.Write("                                             ".Substring(0, 80 - ("(c) Example Systems Corp.  1981-").Length - (5) - bannerFields[0].Length)); // pad spaces as needed.
+         Console.Write(bannerFields[0]);
          Console.Write("\n");
 
-         Console.Write(SCollectBanner[1]);
+         Console.Write(bannerFields[1]);
 
          // Only the part before the first dot is kept, so "6.1.7601" shows as "6".
-         if (SCollectBanner[2].Contains("."))
+         if (bannerFields[2].Contains("."))
          {
-             int pos = SCollectBanner[2].IndexOf(".", 0, SCollectBanner[2].Length, StringComparison.InvariantCultureIgnoreCase);
-             ltemp = SCollectBanner[2].Substring(0, pos); // remove decimal portion
+             int pos = bannerFields[2].IndexOf(".", 0, bannerFields[2].Length, StringComparison.InvariantCultureIgnoreCase);
+             osVersion = bannerFields[2].Substring(0, pos); // remove decimal portion
          }
          else
          {
-             ltemp = SCollectBanner[2];
+             osVersion = bannerFields[2];
          }
          
          // Math.Max stops a negative count from reaching the string constructor when the three
          // fields plus the slash and spacing exceed 80 columns.
-         Console.Write(new string(' ', Math.Max(0, 80 - (SCollectBanner[1].Length + ltemp.Length + SCollectBanner[3].Length + 2)))); // pad spaces as needed
+         Console.Write(new string(' ', Math.Max(0, 80 - (bannerFields[1].Length + osVersion.Length + bannerFields[3].Length + 2)))); // pad spaces as needed
 
-         Console.Write(ltemp); // show os version number
+         Console.Write(osVersion); // show os version number
 
-         if (SCollectBanner[3].Length != 0) // show platform if there is one
+         if (bannerFields[3].Length != 0) // show platform if there is one
          {
              Console.Write("/");
-             Console.Write(SCollectBanner[3]);
+             Console.Write(bannerFields[3]);
              // The newline is written only when a value is present, so with an empty field the
              // next banner line continues on the same line.
              Console.Write("\n");
 
          }
-         if (SCollectBanner[4].Equals("Unavailable"))
+         if (bannerFields[4].Equals("Unavailable"))
          {
              Console.WriteLine("License information unavailable");
          }
          else
          {
-             Console.WriteLine(SCollectBanner[4]);
+             Console.WriteLine(bannerFields[4]);
          }
 
          Console.WriteLine();
