@@ -55,7 +55,7 @@ namespace OmniSearchWizard
          string l_OutputCleaned = null;
          string l_RealOutput = null;
 
-         char[] l_StripReturns = { ' ' };
+         char[] l_StripSpaces = { ' ' };
 
 
          bool inputBad = true;
@@ -144,7 +144,7 @@ namespace OmniSearchWizard
             }
 
             // Strip trailing spaces and check for ".xml"
-            l_OutputCleaned = l_Output.TrimEnd(l_StripReturns);
+            l_OutputCleaned = l_Output.TrimEnd(l_StripSpaces);
 
             // The extension check ignores case, so "Form.XML" is used unchanged while "Form"
             // becomes "Form.xml".
