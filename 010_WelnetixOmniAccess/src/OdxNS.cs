@@ -48,7 +48,7 @@ public static class OdxNS
 
     public static void LaunchOdxNet()
     {
-        LaunchOdxNet(7888);
+        LaunchOdxNet(OdxOA.OAINTERNAL_PORT);
     }
 
     public static void LaunchOdxNet(int port)
