@@ -183,7 +183,7 @@ namespace Welnetix.OmniSearch.Configuration {
         public string GetElapsed(int i) {
             // The value is seconds converted to ticks, e.g. 3725.0 gives "1:02:05" and 65.0 gives
             // "1:05". Whole days are not shown.
-            var elapsed = new TimeSpan((long)(GetDouble(i) * 10000000));
+            var elapsed = new TimeSpan((long)(GetDouble(i) * TimeSpan.TicksPerSecond));
             if (elapsed.Hours == 0) {
                 return string.Format("{0}:{1:00}", elapsed.Minutes, elapsed.Seconds);
             }
