@@ -402,9 +402,9 @@ namespace Welnetix.OmniSearch.Configuration
 		private void Split()
 		{
 			_isSplitting = true;
-			OmniSearchDLSqlParser odsp = new OmniSearchDLSqlParser();
+			OmniSearchDLSqlParser parser = new OmniSearchDLSqlParser();
  		    string criteria = String.Format("\"{0}\" IS NULL",OmniSearchData.TOKEN_CRITERIA);
-			odsp.SplitSql(_sql.Replace(OmniSearchData.TOKEN_CRITERIA,criteria),this);
+			parser.SplitSql(_sql.Replace(OmniSearchData.TOKEN_CRITERIA,criteria),this);
 		    if (_where != null)
 				_where = _where.Replace(criteria, OmniSearchData.TOKEN_CRITERIA); 
 		    _isSplit = true;
@@ -977,9 +977,9 @@ namespace Welnetix.OmniSearch.Configuration
 		public void SplitSql(string sql, OmniSearchSqlAttribute target)
 		{
 			OmniAccess.OA.DLNode node=null;
-			int knowlegeptr=0;
+			int parseHandle=0;
 
-			if (OmniAccess.OA.OdxDL.ParseSql(sql,@"",_status,ref knowlegeptr,ref node) != 0)
+			if (OmniAccess.OA.OdxDL.ParseSql(sql,@"",_status,ref parseHandle,ref node) != 0)
 				ThrowException("Unable to parse sql.");
 
 			if (node.op != OmniAccess.OA.DL_OPcodes.SUBROOT)
@@ -988,7 +988,7 @@ namespace Welnetix.OmniSearch.Configuration
 			SplitTree(ref node.left,target);
 			SplitTree(ref node.right,target);
 
-			if (knowlegeptr != 0) OmniAccess.OA.OdxDL.DeleteMemoryHandle(knowlegeptr,"OmniSearchDLSqlParser.cs",0);
+			if (parseHandle != 0) OmniAccess.OA.OdxDL.DeleteMemoryHandle(parseHandle,"OmniSearchDLSqlParser.cs",0);
 		}
 
 		private void ThrowException(string message)
@@ -1089,9 +1089,9 @@ namespace Welnetix.OmniSearch.Configuration
 		private string GetItem(string sql,int column)
 		{
 			OmniAccess.OA.DLNode node = null;
-			int knowlegeptr = 0;
+			int parseHandle = 0;
 
-			if (OmniAccess.OA.OdxDL.ParseSql(sql,(@""),_status,ref knowlegeptr,ref node) != 0)
+			if (OmniAccess.OA.OdxDL.ParseSql(sql,(@""),_status,ref parseHandle,ref node) != 0)
 				ThrowException(@"Unable to parse sql.");
 
 			if (node.op != OmniAccess.OA.DL_OPcodes.SUBROOT)
@@ -1099,8 +1099,8 @@ namespace Welnetix.OmniSearch.Configuration
 			
 			string item = GetItem(ref node.left,column);
 			
-			if (knowlegeptr != 0)
-				OmniAccess.OA.OdxDL.DeleteMemoryHandle(knowlegeptr,@"OmniSearchDLSqlParser.cs",0);
+			if (parseHandle != 0)
+				OmniAccess.OA.OdxDL.DeleteMemoryHandle(parseHandle,@"OmniSearchDLSqlParser.cs",0);
 
 			return item;
 		}
