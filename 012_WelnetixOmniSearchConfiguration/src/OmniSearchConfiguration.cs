@@ -229,11 +229,11 @@ namespace Welnetix.OmniSearch.Configuration {
                 this._currentCriteria = keyword;
             }
             this._currentKeyword = keyword;
-            bool sc = this.ShowCount(compositeData);
+            bool showCount = this.ShowCount(compositeData);
             KeywordList keys = new KeywordList(this.valueCase);
             for (int i = 0; i < this._keywords.Count; i++) {
                 if (this._keywords[i].StartsWith(keyword, System.StringComparison.CurrentCultureIgnoreCase)) {
-                    if (sc) {
+                    if (showCount) {
                         keys.Add(this._keywords[i], this._counts[i], true);
                     }
                     else {

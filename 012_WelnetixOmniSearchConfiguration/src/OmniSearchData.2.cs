@@ -967,16 +967,16 @@ namespace Welnetix.OmniSearch.Configuration
 
         private string Translate(string filename)
         {
-            IntPtr dl;
+            IntPtr dlStatus;
 
-            dl = NewStatus();
+            dlStatus = NewStatus();
             try
             {
                 StringBuilder b = new StringBuilder(2048);
                 b.Append(filename);
                 // On failure the original name is returned. Exceptions are caught so a failed
                 // translation still returns a usable name.
-                if (Translate(b, b.Capacity, dl) == 0)
+                if (Translate(b, b.Capacity, dlStatus) == 0)
                 {
                     filename = b.ToString();
                 }
@@ -986,7 +986,7 @@ namespace Welnetix.OmniSearch.Configuration
             }
             finally
             {
-                DeleteStatus(dl);
+                DeleteStatus(dlStatus);
             }
             return filename;
         }

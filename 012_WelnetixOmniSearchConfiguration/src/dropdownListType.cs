@@ -232,23 +232,23 @@ namespace Welnetix.OmniSearch.Configuration
             }
             compositeData.View.ExecuteTask(() =>
             {
-                OmniSearchOdbcStatement se = compositeData.ExecuteQuery(sql, connectionID);
-                if (se.HasRows)
+                OmniSearchOdbcStatement statement = compositeData.ExecuteQuery(sql, connectionID);
+                if (statement.HasRows)
                 {
-                    NumericCriteria = IsNumericType(se.GetFieldType(displaySQL.criteriaColumns));
+                    NumericCriteria = IsNumericType(statement.GetFieldType(displaySQL.criteriaColumns));
                 }
-                while (se.Read())
+                while (statement.Read())
                 {
                     entry = new DropDownEntry();
                     if (displaySQL.countColumnSpecified)
                     {
-                        entry.DisplayCount = long.Parse(se.GetValue(displaySQL.countColumn, true).ToString());
+                        entry.DisplayCount = long.Parse(statement.GetValue(displaySQL.countColumn, true).ToString());
                     }
                     if (displaySQL.DisplayColumnList.Length > 0)
                     {
-                        entry.DisplayValue = se.GetValue(displaySQL.DisplayColumnList[0], true).ToString();
+                        entry.DisplayValue = statement.GetValue(displaySQL.DisplayColumnList[0], true).ToString();
                     }
-                    entry.CriteriaValue = se.GetValue(displaySQL.criteriaColumns, true).ToString();
+                    entry.CriteriaValue = statement.GetValue(displaySQL.criteriaColumns, true).ToString();
                     entryList.Add(entry);
                 }
             });

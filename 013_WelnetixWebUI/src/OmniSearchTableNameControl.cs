@@ -111,17 +111,17 @@ namespace Welnetix.Web.UI
             // the search control itself. Any other type leaves the list empty.
             if (this._instance != null)
             {
-                OmniSearchDesignerActionList sl = this._instance as OmniSearchDesignerActionList;
-                if (sl != null) 
+                OmniSearchDesignerActionList actionList = this._instance as OmniSearchDesignerActionList;
+                if (actionList != null) 
                 {
-                    if (sl.Composite != null)
-                        envName = sl.Composite.DataSourceFile;
+                    if (actionList.Composite != null)
+                        envName = actionList.Composite.DataSourceFile;
                 }
                 else
                 {
-                    OmniSearch ss = this._instance as OmniSearch;
-                    if (ss != null)
-                        envName = ss.DataSourceFile;
+                    OmniSearch omniSearch = this._instance as OmniSearch;
+                    if (omniSearch != null)
+                        envName = omniSearch.DataSourceFile;
                 }
                 
             }
