@@ -286,38 +286,38 @@ namespace Welnetix.OmniSearch.Configuration
                 return false;
             }
             //find first non-null name in array..
-            string myReturnName = null;
+            string correctTableName = null;
             // The table name is taken from the first entry, in the data source's own casing,
             // rather than as the caller typed it.
             object theObject = dataArray[0];
             if (theObject != null)
             {
                 TemplateColumn colData = (TemplateColumn)theObject;
-                myReturnName = colData.get_tb();
+                correctTableName = colData.get_tb();
             }
             else
             {
-                myReturnName = findTblName;
+                correctTableName = findTblName;
             }
             // No default case: validateInput has already rejected any other template value.
             switch (pTemplate)
             {
                 case templateChoicesEnum.QUICKSEARCH:
-                    if (!createQuickSearchTemplate(pDsn, myReturnName, pConfig, dataArray))
+                    if (!createQuickSearchTemplate(pDsn, correctTableName, pConfig, dataArray))
                     {
                         pErrorText = "createQuickSearchTemplate had problem";
                         return false;
                     }
                     break;
                 case templateChoicesEnum.ACTIVECOUNTS:
-                    if (!createActiveCountsTemplate(pDsn, myReturnName, pConfig, dataArray))
+                    if (!createActiveCountsTemplate(pDsn, correctTableName, pConfig, dataArray))
                     {
                         pErrorText = "createActiveCountsTemplate had problem";
                         return false;
                     }
                     break;
                 case templateChoicesEnum.TREESEARCH:
-                    if (!createTreeSearchTemplate(pDsn, myReturnName, pConfig, dataArray))
+                    if (!createTreeSearchTemplate(pDsn, correctTableName, pConfig, dataArray))
                     {
                         pErrorText = "createTreeSearchTemplate had problem";
                         return false;
