@@ -1105,7 +1105,7 @@ namespace Welnetix.Web.UI
                         controlsTypeControl sc = new controlsTypeControl();
                         sc.ItemElementName = ItemChoiceType2.checkboxList;
                         chkControl[0] = sc;
-                        chkControl[0].Item = (checkboxListType)chkList;
+                        chkControl[0].Item = chkList;
 
                         p.controls = chkControl;
                     }
@@ -1280,7 +1280,7 @@ namespace Welnetix.Web.UI
             controlsTypeControl sc = new controlsTypeControl();
             sc.ItemElementName = ItemChoiceType2.textbox;
             pNewControls[n] = sc;
-            pNewControls[n].Item = (textboxType)text;
+            pNewControls[n].Item = text;
         }
 
 
