@@ -267,9 +267,9 @@ namespace Welnetix.Web.UI
                 object o = field.GetValue(this);
                 if (o is panelsTypePanel)
                 {
-                    panelsTypePanel p2 = (panelsTypePanel)o;
-                    panelsTypePanel p3 = p2.DeepClone();
-                    field.SetValue(p, p3);
+                    panelsTypePanel child = (panelsTypePanel)o;
+                    panelsTypePanel childClone = child.DeepClone();
+                    field.SetValue(p, childClone);
                 }
             }
             return p;
