@@ -8,7 +8,7 @@ internal partial class Module1
 	/// Returns self so that the assignment can be chained.
 	/// </summary>
 	[SpecialName]
-	internal unsafe static std.exception_ptr* ccv(std.exception_ptr* self, std.exception_ptr* _Rhs)
+	internal unsafe static std.exception_ptr* AssignExceptionPtr(std.exception_ptr* self, std.exception_ptr* _Rhs)
 	{
 		__ExceptionPtrCopy((void*)self, (void*)_Rhs);
 		return self;
@@ -49,7 +49,7 @@ internal partial class Module1
 	/// A zero count returns _First1 without touching memory. Otherwise the copy is the same as
 	/// wmemmove.
 	/// </summary>
-	internal unsafe static char* ccx(char* _First1, char* _First2, ulong _Count)
+	internal unsafe static char* MoveWideChars(char* _First1, char* _First2, ulong _Count)
 	{
 		char* result;
 		if (_Count == 0u)
@@ -63,15 +63,15 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ccy(char* _Left, char* _Right)
+	internal unsafe static void AssignWideChar(char* _Left, char* _Right)
 	{
 		*(short*)_Left = *(short*)_Right;
 	}
 
 	/// <summary>
-	/// Byte version of ccx, where _Count is already a byte count.
+	/// Byte version of MoveWideChars, where _Count is already a byte count.
 	/// </summary>
-	internal unsafe static sbyte* cdc(sbyte* _First1, sbyte* _First2, ulong _Count)
+	internal unsafe static sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, ulong _Count)
 	{
 		sbyte* result;
 		if (_Count == 0u)
@@ -85,13 +85,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void cdd(sbyte* _Left, sbyte* _Right)
+	internal unsafe static void AssignByte(sbyte* _Left, sbyte* _Right)
 	{
 		*_Left = *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cde(sbyte* _Left, sbyte* _Right)
+	internal unsafe static bool BytesEqual(sbyte* _Left, sbyte* _Right)
 	{
 		return *_Left == *_Right;
 	}
@@ -99,7 +99,7 @@ internal partial class Module1
 	/// <summary>
 	/// Keeps only the low 8 bits as a signed byte, so 255 becomes -1 and 256 becomes 0.
 	/// </summary>
-	internal unsafe static sbyte cdf(int* _Meta)
+	internal unsafe static sbyte IntToByte(int* _Meta)
 	{
 		return (sbyte)(*_Meta);
 	}
@@ -108,13 +108,13 @@ internal partial class Module1
 	/// Widening through byte yields 0 to 255, which keeps -1 free as the end-of-file value. An
 	/// sbyte of -1 returns 255.
 	/// </summary>
-	internal unsafe static int cdg(sbyte* _Ch)
+	internal unsafe static int ByteToInt(sbyte* _Ch)
 	{
 		return (byte)(*_Ch);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cdh(int* _Left, int* _Right)
+	internal unsafe static bool IntsEqual(int* _Left, int* _Right)
 	{
 		return *_Left == *_Right;
 	}
@@ -122,7 +122,7 @@ internal partial class Module1
 	/// <summary>
 	/// Maps the -1 end-of-file value to 0 and returns every other value unchanged.
 	/// </summary>
-	internal unsafe static int cdi(int* _Meta)
+	internal unsafe static int NotEndOfFile(int* _Meta)
 	{
 		int result = *_Meta;
 		if (result == -1)
@@ -132,7 +132,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static int cdj()
+	internal static int EndOfFile()
 	{
 		return -1;
 	}
@@ -145,7 +145,7 @@ internal partial class Module1
 	/// With a null _Parent, self is left unchanged. Otherwise its first 8 bytes are copied from
 	/// _Parent.
 	/// </summary>
-	internal unsafe static void cdn(std._Iterator_base12* self, std._Container_base12* _Parent)
+	internal unsafe static void AttachToContainer(std._Iterator_base12* self, std._Container_base12* _Parent)
 	{
 		if (_Parent != null)
 		{
@@ -172,7 +172,7 @@ internal partial class Module1
 	/// content compare unequal.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cdw(std.error_category* self, std.error_category* _Right)
+	internal unsafe static bool ErrorCategoriesEqual(std.error_category* self, std.error_category* _Right)
 	{
 		return self == _Right;
 	}
@@ -180,12 +180,12 @@ internal partial class Module1
 	/// <summary>
 	/// Returns the int stored at the start of the object.
 	/// </summary>
-	internal unsafe static int cdy(std.error_code* self)
+	internal unsafe static int GetErrorCodeValue(std.error_code* self)
 	{
 		return *(int*)self;
 	}
 
-	internal unsafe static int ceb(std.error_condition* self)
+	internal unsafe static int GetErrorConditionValue(std.error_condition* self)
 	{
 		return *(int*)self;
 	}
@@ -210,7 +210,7 @@ internal partial class Module1
 	/// as it was.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cfh(sbyte* _Byte, _iobuf* _File)
+	internal unsafe static bool TryReadByte(sbyte* _Byte, _iobuf* _File)
 	{
 		int character = fgetc(_File);
 		bool result;
@@ -227,7 +227,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cfi(sbyte _Byte, _iobuf* _File)
+	internal unsafe static bool TryWriteByte(sbyte _Byte, _iobuf* _File)
 	{
 		return fputc(_Byte, _File) != -1;
 	}
@@ -237,7 +237,7 @@ internal partial class Module1
 	/// EOF and refuse. True means the push-back was accepted.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cfj(sbyte* _Byte, _iobuf* _File)
+	internal unsafe static bool TryPushBackByte(sbyte* _Byte, _iobuf* _File)
 	{
 		return ungetc((byte)(*_Byte), _File) != -1;
 	}
@@ -262,7 +262,7 @@ internal partial class Module1
 	/// The uint is stored by bit pattern, so values above int.MaxValue read back negative through
 	/// an int view.
 	/// </summary>
-	internal unsafe static xsd.cxx.tree.flags* cfm(xsd.cxx.tree.flags* self, uint x)
+	internal unsafe static xsd.cxx.tree.flags* InitFlags(xsd.cxx.tree.flags* self, uint x)
 	{
 		*(int*)self = (int)x;
 		return self;
@@ -273,7 +273,7 @@ internal partial class Module1
 	/// false and the finally block frees the block before the exception propagates. On success the
 	/// caller owns the object. A null allocation returns null without calling cfo.
 	/// </summary>
-	internal unsafe static xsd.cxx.tree._type* cfp(xsd.cxx.tree._type* i, xsd.cxx.tree.flags f, xsd.cxx.tree._type* self)
+	internal unsafe static xsd.cxx.tree._type* AllocateTreeType(xsd.cxx.tree._type* i, xsd.cxx.tree.flags f, xsd.cxx.tree._type* self)
 	{
 		xsd.cxx.tree._type* ptr = (xsd.cxx.tree._type*)@new(32uL);
 		bool constructed = false;
@@ -310,7 +310,7 @@ internal partial class Module1
 		eco((std.exception*)self);
 	}
 
-	internal unsafe static xsd.cxx.tree.sequence_common.ptr* cgd(xsd.cxx.tree.sequence_common.ptr* self, xsd.cxx.tree._type* x)
+	internal unsafe static xsd.cxx.tree.sequence_common.ptr* InitSequencePtr(xsd.cxx.tree.sequence_common.ptr* self, xsd.cxx.tree._type* x)
 	{
 		*(xsd.cxx.tree._type**)self = x;
 		return self;
@@ -321,14 +321,14 @@ internal partial class Module1
 	/// must come before the clear.
 	/// </summary>
 	[SpecialName]
-	internal unsafe static xsd.cxx.tree.sequence_common.ptr* cgd(xsd.cxx.tree.sequence_common.ptr* self, xsd.cxx.tree.sequence_common.ptr* y)
+	internal unsafe static xsd.cxx.tree.sequence_common.ptr* InitSequencePtr(xsd.cxx.tree.sequence_common.ptr* self, xsd.cxx.tree.sequence_common.ptr* y)
 	{
 		*(long*)self = *(long*)y;
 		*(long*)y = 0L;
 		return self;
 	}
 
-	internal unsafe static xsd.cxx.tree._type* cge(xsd.cxx.tree.sequence_common.ptr* self)
+	internal unsafe static xsd.cxx.tree._type* GetSequencePtrTarget(xsd.cxx.tree.sequence_common.ptr* self)
 	{
 		return *(xsd.cxx.tree._type**)self;
 	}
@@ -343,7 +343,7 @@ internal partial class Module1
 	/// Reads up to the first zero byte and decodes with the system default ANSI code page, so the
 	/// buffer must be zero-terminated.
 	/// </summary>
-	internal unsafe static string cgq(sbyte* buffer)
+	internal unsafe static string AnsiToString(sbyte* buffer)
 	{
 		return new string(buffer);
 	}
@@ -379,7 +379,7 @@ internal partial class Module1
 	/// compared exactly and case-sensitively. A null list returns the name for number 1 without
 	/// checking.
 	/// </summary>
-	internal unsafe static string cha(sbyte* prefix, object[] list)
+	internal unsafe static string FirstFreeName(sbyte* prefix, object[] list)
 	{
 		int number = 1;
 		string result;
@@ -417,7 +417,7 @@ internal partial class Module1
 	/// that name are removed, not just one. Both arguments and every Name must be non-null, or a
 	/// NullReferenceException is thrown.
 	/// </summary>
-	internal static Welnetix.Metadata.OdxIndexGroup[] chb(Welnetix.Metadata.OdxIndexGroup[] list, Welnetix.Metadata.OdxIndexGroup indexGroup)
+	internal static Welnetix.Metadata.OdxIndexGroup[] RemoveIndexGroupByName(Welnetix.Metadata.OdxIndexGroup[] list, Welnetix.Metadata.OdxIndexGroup indexGroup)
 	{
 		System.Collections.Generic.List<Welnetix.Metadata.OdxIndexGroup> remaining = new System.Collections.Generic.List<Welnetix.Metadata.OdxIndexGroup>();
 		int index = 0;
@@ -464,29 +464,29 @@ internal partial class Module1
 		cxd(self, true, 0uL);
 	}
 
-	internal unsafe static xsd.cxx.xml.dom.ir* cjm(xsd.cxx.xml.dom.ir* self, xercesc_3_1.DOMDocument* x)
+	internal unsafe static xsd.cxx.xml.dom.ir* InitDomDocumentHolder(xsd.cxx.xml.dom.ir* self, xercesc_3_1.DOMDocument* x)
 	{
 		*(xercesc_3_1.DOMDocument**)self = x;
 		return self;
 	}
 
-	internal unsafe static std.er* cjo(std.er* self, xsd.cxx.tree._type.dom_info* _Ptr)
+	internal unsafe static std.er* InitDomInfoHolder(std.er* self, xsd.cxx.tree._type.dom_info* _Ptr)
 	{
 		*(xsd.cxx.tree._type.dom_info**)self = _Ptr;
 		return self;
 	}
 
-	internal unsafe static xsd.cxx.tree._type.dom_info* cjr(std.er* self)
+	internal unsafe static xsd.cxx.tree._type.dom_info* GetHeldDomInfo(std.er* self)
 	{
 		return *(xsd.cxx.tree._type.dom_info**)self;
 	}
 
-	internal unsafe static xsd.cxx.tree._type.dom_info* cjs(std.er* self)
+	internal unsafe static xsd.cxx.tree._type.dom_info* PeekHeldDomInfo(std.er* self)
 	{
 		return *(xsd.cxx.tree._type.dom_info**)self;
 	}
 
-	internal unsafe static std.it* cjt(std.it* self, std.iu* _Ptr)
+	internal unsafe static std.it* InitIuHolder(std.it* self, std.iu* _Ptr)
 	{
 		*(std.iu**)self = _Ptr;
 		return self;
@@ -496,7 +496,7 @@ internal partial class Module1
 	/// Takes the node out of _Right and nulls _Right before handing the node to cxw, so _Right no
 	/// longer refers to it afterward.
 	/// </summary>
-	internal unsafe static std.it* cju(std.it* self, std.it* _Right)
+	internal unsafe static std.it* MoveIuHolder(std.it* self, std.it* _Right)
 	{
 		std.iu* node = *(std.iu**)_Right;
 		*(long*)_Right = 0L;
@@ -504,17 +504,17 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static std.iu* cjw(std.it* self)
+	internal unsafe static std.iu* GetHeldIu(std.it* self)
 	{
 		return *(std.iu**)self;
 	}
 
-	internal unsafe static std.iu* cjx(std.it* self)
+	internal unsafe static std.iu* PeekHeldIu(std.it* self)
 	{
 		return *(std.iu**)self;
 	}
 
-	internal unsafe static std.bw* cka(std.iv* self, std.bw* target)
+	internal unsafe static std.bw* GetHeadNodePosition(std.iv* self, std.bw* target)
 	{
 		*(long*)target = *(long*)self;
 		return target;
@@ -523,17 +523,17 @@ internal partial class Module1
 	/// <summary>
 	/// Returns the address 32 bytes past the pointer stored in self. Self itself is not changed.
 	/// </summary>
-	internal unsafe static std.iw* ckd(std.bw* self)
+	internal unsafe static std.iw* GetNodePositionElement(std.bw* self)
 	{
 		return (std.iw*)(*(byte**)self + 32);
 	}
 
-	internal unsafe static std.iw* cke(std.bw* self)
+	internal unsafe static std.iw* PeekNodePositionElement(std.bw* self)
 	{
 		return (std.iw*)(*(byte**)self + 32);
 	}
 
-	internal unsafe static std.bw* ckf(std.bw* self)
+	internal unsafe static std.bw* AdvanceNodePosition(std.bw* self)
 	{
 		dey((std.ml*)self);
 		return self;
@@ -543,7 +543,7 @@ internal partial class Module1
 	/// Compares the first 8 bytes of each object and returns true when they differ.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ckg(std.bx* self, std.bx* _Right)
+	internal unsafe static bool ConstNodePositionsDiffer(std.bx* self, std.bx* _Right)
 	{
 		return *(long*)self != *(long*)_Right;
 	}
@@ -553,24 +553,24 @@ internal partial class Module1
 		czc(self);
 	}
 
-	internal unsafe static std.iy* ckl(std.ix* self, std.iy* target)
+	internal unsafe static std.iy* GetFirstSlotPosition(std.ix* self, std.iy* target)
 	{
 		*(long*)target = *(long*)self;
 		return target;
 	}
 
-	internal unsafe static std.cf* ckl(std.ix* self, std.cf* target)
+	internal unsafe static std.cf* GetFirstSlotPosition(std.ix* self, std.cf* target)
 	{
 		*(long*)target = *(long*)self;
 		return target;
 	}
 
-	internal unsafe static ulong cko(std.ix* self)
+	internal unsafe static ulong MaxSlotCount(std.ix* self)
 	{
 		return 2305843009213693951uL;
 	}
 
-	internal unsafe static xsd.cxx.tree.sequence_common.ptr* ckq(std.cf* self)
+	internal unsafe static xsd.cxx.tree.sequence_common.ptr* GetConstSlotElement(std.cf* self)
 	{
 		return *(xsd.cxx.tree.sequence_common.ptr**)self;
 	}
@@ -578,27 +578,27 @@ internal partial class Module1
 	/// <summary>
 	/// Advances the stored address by one 8-byte slot.
 	/// </summary>
-	internal unsafe static std.cf* ckr(std.cf* self)
+	internal unsafe static std.cf* AdvanceConstSlotPosition(std.cf* self)
 	{
 		*(long*)self += 8L;
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cks(std.cf* self, std.cf* _Right)
+	internal unsafe static bool ConstSlotPositionsDiffer(std.cf* self, std.cf* _Right)
 	{
 		return *(long*)self != *(long*)_Right;
 	}
 
-	internal unsafe static xsd.cxx.tree.sequence_common.ptr* ckt(std.iy* self)
+	internal unsafe static xsd.cxx.tree.sequence_common.ptr* GetSlotElement(std.iy* self)
 	{
 		return *(xsd.cxx.tree.sequence_common.ptr**)self;
 	}
 
 	/// <summary>
-	/// Same 8-byte step as ckr.
+	/// Same 8-byte step as AdvanceConstSlotPosition.
 	/// </summary>
-	internal unsafe static std.iy* cku(std.iy* self)
+	internal unsafe static std.iy* AdvanceSlotPosition(std.iy* self)
 	{
 		*(long*)self += 8L;
 		return self;
@@ -608,40 +608,40 @@ internal partial class Module1
 	/// Each pointer getter from here on returns the stored address as is, which can be null. The
 	/// paired bool method reports whether it is non-null, so test it before dereferencing.
 	/// </summary>
-	internal unsafe static Welnetix.nameType* clb(xsd.cxx.tree.jb* self)
+	internal unsafe static Welnetix.nameType* GetOptionalName(xsd.cxx.tree.jb* self)
 	{
 		return *(Welnetix.nameType**)self;
 	}
 
-	internal unsafe static Welnetix.nameType* fdi(xsd.cxx.tree.jb* self)
+	internal unsafe static Welnetix.nameType* PeekOptionalName(xsd.cxx.tree.jb* self)
 	{
 		return *(Welnetix.nameType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool clc(xsd.cxx.tree.jb* self)
+	internal unsafe static bool HasOptionalName(xsd.cxx.tree.jb* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static xsd.cxx.tree.ey* cle(xsd.cxx.tree.jd* self)
+	internal unsafe static xsd.cxx.tree.ey* GetOptionalEy(xsd.cxx.tree.jd* self)
 	{
 		return *(xsd.cxx.tree.ey**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool clf(xsd.cxx.tree.jd* self)
+	internal unsafe static bool HasOptionalEy(xsd.cxx.tree.jd* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.physicalType* clg(xsd.cxx.tree.je* self)
+	internal unsafe static Welnetix.physicalType* GetOptionalPhysical(xsd.cxx.tree.je* self)
 	{
 		return *(Welnetix.physicalType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool clh(xsd.cxx.tree.je* self)
+	internal unsafe static bool HasOptionalPhysical(xsd.cxx.tree.je* self)
 	{
 		return *(long*)self != 0L;
 	}
@@ -650,422 +650,422 @@ internal partial class Module1
 	/// Here presence means the first byte is non-zero, not that a pointer is non-null.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool clj(xsd.cxx.tree.jf* self)
+	internal unsafe static bool HasOptionalJf(xsd.cxx.tree.jf* self)
 	{
 		return *(byte*)self != 0;
 	}
 
-	internal unsafe static Welnetix.environmentNodesType* clk(xsd.cxx.tree.jg* self)
+	internal unsafe static Welnetix.environmentNodesType* GetOptionalEnvironmentNodes(xsd.cxx.tree.jg* self)
 	{
 		return *(Welnetix.environmentNodesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cll(xsd.cxx.tree.jg* self)
+	internal unsafe static bool HasOptionalEnvironmentNodes(xsd.cxx.tree.jg* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.databasesType* clm(xsd.cxx.tree.jh* self)
+	internal unsafe static Welnetix.databasesType* GetOptionalDatabases(xsd.cxx.tree.jh* self)
 	{
 		return *(Welnetix.databasesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cln(xsd.cxx.tree.jh* self)
+	internal unsafe static bool HasOptionalDatabases(xsd.cxx.tree.jh* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.environmentNodeTypeType* cno(xsd.cxx.tree.jz* self)
+	internal unsafe static Welnetix.environmentNodeTypeType* GetOptionalEnvironmentNodeType(xsd.cxx.tree.jz* self)
 	{
 		return *(Welnetix.environmentNodeTypeType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnp(xsd.cxx.tree.jz* self)
+	internal unsafe static bool HasOptionalEnvironmentNodeType(xsd.cxx.tree.jz* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.controller* cnq(xsd.cxx.tree.ka* self)
+	internal unsafe static Welnetix.controller* GetOptionalController(xsd.cxx.tree.ka* self)
 	{
 		return *(Welnetix.controller**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnr(xsd.cxx.tree.ka* self)
+	internal unsafe static bool HasOptionalController(xsd.cxx.tree.ka* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.indexGroupsType* cns(xsd.cxx.tree.kb* self)
+	internal unsafe static Welnetix.indexGroupsType* GetOptionalIndexGroups(xsd.cxx.tree.kb* self)
 	{
 		return *(Welnetix.indexGroupsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnt(xsd.cxx.tree.kb* self)
+	internal unsafe static bool HasOptionalIndexGroups(xsd.cxx.tree.kb* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.tablesType* cnu(xsd.cxx.tree.kc* self)
+	internal unsafe static Welnetix.tablesType* GetOptionalTables(xsd.cxx.tree.kc* self)
 	{
 		return *(Welnetix.tablesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnv(xsd.cxx.tree.kc* self)
+	internal unsafe static bool HasOptionalTables(xsd.cxx.tree.kc* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.indexMaintenanceType* cnw(xsd.cxx.tree.kd* self)
+	internal unsafe static Welnetix.indexMaintenanceType* GetOptionalIndexMaintenance(xsd.cxx.tree.kd* self)
 	{
 		return *(Welnetix.indexMaintenanceType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnx(xsd.cxx.tree.kd* self)
+	internal unsafe static bool HasOptionalIndexMaintenance(xsd.cxx.tree.kd* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.databaseSubtypeType* cny(xsd.cxx.tree.ke* self)
+	internal unsafe static Welnetix.databaseSubtypeType* GetOptionalDatabaseSubtype(xsd.cxx.tree.ke* self)
 	{
 		return *(Welnetix.databaseSubtypeType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cnz(xsd.cxx.tree.ke* self)
+	internal unsafe static bool HasOptionalDatabaseSubtype(xsd.cxx.tree.ke* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.tokenType* coa(xsd.cxx.tree.kf* self)
+	internal unsafe static Welnetix.tokenType* GetOptionalToken(xsd.cxx.tree.kf* self)
 	{
 		return *(Welnetix.tokenType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cob(xsd.cxx.tree.kf* self)
+	internal unsafe static bool HasOptionalToken(xsd.cxx.tree.kf* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics* coc(xsd.cxx.tree.kg* self)
+	internal unsafe static Welnetix.statistics* GetOptionalStatistics(xsd.cxx.tree.kg* self)
 	{
 		return *(Welnetix.statistics**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cod(xsd.cxx.tree.kg* self)
+	internal unsafe static bool HasOptionalStatistics(xsd.cxx.tree.kg* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.prejoinedTables* coe(xsd.cxx.tree.kh* self)
+	internal unsafe static Welnetix.prejoinedTables* GetOptionalPrejoinedTables(xsd.cxx.tree.kh* self)
 	{
 		return *(Welnetix.prejoinedTables**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cof(xsd.cxx.tree.kh* self)
+	internal unsafe static bool HasOptionalPrejoinedTables(xsd.cxx.tree.kh* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.tableNodesType* cog(xsd.cxx.tree.ki* self)
+	internal unsafe static Welnetix.tableNodesType* GetOptionalTableNodes(xsd.cxx.tree.ki* self)
 	{
 		return *(Welnetix.tableNodesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool coh(xsd.cxx.tree.ki* self)
+	internal unsafe static bool HasOptionalTableNodes(xsd.cxx.tree.ki* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.indexesType* coi(xsd.cxx.tree.kj* self)
+	internal unsafe static Welnetix.indexesType* GetOptionalIndexes(xsd.cxx.tree.kj* self)
 	{
 		return *(Welnetix.indexesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool coj(xsd.cxx.tree.kj* self)
+	internal unsafe static bool HasOptionalIndexes(xsd.cxx.tree.kj* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.constraintsType* cok(xsd.cxx.tree.kk* self)
+	internal unsafe static Welnetix.constraintsType* GetOptionalConstraints(xsd.cxx.tree.kk* self)
 	{
 		return *(Welnetix.constraintsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool com(xsd.cxx.tree.kk* self)
+	internal unsafe static bool HasOptionalConstraints(xsd.cxx.tree.kk* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.partitionsType* con(xsd.cxx.tree.kl* self)
+	internal unsafe static Welnetix.partitionsType* GetOptionalPartitions(xsd.cxx.tree.kl* self)
 	{
 		return *(Welnetix.partitionsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool coo(xsd.cxx.tree.kl* self)
+	internal unsafe static bool HasOptionalPartitions(xsd.cxx.tree.kl* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnsType* cop(xsd.cxx.tree.km* self)
+	internal unsafe static Welnetix.columnsType* GetOptionalColumns(xsd.cxx.tree.km* self)
 	{
 		return *(Welnetix.columnsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool coq(xsd.cxx.tree.km* self)
+	internal unsafe static bool HasOptionalColumns(xsd.cxx.tree.km* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.welnetixDomainType* cor(xsd.cxx.tree.kn* self)
+	internal unsafe static Welnetix.welnetixDomainType* GetOptionalWelnetixDomain(xsd.cxx.tree.kn* self)
 	{
 		return *(Welnetix.welnetixDomainType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cos(xsd.cxx.tree.kn* self)
+	internal unsafe static bool HasOptionalWelnetixDomain(xsd.cxx.tree.kn* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.tableTypeType* cot(xsd.cxx.tree.ko* self)
+	internal unsafe static Welnetix.tableTypeType* GetOptionalTableType(xsd.cxx.tree.ko* self)
 	{
 		return *(Welnetix.tableTypeType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cou(xsd.cxx.tree.ko* self)
+	internal unsafe static bool HasOptionalTableType(xsd.cxx.tree.ko* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.optionsType* cov(xsd.cxx.tree.kp* self)
+	internal unsafe static Welnetix.optionsType* GetOptionalOptions(xsd.cxx.tree.kp* self)
 	{
 		return *(Welnetix.optionsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cow(xsd.cxx.tree.kp* self)
+	internal unsafe static bool HasOptionalOptions(xsd.cxx.tree.kp* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.tableCachingTypeType* cox(xsd.cxx.tree.kq* self)
+	internal unsafe static Welnetix.tableCachingTypeType* GetOptionalTableCachingType(xsd.cxx.tree.kq* self)
 	{
 		return *(Welnetix.tableCachingTypeType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool coy(xsd.cxx.tree.kq* self)
+	internal unsafe static bool HasOptionalTableCachingType(xsd.cxx.tree.kq* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics1* coz(xsd.cxx.tree.kr* self)
+	internal unsafe static Welnetix.statistics1* GetOptionalStatistics1(xsd.cxx.tree.kr* self)
 	{
 		return *(Welnetix.statistics1**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpa(xsd.cxx.tree.kr* self)
+	internal unsafe static bool HasOptionalStatistics1(xsd.cxx.tree.kr* self)
 	{
 		return *(long*)self != 0L;
 	}
 
 	/// <summary>
-	/// Same byte test as clj.
+	/// Same byte test as HasOptionalJf.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpc(xsd.cxx.tree.ks* self)
+	internal unsafe static bool HasOptionalKs(xsd.cxx.tree.ks* self)
 	{
 		return *(byte*)self != 0;
 	}
 
-	internal unsafe static Welnetix.statistics2* cpd(xsd.cxx.tree.kt* self)
+	internal unsafe static Welnetix.statistics2* GetOptionalStatistics2(xsd.cxx.tree.kt* self)
 	{
 		return *(Welnetix.statistics2**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpe(xsd.cxx.tree.kt* self)
+	internal unsafe static bool HasOptionalStatistics2(xsd.cxx.tree.kt* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnFormatType* cpf(xsd.cxx.tree.ku* self)
+	internal unsafe static Welnetix.columnFormatType* GetOptionalColumnFormat(xsd.cxx.tree.ku* self)
 	{
 		return *(Welnetix.columnFormatType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpg(xsd.cxx.tree.ku* self)
+	internal unsafe static bool HasOptionalColumnFormat(xsd.cxx.tree.ku* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnDefaultType* cph(xsd.cxx.tree.kv* self)
+	internal unsafe static Welnetix.columnDefaultType* GetOptionalColumnDefault(xsd.cxx.tree.kv* self)
 	{
 		return *(Welnetix.columnDefaultType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpi(xsd.cxx.tree.kv* self)
+	internal unsafe static bool HasOptionalColumnDefault(xsd.cxx.tree.kv* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics3* cpj(xsd.cxx.tree.kw* self)
+	internal unsafe static Welnetix.statistics3* GetOptionalStatistics3(xsd.cxx.tree.kw* self)
 	{
 		return *(Welnetix.statistics3**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpk(xsd.cxx.tree.kw* self)
+	internal unsafe static bool HasOptionalStatistics3(xsd.cxx.tree.kw* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnNodesType* cpl(xsd.cxx.tree.kx* self)
+	internal unsafe static Welnetix.columnNodesType* GetOptionalColumnNodes(xsd.cxx.tree.kx* self)
 	{
 		return *(Welnetix.columnNodesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpm(xsd.cxx.tree.kx* self)
+	internal unsafe static bool HasOptionalColumnNodes(xsd.cxx.tree.kx* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnTypeType* cpn(xsd.cxx.tree.ky* self)
+	internal unsafe static Welnetix.columnTypeType* GetOptionalColumnType(xsd.cxx.tree.ky* self)
 	{
 		return *(Welnetix.columnTypeType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpo(xsd.cxx.tree.ky* self)
+	internal unsafe static bool HasOptionalColumnType(xsd.cxx.tree.ky* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics4* cpp(xsd.cxx.tree.kz* self)
+	internal unsafe static Welnetix.statistics4* GetOptionalStatistics4(xsd.cxx.tree.kz* self)
 	{
 		return *(Welnetix.statistics4**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpq(xsd.cxx.tree.kz* self)
+	internal unsafe static bool HasOptionalStatistics4(xsd.cxx.tree.kz* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.welnetixSettings* cpr(xsd.cxx.tree.la* self)
+	internal unsafe static Welnetix.welnetixSettings* GetOptionalWelnetixSettings(xsd.cxx.tree.la* self)
 	{
 		return *(Welnetix.welnetixSettings**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cps(xsd.cxx.tree.la* self)
+	internal unsafe static bool HasOptionalWelnetixSettings(xsd.cxx.tree.la* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics5* cpt(xsd.cxx.tree.lb* self)
+	internal unsafe static Welnetix.statistics5* GetOptionalStatistics5(xsd.cxx.tree.lb* self)
 	{
 		return *(Welnetix.statistics5**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpu(xsd.cxx.tree.lb* self)
+	internal unsafe static bool HasOptionalStatistics5(xsd.cxx.tree.lb* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.indexNodesType* cpv(xsd.cxx.tree.lc* self)
+	internal unsafe static Welnetix.indexNodesType* GetOptionalIndexNodes(xsd.cxx.tree.lc* self)
 	{
 		return *(Welnetix.indexNodesType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpw(xsd.cxx.tree.lc* self)
+	internal unsafe static bool HasOptionalIndexNodes(xsd.cxx.tree.lc* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.dataclassType* cpx(xsd.cxx.tree.ld* self)
+	internal unsafe static Welnetix.dataclassType* GetOptionalDataclass(xsd.cxx.tree.ld* self)
 	{
 		return *(Welnetix.dataclassType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cpy(xsd.cxx.tree.ld* self)
+	internal unsafe static bool HasOptionalDataclass(xsd.cxx.tree.ld* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.statistics6* cpz(xsd.cxx.tree.le* self)
+	internal unsafe static Welnetix.statistics6* GetOptionalStatistics6(xsd.cxx.tree.le* self)
 	{
 		return *(Welnetix.statistics6**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cqa(xsd.cxx.tree.le* self)
+	internal unsafe static bool HasOptionalStatistics6(xsd.cxx.tree.le* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static xsd.cxx.tree.li* cqj(xsd.cxx.tree.lh* self)
+	internal unsafe static xsd.cxx.tree.li* GetOptionalLi(xsd.cxx.tree.lh* self)
 	{
 		return *(xsd.cxx.tree.li**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cqk(xsd.cxx.tree.lh* self)
+	internal unsafe static bool HasOptionalLi(xsd.cxx.tree.lh* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.columnCardinalityTypeType* cqp(xsd.cxx.tree.lk* self)
+	internal unsafe static Welnetix.columnCardinalityTypeType* GetOptionalColumnCardinalityType(xsd.cxx.tree.lk* self)
 	{
 		return *(Welnetix.columnCardinalityTypeType**)self;
 	}
 
-	internal unsafe static Welnetix.indexOptionsType* cqq(xsd.cxx.tree.ll* self)
+	internal unsafe static Welnetix.indexOptionsType* GetOptionalIndexOptions(xsd.cxx.tree.ll* self)
 	{
 		return *(Welnetix.indexOptionsType**)self;
 	}
 
-	internal unsafe static Welnetix.indexOptionsType* cqr(xsd.cxx.tree.ll* self)
+	internal unsafe static Welnetix.indexOptionsType* PeekOptionalIndexOptions(xsd.cxx.tree.ll* self)
 	{
 		return *(Welnetix.indexOptionsType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cqs(xsd.cxx.tree.ll* self)
+	internal unsafe static bool HasOptionalIndexOptions(xsd.cxx.tree.ll* self)
 	{
 		return *(long*)self != 0L;
 	}
 
-	internal unsafe static Welnetix.indexStateType* cqt(xsd.cxx.tree.lm* self)
+	internal unsafe static Welnetix.indexStateType* GetOptionalIndexState(xsd.cxx.tree.lm* self)
 	{
 		return *(Welnetix.indexStateType**)self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cqu(xsd.cxx.tree.lm* self)
+	internal unsafe static bool HasOptionalIndexState(xsd.cxx.tree.lm* self)
 	{
 		return *(long*)self != 0L;
 	}
