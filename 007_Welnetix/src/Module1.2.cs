@@ -9,7 +9,7 @@ unsafe partial class Module1
     /// This overload stores _Ptr as given, so the holder takes ownership of it and a null _Ptr is
     /// stored as zero. Whatever c held before is overwritten without being freed.
     /// </summary>
-    internal static unsafe std.lp* cra(std.lp* c, Welnetix.environmentType* _Ptr) // result in c
+    internal static unsafe std.lp* InitEnvironmentHolder(std.lp* c, Welnetix.environmentType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
@@ -19,12 +19,12 @@ unsafe partial class Module1
     /// Returns the held pointer without giving up ownership. The caller must not free it, and it
     /// stays valid only while the holder still holds it.
     /// </summary>
-    internal static unsafe Welnetix.environmentType* crd(std.lp* c)
+    internal static unsafe Welnetix.environmentType* GetHeldEnvironment(std.lp* c)
     {
         return (Welnetix.environmentType*)(*((long*)c));
     }
 
-    internal static unsafe std.fb* crf(std.fb* c, Welnetix.environmentNodesType* _Ptr) // result in c
+    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* c, Welnetix.environmentNodesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
@@ -36,7 +36,7 @@ unsafe partial class Module1
     /// the final write puts the pointer back instead of losing it. Whatever c held before is
     /// overwritten, not freed, so c must be empty or newly made.
     /// </summary>
-    internal static unsafe std.fb* crf(std.fb* c, std.fb* _Right) // result in c
+    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* c, std.fb* _Right) // result in c
     {
         Welnetix.environmentNodesType* t = (Welnetix.environmentNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -45,22 +45,22 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.environmentNodesType* crh(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* GetHeldEnvironmentNodes(std.fb* c)
     {
         return (Welnetix.environmentNodesType*)(*((long*)c));
     }
 
-    internal static unsafe std.fa* cri(std.fa* c, Welnetix.node* _Ptr) // result in c
+    internal static unsafe std.fa* InitNodeHolder(std.fa* c, Welnetix.node* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
     /// <summary>
-    /// Transfer with the same order as the crf overload: read, clear the source, then write the
+    /// Transfer with the same order as the InitEnvironmentNodesHolder overload: read, clear the source, then write the
     /// destination.
     /// </summary>
-    internal static unsafe std.fa* cri(std.fa* c, std.fa* _Right) // result in c
+    internal static unsafe std.fa* InitNodeHolder(std.fa* c, std.fa* _Right) // result in c
     {
         Welnetix.node* t = (Welnetix.node*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -69,18 +69,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.node* crk(std.fa* c)
+    internal static unsafe Welnetix.node* GetHeldNode(std.fa* c)
     {
         return (Welnetix.node*)(*((long*)c));
     }
 
-    internal static unsafe std.fe* crl(std.fe* c, Welnetix.databasesType* _Ptr) // result in c
+    internal static unsafe std.fe* InitDatabasesHolder(std.fe* c, Welnetix.databasesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fe* crl(std.fe* c, std.fe* _Right) // result in c
+    internal static unsafe std.fe* InitDatabasesHolder(std.fe* c, std.fe* _Right) // result in c
     {
         Welnetix.databasesType* t = (Welnetix.databasesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -89,18 +89,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.databasesType* crn(std.fe* c)
+    internal static unsafe Welnetix.databasesType* GetHeldDatabases(std.fe* c)
     {
         return (Welnetix.databasesType*)(*((long*)c));
     }
 
-    internal static unsafe std.fd* cro(std.fd* c, Welnetix.database* _Ptr) // result in c
+    internal static unsafe std.fd* InitDatabaseHolder(std.fd* c, Welnetix.database* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fd* cro(std.fd* c, std.fd* _Right) // result in c
+    internal static unsafe std.fd* InitDatabaseHolder(std.fd* c, std.fd* _Right) // result in c
     {
         Welnetix.database* t = (Welnetix.database*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -109,18 +109,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.database* crq(std.fd* c)
+    internal static unsafe Welnetix.database* GetHeldDatabase(std.fd* c)
     {
         return (Welnetix.database*)(*((long*)c));
     }
 
-    internal static unsafe std.fi* crv(std.fi* c, Welnetix.controller* _Ptr) // result in c
+    internal static unsafe std.fi* InitControllerHolder(std.fi* c, Welnetix.controller* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fi* crv(std.fi* c, std.fi* _Right) // result in c
+    internal static unsafe std.fi* InitControllerHolder(std.fi* c, std.fi* _Right) // result in c
     {
         Welnetix.controller* t = (Welnetix.controller*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -129,18 +129,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.controller* crx(std.fi* c)
+    internal static unsafe Welnetix.controller* GetHeldController(std.fi* c)
     {
         return (Welnetix.controller*)(*((long*)c));
     }
 
-    internal static unsafe std.fl* cry(std.fl* c, Welnetix.databaseNodesType* _Ptr) // result in c
+    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* c, Welnetix.databaseNodesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fl* cry(std.fl* c, std.fl* _Right) // result in c
+    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* c, std.fl* _Right) // result in c
     {
         Welnetix.databaseNodesType* t = (Welnetix.databaseNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -149,18 +149,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.databaseNodesType* csa(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* GetHeldDatabaseNodes(std.fl* c)
     {
         return (Welnetix.databaseNodesType*)(*((long*)c));
     }
 
-    internal static unsafe std.fk* csb(std.fk* c, Welnetix.node1* _Ptr) // result in c
+    internal static unsafe std.fk* InitNode1Holder(std.fk* c, Welnetix.node1* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fk* csb(std.fk* c, std.fk* _Right) // result in c
+    internal static unsafe std.fk* InitNode1Holder(std.fk* c, std.fk* _Right) // result in c
     {
         Welnetix.node1* t = (Welnetix.node1*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -169,18 +169,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.node1* csd(std.fk* c)
+    internal static unsafe Welnetix.node1* GetHeldNode1(std.fk* c)
     {
         return (Welnetix.node1*)(*((long*)c));
     }
 
-    internal static unsafe std.fo* cse(std.fo* c, Welnetix.indexGroupsType* _Ptr) // result in c
+    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* c, Welnetix.indexGroupsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fo* cse(std.fo* c, std.fo* _Right) // result in c
+    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* c, std.fo* _Right) // result in c
     {
         Welnetix.indexGroupsType* t = (Welnetix.indexGroupsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -189,18 +189,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexGroupsType* csg(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* GetHeldIndexGroups(std.fo* c)
     {
         return (Welnetix.indexGroupsType*)(*((long*)c));
     }
 
-    internal static unsafe std.fn* csh(std.fn* c, Welnetix.indexGroup* _Ptr) // result in c
+    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* c, Welnetix.indexGroup* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fn* csh(std.fn* c, std.fn* _Right) // result in c
+    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* c, std.fn* _Right) // result in c
     {
         Welnetix.indexGroup* t = (Welnetix.indexGroup*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -209,18 +209,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexGroup* csj(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* GetHeldIndexGroup(std.fn* c)
     {
         return (Welnetix.indexGroup*)(*((long*)c));
     }
 
-    internal static unsafe std.fr* csk(std.fr* c, Welnetix.tablesType* _Ptr) // result in c
+    internal static unsafe std.fr* InitTablesHolder(std.fr* c, Welnetix.tablesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fr* csk(std.fr* c, std.fr* _Right) // result in c
+    internal static unsafe std.fr* InitTablesHolder(std.fr* c, std.fr* _Right) // result in c
     {
         Welnetix.tablesType* t = (Welnetix.tablesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -229,18 +229,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.tablesType* csm(std.fr* c)
+    internal static unsafe Welnetix.tablesType* GetHeldTables(std.fr* c)
     {
         return (Welnetix.tablesType*)(*((long*)c));
     }
 
-    internal static unsafe std.fq* csn(std.fq* c, Welnetix.table* _Ptr) // result in c
+    internal static unsafe std.fq* InitTableHolder(std.fq* c, Welnetix.table* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fq* csn(std.fq* c, std.fq* _Right) // result in c
+    internal static unsafe std.fq* InitTableHolder(std.fq* c, std.fq* _Right) // result in c
     {
         Welnetix.table* t = (Welnetix.table*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -249,18 +249,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.table* csp(std.fq* c)
+    internal static unsafe Welnetix.table* GetHeldTable(std.fq* c)
     {
         return (Welnetix.table*)(*((long*)c));
     }
 
-    internal static unsafe std.fu* csw(std.fu* c, Welnetix.indexGroupIndexes* _Ptr) // result in c
+    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* c, Welnetix.indexGroupIndexes* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fu* csw(std.fu* c, std.fu* _Right) // result in c
+    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* c, std.fu* _Right) // result in c
     {
         Welnetix.indexGroupIndexes* t = (Welnetix.indexGroupIndexes*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -269,18 +269,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* csy(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* GetHeldIndexGroupIndexes(std.fu* c)
     {
         return (Welnetix.indexGroupIndexes*)(*((long*)c));
     }
 
-    internal static unsafe std.ft* csz(std.ft* c, Welnetix.indexGroupIndex* _Ptr) // result in c
+    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* c, Welnetix.indexGroupIndex* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.ft* csz(std.ft* c, std.ft* _Right) // result in c
+    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* c, std.ft* _Right) // result in c
     {
         Welnetix.indexGroupIndex* t = (Welnetix.indexGroupIndex*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -289,18 +289,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* ctb(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* GetHeldIndexGroupIndex(std.ft* c)
     {
         return (Welnetix.indexGroupIndex*)(*((long*)c));
     }
 
-    internal static unsafe std.fx* cte(std.fx* c, Welnetix.prejoinedTables* _Ptr) // result in c
+    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* c, Welnetix.prejoinedTables* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fx* cte(std.fx* c, std.fx* _Right) // result in c
+    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* c, std.fx* _Right) // result in c
     {
         Welnetix.prejoinedTables* t = (Welnetix.prejoinedTables*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -309,18 +309,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.prejoinedTables* ctg(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* GetHeldPrejoinedTables(std.fx* c)
     {
         return (Welnetix.prejoinedTables*)(*((long*)c));
     }
 
-    internal static unsafe std.fw* cth(std.fw* c, Welnetix.prejoinedTable* _Ptr) // result in c
+    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* c, Welnetix.prejoinedTable* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fw* cth(std.fw* c, std.fw* _Right) // result in c
+    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* c, std.fw* _Right) // result in c
     {
         Welnetix.prejoinedTable* t = (Welnetix.prejoinedTable*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -329,18 +329,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.prejoinedTable* ctj(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* GetHeldPrejoinedTable(std.fw* c)
     {
         return (Welnetix.prejoinedTable*)(*((long*)c));
     }
 
-    internal static unsafe std.ga* ctk(std.ga* c, Welnetix.tableNodesType* _Ptr) // result in c
+    internal static unsafe std.ga* InitTableNodesHolder(std.ga* c, Welnetix.tableNodesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.ga* ctk(std.ga* c, std.ga* _Right) // result in c
+    internal static unsafe std.ga* InitTableNodesHolder(std.ga* c, std.ga* _Right) // result in c
     {
         Welnetix.tableNodesType* t = (Welnetix.tableNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -349,18 +349,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.tableNodesType* ctm(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* GetHeldTableNodes(std.ga* c)
     {
         return (Welnetix.tableNodesType*)(*((long*)c));
     }
 
-    internal static unsafe std.fz* ctn(std.fz* c, Welnetix.node2* _Ptr) // result in c
+    internal static unsafe std.fz* InitNode2Holder(std.fz* c, Welnetix.node2* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.fz* ctn(std.fz* c, std.fz* _Right) // result in c
+    internal static unsafe std.fz* InitNode2Holder(std.fz* c, std.fz* _Right) // result in c
     {
         Welnetix.node2* t = (Welnetix.node2*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -369,26 +369,26 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.node2* ctp(std.fz* c)
+    internal static unsafe Welnetix.node2* GetHeldNode2(std.fz* c)
     {
         return (Welnetix.node2*)(*((long*)c));
     }
 
     /// <summary>
-    /// Reads the same slot as ctp; neither call changes ownership.
+    /// Reads the same slot as GetHeldNode2; neither call changes ownership.
     /// </summary>
-    internal static unsafe Welnetix.node2* ctq(std.fz* c)
+    internal static unsafe Welnetix.node2* PeekHeldNode2(std.fz* c)
     {
         return (Welnetix.node2*)(*((long*)c));
     }
 
-    internal static unsafe std.gd* ctr(std.gd* c, Welnetix.indexesType* _Ptr) // result in c
+    internal static unsafe std.gd* InitIndexesHolder(std.gd* c, Welnetix.indexesType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gd* ctr(std.gd* c, std.gd* _Right) // result in c
+    internal static unsafe std.gd* InitIndexesHolder(std.gd* c, std.gd* _Right) // result in c
     {
         Welnetix.indexesType* t = (Welnetix.indexesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -397,18 +397,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexesType* ctt(std.gd* c)
+    internal static unsafe Welnetix.indexesType* GetHeldIndexes(std.gd* c)
     {
         return (Welnetix.indexesType*)(*((long*)c));
     }
 
-    internal static unsafe std.gc* ctu(std.gc* c, Welnetix.index* _Ptr) // result in c
+    internal static unsafe std.gc* InitIndexHolder(std.gc* c, Welnetix.index* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gc* ctu(std.gc* c, std.gc* _Right) // result in c
+    internal static unsafe std.gc* InitIndexHolder(std.gc* c, std.gc* _Right) // result in c
     {
         Welnetix.index* t = (Welnetix.index*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -417,18 +417,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.index* ctw(std.gc* c)
+    internal static unsafe Welnetix.index* GetHeldIndex(std.gc* c)
     {
         return (Welnetix.index*)(*((long*)c));
     }
 
-    internal static unsafe std.gg* ctx(std.gg* c, Welnetix.constraintsType* _Ptr) // result in c
+    internal static unsafe std.gg* InitConstraintsHolder(std.gg* c, Welnetix.constraintsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gg* ctx(std.gg* c, std.gg* _Right) // result in c
+    internal static unsafe std.gg* InitConstraintsHolder(std.gg* c, std.gg* _Right) // result in c
     {
         Welnetix.constraintsType* t = (Welnetix.constraintsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -437,18 +437,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.constraintsType* ctz(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* GetHeldConstraints(std.gg* c)
     {
         return (Welnetix.constraintsType*)(*((long*)c));
     }
 
-    internal static unsafe std.gf* cua(std.gf* c, Welnetix.constraint* _Ptr) // result in c
+    internal static unsafe std.gf* InitConstraintHolder(std.gf* c, Welnetix.constraint* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gf* cua(std.gf* c, std.gf* _Right) // result in c
+    internal static unsafe std.gf* InitConstraintHolder(std.gf* c, std.gf* _Right) // result in c
     {
         Welnetix.constraint* t = (Welnetix.constraint*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -457,18 +457,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.constraint* cuc(std.gf* c)
+    internal static unsafe Welnetix.constraint* GetHeldConstraint(std.gf* c)
     {
         return (Welnetix.constraint*)(*((long*)c));
     }
 
-    internal static unsafe std.gj* cud(std.gj* c, Welnetix.partitionsType* _Ptr) // result in c
+    internal static unsafe std.gj* InitPartitionsHolder(std.gj* c, Welnetix.partitionsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gj* cud(std.gj* c, std.gj* _Right) // result in c
+    internal static unsafe std.gj* InitPartitionsHolder(std.gj* c, std.gj* _Right) // result in c
     {
         Welnetix.partitionsType* t = (Welnetix.partitionsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -477,18 +477,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.partitionsType* cuf(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* GetHeldPartitions(std.gj* c)
     {
         return (Welnetix.partitionsType*)(*((long*)c));
     }
 
-    internal static unsafe std.gi* cug(std.gi* c, Welnetix.partition* _Ptr) // result in c
+    internal static unsafe std.gi* InitPartitionHolder(std.gi* c, Welnetix.partition* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gi* cug(std.gi* c, std.gi* _Right) // result in c
+    internal static unsafe std.gi* InitPartitionHolder(std.gi* c, std.gi* _Right) // result in c
     {
         Welnetix.partition* t = (Welnetix.partition*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -497,18 +497,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.partition* cui(std.gi* c)
+    internal static unsafe Welnetix.partition* GetHeldPartition(std.gi* c)
     {
         return (Welnetix.partition*)(*((long*)c));
     }
 
-    internal static unsafe std.gm* cuj(std.gm* c, Welnetix.columnsType* _Ptr) // result in c
+    internal static unsafe std.gm* InitColumnsHolder(std.gm* c, Welnetix.columnsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gm* cuj(std.gm* c, std.gm* _Right) // result in c
+    internal static unsafe std.gm* InitColumnsHolder(std.gm* c, std.gm* _Right) // result in c
     {
         Welnetix.columnsType* t = (Welnetix.columnsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -517,18 +517,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.columnsType* cul(std.gm* c)
+    internal static unsafe Welnetix.columnsType* GetHeldColumns(std.gm* c)
     {
         return (Welnetix.columnsType*)(*((long*)c));
     }
 
-    internal static unsafe std.gl* cum(std.gl* c, Welnetix.column* _Ptr) // result in c
+    internal static unsafe std.gl* InitColumnHolder(std.gl* c, Welnetix.column* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gl* cum(std.gl* c, std.gl* _Right) // result in c
+    internal static unsafe std.gl* InitColumnHolder(std.gl* c, std.gl* _Right) // result in c
     {
         Welnetix.column* t = (Welnetix.column*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -537,18 +537,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.column* cuo(std.gl* c)
+    internal static unsafe Welnetix.column* GetHeldColumn(std.gl* c)
     {
         return (Welnetix.column*)(*((long*)c));
     }
 
-    internal static unsafe std.go* cvb(std.go* c, Welnetix.welnetixSettings* _Ptr) // result in c
+    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* c, Welnetix.welnetixSettings* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.go* cvb(std.go* c, std.go* _Right) // result in c
+    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* c, std.go* _Right) // result in c
     {
         Welnetix.welnetixSettings* t = (Welnetix.welnetixSettings*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -557,18 +557,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.welnetixSettings* cvd(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* GetHeldWelnetixSettings(std.go* c)
     {
         return (Welnetix.welnetixSettings*)(*((long*)c));
     }
 
-    internal static unsafe std.gn* cve(std.gn* c, Welnetix.indexOptionsType* _Ptr) // result in c
+    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* c, Welnetix.indexOptionsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gn* cve(std.gn* c, std.gn* _Right) // result in c
+    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* c, std.gn* _Right) // result in c
     {
         Welnetix.indexOptionsType* t = (Welnetix.indexOptionsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -577,18 +577,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexOptionsType* cvg(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* GetHeldIndexOptions(std.gn* c)
     {
         return (Welnetix.indexOptionsType*)(*((long*)c));
     }
 
-    internal static unsafe std.gr* cvh(std.gr* c, Welnetix.indexComponentsType* _Ptr) // result in c
+    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* c, Welnetix.indexComponentsType* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gr* cvh(std.gr* c, std.gr* _Right) // result in c
+    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* c, std.gr* _Right) // result in c
     {
         Welnetix.indexComponentsType* t = (Welnetix.indexComponentsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -597,18 +597,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexComponentsType* cvj(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* GetHeldIndexComponents(std.gr* c)
     {
         return (Welnetix.indexComponentsType*)(*((long*)c));
     }
 
-    internal static unsafe std.gq* cvk(std.gq* c, Welnetix.indexComponent* _Ptr) // result in c
+    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* c, Welnetix.indexComponent* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gq* cvk(std.gq* c, std.gq* _Right) // result in c
+    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* c, std.gq* _Right) // result in c
     {
         Welnetix.indexComponent* t = (Welnetix.indexComponent*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -617,18 +617,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.indexComponent* cvm(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* GetHeldIndexComponent(std.gq* c)
     {
         return (Welnetix.indexComponent*)(*((long*)c));
     }
 
-    internal static unsafe std.gu* cvt(std.gu* c, Welnetix.constraintColumns* _Ptr) // result in c
+    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* c, Welnetix.constraintColumns* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gu* cvt(std.gu* c, std.gu* _Right) // result in c
+    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* c, std.gu* _Right) // result in c
     {
         Welnetix.constraintColumns* t = (Welnetix.constraintColumns*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -637,18 +637,18 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.constraintColumns* cvv(std.gu* c)
+    internal static unsafe Welnetix.constraintColumns* GetHeldConstraintColumns(std.gu* c)
     {
         return (Welnetix.constraintColumns*)(*((long*)c));
     }
 
-    internal static unsafe std.gt* cvw(std.gt* c, Welnetix.constraintColumn* _Ptr) // result in c
+    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* c, Welnetix.constraintColumn* _Ptr) // result in c
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe std.gt* cvw(std.gt* c, std.gt* _Right) // result in c
+    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* c, std.gt* _Right) // result in c
     {
         Welnetix.constraintColumn* t = (Welnetix.constraintColumn*)(*((long*)_Right));
         *((long*)_Right) = 0l;
@@ -657,7 +657,7 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe Welnetix.constraintColumn* cvy(std.gt* c)
+    internal static unsafe Welnetix.constraintColumn* GetHeldConstraintColumn(std.gt* c)
     {
         return (Welnetix.constraintColumn*)(*((long*)c));
     }
@@ -667,16 +667,16 @@ unsafe partial class Module1
     /// holder must not be freed again or read after this. A holder that was released first passes
     /// zero here.
     /// </summary>
-    internal static unsafe void cwi(std.lq* c)
+    internal static unsafe void FreeHeldLq(std.lq* c)
     {
         delete((void*)(*((long*)c)));
     }
 
     /// <summary>
-    /// Same rule as cwi: the slot keeps the freed address, so this may run at most once per held
+    /// Same rule as FreeHeldLq: the slot keeps the freed address, so this may run at most once per held
     /// object.
     /// </summary>
-    internal static unsafe void cwm(std.lr* c)
+    internal static unsafe void FreeHeldLr(std.lr* c)
     {
         delete((void*)(*((long*)c)));
     }
@@ -686,12 +686,12 @@ unsafe partial class Module1
         return c;
     }
 
-    internal static unsafe void cwv(std.ls* c, sbyte* _Ptr, ulong _Count)
+    internal static unsafe void FreeChars(std.ls* c, sbyte* _Ptr, ulong _Count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe sbyte* cww(std.ls* c, ulong _Count)
+    internal static unsafe sbyte* AllocateChars(std.ls* c, ulong _Count)
     {
         void* block = null;
         if (_Count != 0ul)
@@ -735,7 +735,7 @@ unsafe partial class Module1
     /// <summary>
     /// Release of the DOM document: c is left holding zero and the caller becomes its owner.
     /// </summary>
-    internal static unsafe xercesc_3_1.DOMDocument* cxr(xsd.cxx.xml.dom.ir* c)
+    internal static unsafe xercesc_3_1.DOMDocument* ReleaseHeldDomDocument(xsd.cxx.xml.dom.ir* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
@@ -745,7 +745,7 @@ unsafe partial class Module1
     /// <summary>
     /// Release: the caller gets the pointer and c is zeroed, so only the caller may free it.
     /// </summary>
-    internal static unsafe xsd.cxx.tree._type.dom_info* cxt(std.er* c)
+    internal static unsafe xsd.cxx.tree._type.dom_info* ReleaseHeldDomInfo(std.er* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
@@ -755,7 +755,7 @@ unsafe partial class Module1
     /// <summary>
     /// Release: read first, then zeroed, so the returned pointer is the only reference left.
     /// </summary>
-    internal static unsafe std.iu* cxv(std.it* c)
+    internal static unsafe std.iu* ReleaseHeldIu(std.it* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
@@ -763,11 +763,11 @@ unsafe partial class Module1
     }
 
     /// <summary>
-    /// Reads the first link of the node whose address c holds. cyd and cyc read the slots 8 and 16
+    /// Reads the first link of the node whose address c holds. SecondLinkOfStoredNode and ThirdLinkOfStoredNode read the slots 8 and 16
     /// bytes further on. The sums are done on the long value, so the offsets are in bytes: for a
-    /// node at 0x1000, cyd yields 0x1008 and cyc yields 0x1010.
+    /// node at 0x1000, SecondLinkOfStoredNode yields 0x1008 and ThirdLinkOfStoredNode yields 0x1010.
     /// </summary>
-    internal static unsafe std.mg** cya(std.iv* c)
+    internal static unsafe std.mg** FirstLinkOfStoredNode(std.iv* c)
     {
         return (std.mg**)(*((long*)c));
     }
@@ -776,12 +776,12 @@ unsafe partial class Module1
     /// The 16 is added to the stored address before the cast, so this is a byte offset, not an
     /// element index.
     /// </summary>
-    internal static unsafe std.mg** cyc(std.iv* c)
+    internal static unsafe std.mg** ThirdLinkOfStoredNode(std.iv* c)
     {
         return (std.mg**)(*((long*)c) + 16L);
     }
 
-    internal static unsafe std.mg** cyd(std.iv* c)
+    internal static unsafe std.mg** SecondLinkOfStoredNode(std.iv* c)
     {
         return (std.mg**)(*((long*)c) + 8L);
     }
@@ -804,16 +804,16 @@ unsafe partial class Module1
     /// <summary>
     /// c and _Count are ignored, and the node is freed whole.
     /// </summary>
-    internal static unsafe void cyj(std.mj* c, std.mg* _Ptr, ulong _Count)
+    internal static unsafe void FreeLinkedNode(std.mj* c, std.mg* _Ptr, ulong _Count)
     {
         delete((void*)_Ptr);
     }
 
     /// <summary>
-    /// The node address is reused as the address of its first link slot, which is the same slot cya
+    /// The node address is reused as the address of its first link slot, which is the same slot FirstLinkOfStoredNode
     /// reads.
     /// </summary>
-    internal static unsafe std.mg** cym(std.mg* _Pnode)
+    internal static unsafe std.mg** FirstLinkOfNode(std.mg* _Pnode)
     {
         return (std.mg**)_Pnode;
     }
@@ -822,7 +822,7 @@ unsafe partial class Module1
     /// Only the node address is kept. _Plist is not stored, so nothing ties the resulting position
     /// to its list.
     /// </summary>
-    internal static unsafe std.bw* cys(std.bw* c, std.mg* _Pnode, std.mk* _Plist)
+    internal static unsafe std.bw* InitNodePosition(std.bw* c, std.mg* _Pnode, std.mk* _Plist)
     {
         *((long*)c) = (long)_Pnode;
         return c;
@@ -832,7 +832,7 @@ unsafe partial class Module1
     /// The element sits 32 bytes past the start of the node. For a node at 0x1000 this returns
     /// 0x1020.
     /// </summary>
-    internal static unsafe std.iw* cyt(std.bx* c)
+    internal static unsafe std.iw* GetConstNodePositionElement(std.bx* c)
     {
         return (std.iw*)(*((long*)c) + 32L);
     }
@@ -842,7 +842,7 @@ unsafe partial class Module1
     /// position. c is passed to dey as std.ml, so both types must keep the node address in their
     /// first 8 bytes.
     /// </summary>
-    internal static unsafe std.bx* cyu(std.bx* c)
+    internal static unsafe std.bx* AdvanceConstNodePosition(std.bx* c)
     {
         dey((std.ml*)c);
         return c;
@@ -852,14 +852,14 @@ unsafe partial class Module1
     /// The result is marshalled as a one-byte bool for native callers.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cyv(std.bx* c, std.bx* _Right)
+    internal static unsafe bool ConstNodePositionsEqual(std.bx* c, std.bx* _Right)
     {
         // Compares only the stored node addresses. Positions taken from different lists compare
         // equal when their addresses match, and two null positions compare equal.
         return *((long*)c) == *((long*)_Right);
     }
 
-    internal static unsafe std.mg* cyw(std.ml* c)
+    internal static unsafe std.mg* GetPositionNode(std.ml* c)
     {
         return (std.mg*)(*((long*)c));
     }
@@ -881,7 +881,7 @@ unsafe partial class Module1
     /// <summary>
     /// Returns a fixed limit; c is never read, so the value is the same for every instance.
     /// </summary>
-    internal static unsafe ulong czi(std.mo* c)
+    internal static unsafe ulong SlotCountLimit(std.mo* c)
     {
         return 2305843009213693951ul;
     }
@@ -889,7 +889,7 @@ unsafe partial class Module1
     /// <summary>
     /// Only _Parg is stored; _Pvector is not kept, so the position records no owning container.
     /// </summary>
-    internal static unsafe std.cf* czj(std.cf* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.cf* InitConstSlotPosition(std.cf* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
     {
         *((long*)c) = (long)_Parg;
         return c;
@@ -899,15 +899,15 @@ unsafe partial class Module1
     /// Equality is by element address alone; the container each position came from plays no part.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool czk(std.cf* c, std.cf* _Right)
+    internal static unsafe bool ConstSlotPositionsEqual(std.cf* c, std.cf* _Right)
     {
         return *((long*)c) == *((long*)_Right);
     }
 
     /// <summary>
-    /// Same as czj: only the element address is stored and _Pvector is dropped.
+    /// Same as InitConstSlotPosition: only the element address is stored and _Pvector is dropped.
     /// </summary>
-    internal static unsafe std.iy* czl(std.iy* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.iy* InitSlotPosition(std.iy* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
     {
         *((long*)c) = (long)_Parg;
         return c;
@@ -918,7 +918,7 @@ unsafe partial class Module1
     /// any state in the comparator object.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool czo(std.mr* c, std.eb* _Left, std.eb* _Right)
+    internal static unsafe bool CompareKeys(std.mr* c, std.eb* _Left, std.eb* _Right)
     {
         return dkm(_Left, _Right);
     }
@@ -937,7 +937,7 @@ unsafe partial class Module1
     /// Whatever dfl returns for _Keyval is stored as given, including the result for a key that is
     /// absent.
     /// </summary>
-    internal static unsafe std.mt* czt(std.lo* c, std.mt* _Dest, std.eb* _Keyval)
+    internal static unsafe std.mt* PositionForKey(std.lo* c, std.mt* _Dest, std.eb* _Keyval)
     {
         *((long*)_Dest) = (long)dfl(c, _Keyval);
         return _Dest;
@@ -957,27 +957,27 @@ unsafe partial class Module1
     /// Frees the held object but leaves its address in the slot. The holder must not be used again
     /// afterwards.
     /// </summary>
-    internal static unsafe void czy(std.mv* c)
+    internal static unsafe void FreeHeldMv(std.mv* c)
     {
         delete((void*)(*((long*)c)));
     }
 
-    internal static unsafe Welnetix.environmentType* czz(std.lp* c)
+    internal static unsafe Welnetix.environmentType* PeekHeldEnvironment(std.lp* c)
     {
         return (Welnetix.environmentType*)(*((long*)c));
     }
 
     /// <summary>
-    /// dab takes ownership of _Ptr like cra does: the earlier contents of c are overwritten and not
+    /// InitNameHolder takes ownership of _Ptr like InitEnvironmentHolder does: the earlier contents of c are overwritten and not
     /// freed.
     /// </summary>
-    internal static unsafe std.jc* dab(std.jc* c, Welnetix.nameType* _Ptr)
+    internal static unsafe std.jc* InitNameHolder(std.jc* c, Welnetix.nameType* _Ptr)
     {
         *((long*)c) = (long)_Ptr;
         return c;
     }
 
-    internal static unsafe Welnetix.environmentNodesType* dac(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* PeekHeldEnvironmentNodes(std.fb* c)
     {
         return (Welnetix.environmentNodesType*)(*((long*)c));
     }
@@ -985,10 +985,10 @@ unsafe partial class Module1
     /// <summary>
     /// Release: hands the held pointer to the caller and leaves the holder empty. The caller now
     /// owns the object and must free it. Any later free of this holder passes zero instead of this
-    /// object's address. The other two-step readers below (dai, dal, dap, dbb, dcq, dcy and the
+    /// object's address. The other two-step readers below (ReleaseHeldDatabases, ReleaseHeldDatabase, ReleaseHeldController, ReleaseHeldTables, ReleaseHeldColumn, ReleaseHeldWelnetixSettings and the
     /// rest) follow the same rule.
     /// </summary>
-    internal static unsafe Welnetix.environmentNodesType* dad(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* ReleaseHeldEnvironmentNodes(std.fb* c)
     {
         // The value must be read before the slot is cleared. With these two lines swapped the
         // caller would get zero and nothing would own the object any more.
@@ -997,406 +997,406 @@ unsafe partial class Module1
         return (Welnetix.environmentNodesType*)t;
     }
 
-    internal static unsafe Welnetix.node* dae(std.fa* c)
+    internal static unsafe Welnetix.node* PeekHeldNode(std.fa* c)
     {
         return (Welnetix.node*)(*((long*)c));
     }
 
     /// <summary>
-    /// Same read as dae; the holder keeps ownership.
+    /// Same read as PeekHeldNode; the holder keeps ownership.
     /// </summary>
-    internal static unsafe Welnetix.node* daf(std.fa* c)
+    internal static unsafe Welnetix.node* ReadHeldNode(std.fa* c)
     {
         return (Welnetix.node*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.node* dag(std.fa* c)
+    internal static unsafe Welnetix.node* ReleaseHeldNode(std.fa* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.node*)t;
     }
 
-    internal static unsafe Welnetix.databasesType* dah(std.fe* c)
+    internal static unsafe Welnetix.databasesType* PeekHeldDatabases(std.fe* c)
     {
         return (Welnetix.databasesType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.databasesType* dai(std.fe* c)
+    internal static unsafe Welnetix.databasesType* ReleaseHeldDatabases(std.fe* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.databasesType*)t;
     }
 
-    internal static unsafe Welnetix.database* daj(std.fd* c)
+    internal static unsafe Welnetix.database* PeekHeldDatabase(std.fd* c)
     {
         return (Welnetix.database*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.database* dak(std.fd* c)
+    internal static unsafe Welnetix.database* ReadHeldDatabase(std.fd* c)
     {
         return (Welnetix.database*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.database* dal(std.fd* c)
+    internal static unsafe Welnetix.database* ReleaseHeldDatabase(std.fd* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.database*)t;
     }
 
-    internal static unsafe Welnetix.controller* dao(std.fi* c)
+    internal static unsafe Welnetix.controller* PeekHeldController(std.fi* c)
     {
         return (Welnetix.controller*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.controller* dap(std.fi* c)
+    internal static unsafe Welnetix.controller* ReleaseHeldController(std.fi* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.controller*)t;
     }
 
-    internal static unsafe Welnetix.databaseNodesType* daq(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* PeekHeldDatabaseNodes(std.fl* c)
     {
         return (Welnetix.databaseNodesType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.databaseNodesType* dar(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* ReleaseHeldDatabaseNodes(std.fl* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.databaseNodesType*)t;
     }
 
-    internal static unsafe Welnetix.node1* das(std.fk* c)
+    internal static unsafe Welnetix.node1* PeekHeldNode1(std.fk* c)
     {
         return (Welnetix.node1*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.node1* dat(std.fk* c)
+    internal static unsafe Welnetix.node1* ReadHeldNode1(std.fk* c)
     {
         return (Welnetix.node1*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.node1* dau(std.fk* c)
+    internal static unsafe Welnetix.node1* ReleaseHeldNode1(std.fk* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.node1*)t;
     }
 
-    internal static unsafe Welnetix.indexGroupsType* dav(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* PeekHeldIndexGroups(std.fo* c)
     {
         return (Welnetix.indexGroupsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroupsType* daw(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* ReleaseHeldIndexGroups(std.fo* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexGroupsType*)t;
     }
 
-    internal static unsafe Welnetix.indexGroup* dax(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* PeekHeldIndexGroup(std.fn* c)
     {
         return (Welnetix.indexGroup*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroup* day(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* ReadHeldIndexGroup(std.fn* c)
     {
         return (Welnetix.indexGroup*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroup* daz(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* ReleaseHeldIndexGroup(std.fn* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexGroup*)t;
     }
 
-    internal static unsafe Welnetix.tablesType* dba(std.fr* c)
+    internal static unsafe Welnetix.tablesType* PeekHeldTables(std.fr* c)
     {
         return (Welnetix.tablesType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.tablesType* dbb(std.fr* c)
+    internal static unsafe Welnetix.tablesType* ReleaseHeldTables(std.fr* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.tablesType*)t;
     }
 
-    internal static unsafe Welnetix.table* dbc(std.fq* c)
+    internal static unsafe Welnetix.table* PeekHeldTable(std.fq* c)
     {
         return (Welnetix.table*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.table* dbd(std.fq* c)
+    internal static unsafe Welnetix.table* ReadHeldTable(std.fq* c)
     {
         return (Welnetix.table*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.table* dbe(std.fq* c)
+    internal static unsafe Welnetix.table* ReleaseHeldTable(std.fq* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.table*)t;
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* dbi(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* PeekHeldIndexGroupIndexes(std.fu* c)
     {
         return (Welnetix.indexGroupIndexes*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* dbj(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* ReleaseHeldIndexGroupIndexes(std.fu* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexGroupIndexes*)t;
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* dbk(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* PeekHeldIndexGroupIndex(std.ft* c)
     {
         return (Welnetix.indexGroupIndex*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* dbl(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* ReadHeldIndexGroupIndex(std.ft* c)
     {
         return (Welnetix.indexGroupIndex*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* dbm(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* ReleaseHeldIndexGroupIndex(std.ft* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexGroupIndex*)t;
     }
 
-    internal static unsafe Welnetix.prejoinedTables* dbo(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* PeekHeldPrejoinedTables(std.fx* c)
     {
         return (Welnetix.prejoinedTables*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.prejoinedTables* dbp(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* ReleaseHeldPrejoinedTables(std.fx* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.prejoinedTables*)t;
     }
 
-    internal static unsafe Welnetix.prejoinedTable* dbq(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* PeekHeldPrejoinedTable(std.fw* c)
     {
         return (Welnetix.prejoinedTable*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.prejoinedTable* dbr(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* ReadHeldPrejoinedTable(std.fw* c)
     {
         return (Welnetix.prejoinedTable*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.prejoinedTable* dbs(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* ReleaseHeldPrejoinedTable(std.fw* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.prejoinedTable*)t;
     }
 
-    internal static unsafe Welnetix.tableNodesType* dbt(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* PeekHeldTableNodes(std.ga* c)
     {
         return (Welnetix.tableNodesType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.tableNodesType* dbu(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* ReleaseHeldTableNodes(std.ga* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.tableNodesType*)t;
     }
 
-    internal static unsafe Welnetix.node2* dbv(std.fz* c)
+    internal static unsafe Welnetix.node2* ReadHeldNode2(std.fz* c)
     {
         return (Welnetix.node2*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.node2* dbw(std.fz* c)
+    internal static unsafe Welnetix.node2* ReleaseHeldNode2(std.fz* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.node2*)t;
     }
 
-    internal static unsafe Welnetix.indexesType* dbx(std.gd* c)
+    internal static unsafe Welnetix.indexesType* PeekHeldIndexes(std.gd* c)
     {
         return (Welnetix.indexesType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexesType* dby(std.gd* c)
+    internal static unsafe Welnetix.indexesType* ReleaseHeldIndexes(std.gd* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexesType*)t;
     }
 
-    internal static unsafe Welnetix.index* dbz(std.gc* c)
+    internal static unsafe Welnetix.index* PeekHeldIndex(std.gc* c)
     {
         return (Welnetix.index*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.index* dca(std.gc* c)
+    internal static unsafe Welnetix.index* ReadHeldIndex(std.gc* c)
     {
         return (Welnetix.index*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.index* dcb(std.gc* c)
+    internal static unsafe Welnetix.index* ReleaseHeldIndex(std.gc* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.index*)t;
     }
 
-    internal static unsafe Welnetix.constraintsType* dcc(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* PeekHeldConstraints(std.gg* c)
     {
         return (Welnetix.constraintsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.constraintsType* dcd(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* ReleaseHeldConstraints(std.gg* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.constraintsType*)t;
     }
 
-    internal static unsafe Welnetix.constraint* dce(std.gf* c)
+    internal static unsafe Welnetix.constraint* PeekHeldConstraint(std.gf* c)
     {
         return (Welnetix.constraint*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.constraint* dcf(std.gf* c)
+    internal static unsafe Welnetix.constraint* ReadHeldConstraint(std.gf* c)
     {
         return (Welnetix.constraint*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.constraint* dcg(std.gf* c)
+    internal static unsafe Welnetix.constraint* ReleaseHeldConstraint(std.gf* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.constraint*)t;
     }
 
-    internal static unsafe Welnetix.partitionsType* dch(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* PeekHeldPartitions(std.gj* c)
     {
         return (Welnetix.partitionsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.partitionsType* dci(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* ReleaseHeldPartitions(std.gj* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.partitionsType*)t;
     }
 
-    internal static unsafe Welnetix.partition* dcj(std.gi* c)
+    internal static unsafe Welnetix.partition* PeekHeldPartition(std.gi* c)
     {
         return (Welnetix.partition*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.partition* dck(std.gi* c)
+    internal static unsafe Welnetix.partition* ReadHeldPartition(std.gi* c)
     {
         return (Welnetix.partition*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.partition* dcl(std.gi* c)
+    internal static unsafe Welnetix.partition* ReleaseHeldPartition(std.gi* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.partition*)t;
     }
 
-    internal static unsafe Welnetix.columnsType* dcm(std.gm* c)
+    internal static unsafe Welnetix.columnsType* PeekHeldColumns(std.gm* c)
     {
         return (Welnetix.columnsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.columnsType* dcn(std.gm* c)
+    internal static unsafe Welnetix.columnsType* ReleaseHeldColumns(std.gm* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.columnsType*)t;
     }
 
-    internal static unsafe Welnetix.column* dco(std.gl* c)
+    internal static unsafe Welnetix.column* PeekHeldColumn(std.gl* c)
     {
         return (Welnetix.column*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.column* dcp(std.gl* c)
+    internal static unsafe Welnetix.column* ReadHeldColumn(std.gl* c)
     {
         return (Welnetix.column*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.column* dcq(std.gl* c)
+    internal static unsafe Welnetix.column* ReleaseHeldColumn(std.gl* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.column*)t;
     }
 
-    internal static unsafe Welnetix.welnetixSettings* dcx(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* PeekHeldWelnetixSettings(std.go* c)
     {
         return (Welnetix.welnetixSettings*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.welnetixSettings* dcy(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* ReleaseHeldWelnetixSettings(std.go* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.welnetixSettings*)t;
     }
 
-    internal static unsafe Welnetix.indexOptionsType* dcz(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* PeekHeldIndexOptions(std.gn* c)
     {
         return (Welnetix.indexOptionsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexOptionsType* dda(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* ReleaseHeldIndexOptions(std.gn* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexOptionsType*)t;
     }
 
-    internal static unsafe Welnetix.indexComponentsType* ddb(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* PeekHeldIndexComponents(std.gr* c)
     {
         return (Welnetix.indexComponentsType*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexComponentsType* ddc(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* ReleaseHeldIndexComponents(std.gr* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexComponentsType*)t;
     }
 
-    internal static unsafe Welnetix.indexComponent* ddd(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* PeekHeldIndexComponent(std.gq* c)
     {
         return (Welnetix.indexComponent*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexComponent* dde(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* ReadHeldIndexComponent(std.gq* c)
     {
         return (Welnetix.indexComponent*)(*((long*)c));
     }
 
-    internal static unsafe Welnetix.indexComponent* ddf(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* ReleaseHeldIndexComponent(std.gq* c)
     {
         long t = *((long*)c);
         *((long*)c) = 0l;
         return (Welnetix.indexComponent*)t;
     }
 
-    internal static unsafe Welnetix.constraintColumns* ddj(std.gu* c)
+    internal static unsafe Welnetix.constraintColumns* PeekHeldConstraintColumns(std.gu* c)
     {
         return (Welnetix.constraintColumns*)(*((long*)c));
     }
