@@ -7,659 +7,659 @@ unsafe partial class Module1
     /// The holder types in this file (std.lp, std.fb, std.fa and so on) keep their owned pointer in
     /// their first 8 bytes, written and read as a long. Every routine below depends on that layout.
     /// This overload stores _Ptr as given, so the holder takes ownership of it and a null _Ptr is
-    /// stored as zero. Whatever c held before is overwritten without being freed.
+    /// stored as zero. Whatever self held before is overwritten without being freed.
     /// </summary>
-    internal static unsafe std.lp* InitEnvironmentHolder(std.lp* c, Welnetix.environmentType* _Ptr) // result in c
+    internal static unsafe std.lp* InitEnvironmentHolder(std.lp* self, Welnetix.environmentType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
     /// <summary>
     /// Returns the held pointer without giving up ownership. The caller must not free it, and it
     /// stays valid only while the holder still holds it.
     /// </summary>
-    internal static unsafe Welnetix.environmentType* GetHeldEnvironment(std.lp* c)
+    internal static unsafe Welnetix.environmentType* GetHeldEnvironment(std.lp* self)
     {
-        return (Welnetix.environmentType*)(*((long*)c));
+        return (Welnetix.environmentType*)(*((long*)self));
     }
 
-    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* c, Welnetix.environmentNodesType* _Ptr) // result in c
+    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* self, Welnetix.environmentNodesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
     /// <summary>
-    /// Transfer from _Right to c. The pointer is read first, _Right is zeroed next and c is written
-    /// last, so exactly one holder owns the object afterwards. If c and _Right are the same holder,
-    /// the final write puts the pointer back instead of losing it. Whatever c held before is
-    /// overwritten, not freed, so c must be empty or newly made.
+    /// Transfer from _Right to self. The pointer is read first, _Right is zeroed next and self is written
+    /// last, so exactly one holder owns the object afterwards. If self and _Right are the same holder,
+    /// the final write puts the pointer back instead of losing it. Whatever self held before is
+    /// overwritten, not freed, so self must be empty or newly made.
     /// </summary>
-    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* c, std.fb* _Right) // result in c
+    internal static unsafe std.fb* InitEnvironmentNodesHolder(std.fb* self, std.fb* _Right) // result in self
     {
-        Welnetix.environmentNodesType* t = (Welnetix.environmentNodesType*)(*((long*)_Right));
+        Welnetix.environmentNodesType* taken = (Welnetix.environmentNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.environmentNodesType* GetHeldEnvironmentNodes(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* GetHeldEnvironmentNodes(std.fb* self)
     {
-        return (Welnetix.environmentNodesType*)(*((long*)c));
+        return (Welnetix.environmentNodesType*)(*((long*)self));
     }
 
-    internal static unsafe std.fa* InitNodeHolder(std.fa* c, Welnetix.node* _Ptr) // result in c
+    internal static unsafe std.fa* InitNodeHolder(std.fa* self, Welnetix.node* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
     /// <summary>
     /// Transfer with the same order as the InitEnvironmentNodesHolder overload: read, clear the source, then write the
     /// destination.
     /// </summary>
-    internal static unsafe std.fa* InitNodeHolder(std.fa* c, std.fa* _Right) // result in c
+    internal static unsafe std.fa* InitNodeHolder(std.fa* self, std.fa* _Right) // result in self
     {
-        Welnetix.node* t = (Welnetix.node*)(*((long*)_Right));
+        Welnetix.node* taken = (Welnetix.node*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.node* GetHeldNode(std.fa* c)
+    internal static unsafe Welnetix.node* GetHeldNode(std.fa* self)
     {
-        return (Welnetix.node*)(*((long*)c));
+        return (Welnetix.node*)(*((long*)self));
     }
 
-    internal static unsafe std.fe* InitDatabasesHolder(std.fe* c, Welnetix.databasesType* _Ptr) // result in c
+    internal static unsafe std.fe* InitDatabasesHolder(std.fe* self, Welnetix.databasesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fe* InitDatabasesHolder(std.fe* c, std.fe* _Right) // result in c
+    internal static unsafe std.fe* InitDatabasesHolder(std.fe* self, std.fe* _Right) // result in self
     {
-        Welnetix.databasesType* t = (Welnetix.databasesType*)(*((long*)_Right));
+        Welnetix.databasesType* taken = (Welnetix.databasesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.databasesType* GetHeldDatabases(std.fe* c)
+    internal static unsafe Welnetix.databasesType* GetHeldDatabases(std.fe* self)
     {
-        return (Welnetix.databasesType*)(*((long*)c));
+        return (Welnetix.databasesType*)(*((long*)self));
     }
 
-    internal static unsafe std.fd* InitDatabaseHolder(std.fd* c, Welnetix.database* _Ptr) // result in c
+    internal static unsafe std.fd* InitDatabaseHolder(std.fd* self, Welnetix.database* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fd* InitDatabaseHolder(std.fd* c, std.fd* _Right) // result in c
+    internal static unsafe std.fd* InitDatabaseHolder(std.fd* self, std.fd* _Right) // result in self
     {
-        Welnetix.database* t = (Welnetix.database*)(*((long*)_Right));
+        Welnetix.database* taken = (Welnetix.database*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.database* GetHeldDatabase(std.fd* c)
+    internal static unsafe Welnetix.database* GetHeldDatabase(std.fd* self)
     {
-        return (Welnetix.database*)(*((long*)c));
+        return (Welnetix.database*)(*((long*)self));
     }
 
-    internal static unsafe std.fi* InitControllerHolder(std.fi* c, Welnetix.controller* _Ptr) // result in c
+    internal static unsafe std.fi* InitControllerHolder(std.fi* self, Welnetix.controller* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fi* InitControllerHolder(std.fi* c, std.fi* _Right) // result in c
+    internal static unsafe std.fi* InitControllerHolder(std.fi* self, std.fi* _Right) // result in self
     {
-        Welnetix.controller* t = (Welnetix.controller*)(*((long*)_Right));
+        Welnetix.controller* taken = (Welnetix.controller*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.controller* GetHeldController(std.fi* c)
+    internal static unsafe Welnetix.controller* GetHeldController(std.fi* self)
     {
-        return (Welnetix.controller*)(*((long*)c));
+        return (Welnetix.controller*)(*((long*)self));
     }
 
-    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* c, Welnetix.databaseNodesType* _Ptr) // result in c
+    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* self, Welnetix.databaseNodesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* c, std.fl* _Right) // result in c
+    internal static unsafe std.fl* InitDatabaseNodesHolder(std.fl* self, std.fl* _Right) // result in self
     {
-        Welnetix.databaseNodesType* t = (Welnetix.databaseNodesType*)(*((long*)_Right));
+        Welnetix.databaseNodesType* taken = (Welnetix.databaseNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.databaseNodesType* GetHeldDatabaseNodes(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* GetHeldDatabaseNodes(std.fl* self)
     {
-        return (Welnetix.databaseNodesType*)(*((long*)c));
+        return (Welnetix.databaseNodesType*)(*((long*)self));
     }
 
-    internal static unsafe std.fk* InitNode1Holder(std.fk* c, Welnetix.node1* _Ptr) // result in c
+    internal static unsafe std.fk* InitNode1Holder(std.fk* self, Welnetix.node1* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fk* InitNode1Holder(std.fk* c, std.fk* _Right) // result in c
+    internal static unsafe std.fk* InitNode1Holder(std.fk* self, std.fk* _Right) // result in self
     {
-        Welnetix.node1* t = (Welnetix.node1*)(*((long*)_Right));
+        Welnetix.node1* taken = (Welnetix.node1*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.node1* GetHeldNode1(std.fk* c)
+    internal static unsafe Welnetix.node1* GetHeldNode1(std.fk* self)
     {
-        return (Welnetix.node1*)(*((long*)c));
+        return (Welnetix.node1*)(*((long*)self));
     }
 
-    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* c, Welnetix.indexGroupsType* _Ptr) // result in c
+    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* self, Welnetix.indexGroupsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* c, std.fo* _Right) // result in c
+    internal static unsafe std.fo* InitIndexGroupsHolder(std.fo* self, std.fo* _Right) // result in self
     {
-        Welnetix.indexGroupsType* t = (Welnetix.indexGroupsType*)(*((long*)_Right));
+        Welnetix.indexGroupsType* taken = (Welnetix.indexGroupsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexGroupsType* GetHeldIndexGroups(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* GetHeldIndexGroups(std.fo* self)
     {
-        return (Welnetix.indexGroupsType*)(*((long*)c));
+        return (Welnetix.indexGroupsType*)(*((long*)self));
     }
 
-    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* c, Welnetix.indexGroup* _Ptr) // result in c
+    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* self, Welnetix.indexGroup* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* c, std.fn* _Right) // result in c
+    internal static unsafe std.fn* InitIndexGroupHolder(std.fn* self, std.fn* _Right) // result in self
     {
-        Welnetix.indexGroup* t = (Welnetix.indexGroup*)(*((long*)_Right));
+        Welnetix.indexGroup* taken = (Welnetix.indexGroup*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexGroup* GetHeldIndexGroup(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* GetHeldIndexGroup(std.fn* self)
     {
-        return (Welnetix.indexGroup*)(*((long*)c));
+        return (Welnetix.indexGroup*)(*((long*)self));
     }
 
-    internal static unsafe std.fr* InitTablesHolder(std.fr* c, Welnetix.tablesType* _Ptr) // result in c
+    internal static unsafe std.fr* InitTablesHolder(std.fr* self, Welnetix.tablesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fr* InitTablesHolder(std.fr* c, std.fr* _Right) // result in c
+    internal static unsafe std.fr* InitTablesHolder(std.fr* self, std.fr* _Right) // result in self
     {
-        Welnetix.tablesType* t = (Welnetix.tablesType*)(*((long*)_Right));
+        Welnetix.tablesType* taken = (Welnetix.tablesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.tablesType* GetHeldTables(std.fr* c)
+    internal static unsafe Welnetix.tablesType* GetHeldTables(std.fr* self)
     {
-        return (Welnetix.tablesType*)(*((long*)c));
+        return (Welnetix.tablesType*)(*((long*)self));
     }
 
-    internal static unsafe std.fq* InitTableHolder(std.fq* c, Welnetix.table* _Ptr) // result in c
+    internal static unsafe std.fq* InitTableHolder(std.fq* self, Welnetix.table* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fq* InitTableHolder(std.fq* c, std.fq* _Right) // result in c
+    internal static unsafe std.fq* InitTableHolder(std.fq* self, std.fq* _Right) // result in self
     {
-        Welnetix.table* t = (Welnetix.table*)(*((long*)_Right));
+        Welnetix.table* taken = (Welnetix.table*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.table* GetHeldTable(std.fq* c)
+    internal static unsafe Welnetix.table* GetHeldTable(std.fq* self)
     {
-        return (Welnetix.table*)(*((long*)c));
+        return (Welnetix.table*)(*((long*)self));
     }
 
-    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* c, Welnetix.indexGroupIndexes* _Ptr) // result in c
+    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* self, Welnetix.indexGroupIndexes* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* c, std.fu* _Right) // result in c
+    internal static unsafe std.fu* InitIndexGroupIndexesHolder(std.fu* self, std.fu* _Right) // result in self
     {
-        Welnetix.indexGroupIndexes* t = (Welnetix.indexGroupIndexes*)(*((long*)_Right));
+        Welnetix.indexGroupIndexes* taken = (Welnetix.indexGroupIndexes*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* GetHeldIndexGroupIndexes(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* GetHeldIndexGroupIndexes(std.fu* self)
     {
-        return (Welnetix.indexGroupIndexes*)(*((long*)c));
+        return (Welnetix.indexGroupIndexes*)(*((long*)self));
     }
 
-    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* c, Welnetix.indexGroupIndex* _Ptr) // result in c
+    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* self, Welnetix.indexGroupIndex* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* c, std.ft* _Right) // result in c
+    internal static unsafe std.ft* InitIndexGroupIndexHolder(std.ft* self, std.ft* _Right) // result in self
     {
-        Welnetix.indexGroupIndex* t = (Welnetix.indexGroupIndex*)(*((long*)_Right));
+        Welnetix.indexGroupIndex* taken = (Welnetix.indexGroupIndex*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* GetHeldIndexGroupIndex(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* GetHeldIndexGroupIndex(std.ft* self)
     {
-        return (Welnetix.indexGroupIndex*)(*((long*)c));
+        return (Welnetix.indexGroupIndex*)(*((long*)self));
     }
 
-    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* c, Welnetix.prejoinedTables* _Ptr) // result in c
+    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* self, Welnetix.prejoinedTables* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* c, std.fx* _Right) // result in c
+    internal static unsafe std.fx* InitPrejoinedTablesHolder(std.fx* self, std.fx* _Right) // result in self
     {
-        Welnetix.prejoinedTables* t = (Welnetix.prejoinedTables*)(*((long*)_Right));
+        Welnetix.prejoinedTables* taken = (Welnetix.prejoinedTables*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.prejoinedTables* GetHeldPrejoinedTables(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* GetHeldPrejoinedTables(std.fx* self)
     {
-        return (Welnetix.prejoinedTables*)(*((long*)c));
+        return (Welnetix.prejoinedTables*)(*((long*)self));
     }
 
-    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* c, Welnetix.prejoinedTable* _Ptr) // result in c
+    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* self, Welnetix.prejoinedTable* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* c, std.fw* _Right) // result in c
+    internal static unsafe std.fw* InitPrejoinedTableHolder(std.fw* self, std.fw* _Right) // result in self
     {
-        Welnetix.prejoinedTable* t = (Welnetix.prejoinedTable*)(*((long*)_Right));
+        Welnetix.prejoinedTable* taken = (Welnetix.prejoinedTable*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.prejoinedTable* GetHeldPrejoinedTable(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* GetHeldPrejoinedTable(std.fw* self)
     {
-        return (Welnetix.prejoinedTable*)(*((long*)c));
+        return (Welnetix.prejoinedTable*)(*((long*)self));
     }
 
-    internal static unsafe std.ga* InitTableNodesHolder(std.ga* c, Welnetix.tableNodesType* _Ptr) // result in c
+    internal static unsafe std.ga* InitTableNodesHolder(std.ga* self, Welnetix.tableNodesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.ga* InitTableNodesHolder(std.ga* c, std.ga* _Right) // result in c
+    internal static unsafe std.ga* InitTableNodesHolder(std.ga* self, std.ga* _Right) // result in self
     {
-        Welnetix.tableNodesType* t = (Welnetix.tableNodesType*)(*((long*)_Right));
+        Welnetix.tableNodesType* taken = (Welnetix.tableNodesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.tableNodesType* GetHeldTableNodes(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* GetHeldTableNodes(std.ga* self)
     {
-        return (Welnetix.tableNodesType*)(*((long*)c));
+        return (Welnetix.tableNodesType*)(*((long*)self));
     }
 
-    internal static unsafe std.fz* InitNode2Holder(std.fz* c, Welnetix.node2* _Ptr) // result in c
+    internal static unsafe std.fz* InitNode2Holder(std.fz* self, Welnetix.node2* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.fz* InitNode2Holder(std.fz* c, std.fz* _Right) // result in c
+    internal static unsafe std.fz* InitNode2Holder(std.fz* self, std.fz* _Right) // result in self
     {
-        Welnetix.node2* t = (Welnetix.node2*)(*((long*)_Right));
+        Welnetix.node2* taken = (Welnetix.node2*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.node2* GetHeldNode2(std.fz* c)
+    internal static unsafe Welnetix.node2* GetHeldNode2(std.fz* self)
     {
-        return (Welnetix.node2*)(*((long*)c));
+        return (Welnetix.node2*)(*((long*)self));
     }
 
     /// <summary>
     /// Reads the same slot as GetHeldNode2; neither call changes ownership.
     /// </summary>
-    internal static unsafe Welnetix.node2* PeekHeldNode2(std.fz* c)
+    internal static unsafe Welnetix.node2* PeekHeldNode2(std.fz* self)
     {
-        return (Welnetix.node2*)(*((long*)c));
+        return (Welnetix.node2*)(*((long*)self));
     }
 
-    internal static unsafe std.gd* InitIndexesHolder(std.gd* c, Welnetix.indexesType* _Ptr) // result in c
+    internal static unsafe std.gd* InitIndexesHolder(std.gd* self, Welnetix.indexesType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gd* InitIndexesHolder(std.gd* c, std.gd* _Right) // result in c
+    internal static unsafe std.gd* InitIndexesHolder(std.gd* self, std.gd* _Right) // result in self
     {
-        Welnetix.indexesType* t = (Welnetix.indexesType*)(*((long*)_Right));
+        Welnetix.indexesType* taken = (Welnetix.indexesType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexesType* GetHeldIndexes(std.gd* c)
+    internal static unsafe Welnetix.indexesType* GetHeldIndexes(std.gd* self)
     {
-        return (Welnetix.indexesType*)(*((long*)c));
+        return (Welnetix.indexesType*)(*((long*)self));
     }
 
-    internal static unsafe std.gc* InitIndexHolder(std.gc* c, Welnetix.index* _Ptr) // result in c
+    internal static unsafe std.gc* InitIndexHolder(std.gc* self, Welnetix.index* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gc* InitIndexHolder(std.gc* c, std.gc* _Right) // result in c
+    internal static unsafe std.gc* InitIndexHolder(std.gc* self, std.gc* _Right) // result in self
     {
-        Welnetix.index* t = (Welnetix.index*)(*((long*)_Right));
+        Welnetix.index* taken = (Welnetix.index*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.index* GetHeldIndex(std.gc* c)
+    internal static unsafe Welnetix.index* GetHeldIndex(std.gc* self)
     {
-        return (Welnetix.index*)(*((long*)c));
+        return (Welnetix.index*)(*((long*)self));
     }
 
-    internal static unsafe std.gg* InitConstraintsHolder(std.gg* c, Welnetix.constraintsType* _Ptr) // result in c
+    internal static unsafe std.gg* InitConstraintsHolder(std.gg* self, Welnetix.constraintsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gg* InitConstraintsHolder(std.gg* c, std.gg* _Right) // result in c
+    internal static unsafe std.gg* InitConstraintsHolder(std.gg* self, std.gg* _Right) // result in self
     {
-        Welnetix.constraintsType* t = (Welnetix.constraintsType*)(*((long*)_Right));
+        Welnetix.constraintsType* taken = (Welnetix.constraintsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.constraintsType* GetHeldConstraints(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* GetHeldConstraints(std.gg* self)
     {
-        return (Welnetix.constraintsType*)(*((long*)c));
+        return (Welnetix.constraintsType*)(*((long*)self));
     }
 
-    internal static unsafe std.gf* InitConstraintHolder(std.gf* c, Welnetix.constraint* _Ptr) // result in c
+    internal static unsafe std.gf* InitConstraintHolder(std.gf* self, Welnetix.constraint* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gf* InitConstraintHolder(std.gf* c, std.gf* _Right) // result in c
+    internal static unsafe std.gf* InitConstraintHolder(std.gf* self, std.gf* _Right) // result in self
     {
-        Welnetix.constraint* t = (Welnetix.constraint*)(*((long*)_Right));
+        Welnetix.constraint* taken = (Welnetix.constraint*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.constraint* GetHeldConstraint(std.gf* c)
+    internal static unsafe Welnetix.constraint* GetHeldConstraint(std.gf* self)
     {
-        return (Welnetix.constraint*)(*((long*)c));
+        return (Welnetix.constraint*)(*((long*)self));
     }
 
-    internal static unsafe std.gj* InitPartitionsHolder(std.gj* c, Welnetix.partitionsType* _Ptr) // result in c
+    internal static unsafe std.gj* InitPartitionsHolder(std.gj* self, Welnetix.partitionsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gj* InitPartitionsHolder(std.gj* c, std.gj* _Right) // result in c
+    internal static unsafe std.gj* InitPartitionsHolder(std.gj* self, std.gj* _Right) // result in self
     {
-        Welnetix.partitionsType* t = (Welnetix.partitionsType*)(*((long*)_Right));
+        Welnetix.partitionsType* taken = (Welnetix.partitionsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.partitionsType* GetHeldPartitions(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* GetHeldPartitions(std.gj* self)
     {
-        return (Welnetix.partitionsType*)(*((long*)c));
+        return (Welnetix.partitionsType*)(*((long*)self));
     }
 
-    internal static unsafe std.gi* InitPartitionHolder(std.gi* c, Welnetix.partition* _Ptr) // result in c
+    internal static unsafe std.gi* InitPartitionHolder(std.gi* self, Welnetix.partition* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gi* InitPartitionHolder(std.gi* c, std.gi* _Right) // result in c
+    internal static unsafe std.gi* InitPartitionHolder(std.gi* self, std.gi* _Right) // result in self
     {
-        Welnetix.partition* t = (Welnetix.partition*)(*((long*)_Right));
+        Welnetix.partition* taken = (Welnetix.partition*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.partition* GetHeldPartition(std.gi* c)
+    internal static unsafe Welnetix.partition* GetHeldPartition(std.gi* self)
     {
-        return (Welnetix.partition*)(*((long*)c));
+        return (Welnetix.partition*)(*((long*)self));
     }
 
-    internal static unsafe std.gm* InitColumnsHolder(std.gm* c, Welnetix.columnsType* _Ptr) // result in c
+    internal static unsafe std.gm* InitColumnsHolder(std.gm* self, Welnetix.columnsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gm* InitColumnsHolder(std.gm* c, std.gm* _Right) // result in c
+    internal static unsafe std.gm* InitColumnsHolder(std.gm* self, std.gm* _Right) // result in self
     {
-        Welnetix.columnsType* t = (Welnetix.columnsType*)(*((long*)_Right));
+        Welnetix.columnsType* taken = (Welnetix.columnsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.columnsType* GetHeldColumns(std.gm* c)
+    internal static unsafe Welnetix.columnsType* GetHeldColumns(std.gm* self)
     {
-        return (Welnetix.columnsType*)(*((long*)c));
+        return (Welnetix.columnsType*)(*((long*)self));
     }
 
-    internal static unsafe std.gl* InitColumnHolder(std.gl* c, Welnetix.column* _Ptr) // result in c
+    internal static unsafe std.gl* InitColumnHolder(std.gl* self, Welnetix.column* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gl* InitColumnHolder(std.gl* c, std.gl* _Right) // result in c
+    internal static unsafe std.gl* InitColumnHolder(std.gl* self, std.gl* _Right) // result in self
     {
-        Welnetix.column* t = (Welnetix.column*)(*((long*)_Right));
+        Welnetix.column* taken = (Welnetix.column*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.column* GetHeldColumn(std.gl* c)
+    internal static unsafe Welnetix.column* GetHeldColumn(std.gl* self)
     {
-        return (Welnetix.column*)(*((long*)c));
+        return (Welnetix.column*)(*((long*)self));
     }
 
-    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* c, Welnetix.welnetixSettings* _Ptr) // result in c
+    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* self, Welnetix.welnetixSettings* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* c, std.go* _Right) // result in c
+    internal static unsafe std.go* InitWelnetixSettingsHolder(std.go* self, std.go* _Right) // result in self
     {
-        Welnetix.welnetixSettings* t = (Welnetix.welnetixSettings*)(*((long*)_Right));
+        Welnetix.welnetixSettings* taken = (Welnetix.welnetixSettings*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.welnetixSettings* GetHeldWelnetixSettings(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* GetHeldWelnetixSettings(std.go* self)
     {
-        return (Welnetix.welnetixSettings*)(*((long*)c));
+        return (Welnetix.welnetixSettings*)(*((long*)self));
     }
 
-    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* c, Welnetix.indexOptionsType* _Ptr) // result in c
+    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* self, Welnetix.indexOptionsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* c, std.gn* _Right) // result in c
+    internal static unsafe std.gn* InitIndexOptionsHolder(std.gn* self, std.gn* _Right) // result in self
     {
-        Welnetix.indexOptionsType* t = (Welnetix.indexOptionsType*)(*((long*)_Right));
+        Welnetix.indexOptionsType* taken = (Welnetix.indexOptionsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexOptionsType* GetHeldIndexOptions(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* GetHeldIndexOptions(std.gn* self)
     {
-        return (Welnetix.indexOptionsType*)(*((long*)c));
+        return (Welnetix.indexOptionsType*)(*((long*)self));
     }
 
-    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* c, Welnetix.indexComponentsType* _Ptr) // result in c
+    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* self, Welnetix.indexComponentsType* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* c, std.gr* _Right) // result in c
+    internal static unsafe std.gr* InitIndexComponentsHolder(std.gr* self, std.gr* _Right) // result in self
     {
-        Welnetix.indexComponentsType* t = (Welnetix.indexComponentsType*)(*((long*)_Right));
+        Welnetix.indexComponentsType* taken = (Welnetix.indexComponentsType*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexComponentsType* GetHeldIndexComponents(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* GetHeldIndexComponents(std.gr* self)
     {
-        return (Welnetix.indexComponentsType*)(*((long*)c));
+        return (Welnetix.indexComponentsType*)(*((long*)self));
     }
 
-    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* c, Welnetix.indexComponent* _Ptr) // result in c
+    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* self, Welnetix.indexComponent* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* c, std.gq* _Right) // result in c
+    internal static unsafe std.gq* InitIndexComponentHolder(std.gq* self, std.gq* _Right) // result in self
     {
-        Welnetix.indexComponent* t = (Welnetix.indexComponent*)(*((long*)_Right));
+        Welnetix.indexComponent* taken = (Welnetix.indexComponent*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.indexComponent* GetHeldIndexComponent(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* GetHeldIndexComponent(std.gq* self)
     {
-        return (Welnetix.indexComponent*)(*((long*)c));
+        return (Welnetix.indexComponent*)(*((long*)self));
     }
 
-    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* c, Welnetix.constraintColumns* _Ptr) // result in c
+    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* self, Welnetix.constraintColumns* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* c, std.gu* _Right) // result in c
+    internal static unsafe std.gu* InitConstraintColumnsHolder(std.gu* self, std.gu* _Right) // result in self
     {
-        Welnetix.constraintColumns* t = (Welnetix.constraintColumns*)(*((long*)_Right));
+        Welnetix.constraintColumns* taken = (Welnetix.constraintColumns*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.constraintColumns* GetHeldConstraintColumns(std.gu* c)
+    internal static unsafe Welnetix.constraintColumns* GetHeldConstraintColumns(std.gu* self)
     {
-        return (Welnetix.constraintColumns*)(*((long*)c));
+        return (Welnetix.constraintColumns*)(*((long*)self));
     }
 
-    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* c, Welnetix.constraintColumn* _Ptr) // result in c
+    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* self, Welnetix.constraintColumn* _Ptr) // result in self
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* c, std.gt* _Right) // result in c
+    internal static unsafe std.gt* InitConstraintColumnHolder(std.gt* self, std.gt* _Right) // result in self
     {
-        Welnetix.constraintColumn* t = (Welnetix.constraintColumn*)(*((long*)_Right));
+        Welnetix.constraintColumn* taken = (Welnetix.constraintColumn*)(*((long*)_Right));
         *((long*)_Right) = 0l;
-        *((long*)c) = (long)t;
+        *((long*)self) = (long)taken;
 
-        return c;
+        return self;
     }
 
-    internal static unsafe Welnetix.constraintColumn* GetHeldConstraintColumn(std.gt* c)
+    internal static unsafe Welnetix.constraintColumn* GetHeldConstraintColumn(std.gt* self)
     {
-        return (Welnetix.constraintColumn*)(*((long*)c));
+        return (Welnetix.constraintColumn*)(*((long*)self));
     }
 
     /// <summary>
@@ -667,31 +667,31 @@ unsafe partial class Module1
     /// holder must not be freed again or read after this. A holder that was released first passes
     /// zero here.
     /// </summary>
-    internal static unsafe void FreeHeldLq(std.lq* c)
+    internal static unsafe void FreeHeldLq(std.lq* self)
     {
-        delete((void*)(*((long*)c)));
+        delete((void*)(*((long*)self)));
     }
 
     /// <summary>
     /// Same rule as FreeHeldLq: the slot keeps the freed address, so this may run at most once per held
     /// object.
     /// </summary>
-    internal static unsafe void FreeHeldLr(std.lr* c)
+    internal static unsafe void FreeHeldLr(std.lr* self)
     {
-        delete((void*)(*((long*)c)));
+        delete((void*)(*((long*)self)));
     }
 
-    internal static unsafe std.ls* cwu(std.ls* c)
+    internal static unsafe std.ls* cwu(std.ls* self)
     {
-        return c;
+        return self;
     }
 
-    internal static unsafe void FreeChars(std.ls* c, sbyte* _Ptr, ulong _Count)
+    internal static unsafe void FreeChars(std.ls* self, sbyte* _Ptr, ulong _Count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe sbyte* AllocateChars(std.ls* c, ulong _Count)
+    internal static unsafe sbyte* AllocateChars(std.ls* self, ulong _Count)
     {
         void* block = null;
         if (_Count != 0ul)
@@ -710,101 +710,101 @@ unsafe partial class Module1
     }
 
     /// <summary>
-    /// Nothing is read from c; _Dest is returned exactly as passed in.
+    /// Nothing is read from self; _Dest is returned exactly as passed in.
     /// </summary>
-    internal static unsafe std.lu* cwy(std.lt* c, std.lu* _Dest)
+    internal static unsafe std.lu* cwy(std.lt* self, std.lu* _Dest)
     {
         return _Dest;
     }
 
-    internal static unsafe std.lu* cwz(std.lu* c, std.lu* _Dest)
+    internal static unsafe std.lu* cwz(std.lu* self, std.lu* _Dest)
     {
         return _Dest;
     }
 
-    internal static unsafe std.ly* cxe(std.ly* c)
+    internal static unsafe std.ly* cxe(std.ly* self)
     {
-        return c;
+        return self;
     }
 
-    internal static unsafe std.ma* cxg(std.lz* c, std.ma* _Dest)
+    internal static unsafe std.ma* cxg(std.lz* self, std.ma* _Dest)
     {
         return _Dest;
     }
 
     /// <summary>
-    /// Release of the DOM document: c is left holding zero and the caller becomes its owner.
+    /// Release of the DOM document: self is left holding zero and the caller becomes its owner.
     /// </summary>
-    internal static unsafe xercesc_3_1.DOMDocument* ReleaseHeldDomDocument(xsd.cxx.xml.dom.ir* c)
+    internal static unsafe xercesc_3_1.DOMDocument* ReleaseHeldDomDocument(xsd.cxx.xml.dom.ir* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (xercesc_3_1.DOMDocument*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (xercesc_3_1.DOMDocument*)taken;
     }
 
     /// <summary>
-    /// Release: the caller gets the pointer and c is zeroed, so only the caller may free it.
+    /// Release: the caller gets the pointer and self is zeroed, so only the caller may free it.
     /// </summary>
-    internal static unsafe xsd.cxx.tree._type.dom_info* ReleaseHeldDomInfo(std.er* c)
+    internal static unsafe xsd.cxx.tree._type.dom_info* ReleaseHeldDomInfo(std.er* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (xsd.cxx.tree._type.dom_info*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (xsd.cxx.tree._type.dom_info*)taken;
     }
 
     /// <summary>
     /// Release: read first, then zeroed, so the returned pointer is the only reference left.
     /// </summary>
-    internal static unsafe std.iu* ReleaseHeldIu(std.it* c)
+    internal static unsafe std.iu* ReleaseHeldIu(std.it* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (std.iu*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (std.iu*)taken;
     }
 
     /// <summary>
-    /// Reads the first link of the node whose address c holds. SecondLinkOfStoredNode and ThirdLinkOfStoredNode read the slots 8 and 16
+    /// Reads the first link of the node whose address self holds. SecondLinkOfStoredNode and ThirdLinkOfStoredNode read the slots 8 and 16
     /// bytes further on. The sums are done on the long value, so the offsets are in bytes: for a
     /// node at 0x1000, SecondLinkOfStoredNode yields 0x1008 and ThirdLinkOfStoredNode yields 0x1010.
     /// </summary>
-    internal static unsafe std.mg** FirstLinkOfStoredNode(std.iv* c)
+    internal static unsafe std.mg** FirstLinkOfStoredNode(std.iv* self)
     {
-        return (std.mg**)(*((long*)c));
+        return (std.mg**)(*((long*)self));
     }
 
     /// <summary>
     /// The 16 is added to the stored address before the cast, so this is a byte offset, not an
     /// element index.
     /// </summary>
-    internal static unsafe std.mg** ThirdLinkOfStoredNode(std.iv* c)
+    internal static unsafe std.mg** ThirdLinkOfStoredNode(std.iv* self)
     {
-        return (std.mg**)(*((long*)c) + 16L);
+        return (std.mg**)(*((long*)self) + 16L);
     }
 
-    internal static unsafe std.mg** SecondLinkOfStoredNode(std.iv* c)
+    internal static unsafe std.mg** SecondLinkOfStoredNode(std.iv* self)
     {
-        return (std.mg**)(*((long*)c) + 8L);
+        return (std.mg**)(*((long*)self) + 8L);
     }
 
-    internal static unsafe xsd.cxx.tree._type.identity_comparator* cyg(std.mh* c, xsd.cxx.tree._type.identity_comparator* _Dest)
+    internal static unsafe xsd.cxx.tree._type.identity_comparator* cyg(std.mh* self, xsd.cxx.tree._type.identity_comparator* _Dest)
     {
         return _Dest;
     }
 
-    internal static unsafe std.me* cyh(std.me* c)
+    internal static unsafe std.me* cyh(std.me* self)
     {
-        return c;
+        return self;
     }
 
-    internal static unsafe std.mj* cyi(std.mi* c, std.mj* _Dest)
+    internal static unsafe std.mj* cyi(std.mi* self, std.mj* _Dest)
     {
         return _Dest;
     }
 
     /// <summary>
-    /// c and _Count are ignored, and the node is freed whole.
+    /// self and _Count are ignored, and the node is freed whole.
     /// </summary>
-    internal static unsafe void FreeLinkedNode(std.mj* c, std.mg* _Ptr, ulong _Count)
+    internal static unsafe void FreeLinkedNode(std.mj* self, std.mg* _Ptr, ulong _Count)
     {
         delete((void*)_Ptr);
     }
@@ -822,66 +822,66 @@ unsafe partial class Module1
     /// Only the node address is kept. _Plist is not stored, so nothing ties the resulting position
     /// to its list.
     /// </summary>
-    internal static unsafe std.bw* InitNodePosition(std.bw* c, std.mg* _Pnode, std.mk* _Plist)
+    internal static unsafe std.bw* InitNodePosition(std.bw* self, std.mg* _Pnode, std.mk* _Plist)
     {
-        *((long*)c) = (long)_Pnode;
-        return c;
+        *((long*)self) = (long)_Pnode;
+        return self;
     }
 
     /// <summary>
     /// The element sits 32 bytes past the start of the node. For a node at 0x1000 this returns
     /// 0x1020.
     /// </summary>
-    internal static unsafe std.iw* GetConstNodePositionElement(std.bx* c)
+    internal static unsafe std.iw* GetConstNodePositionElement(std.bx* self)
     {
-        return (std.iw*)(*((long*)c) + 32L);
+        return (std.iw*)(*((long*)self) + 32L);
     }
 
     /// <summary>
     /// Advances in place through dey and returns the same object, so the caller sees the moved
-    /// position. c is passed to dey as std.ml, so both types must keep the node address in their
+    /// position. self is passed to dey as std.ml, so both types must keep the node address in their
     /// first 8 bytes.
     /// </summary>
-    internal static unsafe std.bx* AdvanceConstNodePosition(std.bx* c)
+    internal static unsafe std.bx* AdvanceConstNodePosition(std.bx* self)
     {
-        dey((std.ml*)c);
-        return c;
+        dey((std.ml*)self);
+        return self;
     }
 
     /// <summary>
     /// The result is marshalled as a one-byte bool for native callers.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ConstNodePositionsEqual(std.bx* c, std.bx* _Right)
+    internal static unsafe bool ConstNodePositionsEqual(std.bx* self, std.bx* _Right)
     {
         // Compares only the stored node addresses. Positions taken from different lists compare
         // equal when their addresses match, and two null positions compare equal.
-        return *((long*)c) == *((long*)_Right);
+        return *((long*)self) == *((long*)_Right);
     }
 
-    internal static unsafe std.mg* GetPositionNode(std.ml* c)
+    internal static unsafe std.mg* GetPositionNode(std.ml* self)
     {
-        return (std.mg*)(*((long*)c));
+        return (std.mg*)(*((long*)self));
     }
 
-    internal static unsafe void cze(std.ix* c, xsd.cxx.tree.sequence_common.ptr* _First, xsd.cxx.tree.sequence_common.ptr* _Last)
+    internal static unsafe void cze(std.ix* self, xsd.cxx.tree.sequence_common.ptr* _First, xsd.cxx.tree.sequence_common.ptr* _Last)
     {
     }
 
-    internal static unsafe std.mm* czf(std.mm* c)
+    internal static unsafe std.mm* czf(std.mm* self)
     {
-        return c;
+        return self;
     }
 
-    internal static unsafe std.mo* czh(std.mn* c, std.mo* _Dest)
+    internal static unsafe std.mo* czh(std.mn* self, std.mo* _Dest)
     {
         return _Dest;
     }
 
     /// <summary>
-    /// Returns a fixed limit; c is never read, so the value is the same for every instance.
+    /// Returns a fixed limit; self is never read, so the value is the same for every instance.
     /// </summary>
-    internal static unsafe ulong SlotCountLimit(std.mo* c)
+    internal static unsafe ulong SlotCountLimit(std.mo* self)
     {
         return 2305843009213693951ul;
     }
@@ -889,47 +889,47 @@ unsafe partial class Module1
     /// <summary>
     /// Only _Parg is stored; _Pvector is not kept, so the position records no owning container.
     /// </summary>
-    internal static unsafe std.cf* InitConstSlotPosition(std.cf* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.cf* InitConstSlotPosition(std.cf* self, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
     {
-        *((long*)c) = (long)_Parg;
-        return c;
+        *((long*)self) = (long)_Parg;
+        return self;
     }
 
     /// <summary>
     /// Equality is by element address alone; the container each position came from plays no part.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ConstSlotPositionsEqual(std.cf* c, std.cf* _Right)
+    internal static unsafe bool ConstSlotPositionsEqual(std.cf* self, std.cf* _Right)
     {
-        return *((long*)c) == *((long*)_Right);
+        return *((long*)self) == *((long*)_Right);
     }
 
     /// <summary>
     /// Same as InitConstSlotPosition: only the element address is stored and _Pvector is dropped.
     /// </summary>
-    internal static unsafe std.iy* InitSlotPosition(std.iy* c, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.iy* InitSlotPosition(std.iy* self, xsd.cxx.tree.sequence_common.ptr* _Parg, std._Container_base0* _Pvector)
     {
-        *((long*)c) = (long)_Parg;
-        return c;
+        *((long*)self) = (long)_Parg;
+        return self;
     }
 
     /// <summary>
-    /// The comparison comes entirely from dkm. c is never read, so the result does not depend on
+    /// The comparison comes entirely from dkm. self is never read, so the result does not depend on
     /// any state in the comparator object.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool CompareKeys(std.mr* c, std.eb* _Left, std.eb* _Right)
+    internal static unsafe bool CompareKeys(std.mr* self, std.eb* _Left, std.eb* _Right)
     {
         return dkm(_Left, _Right);
     }
 
     /// <summary>
-    /// Copies only the first word of c into _Dest. _Dest refers to the same place as c and takes no
+    /// Copies only the first word of self into _Dest. _Dest refers to the same place as self and takes no
     /// ownership.
     /// </summary>
-    internal static unsafe std.mt* czs(std.lo* c, std.mt* _Dest)
+    internal static unsafe std.mt* czs(std.lo* self, std.mt* _Dest)
     {
-        *((long*)_Dest) = *((long*)c);
+        *((long*)_Dest) = *((long*)self);
         return _Dest;
     }
 
@@ -937,49 +937,49 @@ unsafe partial class Module1
     /// Whatever dfl returns for _Keyval is stored as given, including the result for a key that is
     /// absent.
     /// </summary>
-    internal static unsafe std.mt* PositionForKey(std.lo* c, std.mt* _Dest, std.eb* _Keyval)
+    internal static unsafe std.mt* PositionForKey(std.lo* self, std.mt* _Dest, std.eb* _Keyval)
     {
-        *((long*)_Dest) = (long)dfl(c, _Keyval);
+        *((long*)_Dest) = (long)dfl(self, _Keyval);
         return _Dest;
     }
 
-    internal static unsafe std.mr* czw(std.lq* c, std.mr* _Dest)
+    internal static unsafe std.mr* czw(std.lq* self, std.mr* _Dest)
     {
         return _Dest;
     }
 
-    internal static unsafe std.ms* czx(std.ms* c)
+    internal static unsafe std.ms* czx(std.ms* self)
     {
-        return c;
+        return self;
     }
 
     /// <summary>
     /// Frees the held object but leaves its address in the slot. The holder must not be used again
     /// afterwards.
     /// </summary>
-    internal static unsafe void FreeHeldMv(std.mv* c)
+    internal static unsafe void FreeHeldMv(std.mv* self)
     {
-        delete((void*)(*((long*)c)));
+        delete((void*)(*((long*)self)));
     }
 
-    internal static unsafe Welnetix.environmentType* PeekHeldEnvironment(std.lp* c)
+    internal static unsafe Welnetix.environmentType* PeekHeldEnvironment(std.lp* self)
     {
-        return (Welnetix.environmentType*)(*((long*)c));
+        return (Welnetix.environmentType*)(*((long*)self));
     }
 
     /// <summary>
-    /// InitNameHolder takes ownership of _Ptr like InitEnvironmentHolder does: the earlier contents of c are overwritten and not
+    /// InitNameHolder takes ownership of _Ptr like InitEnvironmentHolder does: the earlier contents of self are overwritten and not
     /// freed.
     /// </summary>
-    internal static unsafe std.jc* InitNameHolder(std.jc* c, Welnetix.nameType* _Ptr)
+    internal static unsafe std.jc* InitNameHolder(std.jc* self, Welnetix.nameType* _Ptr)
     {
-        *((long*)c) = (long)_Ptr;
-        return c;
+        *((long*)self) = (long)_Ptr;
+        return self;
     }
 
-    internal static unsafe Welnetix.environmentNodesType* PeekHeldEnvironmentNodes(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* PeekHeldEnvironmentNodes(std.fb* self)
     {
-        return (Welnetix.environmentNodesType*)(*((long*)c));
+        return (Welnetix.environmentNodesType*)(*((long*)self));
     }
 
     /// <summary>
@@ -988,416 +988,416 @@ unsafe partial class Module1
     /// object's address. The other two-step readers below (ReleaseHeldDatabases, ReleaseHeldDatabase, ReleaseHeldController, ReleaseHeldTables, ReleaseHeldColumn, ReleaseHeldWelnetixSettings and the
     /// rest) follow the same rule.
     /// </summary>
-    internal static unsafe Welnetix.environmentNodesType* ReleaseHeldEnvironmentNodes(std.fb* c)
+    internal static unsafe Welnetix.environmentNodesType* ReleaseHeldEnvironmentNodes(std.fb* self)
     {
         // The value must be read before the slot is cleared. With these two lines swapped the
         // caller would get zero and nothing would own the object any more.
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.environmentNodesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.environmentNodesType*)taken;
     }
 
-    internal static unsafe Welnetix.node* PeekHeldNode(std.fa* c)
+    internal static unsafe Welnetix.node* PeekHeldNode(std.fa* self)
     {
-        return (Welnetix.node*)(*((long*)c));
+        return (Welnetix.node*)(*((long*)self));
     }
 
     /// <summary>
     /// Same read as PeekHeldNode; the holder keeps ownership.
     /// </summary>
-    internal static unsafe Welnetix.node* ReadHeldNode(std.fa* c)
+    internal static unsafe Welnetix.node* ReadHeldNode(std.fa* self)
     {
-        return (Welnetix.node*)(*((long*)c));
+        return (Welnetix.node*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.node* ReleaseHeldNode(std.fa* c)
+    internal static unsafe Welnetix.node* ReleaseHeldNode(std.fa* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.node*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.node*)taken;
     }
 
-    internal static unsafe Welnetix.databasesType* PeekHeldDatabases(std.fe* c)
+    internal static unsafe Welnetix.databasesType* PeekHeldDatabases(std.fe* self)
     {
-        return (Welnetix.databasesType*)(*((long*)c));
+        return (Welnetix.databasesType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.databasesType* ReleaseHeldDatabases(std.fe* c)
+    internal static unsafe Welnetix.databasesType* ReleaseHeldDatabases(std.fe* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.databasesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.databasesType*)taken;
     }
 
-    internal static unsafe Welnetix.database* PeekHeldDatabase(std.fd* c)
+    internal static unsafe Welnetix.database* PeekHeldDatabase(std.fd* self)
     {
-        return (Welnetix.database*)(*((long*)c));
+        return (Welnetix.database*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.database* ReadHeldDatabase(std.fd* c)
+    internal static unsafe Welnetix.database* ReadHeldDatabase(std.fd* self)
     {
-        return (Welnetix.database*)(*((long*)c));
+        return (Welnetix.database*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.database* ReleaseHeldDatabase(std.fd* c)
+    internal static unsafe Welnetix.database* ReleaseHeldDatabase(std.fd* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.database*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.database*)taken;
     }
 
-    internal static unsafe Welnetix.controller* PeekHeldController(std.fi* c)
+    internal static unsafe Welnetix.controller* PeekHeldController(std.fi* self)
     {
-        return (Welnetix.controller*)(*((long*)c));
+        return (Welnetix.controller*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.controller* ReleaseHeldController(std.fi* c)
+    internal static unsafe Welnetix.controller* ReleaseHeldController(std.fi* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.controller*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.controller*)taken;
     }
 
-    internal static unsafe Welnetix.databaseNodesType* PeekHeldDatabaseNodes(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* PeekHeldDatabaseNodes(std.fl* self)
     {
-        return (Welnetix.databaseNodesType*)(*((long*)c));
+        return (Welnetix.databaseNodesType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.databaseNodesType* ReleaseHeldDatabaseNodes(std.fl* c)
+    internal static unsafe Welnetix.databaseNodesType* ReleaseHeldDatabaseNodes(std.fl* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.databaseNodesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.databaseNodesType*)taken;
     }
 
-    internal static unsafe Welnetix.node1* PeekHeldNode1(std.fk* c)
+    internal static unsafe Welnetix.node1* PeekHeldNode1(std.fk* self)
     {
-        return (Welnetix.node1*)(*((long*)c));
+        return (Welnetix.node1*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.node1* ReadHeldNode1(std.fk* c)
+    internal static unsafe Welnetix.node1* ReadHeldNode1(std.fk* self)
     {
-        return (Welnetix.node1*)(*((long*)c));
+        return (Welnetix.node1*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.node1* ReleaseHeldNode1(std.fk* c)
+    internal static unsafe Welnetix.node1* ReleaseHeldNode1(std.fk* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.node1*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.node1*)taken;
     }
 
-    internal static unsafe Welnetix.indexGroupsType* PeekHeldIndexGroups(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* PeekHeldIndexGroups(std.fo* self)
     {
-        return (Welnetix.indexGroupsType*)(*((long*)c));
+        return (Welnetix.indexGroupsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroupsType* ReleaseHeldIndexGroups(std.fo* c)
+    internal static unsafe Welnetix.indexGroupsType* ReleaseHeldIndexGroups(std.fo* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexGroupsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexGroupsType*)taken;
     }
 
-    internal static unsafe Welnetix.indexGroup* PeekHeldIndexGroup(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* PeekHeldIndexGroup(std.fn* self)
     {
-        return (Welnetix.indexGroup*)(*((long*)c));
+        return (Welnetix.indexGroup*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroup* ReadHeldIndexGroup(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* ReadHeldIndexGroup(std.fn* self)
     {
-        return (Welnetix.indexGroup*)(*((long*)c));
+        return (Welnetix.indexGroup*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroup* ReleaseHeldIndexGroup(std.fn* c)
+    internal static unsafe Welnetix.indexGroup* ReleaseHeldIndexGroup(std.fn* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexGroup*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexGroup*)taken;
     }
 
-    internal static unsafe Welnetix.tablesType* PeekHeldTables(std.fr* c)
+    internal static unsafe Welnetix.tablesType* PeekHeldTables(std.fr* self)
     {
-        return (Welnetix.tablesType*)(*((long*)c));
+        return (Welnetix.tablesType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.tablesType* ReleaseHeldTables(std.fr* c)
+    internal static unsafe Welnetix.tablesType* ReleaseHeldTables(std.fr* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.tablesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.tablesType*)taken;
     }
 
-    internal static unsafe Welnetix.table* PeekHeldTable(std.fq* c)
+    internal static unsafe Welnetix.table* PeekHeldTable(std.fq* self)
     {
-        return (Welnetix.table*)(*((long*)c));
+        return (Welnetix.table*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.table* ReadHeldTable(std.fq* c)
+    internal static unsafe Welnetix.table* ReadHeldTable(std.fq* self)
     {
-        return (Welnetix.table*)(*((long*)c));
+        return (Welnetix.table*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.table* ReleaseHeldTable(std.fq* c)
+    internal static unsafe Welnetix.table* ReleaseHeldTable(std.fq* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.table*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.table*)taken;
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* PeekHeldIndexGroupIndexes(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* PeekHeldIndexGroupIndexes(std.fu* self)
     {
-        return (Welnetix.indexGroupIndexes*)(*((long*)c));
+        return (Welnetix.indexGroupIndexes*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroupIndexes* ReleaseHeldIndexGroupIndexes(std.fu* c)
+    internal static unsafe Welnetix.indexGroupIndexes* ReleaseHeldIndexGroupIndexes(std.fu* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexGroupIndexes*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexGroupIndexes*)taken;
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* PeekHeldIndexGroupIndex(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* PeekHeldIndexGroupIndex(std.ft* self)
     {
-        return (Welnetix.indexGroupIndex*)(*((long*)c));
+        return (Welnetix.indexGroupIndex*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* ReadHeldIndexGroupIndex(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* ReadHeldIndexGroupIndex(std.ft* self)
     {
-        return (Welnetix.indexGroupIndex*)(*((long*)c));
+        return (Welnetix.indexGroupIndex*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexGroupIndex* ReleaseHeldIndexGroupIndex(std.ft* c)
+    internal static unsafe Welnetix.indexGroupIndex* ReleaseHeldIndexGroupIndex(std.ft* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexGroupIndex*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexGroupIndex*)taken;
     }
 
-    internal static unsafe Welnetix.prejoinedTables* PeekHeldPrejoinedTables(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* PeekHeldPrejoinedTables(std.fx* self)
     {
-        return (Welnetix.prejoinedTables*)(*((long*)c));
+        return (Welnetix.prejoinedTables*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.prejoinedTables* ReleaseHeldPrejoinedTables(std.fx* c)
+    internal static unsafe Welnetix.prejoinedTables* ReleaseHeldPrejoinedTables(std.fx* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.prejoinedTables*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.prejoinedTables*)taken;
     }
 
-    internal static unsafe Welnetix.prejoinedTable* PeekHeldPrejoinedTable(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* PeekHeldPrejoinedTable(std.fw* self)
     {
-        return (Welnetix.prejoinedTable*)(*((long*)c));
+        return (Welnetix.prejoinedTable*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.prejoinedTable* ReadHeldPrejoinedTable(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* ReadHeldPrejoinedTable(std.fw* self)
     {
-        return (Welnetix.prejoinedTable*)(*((long*)c));
+        return (Welnetix.prejoinedTable*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.prejoinedTable* ReleaseHeldPrejoinedTable(std.fw* c)
+    internal static unsafe Welnetix.prejoinedTable* ReleaseHeldPrejoinedTable(std.fw* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.prejoinedTable*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.prejoinedTable*)taken;
     }
 
-    internal static unsafe Welnetix.tableNodesType* PeekHeldTableNodes(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* PeekHeldTableNodes(std.ga* self)
     {
-        return (Welnetix.tableNodesType*)(*((long*)c));
+        return (Welnetix.tableNodesType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.tableNodesType* ReleaseHeldTableNodes(std.ga* c)
+    internal static unsafe Welnetix.tableNodesType* ReleaseHeldTableNodes(std.ga* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.tableNodesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.tableNodesType*)taken;
     }
 
-    internal static unsafe Welnetix.node2* ReadHeldNode2(std.fz* c)
+    internal static unsafe Welnetix.node2* ReadHeldNode2(std.fz* self)
     {
-        return (Welnetix.node2*)(*((long*)c));
+        return (Welnetix.node2*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.node2* ReleaseHeldNode2(std.fz* c)
+    internal static unsafe Welnetix.node2* ReleaseHeldNode2(std.fz* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.node2*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.node2*)taken;
     }
 
-    internal static unsafe Welnetix.indexesType* PeekHeldIndexes(std.gd* c)
+    internal static unsafe Welnetix.indexesType* PeekHeldIndexes(std.gd* self)
     {
-        return (Welnetix.indexesType*)(*((long*)c));
+        return (Welnetix.indexesType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexesType* ReleaseHeldIndexes(std.gd* c)
+    internal static unsafe Welnetix.indexesType* ReleaseHeldIndexes(std.gd* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexesType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexesType*)taken;
     }
 
-    internal static unsafe Welnetix.index* PeekHeldIndex(std.gc* c)
+    internal static unsafe Welnetix.index* PeekHeldIndex(std.gc* self)
     {
-        return (Welnetix.index*)(*((long*)c));
+        return (Welnetix.index*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.index* ReadHeldIndex(std.gc* c)
+    internal static unsafe Welnetix.index* ReadHeldIndex(std.gc* self)
     {
-        return (Welnetix.index*)(*((long*)c));
+        return (Welnetix.index*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.index* ReleaseHeldIndex(std.gc* c)
+    internal static unsafe Welnetix.index* ReleaseHeldIndex(std.gc* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.index*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.index*)taken;
     }
 
-    internal static unsafe Welnetix.constraintsType* PeekHeldConstraints(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* PeekHeldConstraints(std.gg* self)
     {
-        return (Welnetix.constraintsType*)(*((long*)c));
+        return (Welnetix.constraintsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.constraintsType* ReleaseHeldConstraints(std.gg* c)
+    internal static unsafe Welnetix.constraintsType* ReleaseHeldConstraints(std.gg* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.constraintsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.constraintsType*)taken;
     }
 
-    internal static unsafe Welnetix.constraint* PeekHeldConstraint(std.gf* c)
+    internal static unsafe Welnetix.constraint* PeekHeldConstraint(std.gf* self)
     {
-        return (Welnetix.constraint*)(*((long*)c));
+        return (Welnetix.constraint*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.constraint* ReadHeldConstraint(std.gf* c)
+    internal static unsafe Welnetix.constraint* ReadHeldConstraint(std.gf* self)
     {
-        return (Welnetix.constraint*)(*((long*)c));
+        return (Welnetix.constraint*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.constraint* ReleaseHeldConstraint(std.gf* c)
+    internal static unsafe Welnetix.constraint* ReleaseHeldConstraint(std.gf* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.constraint*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.constraint*)taken;
     }
 
-    internal static unsafe Welnetix.partitionsType* PeekHeldPartitions(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* PeekHeldPartitions(std.gj* self)
     {
-        return (Welnetix.partitionsType*)(*((long*)c));
+        return (Welnetix.partitionsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.partitionsType* ReleaseHeldPartitions(std.gj* c)
+    internal static unsafe Welnetix.partitionsType* ReleaseHeldPartitions(std.gj* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.partitionsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.partitionsType*)taken;
     }
 
-    internal static unsafe Welnetix.partition* PeekHeldPartition(std.gi* c)
+    internal static unsafe Welnetix.partition* PeekHeldPartition(std.gi* self)
     {
-        return (Welnetix.partition*)(*((long*)c));
+        return (Welnetix.partition*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.partition* ReadHeldPartition(std.gi* c)
+    internal static unsafe Welnetix.partition* ReadHeldPartition(std.gi* self)
     {
-        return (Welnetix.partition*)(*((long*)c));
+        return (Welnetix.partition*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.partition* ReleaseHeldPartition(std.gi* c)
+    internal static unsafe Welnetix.partition* ReleaseHeldPartition(std.gi* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.partition*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.partition*)taken;
     }
 
-    internal static unsafe Welnetix.columnsType* PeekHeldColumns(std.gm* c)
+    internal static unsafe Welnetix.columnsType* PeekHeldColumns(std.gm* self)
     {
-        return (Welnetix.columnsType*)(*((long*)c));
+        return (Welnetix.columnsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.columnsType* ReleaseHeldColumns(std.gm* c)
+    internal static unsafe Welnetix.columnsType* ReleaseHeldColumns(std.gm* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.columnsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.columnsType*)taken;
     }
 
-    internal static unsafe Welnetix.column* PeekHeldColumn(std.gl* c)
+    internal static unsafe Welnetix.column* PeekHeldColumn(std.gl* self)
     {
-        return (Welnetix.column*)(*((long*)c));
+        return (Welnetix.column*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.column* ReadHeldColumn(std.gl* c)
+    internal static unsafe Welnetix.column* ReadHeldColumn(std.gl* self)
     {
-        return (Welnetix.column*)(*((long*)c));
+        return (Welnetix.column*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.column* ReleaseHeldColumn(std.gl* c)
+    internal static unsafe Welnetix.column* ReleaseHeldColumn(std.gl* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.column*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.column*)taken;
     }
 
-    internal static unsafe Welnetix.welnetixSettings* PeekHeldWelnetixSettings(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* PeekHeldWelnetixSettings(std.go* self)
     {
-        return (Welnetix.welnetixSettings*)(*((long*)c));
+        return (Welnetix.welnetixSettings*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.welnetixSettings* ReleaseHeldWelnetixSettings(std.go* c)
+    internal static unsafe Welnetix.welnetixSettings* ReleaseHeldWelnetixSettings(std.go* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.welnetixSettings*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.welnetixSettings*)taken;
     }
 
-    internal static unsafe Welnetix.indexOptionsType* PeekHeldIndexOptions(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* PeekHeldIndexOptions(std.gn* self)
     {
-        return (Welnetix.indexOptionsType*)(*((long*)c));
+        return (Welnetix.indexOptionsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexOptionsType* ReleaseHeldIndexOptions(std.gn* c)
+    internal static unsafe Welnetix.indexOptionsType* ReleaseHeldIndexOptions(std.gn* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexOptionsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexOptionsType*)taken;
     }
 
-    internal static unsafe Welnetix.indexComponentsType* PeekHeldIndexComponents(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* PeekHeldIndexComponents(std.gr* self)
     {
-        return (Welnetix.indexComponentsType*)(*((long*)c));
+        return (Welnetix.indexComponentsType*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexComponentsType* ReleaseHeldIndexComponents(std.gr* c)
+    internal static unsafe Welnetix.indexComponentsType* ReleaseHeldIndexComponents(std.gr* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexComponentsType*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexComponentsType*)taken;
     }
 
-    internal static unsafe Welnetix.indexComponent* PeekHeldIndexComponent(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* PeekHeldIndexComponent(std.gq* self)
     {
-        return (Welnetix.indexComponent*)(*((long*)c));
+        return (Welnetix.indexComponent*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexComponent* ReadHeldIndexComponent(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* ReadHeldIndexComponent(std.gq* self)
     {
-        return (Welnetix.indexComponent*)(*((long*)c));
+        return (Welnetix.indexComponent*)(*((long*)self));
     }
 
-    internal static unsafe Welnetix.indexComponent* ReleaseHeldIndexComponent(std.gq* c)
+    internal static unsafe Welnetix.indexComponent* ReleaseHeldIndexComponent(std.gq* self)
     {
-        long t = *((long*)c);
-        *((long*)c) = 0l;
-        return (Welnetix.indexComponent*)t;
+        long taken = *((long*)self);
+        *((long*)self) = 0l;
+        return (Welnetix.indexComponent*)taken;
     }
 
-    internal static unsafe Welnetix.constraintColumns* PeekHeldConstraintColumns(std.gu* c)
+    internal static unsafe Welnetix.constraintColumns* PeekHeldConstraintColumns(std.gu* self)
     {
-        return (Welnetix.constraintColumns*)(*((long*)c));
+        return (Welnetix.constraintColumns*)(*((long*)self));
     }
 }
