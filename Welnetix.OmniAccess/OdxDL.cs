@@ -588,14 +588,10 @@ public static class OdxDL
     [DllImport("odxdl.dll", EntryPoint = "dl_optimization_value", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
     public static extern int ParseOptimization(ref ulong settings, string options, IntPtr status);
 
-    /// <summary>
-    /// Connection is a struct, and without ref, [In, Out] has no effect for a value type passed by
-    /// value, so the parsed fields never come back to the caller's copy.
-    /// </summary>
     [DllImport("odxdl.dll", EntryPoint = "dl_parse_connection_string", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
     public static extern int ParseConnectionString(
         string connectionString,
-        [In, Out] Connection connection,
+        ref Connection connection,
         int role,
         IntPtr status);
 

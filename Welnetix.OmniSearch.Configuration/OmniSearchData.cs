@@ -47,11 +47,11 @@ namespace Welnetix.OmniSearch.Configuration
         public bool                 ReadOnly                    { get { return _readOnly; } set { _readOnly = value; } }
 
         /// <summary>
-        /// Changing the ID disconnects the old connection before the ID is swapped, because
-        /// GetConnection resolves by the current ID; the new one is then connected. Setting the
-        /// same value does nothing.
+        /// Changing the ID disconnects the old connection, if there is one, before the ID is
+        /// swapped, because GetConnection resolves by the current ID; the new one is then
+        /// connected. Setting the same value does nothing.
         /// </summary>
-        public string               CurrentConnectionID         { get { return _currentConnectionID; } set { if (_currentConnectionID != value) { GetConnection().PerformDisconnect(); _currentConnectionID = value; GetConnection().PerformConnect(); } } }
+        public string               CurrentConnectionID         { get { return _currentConnectionID; } set { if (_currentConnectionID != value) { if (_currentConnectionID != null) GetConnection().PerformDisconnect(); _currentConnectionID = value; GetConnection().PerformConnect(); } } }
         public connectionsTypeConnection DefaultConnection      { get { return GetConnection(); } }
 
         public long                 RowCount                    { get { return _display.RowCount; } }

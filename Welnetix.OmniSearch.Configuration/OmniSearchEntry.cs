@@ -753,8 +753,7 @@ namespace Welnetix.OmniSearch.Configuration
 			{
 				// Selecting the inside box moves its rows out of the outside count, so an outside
 				// entry is created on demand with a zero count, copying the inside criteria and
-				// display value. The -= below can then leave it negative, for example 0 - 12 =
-				// -12.
+				// display value. The count does not go below zero, for example 0 - 12 gives 0.
 				if (_outsideEntry == null)
 				{
 					_outsideEntry = new CheckBoxEntry();
@@ -767,7 +766,7 @@ namespace Welnetix.OmniSearch.Configuration
 				// back, e.g. outside 40, inside 12: select gives 28, deselect gives 40 again.
 				if (_insideEntry.Selected)
 				{
-					_outsideEntry.DisplayCount -= _insideEntry.DisplayCount;
+					_outsideEntry.DisplayCount = Math.Max(0, _outsideEntry.DisplayCount - _insideEntry.DisplayCount);
 				}
 				else
 				{
@@ -778,8 +777,8 @@ namespace Welnetix.OmniSearch.Configuration
 					_rightCheckBox.Text = _outsideEntry.DisplayCount.ToString("N0");
 					_rightCheckBox.Enabled = _outsideEntry.DisplayCount != 0;
 				}
-				// An outside count that reaches exactly zero drops the entry, so later code treats
-				// it as absent; a negative count keeps it.
+				// An outside count that reaches zero drops the entry, so later code treats it as
+				// absent.
 				if (_outsideEntry.DisplayCount == 0)
 				{
 					_outsideEntry = null;

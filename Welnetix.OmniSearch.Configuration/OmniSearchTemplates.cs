@@ -410,8 +410,8 @@ namespace Welnetix.OmniSearch.Configuration
         //******************** pTblNameList will have table names in env if table has indexes..
         public bool envTableList(string pDsn, StringCollection pTblNameList, ref string pErrorText)
         {
-            // If the datasource is invalid, the list is left unchanged but the method still
-            // returns true; the reason is only in pErrorText.
+            // If the datasource is invalid, the list is left unchanged and the method returns
+            // false; the reason is in pErrorText.
             if (validateDsn(pDsn, ref pErrorText))
             {
                 int numDB = pEnv.databases.database.Length;
@@ -457,6 +457,10 @@ namespace Welnetix.OmniSearch.Configuration
                         }
                     }
                 }
+            }
+            else
+            {
+                return false;
             }
             return true;
         }
@@ -588,6 +592,7 @@ namespace Welnetix.OmniSearch.Configuration
             // table name.
             char[] splitChar = { '.' };
             string[] arrayParse = pParseName.Split(splitChar);
+            findTblName = findDBName = findEnvName = null;
             int dotPos = arrayParse.Length;
             if (dotPos > 3)
             {

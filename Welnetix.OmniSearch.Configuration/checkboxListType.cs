@@ -405,11 +405,10 @@ namespace Welnetix.OmniSearch.Configuration {
             compositeData.View.ExecuteTask(delegate
                 {
                     OmniSearchOdbcStatement statement = compositeData.ExecuteQuery(sql, connectionID);
-                    if ((statement.HasRows == false))
+                    if (statement.HasRows)
                     {
-                        throw new System.Exception("No entries found.");
+                        this.NumericCriteria = OmniSearchControlItem.IsNumericType(statement.GetFieldType(this.displaySQL.criteriaColumns));
                     }
-                    this.NumericCriteria = OmniSearchControlItem.IsNumericType(statement.GetFieldType(this.displaySQL.criteriaColumns));
                     while (statement.Read())
                     {
                         CheckBoxEntry entry = new CheckBoxEntry();

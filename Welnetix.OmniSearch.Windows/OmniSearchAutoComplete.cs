@@ -119,6 +119,8 @@ namespace Welnetix.OmniSearch.Windows
                       // keyboard to the drop-down and loses what is typed after the first letter.
                       _popup.Location = _textBox.Parent.PointToScreen(new Point(_textBox.Left, _textBox.Bottom));
                       _popup.Visible = true;
+                      // With AutoClose off, the form's deactivation closes it while the list has the keys.
+                      _textBox.FindForm().Deactivate += new EventHandler(OnFormDeactivate);
                   }
 
                   _popup.SuspendLayout();
@@ -240,6 +242,9 @@ namespace Welnetix.OmniSearch.Windows
                 _worker.Abort();
             if (_popup != null)
             {
+                Form form = _textBox.FindForm();
+                if (form != null)
+                    form.Deactivate -= new EventHandler(OnFormDeactivate);
                 _popup.Close();
                 _popup.Dispose();
                 _popup = null;

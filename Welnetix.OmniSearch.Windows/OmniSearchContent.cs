@@ -105,6 +105,7 @@ namespace Welnetix.OmniSearch.Windows
                     {
                         _closeHelpLink = new LinkLabel();
                         _closeHelpLink.Text = "Close";
+                        _closeHelpLink.MouseClick += new OmniSearchEvent(closeHelpDelegate, compositeData).DoEvent;
                         tlp.Controls.Add(_closeHelpLink, 0, AddRow(tlp));
                         tlp.Controls.Add(new OmniSearchLiteral(text, compositeData), 0, AddRow(tlp));
                     }

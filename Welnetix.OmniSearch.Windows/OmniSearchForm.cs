@@ -211,7 +211,7 @@ namespace Welnetix.OmniSearch.Windows
                 Parent.SuspendLayout();
                 var parent = Parent;
                 parent.Controls.Remove(this);
-                Parent.ResumeLayout();
+                parent.ResumeLayout();
                 parent.Refresh();
             }
             Dispose();

@@ -331,7 +331,7 @@ namespace Welnetix.Web.UI
                     _outsideEntry.Selected = false;
                 }
                 if (_insideEntry.Selected)
-                    _outsideEntry.DisplayCount -= _insideEntry.DisplayCount;
+                    _outsideEntry.DisplayCount = Math.Max(0, _outsideEntry.DisplayCount - _insideEntry.DisplayCount);
                 else
                     _outsideEntry.DisplayCount += _insideEntry.DisplayCount;
                 if (_rightCheckBox != null)

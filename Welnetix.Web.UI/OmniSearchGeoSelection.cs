@@ -787,9 +787,9 @@ namespace Welnetix.Web.UI
 					}
 				}
 			}
-			// Text values are wrapped in single quotes; numeric values are returned as is. Null
-			// when no entry owns the check box.
-			return value != null ? (!numericCriteria ? string.Format("'{0}'", value) : value) : null;
+			// Text values are wrapped in single quotes, their quotes doubled; numeric values are
+			// returned as is. Null when no entry owns the check box.
+			return value != null ? (!numericCriteria ? string.Format("'{0}'", value.Replace("'", "''")) : value) : null;
 		}
 
 		private void FormatCriteria(StringBuilder sb, bool numericCriteria, OmniSearchGeoEntry[] entries, bool useAndOperator, bool includeRadius)
@@ -827,7 +827,7 @@ namespace Welnetix.Web.UI
 					{
 						sb.Append(",");
 					}
-					sb.Append(string.Format(format, element.CriteriaValue));
+					sb.Append(string.Format(format, numericCriteria ? element.CriteriaValue : element.CriteriaValue.Replace("'", "''")));
 				}
 			}
 		}

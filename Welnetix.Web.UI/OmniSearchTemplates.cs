@@ -592,6 +592,10 @@ namespace Welnetix.Web.UI
                     }
                 }
             }
+            else
+            {
+                return (false);
+            }
             return (true);
         }
 

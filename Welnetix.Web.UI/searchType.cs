@@ -178,8 +178,8 @@ namespace Welnetix.Web.UI {
             if (String.Compare(_name.Text, "") == 0) { 
                 // Do not allow empty file names
                 return;
-            } else if (directory != null && _name.Text.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0) {
-                // Names must refer to a single file within the directory
+            } else if (_name.Text.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0 || _name.Text.IndexOf('\\') >= 0) {
+                // Names must refer to a single file (within the directory, where one is given)
                 return;
             } else {
                 // If directory is specified, use the directory with the name to form the file name

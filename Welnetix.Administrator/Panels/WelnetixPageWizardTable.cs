@@ -1331,8 +1331,8 @@ namespace Welnetix.Administrator.Panels
         }
 
         /// <summary>
-        /// Typing into the last row adds a new prompt row, so there is always a free row for the
-        /// next column.
+        /// In fixed-length mode, typing into the last row adds a new prompt row, so there is always
+        /// a free row for the next column.
         /// </summary>
         private void dgvColumns_TextBoxTextChanged(object sender, EventArgs e)
         {
@@ -1347,7 +1347,7 @@ namespace Welnetix.Administrator.Panels
                     tb.Font = dgvColumns.Font;
                 }
 
-                if (dgvColumns.CurrentCell.RowIndex + 1 == dgvColumns.Rows.Count)
+                if ((_sampleData.DataType == SampleDataType.Fixed) && (dgvColumns.CurrentCell.RowIndex + 1 == dgvColumns.Rows.Count))
                 {
                     if (((dgvColumns.CurrentCell.ColumnIndex == COLUMN_NAME) && (tb.Text != PROMPT_NAME)) ||
                         ((dgvColumns.CurrentCell.ColumnIndex == COLUMN_DATATYPE) && (tb.Text != PROMPT_DATATYPE)))

@@ -151,27 +151,28 @@ namespace Welnetix.Metadata {
                 // or filedsn clause, e.g. "DSN=Sales" gives dsn "Sales". 8 and 4 are the lengths
                 // of "FILEDSN=" and "DSN=".
                 if (Physical.StartsWith("FILEDSN=", true, CultureInfo.CurrentCulture)) {
-                    sb.Append(string.Format("filedsn \"{0}\" ", Physical.Substring(8)));
+                    sb.Append(string.Format("filedsn \"{0}\" ", Physical.Substring(8).Replace("\"", "\"\"")));
                 }
                 else if (Physical.StartsWith("DSN=", true, CultureInfo.CurrentCulture)) {
-                    sb.Append(string.Format("dsn \"{0}\" ", Physical.Substring(4)));
+                    sb.Append(string.Format("dsn \"{0}\" ", Physical.Substring(4).Replace("\"", "\"\"")));
                 }
                 else {
-                    sb.Append(string.Format("physical \"{0}\" ", Physical));
+                    sb.Append(string.Format("physical \"{0}\" ", Physical.Replace("\"", "\"\"")));
                 }
             }
             if (!string.IsNullOrEmpty(User)) {
-                sb.Append(string.Format("user \"{0}\" ", User));
+                sb.Append(string.Format("user \"{0}\" ", User.Replace("\"", "\"\"")));
             }
             if (!string.IsNullOrEmpty(Password)) {
-                // The password is written into the statement text as it stands.
-                sb.Append(string.Format("password \"{0}\" ", Password));
+                // The password is written into the statement text, its double quotes doubled as in
+                // the other quoted values.
+                sb.Append(string.Format("password \"{0}\" ", Password.Replace("\"", "\"\"")));
             }
             if (!string.IsNullOrEmpty(Version)) {
                 sb.Append(string.Format("version \"{0}\" ", Version));
             }
             if (!string.IsNullOrEmpty(IndexDirectory)) {
-                sb.Append(string.Format("index_directory \"{0}\" ", IndexDirectory));
+                sb.Append(string.Format("index_directory \"{0}\" ", IndexDirectory.Replace("\"", "\"\"")));
             }
             if (IndexMaintenance != OdxIndexMaintenanceType.WELNETIX) {
                 sb.Append(string.Format("index_maintenance {0} ", IndexMaintenance));

@@ -706,14 +706,16 @@ static int updatetask(Stmt *s, char *sql)
     return 0;
 }
 
-/* Text of the quoted value after word in a DDL-like command, e.g. dsn "x". */
+/* Text of the quoted value after word in a DDL-like command, e.g. dsn "x" (a doubled quote stands for one). */
 static int quotedafter(const char *sql, const char *word, char *out, int n)
 {
     const char *p = findkw(sql, word, 0);
+    int k = 0;
     out[0] = 0;
     if (!p || !(p = strchr(p, '"'))) return 0;
     const char *e = skipquoted(p);
-    snprintf(out, n, "%.*s", (int)(e - p - 2), p + 1);
+    for (const char *q = p + 1; q < e - 1 && k < n - 1; q++) { out[k++] = *q; q += *q == '"'; }
+    out[k] = 0;
     return 1;
 }
 

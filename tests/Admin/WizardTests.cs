@@ -387,7 +387,12 @@ namespace Welnetix.Tests.Admin
             Find<CheckBox>(editor, c => c.Name == "cbHeader").Checked = true;
             DataGridView columns = Find<DataGridView>(editor, g => g.Name == "dgvColumns");
             Assert.Equal(new object[] { "ID", "INTEGER", "1", "NAME" }, new[] { columns[0, 0].Value, columns[1, 0].Value, columns[2, 0].Value, columns[0, 1].Value });
-            columns[0, 1].Value = "person";
+            // The last column's name typed in its cell adds no column.
+            columns.CurrentCell = columns[0, 1];
+            columns.BeginEdit(true);
+            columns.EditingControl.Text = "person";
+            columns.EndEdit();
+            Assert.Equal(2, columns.Rows.Count);
             string xml = Finish(wizard, file);
             Assert.Contains("<name>people</name>", xml);
             Assert.Contains("<name>PERSON</name>", xml);

@@ -99,6 +99,10 @@ namespace Welnetix.Tests.Metadata
 			Assert.Equal("create table \"DB\".\"ORDERS\" (\"ORDERID\" INTEGER, \"CUSTID\" INTEGER Key, "
 				+ "constraint FK1 FOREIGN (\"CUSTID\") references \"CUSTOMERS\") in \"sales.xml\";\n", ddl[3]);
 			Assert.Equal("create index group (\"DB\".\"ORDERS\")\"DB\".\"IG01\" (\"CUSTID\", \"CUSTOMERS\".\"NAME\") in \"sales.xml\";\n", ddl[4]);
+			// A double quote in a node's value is doubled, as in every quoted text of the statement.
+			var env = Load(Xml);
+			env.Databases[0].Nodes[0].Password = "pa\"ss";
+			Assert.Contains(" password \"pa\"\"ss\" ", env.CreateDDL("sales.xml")[1]);
 		}
 
 		[Fact]

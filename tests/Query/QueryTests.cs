@@ -222,10 +222,11 @@ namespace Welnetix.Tests.Query
             {
                 OmniSearchPage page = ui.Search.CurrentPage;
                 Click(page, "PowerSearch");
-                ui.Expect(AddTable("customers", null, "name", ControlType.TextBox));
+                ui.Expect(AddTable("customers", null, "name", ControlType.TextBox, "region", ControlType.CheckBoxList));
                 Click(page, "Click here to add a table");
                 ui.Wait();
-                All(page).OfType<TextBox>().Last(t => t.Visible).Text = "Customer 1";
+                TextBox name = All(page).OfType<TextBox>().Last(t => t.Visible);
+                name.Text = "Customer 1";
                 ListBox list = null;
                 // The suggestions drop down under the box, a tool strip that no form holds.
                 List<WeakReference> strips = (List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
@@ -236,6 +237,12 @@ namespace Welnetix.Tests.Query
 
                 // It leaves the keyboard to the box: Mono's message loop would send what is typed next to a tool strip holding it.
                 Assert.NotSame(list.Parent, typeof(Application).GetField("keyboard_capture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+
+                // A name that no row has empties the region list.
+                name.Text = "Nobody";
+                Invoke(name, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Assert.Equal(0, page.Data.RowCount);
+                Assert.Null(Find<CheckBox>(page, c => c.Text == "North"));
             });
         }
 

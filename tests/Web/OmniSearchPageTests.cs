@@ -120,6 +120,16 @@ namespace Welnetix.Tests.Web
             Assert.Equal("0111", page.Callback(options + "~g"));
             Assert.Equal("ok", page.Callback(options + "~sp1|a0"));
             Assert.Equal("1011", page.Callback(options + "~g"));
+
+            // With two connections and no default, the connection picked in the options connects.
+            string site = Path.Combine(Environment.GetEnvironmentVariable("OUT"), "site");
+            string xml = File.ReadAllText(Path.Combine(site, "App_Data", "sales.xml")).Replace("<defaultConnection>sales</defaultConnection>", "");
+            xml = Regex.Replace(xml, "(<connection><connectionID>)sales(</connectionID>.*</connection>)", "$1sales$2$1other$2");
+            File.WriteAllText(Path.Combine(site, "App_Data", "picked.xml"), Regex.Replace(xml, "(<control>\\s*<controlID>\\w+</controlID>)", "$1<connectionID>sales</connectionID>"));
+            File.WriteAllText(Path.Combine(site, "Picked.aspx"), File.ReadAllText(Path.Combine(site, "Default.aspx")).Replace("sales.xml", "picked.xml"));
+            page = new WebPage("Picked.aspx");
+            Assert.Contains("<option value=\"other\">other</option>", page.Html);
+            Assert.Equal("ok", page.Callback(page.Find("optionsGetArgs\\(&#39;[^&]+&#39;,&#39;([^&]+)opts&#39;") + "~snother"));
         }
 
         [Fact]
