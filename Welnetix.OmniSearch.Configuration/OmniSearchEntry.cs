@@ -570,7 +570,7 @@ namespace Welnetix.OmniSearch.Configuration
 		GetRowCount()
 		{
 			long count = 0;
-			// Only selected sides add to the total, and a negative outside count lowers it.
+			// Only selected sides add to the total.
 			if (_insideEntry != null && _insideEntry.Selected)
 			{
 				count += _insideEntry.DisplayCount;
